@@ -1,0 +1,17 @@
+using Ionic.Zlib;
+using BradaVan.Global.Crypto;
+using BradaVan.RIOS.CHWCommon.Assets;
+using BradaVan.RIOS.CHWCommon.Devices;
+namespace BradaVan.RIOS.CHWCommon.BSCI
+{
+	/// <summary>
+	/// A data request message carrying a size, a code, a request ID and a type.
+	/// </summary>
+	public class TRIOS_DataRequest
+	{
+		public uint MsgSize;
+		public uint Code;
+		public uint RequestID;
+		public DREQ_TYPE RequestType;
+	};
+}

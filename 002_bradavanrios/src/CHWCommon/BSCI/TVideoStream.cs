@@ -1,0 +1,22 @@
+using BradaVan.RIOS.CHWCommon.Assets;
+using System;
+
+namespace BradaVan.RIOS.CHWCommon.BSCI
+{
+	/// <summary>
+	/// Holds the most recent frame of a stream along with its arrival time.
+	/// </summary>
+	public class TVideoStream
+	{
+		public TRIOS_MediaBlock LastFrame;
+		public DateTime LastFrameTimestamp;
+		public StreamDirection Direction;
+		public bool IsActive;
+
+		public override string ToString()
+		{
+			// Throws if no frame has been received yet.
+			return LastFrame.ToString();
+		}
+	}
+}

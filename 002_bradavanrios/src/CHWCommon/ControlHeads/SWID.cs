@@ -1,0 +1,23 @@
+namespace BradaVan.RIOS.CHWCommon.ControlHeads
+{
+    /// <summary>
+    /// LOB ID for RIOS software module
+    /// Used when generating unique network identification number.
+    /// </summary>
+    public enum SWID
+    {
+        /// <summary>
+        /// These IDs differ from LOID for the same device names, so the two enums must not be
+        /// mixed.
+        /// </summary>
+        LadyBug = 29,
+        URC200 = 31,
+        RF5800H = 32,
+        RIOSLITE = 36,
+        SKYTERRA = 40,
+        SmartBug = 41,
+        CodanIP = 42,
+        SIPPhone = 43,
+        RIOSClient = 44,
+    };
+}

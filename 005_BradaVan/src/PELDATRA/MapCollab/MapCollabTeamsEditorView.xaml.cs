@@ -1,0 +1,20 @@
+using PELDATRA.SharedAsset;
+using BradaVan.RIOS.PELDATRACommon.WindowSystem;
+using System.Windows.Forms;
+
+namespace PELDATRA.MapCollab
+{
+	using System.Windows;
+	using System.Windows.Controls.Primitives;
+
+	public partial class MapCollabTeamsEditorView  : WindowBase
+	{
+		/// <summary>
+		/// InitializeComponent loads the XAML and must run before the window is used.
+		/// </summary>
+		public MapCollabTeamsEditorView()
+		{
+			this.InitializeComponent();
+		}
+	}
+}
