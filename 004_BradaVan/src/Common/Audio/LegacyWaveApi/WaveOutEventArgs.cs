@@ -1,0 +1,8 @@
+using System;
+
+namespace BradaVan.Common.Audio.LegacyWaveApi
+{
+	public class WaveOutEventArgs : EventArgs
+	{
+	}
+}

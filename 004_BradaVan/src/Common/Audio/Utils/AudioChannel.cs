@@ -1,0 +1,9 @@
+namespace BradaVan.Common.Audio.Utils
+{
+	public enum AudioChannel
+	{
+		Left,
+		Right,
+		Both,
+	}
+}
