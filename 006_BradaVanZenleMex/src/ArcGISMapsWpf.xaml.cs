@@ -25,7 +25,6 @@ using Polygon = ESRI.ArcGIS.Client.Geometry.Polygon;
 using Polyline = ESRI.ArcGIS.Client.Geometry.Polyline;
 using Geometry = ESRI.ArcGIS.Client.Geometry.Geometry;
 using PointCollection = ESRI.ArcGIS.Client.Geometry.PointCollection;
-using BradaVan.Common.Visual.Base;
 using BradaVan.Common.Visual.Tools;
 using BradaVan.Common.Visual.ExtensionClasses;
 using BradaVan.Global.Tools;

@@ -1,5 +1,4 @@
 using System;
-using BradaVan.Common.Visual.SySerializableItems.SyMessagesAndFilters;
 using BradaVan.Control;
 using System.Windows.Forms;
 using BradaVan.Common;

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using BradaVan.Common.Visual.SySerializableItems.SyMessagesAndFilters;
 using System.Drawing.Drawing2D;
 using System.Windows;
 using System.Drawing.Imaging;

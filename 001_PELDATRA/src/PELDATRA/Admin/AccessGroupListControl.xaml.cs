@@ -1,4 +1,3 @@
-using BradaVan.Common.Visual.MVVM.Controls.ListViews;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

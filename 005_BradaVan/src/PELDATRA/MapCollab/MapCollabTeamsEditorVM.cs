@@ -2,7 +2,6 @@ using BradaVan.RIOS.PELDATRA.GpsView;
 using BradaVan.RIOS.PELDATRACommon.Assets;
 using BradaVan.Common.Visual;
 using BradaVan.Common.Visual.MVVM;
-using BradaVan.Common.Visual.MVVM.IO;
 using BradaVan.RIOS.PELDATRACommon.CPP;
 using BradaVan.RIOS.PELDATRACommon.RSCP;
 using BradaVan.RIOS.PELDATRACommon.MsgService;

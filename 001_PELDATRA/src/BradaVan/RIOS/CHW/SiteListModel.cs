@@ -22,7 +22,6 @@ using PELDATRA.Admin.ViewModel;
 using BradaVan.Common.Tools;
 using BradaVan.Common.Visual;
 using BradaVan.Common.Visual.MVVM;
-using BradaVan.Common.Visual.Controls;
 
 
 using BradaVan.RIOS.CHWCommon;

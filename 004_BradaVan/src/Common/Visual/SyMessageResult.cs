@@ -1,0 +1,8 @@
+namespace BradaVan.Common.Visual
+{
+	public enum SyMessageResult
+	{
+		DoMapCollaboration,
+		MapCollabValues,
+	}
+}

@@ -1,0 +1,8 @@
+using System.Windows.Controls;
+
+namespace BradaVan.Common.Visual
+{
+	public class SyWpfButton : Button
+	{
+	}
+}
