@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using BradaVan.Common.Visual.MVVM;
 using Xunit;
 
@@ -25,16 +24,6 @@ namespace RIOS.Tests
 		public void GUIActionWithoutPredicateCanAlwaysExecute()
 		{
 			Assert.True(new GUIAction(p => { }).CanExecute(null));
-		}
-
-		[Fact]
-		public void GUIActionTextChangeIsReported()
-		{
-			var action = new GUIAction(p => { }, p => true, " Loopback ");
-			var changed = new List<string>();
-			action.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
-			action.Text = " Loopback Off ";
-			Assert.Equal(new[] { "Text" }, changed);
 		}
 
 		[Fact]

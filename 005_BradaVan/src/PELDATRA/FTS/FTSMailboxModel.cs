@@ -119,23 +119,23 @@ namespace PELDATRA.FTS
             NewBundleCommand = new GUIAction(param =>
             {
                 CreateNewBundle();
-            }, param => { return true; }, " New Transfer ", "/PELDATRACommon;component/Resources/list16_add.png");
+            }, param => { return true; }, " New Transfer ", "/CHWCommon;component/Resources/list16_add.png");
 
             ViewBundleCommand = new GUIAction(param =>
             {
                 ViewSelected();
-            }, param => { return (SelectedItem != null); }, " View Transfer", "/PELDATRACommon;component/Resources/show.png");
+            }, param => { return (SelectedItem != null); }, " View Transfer", "/CHWCommon;component/Resources/show.png");
 
             OpenFolderCommand = new GUIAction(param =>
             {
                 OpenFolder();
-            }, param => { return (SelectedItem != null); }, " View Downloads", "/PELDATRACommon;component/Resources/folder.png");
+            }, param => { return (SelectedItem != null); }, " View Downloads", "/CHWCommon;component/Resources/folder.png");
 
 
             ReloadMailboxCommand = new GUIAction(param =>
             {
                 ReloadMailbox();
-            }, param => { return true; }, " Reload ", "/PELDATRACommon;component/Resources/refresh.png");
+            }, param => { return true; }, " Reload ", "/CHWCommon;component/Resources/refresh.png");
         }
 
 

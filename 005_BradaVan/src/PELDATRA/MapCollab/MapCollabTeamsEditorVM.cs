@@ -31,11 +31,11 @@ namespace PELDATRA.MapCollab
 		internal MapCollabTeamsEditorVM(IAssetRepository allAssets)
 		{
 			m_allAssets = allAssets;
-			AddTeamCommand   = new GUIAction(      x => AddTeam(), "Add Team"   , "/PELDATRACommon;component/Resources/group_add.png");
+			AddTeamCommand   = new GUIAction(      x => AddTeam(), "Add Team"   , "/CHWCommon;component/Resources/group_add.png");
 			// Delete needs at least one selected team; Modify and Show Map need exactly one.
-			DeleteTeamCommand = new GUIAction(            x => DeleteTeam(), x => SelectedItems.Count > 0, "Delete Team", "/PELDATRACommon;component/Resources/erase.png");
-			ModifyTeamCommand = new GUIAction(            x => ModifyTeam(), x => SelectedItems.Count == 1, "Modify Team", "/PELDATRACommon;component/Resources/properties16.png");
-            ShowMapCommand    = new GUIAction(            x => ShowMap()   , x => SelectedItems.Count == 1, "Show Map"  , "/PELDATRACommon;component/Resources/map.png");
+			DeleteTeamCommand = new GUIAction(            x => DeleteTeam(), x => SelectedItems.Count > 0, "Delete Team", "/CHWCommon;component/Resources/erase.png");
+			ModifyTeamCommand = new GUIAction(            x => ModifyTeam(), x => SelectedItems.Count == 1, "Modify Team", "/CHWCommon;component/Resources/properties16.png");
+            ShowMapCommand    = new GUIAction(            x => ShowMap()   , x => SelectedItems.Count == 1, "Show Map"  , "/CHWCommon;component/Resources/map.png");
 			SelectedItems = new ObservableCollection<CollabTeam>();
 		}
 		private readonly IAssetRepository m_allAssets;

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
 
@@ -9,17 +8,21 @@ namespace BradaVan.Common.Visual.MVVM
 	/// A command with a label and an icon path for the view. Its can-execute state is asked again
 	/// whenever CommandManager.InvalidateRequerySuggested is called.
 	/// </summary>
-	public class GUIAction : ICommand, INotifyPropertyChanged
+	public class GUIAction : ICommand
 	{
 		private readonly Action<object> _execute;
 		private readonly Predicate<object> _canExecute;
 		private readonly Predicate<object> _isVisible;
-		private string _text;
 		// Kept as its number (0 = Visible) so the type loads where PresentationCore is absent.
 		private int _visibility;
 
 		public GUIAction(Action<object> execute)
 			: this(execute, null, null, null, null)
+		{
+		}
+
+		public GUIAction(Action<object> execute, string text)
+			: this(execute, null, null, text, null)
 		{
 		}
 
@@ -46,11 +49,9 @@ namespace BradaVan.Common.Visual.MVVM
 			_execute = execute;
 			_canExecute = canExecute;
 			_isVisible = isVisible;
-			_text = text;
+			Text = text;
 			Icon = icon;
 		}
-
-		public event PropertyChangedEventHandler PropertyChanged;
 
 		public event EventHandler CanExecuteChanged
 		{
@@ -58,26 +59,14 @@ namespace BradaVan.Common.Visual.MVVM
 			remove { CommandManager.RequerySuggested -= value; }
 		}
 
-		public string Text
-		{
-			get { return _text; }
-			set
-			{
-				_text = value;
-				OnPropertyChanged("Text");
-			}
-		}
+		public string Text { get; set; }
 
 		public string Icon { get; }
 
 		public Visibility Visibility
 		{
 			get { return _isVisible != null && !_isVisible(null) ? Visibility.Collapsed : (Visibility)_visibility; }
-			set
-			{
-				_visibility = (int)value;
-				OnPropertyChanged("Visibility");
-			}
+			set { _visibility = (int)value; }
 		}
 
 		public bool CanExecute(object parameter)
@@ -88,11 +77,6 @@ namespace BradaVan.Common.Visual.MVVM
 		public void Execute(object parameter)
 		{
 			_execute(parameter);
-		}
-
-		private void OnPropertyChanged(string name)
-		{
-			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
 		}
 	}
 }
