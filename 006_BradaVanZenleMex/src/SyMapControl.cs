@@ -11,7 +11,6 @@ using BradaVan.Global;
 using BradaVan.Common.Visual;
 using BradaVan.Global.Help;
 using BradaVan.Global.TCPIP;
-using BradaVan.Global.ObjectSettings;
 using BradaVan.Common.Visual.PrintScreen;
 using BradaVan.Global.Tools;
 using BradaVan.ZenleMex.Draw;
@@ -141,7 +140,7 @@ namespace BradaVan.ZenleMex
         /// folder holding both conf.cdi and conf.xml. When online, the Esri folder is not checked
         /// here.
         /// </summary>
-        public void InitMaps(Global.ObjectSettings.SyMapConfig syMapConfig)
+        public void InitMaps(SyMapConfig syMapConfig)
         {
             _syMapParams = syMapConfig;
     

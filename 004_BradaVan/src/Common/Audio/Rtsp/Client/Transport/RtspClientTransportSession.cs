@@ -1,0 +1,246 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+
+namespace BradaVan.Common.Audio.Rtsp.Client.Transport
+{
+	/// <summary>
+	/// The RTSP connection under RtspClient: sends commands (with CSeq and Basic authorization),
+	/// reads responses and, for TCP transport, the '$'-interleaved RTP packets on the same
+	/// connection; for UDP transport RTP arrives on a local port per channel. HTTP tunnelling is
+	/// not supported. Events are raised on the synchronization context the session was made on.
+	/// </summary>
+	public class RtspClientTransportSession
+	{
+		public event EventHandler<RtspClientTransportEventArgs> SessionProgress;
+		public event EventHandler SessionEstablished;
+		public event EventHandler SessionReconnecting;
+		public event EventHandler SessionDisconnected;
+		public event EventHandler<RtspClientTransportEventArgs> CommandResponse;
+		public event EventHandler<RtpReceivedEventArgs> RtpReceived;
+
+		private readonly SynchronizationContext _context = SynchronizationContext.Current;
+		private readonly object _writeLock = new object();
+		private readonly UdpClient[] _udp = new UdpClient[2];
+		private readonly int[] _interleaved = { 0, 2 };
+		private Uri _uri;
+		private string _authorization;
+		private RtspTransportType _transportType;
+		private TcpClient _tcp;
+		private Stream _stream;
+		private int _cseq;
+
+		public RtspClientTransportState State { get; private set; }
+
+		public void EstablishSession(Uri uri, string userName, string password, RtspTransportType transportType)
+		{
+			if (transportType == RtspTransportType.Http)
+				throw new NotSupportedException("RTSP over HTTP is not supported");
+			_uri = uri;
+			_transportType = transportType;
+			_authorization = string.IsNullOrEmpty(userName) ? null
+				: "Authorization: Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(userName + ":" + password));
+			Open();
+		}
+
+		/// <summary>"RTP/AVP/TCP;unicast;interleaved=n-m" or "RTP/AVP;unicast;client_port=n-m".</summary>
+		public string GetTransportString(int channel)
+		{
+			if (_transportType == RtspTransportType.Tcp)
+				return string.Format("RTP/AVP/TCP;unicast;interleaved={0}-{1}", _interleaved[channel], _interleaved[channel] + 1);
+
+			UdpClient udp = new UdpClient(new IPEndPoint(IPAddress.Any, 0));
+			_udp[channel] = udp;
+			int port = ((IPEndPoint)udp.Client.LocalEndPoint).Port;
+			Thread t = new Thread(() => ReceiveUdp(udp, channel));
+			t.IsBackground = true;
+			t.Start();
+			return string.Format("RTP/AVP;unicast;client_port={0}-{1}", port, port + 1);
+		}
+
+		/// <summary>Takes the interleaved channel the server chose from the SETUP answer.</summary>
+		public void SetTransportParameters(int channel, string[] parameters)
+		{
+			foreach (string p in parameters)
+			{
+				if (p.StartsWith("interleaved=", StringComparison.OrdinalIgnoreCase))
+					_interleaved[channel] = int.Parse(p.Substring(12).Split('-')[0]);
+			}
+		}
+
+		/// <summary>Sends "command RTSP/1.0" with CSeq, authorization and the given headers.</summary>
+		public void SendCommand(string command, params string[] headers)
+		{
+			StringBuilder sb = new StringBuilder();
+			sb.Append(command).Append(" RTSP/1.0\r\n");
+			sb.Append("CSeq: ").Append(++_cseq).Append("\r\n");
+			if (_authorization != null)
+				sb.Append(_authorization).Append("\r\n");
+			foreach (string h in headers)
+				sb.Append(h).Append("\r\n");
+			sb.Append("\r\n");
+			byte[] data = Encoding.UTF8.GetBytes(sb.ToString());
+			try
+			{
+				lock (_writeLock)
+					_stream.Write(data, 0, data.Length);
+			}
+			catch (Exception e)
+			{
+				Progress("Send failed: " + e.Message);
+				Reconnect();
+			}
+		}
+
+		public void Reconnect()
+		{
+			Close();
+			Raise(() => SessionReconnecting?.Invoke(this, EventArgs.Empty));
+			Open();
+		}
+
+		public void CloseSession()
+		{
+			State = RtspClientTransportState.Disconnecting;
+			Close();
+			State = RtspClientTransportState.Disconnected;
+			Raise(() => SessionDisconnected?.Invoke(this, EventArgs.Empty));
+		}
+
+		private void Open()
+		{
+			State = RtspClientTransportState.Connecting;
+			_cseq = 0;
+			TcpClient tcp = new TcpClient();
+			_tcp = tcp;
+			Thread t = new Thread(() => Run(tcp));
+			t.IsBackground = true;
+			t.Start();
+		}
+
+		private void Close()
+		{
+			TcpClient tcp = _tcp;
+			_tcp = null;
+			if (tcp != null)
+				tcp.Close();
+			for (int i = 0; i < _udp.Length; i++)
+			{
+				if (_udp[i] != null)
+					_udp[i].Close();
+				_udp[i] = null;
+			}
+		}
+
+		private void Run(TcpClient tcp)
+		{
+			try
+			{
+				Progress("Connecting to " + _uri.Host + ":" + _uri.Port);
+				tcp.Connect(_uri.Host, _uri.IsDefaultPort || _uri.Port < 0 ? 554 : _uri.Port);
+				_stream = new BufferedStream(tcp.GetStream());
+				State = RtspClientTransportState.Connected;
+				Raise(() => SessionEstablished?.Invoke(this, EventArgs.Empty));
+				while (true)
+				{
+					int first = _stream.ReadByte();
+					if (first == -1)
+						break;
+					if (first == '$')
+						ReadInterleaved();
+					else
+						ReadResponse((byte)first);
+				}
+				Progress("Connection closed by server");
+			}
+			catch (Exception e)
+			{
+				Progress("Connection lost: " + e.Message);
+			}
+			// Only the current connection reconnects; a closed one just ends.
+			if (_tcp == tcp)
+			{
+				Thread.Sleep(1000);
+				if (_tcp == tcp)
+					Reconnect();
+			}
+		}
+
+		/// <summary>'$', channel, 16-bit big-endian length, RTP packet.</summary>
+		private void ReadInterleaved()
+		{
+			byte[] head = ReadExactly(3);
+			byte[] rtp = ReadExactly((head[1] << 8) | head[2]);
+			int channel = Array.IndexOf(_interleaved, (int)head[0]);
+			if (channel != -1)
+				Raise(() => RtpReceived?.Invoke(this, new RtpReceivedEventArgs(rtp, channel)));
+		}
+
+		/// <summary>Status line and headers up to an empty line, then Content-Length bytes.</summary>
+		private void ReadResponse(byte first)
+		{
+			List<byte> head = new List<byte> { first };
+			while (head.Count < 4 || head[head.Count - 1] != '\n' || head[head.Count - 2] != '\r' || head[head.Count - 3] != '\n' || head[head.Count - 4] != '\r')
+			{
+				int b = _stream.ReadByte();
+				if (b == -1)
+					throw new EndOfStreamException("Response cut short");
+				head.Add((byte)b);
+			}
+			string response = Encoding.UTF8.GetString(head.ToArray());
+			var args = new RtspClientTransportEventArgs(response, "");
+			string length = args.GetValue("Content-Length");
+			if (length != "")
+				args = new RtspClientTransportEventArgs(response, Encoding.UTF8.GetString(ReadExactly(int.Parse(length))));
+			Raise(() => CommandResponse?.Invoke(this, args));
+		}
+
+		private byte[] ReadExactly(int size)
+		{
+			byte[] data = new byte[size];
+			int pos = 0;
+			while (pos < size)
+			{
+				int n = _stream.Read(data, pos, size - pos);
+				if (n <= 0)
+					throw new EndOfStreamException("Data cut short");
+				pos += n;
+			}
+			return data;
+		}
+
+		private void ReceiveUdp(UdpClient udp, int channel)
+		{
+			try
+			{
+				IPEndPoint from = null;
+				while (true)
+				{
+					byte[] rtp = udp.Receive(ref from);
+					Raise(() => RtpReceived?.Invoke(this, new RtpReceivedEventArgs(rtp, channel)));
+				}
+			}
+			catch (Exception)
+			{
+				// The socket was closed.
+			}
+		}
+
+		private void Progress(string text)
+		{
+			Raise(() => SessionProgress?.Invoke(this, new RtspClientTransportEventArgs(text)));
+		}
+
+		private void Raise(Action action)
+		{
+			if (_context != null && _context != SynchronizationContext.Current)
+				_context.Send(_ => action(), null);
+			else
+				action();
+		}
+	}
+}
