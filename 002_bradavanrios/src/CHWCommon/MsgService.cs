@@ -69,6 +69,12 @@ namespace BradaVan.RIOS.CHWCommon
             }
         }
 
+        /// <summary>Sends an encoded STP/FTS PDU (CompoundTypeBase.Encode) as its bytes.</summary>
+        public static void SendModuleMessage(BradaVan.Global.Prot.IBuffer data, Int32 siteID, UInt32 moduleID)
+        {
+            SendModuleMessage(data.ToArray(), siteID, moduleID);
+        }
+
         ///<summary>Sends a message to a control head given by the LOID</summary>
         public static void SendLOMessage(Byte[] data, AssetID assetID, LOID loid)
         {

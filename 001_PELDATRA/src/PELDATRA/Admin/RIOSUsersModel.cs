@@ -13,7 +13,6 @@ using bradavan.rios.udb;
 
 using BradaVan.Global;
 using BradaVan.Global.Crypto;
-using BradaVan.Global.Enumerations;
 using BradaVan.Global.Tools;
 using BradaVan.RIOS.PELDATRA;
 

@@ -9,7 +9,6 @@ using bradavan.rios.rpi;
 using bradavan.rios.sw;
 using bradavan.rios.udb;
 using BradaVan.Global.Crypto;
-using BradaVan.Global.Sys;
 using BradaVan.Global.TCPIP;
 using BradaVan.Global.Tools;
 using BradaVan.RIOS.CHWCommon.BSCI;
