@@ -142,18 +142,20 @@ namespace BradaVan.Common.Audio.Rtsp.Client.Transport
 			{
 				Progress("Connecting to " + _uri.Host + ":" + _uri.Port);
 				tcp.Connect(_uri.Host, _uri.IsDefaultPort || _uri.Port < 0 ? 554 : _uri.Port);
-				_stream = new BufferedStream(tcp.GetStream());
+				_stream = tcp.GetStream();
+				// Reads are buffered apart from writes, which go straight out.
+				Stream input = new BufferedStream(_stream);
 				State = RtspClientTransportState.Connected;
 				Raise(() => SessionEstablished?.Invoke(this, EventArgs.Empty));
 				while (true)
 				{
-					int first = _stream.ReadByte();
+					int first = input.ReadByte();
 					if (first == -1)
 						break;
 					if (first == '$')
-						ReadInterleaved();
+						ReadInterleaved(input);
 					else
-						ReadResponse((byte)first);
+						ReadResponse(input, (byte)first);
 				}
 				Progress("Connection closed by server");
 			}
@@ -171,22 +173,22 @@ namespace BradaVan.Common.Audio.Rtsp.Client.Transport
 		}
 
 		/// <summary>'$', channel, 16-bit big-endian length, RTP packet.</summary>
-		private void ReadInterleaved()
+		private void ReadInterleaved(Stream input)
 		{
-			byte[] head = ReadExactly(3);
-			byte[] rtp = ReadExactly((head[1] << 8) | head[2]);
+			byte[] head = ReadExactly(input, 3);
+			byte[] rtp = ReadExactly(input, (head[1] << 8) | head[2]);
 			int channel = Array.IndexOf(_interleaved, (int)head[0]);
 			if (channel != -1)
 				Raise(() => RtpReceived?.Invoke(this, new RtpReceivedEventArgs(rtp, channel)));
 		}
 
 		/// <summary>Status line and headers up to an empty line, then Content-Length bytes.</summary>
-		private void ReadResponse(byte first)
+		private void ReadResponse(Stream input, byte first)
 		{
 			List<byte> head = new List<byte> { first };
 			while (head.Count < 4 || head[head.Count - 1] != '\n' || head[head.Count - 2] != '\r' || head[head.Count - 3] != '\n' || head[head.Count - 4] != '\r')
 			{
-				int b = _stream.ReadByte();
+				int b = input.ReadByte();
 				if (b == -1)
 					throw new EndOfStreamException("Response cut short");
 				head.Add((byte)b);
@@ -195,17 +197,17 @@ namespace BradaVan.Common.Audio.Rtsp.Client.Transport
 			var args = new RtspClientTransportEventArgs(response, "");
 			string length = args.GetValue("Content-Length");
 			if (length != "")
-				args = new RtspClientTransportEventArgs(response, Encoding.UTF8.GetString(ReadExactly(int.Parse(length))));
+				args = new RtspClientTransportEventArgs(response, Encoding.UTF8.GetString(ReadExactly(input, int.Parse(length))));
 			Raise(() => CommandResponse?.Invoke(this, args));
 		}
 
-		private byte[] ReadExactly(int size)
+		private static byte[] ReadExactly(Stream input, int size)
 		{
 			byte[] data = new byte[size];
 			int pos = 0;
 			while (pos < size)
 			{
-				int n = _stream.Read(data, pos, size - pos);
+				int n = input.Read(data, pos, size - pos);
 				if (n <= 0)
 					throw new EndOfStreamException("Data cut short");
 				pos += n;
