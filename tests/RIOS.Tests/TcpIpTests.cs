@@ -99,9 +99,15 @@ namespace RIOS.Tests
                 client.Connect("127.0.0.1", port);
                 w.WaitFor(ClientConnectionState.cstConnected);
 
-                var frame = Frame(32, 1, 2, 3, 4);
-                client.Send(frame, frame.Length);
-                Assert.Equal(frame, w.WaitForBytes(frame.Length));
+                // Queued sends go out in order.
+                var frames = new MemoryStream();
+                for (byte i = 0; i < 20; i++)
+                {
+                    var frame = Frame(32, i, 2, 3, 4);
+                    frames.Write(frame, 0, frame.Length);
+                    client.Send(frame, frame.Length);
+                }
+                Assert.Equal(frames.ToArray(), w.WaitForBytes((int)frames.Length));
 
                 server.Shutdown();
                 w.WaitFor(ClientConnectionState.cstDisconnected);

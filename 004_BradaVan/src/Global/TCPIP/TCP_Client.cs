@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -52,6 +53,8 @@ namespace BradaVan.Global.TCPIP
 
 		private readonly SynchronizationContext _context = SynchronizationContext.Current;
 		private readonly ThreadQueue<byte[]> _received = new ThreadQueue<byte[]>();
+		private readonly Queue<byte[]> _outgoing = new Queue<byte[]>();
+		private bool _sending;
 		private readonly object _writeLock = new object();
 		private readonly object _stateLock = new object();
 		private Link _link;
@@ -89,10 +92,13 @@ namespace BradaVan.Global.TCPIP
 
 		public void Connect()
 		{
-			// A link still open is dropped without an event; CONNECTING follows.
+			// A link still open is dropped without an event; CONNECTING follows. What the old
+			// link had not sent yet is dropped too.
 			Link old = _link;
 			if (old != null && !old.Closed)
 				Close(old);
+			lock (_outgoing)
+				_outgoing.Clear();
 
 			Link link = new Link();
 			_link = link;
@@ -131,16 +137,38 @@ namespace BradaVan.Global.TCPIP
 			Send(buffer, buffer.Length);
 		}
 
-		/// <summary>Queues the bytes and returns; NotifyWriteDone follows each write.</summary>
+		/// <summary>Queues the bytes and returns; they go out in order, NotifyWriteDone after each.</summary>
 		public void Send(byte[] buffer, int size)
 		{
 			byte[] copy = new byte[size];
 			Array.Copy(buffer, copy, size);
-			ThreadPool.QueueUserWorkItem(_ =>
+			lock (_outgoing)
 			{
-				if (Write(copy, copy.Length))
+				_outgoing.Enqueue(copy);
+				if (_sending)
+					return;
+				_sending = true;
+			}
+			ThreadPool.QueueUserWorkItem(_ => SendQueued());
+		}
+
+		private void SendQueued()
+		{
+			while (true)
+			{
+				byte[] data;
+				lock (_outgoing)
+				{
+					if (_outgoing.Count == 0)
+					{
+						_sending = false;
+						return;
+					}
+					data = _outgoing.Dequeue();
+				}
+				if (Write(data, data.Length))
 					Raise(() => { if (NotifyWriteDone != null) NotifyWriteDone(this); });
-			});
+			}
 		}
 
 		public void SendSync(byte[] buffer)
