@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Runtime.CompilerServices;
 
 namespace BradaVan.Global.Tools
 {
@@ -19,6 +20,7 @@ namespace BradaVan.Global.Tools
 		}
 
 		/// <summary>Names the source after the class whose static field calls this.</summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static LogSource CreateDefault()
 		{
 			Type t = new StackFrame(1).GetMethod().DeclaringType;

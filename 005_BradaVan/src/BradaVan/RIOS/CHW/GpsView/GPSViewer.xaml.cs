@@ -30,6 +30,7 @@ using HorizontalAlignment = System.Windows.HorizontalAlignment;
 using MessageBox = System.Windows.MessageBox;
 using BradaVan.RIOS.CHWCommon.Events;
 using BradaVan.Global;
+using TCPIP = BradaVan.Global.TCPIP;
 
 namespace BradaVan.RIOS.CHW.GpsView
 {
