@@ -7,7 +7,10 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using BradaVan.Common.Audio.Rtsp;
+using BradaVan.Common.Audio.Rtsp.Client;
 using BradaVan.Common.Audio.Rtsp.Client.Transport;
+using BradaVan.Common.Audio.Rtsp.RtpAudioDecoders;
+using BradaVan.Common.Audio.Rtsp.RtpFrameDecoders;
 using BradaVan.Global.TCPIP.ProtocolUnits;
 using Xunit;
 
@@ -127,6 +130,46 @@ namespace RIOS.Tests
                 listener.Stop();
             }
             Assert.True(camera.Wait(3000));
+        }
+
+        [Fact]
+        public void ClientPlaysStreamParsesSdpDeliversAudioAndTearsDown()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var url = "rtsp://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/cam";
+            var requests = new BlockingCollection<string>();
+            var camera = Camera(listener, requests);
+
+            var client = new RtspClient(new NullRtpFrameDecoderFactory());
+            var states = new BlockingCollection<CamSplitterState>();
+            var audio = new BlockingCollection<AudioSamples>();
+            var sdp = new ManualResetEventSlim();
+            client.ConnectionStateChanged += (s, e) => states.Add(e.State);
+            client.NewSdp += (s, e) => sdp.Set();
+            client.NewAudioBlock += (s, e) => audio.Add(e.Samples);
+            CamSplitterState state;
+            try
+            {
+                client.Start(url, "user", "pw", RtspTransportType.Tcp);
+                AudioSamples got;
+                Assert.True(audio.TryTake(out got, 3000));
+                Assert.Equal(new byte[] { 0xFF, 0x7F }, got.DataMuLaw);
+                Assert.True(sdp.IsSet);
+                Assert.Equal(new[] { "OPTIONS", "DESCRIBE", "SETUP", "PLAY", "TEARDOWN" }, client.Options);
+                Assert.Equal("trackID=2", client.Sdp.AudioDescription.GetValue("a=control:"));
+                Assert.Contains(requests, r => r.StartsWith("SETUP " + url + "/trackID=2 ") && r.Contains("\nSession: 12345678\n"));
+                Assert.True(states.TryTake(out state, 1000) && state == CamSplitterState.Connecting);
+                Assert.True(states.TryTake(out state, 1000) && state == CamSplitterState.Connected);
+            }
+            finally
+            {
+                client.Stop();
+            }
+            Assert.True(states.TryTake(out state, 3000) && state == CamSplitterState.Disconnected);
+            listener.Stop();
+            Assert.True(camera.Wait(3000));
+            Assert.Contains(requests, r => r.StartsWith("TEARDOWN " + url + " ") && r.Contains("\nSession: 12345678\n"));
         }
     }
 }
