@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.ComponentModel;
-using BradaVan.RIOS.PELDATRACommon.BSCI;
+using BradaVan.RIOS.CHWCommon.BSCI;
 
 namespace PELDATRA
 {

@@ -1,6 +1,5 @@
 using System;
 using ProtoBuf;
-using bradavan.protoGen;
 using System.ComponentModel;
 
 namespace bradavan.rios.codan{

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ProtoBuf;
-using bradavan.protoGen;
 using System.ComponentModel;
 
 namespace bradavan.rios.codan{

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ProtoBuf;
 using System.Xml.Serialization;
 using System.Windows.Forms;
-using bradavan.rios.audio.playback;
 using System.ComponentModel;
 
 namespace bradavan.rios.config

@@ -1,6 +1,5 @@
 using System;
 using ProtoBuf;
-using bradavan.rios.audio.playback;
 using System.ComponentModel;
 
 namespace bradavan.rios.config

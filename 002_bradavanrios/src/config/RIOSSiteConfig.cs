@@ -6,8 +6,6 @@ using System.Xml.Serialization;
 using ProtoBuf;
 
 using bradavan.rios.api;
-using bradavan.rios.log;
-using bradavan.rios.messages;
 using bradavan.rios.udb;
 
 namespace bradavan.rios.config

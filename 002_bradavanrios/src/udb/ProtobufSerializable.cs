@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using ProtoBuf; // http://code.google.com/p/protobuf-net/
-using Common.Audio;
 
 namespace bradavan.rios.udb
 {

@@ -1,7 +1,6 @@
 using bradavan.rios.config;
-using BradaVan.RIOS.PELDATRACommon.BSCI;
-using BradaVan.RIOS.PELDATRACommon.BSCI.SiteProvider;
-using BradaVan.RIOS.PELDATRACommon.BSCI.SiteCertProvider;
+using BradaVan.RIOS.CHWCommon.BSCI;
+using static BradaVan.RIOS.CHWCommon.BSCI.SiteCertProvider;
 using System.Windows.Forms;
 using BradaVan.Global.Tools;
 

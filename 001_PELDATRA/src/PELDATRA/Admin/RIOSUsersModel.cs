@@ -7,8 +7,8 @@ using System.IO;
 using System.ComponentModel;
 using System.Windows;
 
-using BradaVan.RIOS.PELDATRACommon.BSCI;
-using BradaVan.RIOS.PELDATRACommon;
+using BradaVan.RIOS.CHWCommon.BSCI;
+using BradaVan.RIOS.CHWCommon;
 using bradavan.rios.udb;
 
 using BradaVan.Global;
@@ -26,12 +26,8 @@ using bradavan.rios.api;
 using BradaVan.RIOS.PELDATRA.ClientConfig;
 using System.Windows.Interop;
 using BradaVan.RIOS.PELDATRA.UserAdmin;
-using BradaVan.RIOS.PELDATRACommon.VisualComponents;
 using System.DirectoryServices;
-using BradaVan.RIOS.PELDATRACommon.Crypto;
-using BradaVan.RIOS.PELDATRACommon.Talk;
 using System.Windows.Controls;
-using BradaVan.RIOS.PELDATRACommon.VisualComponents.UI;
 using BradaVan.Common.PELDATRA.Visual;
 
 
@@ -405,83 +401,83 @@ namespace PELDATRA.Admin
 			ApplyChangesCommand = new GUIAction(param => this.ApplyChanges(),
 				param => CanApplyChanges(),
 				"Apply Changes",
-				"/PELDATRACommon;component/Resources/save16.png");
+				"/CHWCommon;component/Resources/save16.png");
 
 			CancelChangesCommand = new GUIAction(param => this.CancelChanges(),
 				param => CanCancelChanges(),
 				"Cancel Changes",
-				"/PELDATRACommon;component/Resources/chatroom_add.png");
+				"/CHWCommon;component/Resources/chatroom_add.png");
 
 			NewUserCommand = new GUIAction(param => this.NewUser(),
 				param => CanNewUser(),
 				"New",
-				"/PELDATRACommon;component/Resources/user_add.png");
+				"/CHWCommon;component/Resources/user_add.png");
 
 			DelUserCommand = new GUIAction(param => this.DelUser(),
 				param => CanDelUser(),
 				"Del",
-				"/PELDATRACommon;component/Resources/erase.png");
+				"/CHWCommon;component/Resources/erase.png");
 
 			EditUserCommand = new GUIAction(param => this.EditUser(),
 				param => CanEditUser(),
 				"Edit",
-				"/PELDATRACommon;component/Resources/user.png");
+				"/CHWCommon;component/Resources/user.png");
 
 			ApplyGlobalsCommand = new GUIAction(param => this.ApplyGlobalUsers(),
 				param => CanCancelChanges(),
 				"Apply",
-				"/PELDATRACommon;component/Resources/save16.png");
+				"/CHWCommon;component/Resources/save16.png");
 
 
 			NewGroupCommand = new GUIAction(param => this.NewGroup(),
 				param => CanNewGroup(),
 				"New",
-				"/PELDATRACommon;component/Resources/group_add.png");
+				"/CHWCommon;component/Resources/group_add.png");
 
 			DelGroupCommand = new GUIAction(param => this.DelGroup(),
 				param => CanDelGroup(),
 				"Del",
-				"/PELDATRACommon;component/Resources/erase.png");
+				"/CHWCommon;component/Resources/erase.png");
 
 			ADSyncGroupCommand = new GUIAction(param => this.ADSyncGroup(),
 				param => CanDelGroup(),
 				"Del",
-				"/PELDATRACommon;component/Resources/erase.png");
+				"/CHWCommon;component/Resources/erase.png");
 
 			EditGroupCommand = new GUIAction(param => this.EditGroup(),
 				param => CanEditGroup(),
 				"Edit Group",
-				"/PELDATRACommon;component/Resources/group.png");
+				"/CHWCommon;component/Resources/group.png");
 
 			AssignGroupCommand = new GUIAction(param => this.AssignGroup(),
 				param => CanTrue(),
 				"Assign Group",
-				"/PELDATRACommon;component/Resources/chatroom_edit.png");
+				"/CHWCommon;component/Resources/chatroom_edit.png");
 
             GroupPortsCommand = new GUIAction(param => this.EditGroupPermission(),
                 param => CanEditGroup(),
                 "PortPermissions",
-                "/PELDATRACommon;component/Resources/chatroom_edit.png");
+                "/CHWCommon;component/Resources/chatroom_edit.png");
 
 			GroupActionCommand = new GUIAction(param => this.UpdateMultiUsers(),
 				param => CanUpdateMultiUsers(),
 				"SET",
-				"/PELDATRACommon;component/Resources/chatroom_edit.png");
+				"/CHWCommon;component/Resources/chatroom_edit.png");
 
 			ApplyMultiUserUpdateAction = new GUIAction(param => this.ApplyMultiUsersUpdate(),
 				param => CanTrue(),
 				"SET",
-				"/PELDATRACommon;component/Resources/chatroom_edit.png");
+				"/CHWCommon;component/Resources/chatroom_edit.png");
 
 			CancelMultiUserUpdateAction = new GUIAction(param => this.CancelMultiUsersUpdate(),
 				param => CanTrue(),
 				"SET",
-				"/PELDATRACommon;component/Resources/chatroom_edit.png");
+				"/CHWCommon;component/Resources/chatroom_edit.png");
 
 			ShowAllGroupsCommand = new GUIAction(param => this.ShowAllGroups(),
 				param => CanUpdateMultiUsers(),
 				"SET",
-				"/PELDATRACommon;component/Resources/chatroom_edit.png");
+				"/CHWCommon;component/Resources/chatroom_edit.png");
 			ReloadUDBCommand = new GUIAction(param => this.ReloadUDB(false),
 				param => CanTrue(),
 				"Reload DB",
@@ -492,126 +488,126 @@ namespace PELDATRA.Admin
 			FinishEditUserCommand = new GUIAction(param => this.FinishEditUser(),
 				param => CanFinishUserEdit(),
 				"Apply",
-				"/PELDATRACommon;component/Resources/save16.png"
+				"/CHWCommon;component/Resources/save16.png"
 				);
 
 			CancelEditUserCommand = new GUIAction(param => this.CancelEditUser(),
 				param => CanTrue(),
 				"Cancel",
-				"/PELDATRACommon;component/Resources/close_button_blue.png"
+				"/CHWCommon;component/Resources/close_button_blue.png"
 				);
 
 
 			FinishEditGroupCommand = new GUIAction(param => this.FinishEditGroup(),
 				param => CanTrue(),
 				"Apply",
-				"/PELDATRACommon;component/Resources/save16.png"
+				"/CHWCommon;component/Resources/save16.png"
 				);
 
 			CancelEditGroupCommand = new GUIAction(param => this.CancelEditGroup(),
 				param => CanTrue(),
 				"Cancel",
-				"/PELDATRACommon;component/Resources/close_button_blue.png"
+				"/CHWCommon;component/Resources/close_button_blue.png"
 				);
 
 			FinishAssignGroupCommand = new GUIAction(param => this.FinishAssignGroup(),
 				param => CanTrue(),
 				"Apply",
-				"/PELDATRACommon;component/Resources/save16.png"
+				"/CHWCommon;component/Resources/save16.png"
 				);
 
 			CancelAssignGroupCommand = new GUIAction(param => this.CancelAssignGroup(),
 				param => CanTrue(),
 				"Cancel",
-				"/PELDATRACommon;component/Resources/close_button_blue.png"
+				"/CHWCommon;component/Resources/close_button_blue.png"
 				);
 
 			ExportUserCertCommand = new GUIAction(param => this.ExportUserCert(),
 				param => CanTrue(),
 				"Export Cert.",
-				"/PELDATRACommon;component/Resources/close_button_blue.png"
+				"/CHWCommon;component/Resources/close_button_blue.png"
 				);
 
 			ShowCertificateCommand = new GUIAction(param => this.ShowUserCertificate(),
 				param => CanTrue(),
 				"Create Cert",
-				"/PELDATRACommon;component/Resources/close_button_blue.png"
+				"/CHWCommon;component/Resources/close_button_blue.png"
 				);
 
 
 			ShowAuthCertificateCommand = new GUIAction(param => this.ShowUserAuthCertificate(),
 				param => CanTrue(),
 				"Create Cert",
-				"/PELDATRACommon;component/Resources/close_button_blue.png"
+				"/CHWCommon;component/Resources/close_button_blue.png"
 				);
 
 
 			RevokeUserCertCommand = new GUIAction(param => this.RevokeUserCert(),
 				param => CanTrue(),
 				"Revoke Cert.",
-				"/PELDATRACommon;component/Resources/close_button_blue.png"
+				"/CHWCommon;component/Resources/close_button_blue.png"
 				);
 
 			CreateUserCertCommand = new GUIAction(param => this.ReCreateUserCert(),
 				param => CanTrue(),
 				"Re-Create Cert.",
-				"/PELDATRACommon;component/Resources/close_button_blue.png"
+				"/CHWCommon;component/Resources/close_button_blue.png"
 				);
 
 			ExportSiteProfileCommand = new GUIAction(param => this.ExportSiteProfile(),
 				param => CanTrue(),
 				"Export Profile",
-				"/PELDATRACommon;component/Resources/close_button_blue.png"
+				"/CHWCommon;component/Resources/close_button_blue.png"
 				);
 
 			EmailSiteProfileCommand = new GUIAction(param => this.EmailSiteProfile(),
 				param => CanTrue(),
 				"Email Profile",
-				"/PELDATRACommon;component/Resources/close_button_blue.png"
+				"/CHWCommon;component/Resources/close_button_blue.png"
 				);
 
 			UploadUserCertCommand = new GUIAction(param => this.UploadUserCert(),
 				param => CanTrue(),
 				"Upload Cert.",
-				"/PELDATRACommon;component/Resources/close_button_blue.png"
+				"/CHWCommon;component/Resources/close_button_blue.png"
 				);
 
 			SetStoreCertCommand = new GUIAction(param => this.SetUseStoreCert(),
 				param => CanTrue(),
 				"Upload Cert.",
-				"/PELDATRACommon;component/Resources/close_button_blue.png"
+				"/CHWCommon;component/Resources/close_button_blue.png"
 				);
             AssignPCLogonAssetCommand = new GUIAction(param => this.AssignPCLogonAsset(),
                 param => CanTrue(),
                 "Upload Cert.",
-                "/PELDATRACommon;component/Resources/close_button_blue.png"
+                "/CHWCommon;component/Resources/close_button_blue.png"
                 );
             ClearPCLogonAssetCommand = new GUIAction(param => this.ClearPCLogonAsset(),
                 param => CanTrue(),
                 "Upload Cert.",
-                "/PELDATRACommon;component/Resources/close_button_blue.png"
+                "/CHWCommon;component/Resources/close_button_blue.png"
                 );
 
             AssignPDALogonAssetCommand = new GUIAction(param => this.AssignPDALogonAsset(),
                 param => CanTrue(),
                 "Upload Cert.",
-                "/PELDATRACommon;component/Resources/close_button_blue.png"
+                "/CHWCommon;component/Resources/close_button_blue.png"
                 );
             ClearPDALogonAssetCommand = new GUIAction(param => this.ClearPDALogonAsset(),
                 param => CanTrue(),
                 "Upload Cert.",
-                "/PELDATRACommon;component/Resources/close_button_blue.png"
+                "/CHWCommon;component/Resources/close_button_blue.png"
                 );
 
             OpenUDBFileCommand = new GUIAction(param => this.OpenUDBFiles(),
                 param => CanTrue(),
                 "Open Files",
-                "/PELDATRACommon;component/Resources/close_button_blue.png"
+                "/CHWCommon;component/Resources/close_button_blue.png"
                 );
             UserQRSetupCommand = new GUIAction(param=>this.SetupUserQRImage(),
                 param=>CanTrue(),
                 "Open Files",
-                "/PELDATRACommon;component/Resources/close_button_blue.png"
+                "/CHWCommon;component/Resources/close_button_blue.png"
                 );
             VerifyAllCertsCommand = new GUIAction(param => this.VerifyAllCerts(),
                 param => CanTrue(),

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows.Media;
-using BradaVan.RIOS.PELDATRACommon.BSCI;
+using BradaVan.RIOS.CHWCommon.BSCI;
 using BradaVan.Global.TCPIP;
 using BradaVan.RIOS.PELDATRA.Config;
 using BradaVan.RIOS.PELDATRA.GlobalConfig;

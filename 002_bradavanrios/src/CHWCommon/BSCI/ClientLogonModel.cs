@@ -12,8 +12,6 @@ using BradaVan.Common.Visual.MVVM;
 
 using BradaVan.Global.Tools;
 
-using BradaVan.RIOS.CHWCommon.Config;
-using BradaVan.RIOS.CHWCommon.ViewModel;
 
 using bradavan.rios.config;
 

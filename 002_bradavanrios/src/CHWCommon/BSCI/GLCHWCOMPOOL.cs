@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics.Contracts;
-using BradaVan.RIOS.CHWCommon.BSDI;
 
 namespace BradaVan.RIOS.CHWCommon.BSCI {
 #pragma warning disable 1591

@@ -1,7 +1,6 @@
 using Ionic.Zlib;
 using BradaVan.Global.Crypto;
 using BradaVan.RIOS.CHWCommon.Assets;
-using BradaVan.RIOS.CHWCommon.Devices;
 namespace BradaVan.RIOS.CHWCommon.BSCI
 {
 	/// <summary>

@@ -6,7 +6,7 @@ using System.Security.Cryptography;
 using System.Runtime.InteropServices;
 using BradaVan.Global.Crypto;
 
-namespace BradaVan.RIOS.DordeBex.BSCI
+namespace BradaVan.RIOS.CHWCommon.BSCI
 {
     public class SiteCertProvider
     {

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 
-namespace BradaVan.RIOS.DordeBex.Controls
+namespace BradaVan.RIOS.CHWCommon.Controls
 {
     /// <summary>
     /// Interaction logic for ToggleButton.xaml

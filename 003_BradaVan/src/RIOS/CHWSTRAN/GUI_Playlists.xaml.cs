@@ -8,7 +8,6 @@ using BradaVan.RIOS.CHWCommon.STP;
 using System.ComponentModel;
 using System.Windows.Data;
 using BradaVan.RIOS.CHWCommon;
-using BradaVan.RIOS.CHWCommon.MessageServer;
 using System.Collections.Generic;
 using BradaVan.Common.Visual.MVVM;
 using BradaVan.Global.Prot;

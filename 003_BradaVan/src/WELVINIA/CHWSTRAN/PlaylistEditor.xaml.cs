@@ -1,4 +1,4 @@
-using BradaVan.WELVINIA.CHWCommon.STP.CompoundTypes;
+using BradaVan.RIOS.CHWCommon.STP.CompoundTypes;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;

@@ -4,11 +4,10 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
 using BradaVan.Common.Visual.MVVM;
-using BradaVan.RIOS.PELDATRACommon.DataModels;
-using BradaVan.RIOS.PELDATRACommon.Assets;
+using BradaVan.RIOS.CHWCommon.Assets;
 using System.IO;
 using bradavan.rios.fts;
-using BradaVan.RIOS.PELDATRACommon.BSCI;
+using BradaVan.RIOS.CHWCommon.BSCI;
 
 
 
@@ -119,23 +118,23 @@ namespace PELDATRA.FTS
             NewBundleCommand = new GUIAction(param =>
             {
                 CreateNewBundle();
-            }, param => { return true; }, " New Transfer ", "/PELDATRACommon;component/Resources/list16_add.png");
+            }, param => { return true; }, " New Transfer ", "/CHWCommon;component/Resources/list16_add.png");
 
             ViewBundleCommand = new GUIAction(param =>
             {
                 ViewSelected();
-            }, param => { return (SelectedItem != null); }, " View Transfer", "/PELDATRACommon;component/Resources/show.png");
+            }, param => { return (SelectedItem != null); }, " View Transfer", "/CHWCommon;component/Resources/show.png");
 
             OpenFolderCommand = new GUIAction(param =>
             {
                 OpenFolder();
-            }, param => { return (SelectedItem != null); }, " View Downloads", "/PELDATRACommon;component/Resources/folder.png");
+            }, param => { return (SelectedItem != null); }, " View Downloads", "/CHWCommon;component/Resources/folder.png");
 
 
             ReloadMailboxCommand = new GUIAction(param =>
             {
                 ReloadMailbox();
-            }, param => { return true; }, " Reload ", "/PELDATRACommon;component/Resources/refresh.png");
+            }, param => { return true; }, " Reload ", "/CHWCommon;component/Resources/refresh.png");
         }
 
 

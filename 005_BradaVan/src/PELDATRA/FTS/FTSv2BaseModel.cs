@@ -1,7 +1,7 @@
 using System;
 using BradaVan.Common.Visual.MVVM;
 using bradavan.rios.fts;
-using BradaVan.RIOS.PELDATRACommon.BSCI;
+using BradaVan.RIOS.CHWCommon.BSCI;
 using BradaVan.RIOS.PELDATRA.FTS;
 using System.Collections.Generic;
 using System.Windows;

@@ -2,10 +2,9 @@ using System;
 using System.IO;
 using BradaVan.Global.TCPIP;
 using bradavan.rios.fts;
-using BradaVan.RIOS.PELDATRACommon.BSCI;
-using BradaVan.RIOS.PELDATRACommon.BSCI.SiteCertProvider;
+using BradaVan.RIOS.CHWCommon.BSCI;
+using static BradaVan.RIOS.CHWCommon.BSCI.SiteCertProvider;
 using ProtoBuf;
-using BradaVan.RIOS.PELDATRACommon.DataModels;
 using bradavan.rios.config;
 using System.Windows;
 

@@ -1,11 +1,10 @@
 using System.Windows.Controls;
 using System.Windows;
-using BradaVan.RIOS.PELDATRACommon.WindowSystem;
+using BradaVan.RIOS.CHWCommon.WindowSystem;
 using System.Collections.Generic;
 using BradaVan.RIOS.PELDATRA.FTS;
-using BradaVan.RIOS.PELDATRACommon.DataModels;
-using BradaVan.RIOS.PELDATRACommon.Assets;
-using BradaVan.RIOS.PELDATRACommon.BSCI;
+using BradaVan.RIOS.CHWCommon.Assets;
+using BradaVan.RIOS.CHWCommon.BSCI;
 
 namespace PELDATRA.FTS
 {

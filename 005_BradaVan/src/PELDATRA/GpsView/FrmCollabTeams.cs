@@ -1,7 +1,7 @@
 using BradaVan.RIOS.PELDATRA.FTS;
-using BradaVan.RIOS.PELDATRACommon.Assets;
-using BradaVan.RIOS.PELDATRACommon.Nets;
-using BradaVan.RIOS.PELDATRACommon.RSCP;
+using BradaVan.RIOS.CHWCommon.Assets;
+using BradaVan.RIOS.CHWCommon.Nets;
+using BradaVan.RIOS.CHWCommon.RSCP;
 using bradavan.rios.gps;
 using bradavan.rios.sw;
 using System;
@@ -26,7 +26,7 @@ namespace PELDATRA.GpsView
         /// </summary>
         public void ShowNets()
         {
-            var got_nets = BradaVan.RIOS.PELDATRACommon.Nets.AllNets
+            var got_nets = BradaVan.RIOS.CHWCommon.Nets.AllNets
                                 .GetNetsByType(NetType.COLLAB_TEAM);
             foreach (var tt in got_nets)
                 m_netList.Add(tt);

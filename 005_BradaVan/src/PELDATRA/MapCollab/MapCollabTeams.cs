@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using System.Linq;
 using BradaVan.Common.Visual.MVVM;
-using BradaVan.RIOS.PELDATRACommon.Nets;
+using BradaVan.RIOS.CHWCommon.Nets;
 using bradavan.rios.gps;
 
 namespace PELDATRA.MapCollab

@@ -1,11 +1,9 @@
 using BradaVan.RIOS.PELDATRA.GpsView;
-using BradaVan.RIOS.PELDATRACommon.Assets;
+using BradaVan.RIOS.CHWCommon.Assets;
 using BradaVan.Common.Visual;
 using BradaVan.Common.Visual.MVVM;
 using BradaVan.Common.Visual.MVVM.IO;
-using BradaVan.RIOS.PELDATRACommon.CPP;
-using BradaVan.RIOS.PELDATRACommon.RSCP;
-using BradaVan.RIOS.PELDATRACommon.MsgService;
+using BradaVan.RIOS.CHWCommon.RSCP;
 using System;
 using System.Collections.ObjectModel;
 using bradavan.rios.gps;
@@ -32,11 +30,11 @@ namespace PELDATRA.MapCollab
 		internal MapCollabTeamsEditorVM(IAssetRepository allAssets)
 		{
 			m_allAssets = allAssets;
-			AddTeamCommand   = new GUIAction(      x => AddTeam(), "Add Team"   , "/PELDATRACommon;component/Resources/group_add.png");
+			AddTeamCommand   = new GUIAction(      x => AddTeam(), "Add Team"   , "/CHWCommon;component/Resources/group_add.png");
 			// Delete needs at least one selected team; Modify and Show Map need exactly one.
-			DeleteTeamCommand = new GUIAction(            x => DeleteTeam(), x => SelectedItems.Count > 0, "Delete Team", "/PELDATRACommon;component/Resources/erase.png");
-			ModifyTeamCommand = new GUIAction(            x => ModifyTeam(), x => SelectedItems.Count == 1, "Modify Team", "/PELDATRACommon;component/Resources/properties16.png");
-            ShowMapCommand    = new GUIAction(            x => ShowMap()   , x => SelectedItems.Count == 1, "Show Map"  , "/PELDATRACommon;component/Resources/map.png");
+			DeleteTeamCommand = new GUIAction(            x => DeleteTeam(), x => SelectedItems.Count > 0, "Delete Team", "/CHWCommon;component/Resources/erase.png");
+			ModifyTeamCommand = new GUIAction(            x => ModifyTeam(), x => SelectedItems.Count == 1, "Modify Team", "/CHWCommon;component/Resources/properties16.png");
+            ShowMapCommand    = new GUIAction(            x => ShowMap()   , x => SelectedItems.Count == 1, "Show Map"  , "/CHWCommon;component/Resources/map.png");
 			SelectedItems = new ObservableCollection<CollabTeam>();
 		}
 		private readonly IAssetRepository m_allAssets;

@@ -1,5 +1,5 @@
 using PELDATRA.SharedAsset;
-using BradaVan.RIOS.PELDATRACommon.WindowSystem;
+using BradaVan.RIOS.CHWCommon.WindowSystem;
 using System.Windows.Forms;
 
 namespace PELDATRA.MapCollab

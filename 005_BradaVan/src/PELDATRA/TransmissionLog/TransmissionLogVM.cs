@@ -3,11 +3,8 @@ using System.Collections.ObjectModel;
 using System.Runtime.InteropServices;
 using BradaVan.Common.Visual.MVVM;
 using BradaVan.Global.Tools;
-using BradaVan.RIOS.PELDATRACommon.Assets;
-using BradaVan.RIOS.PELDATRACommon.BatchEvents;
-using BradaVan.RIOS.PELDATRACommon.LegacyFormats;
-using BradaVan.RIOS.PELDATRACommon.MsgService;
-using BradaVan.RIOS.PELDATRACommon.RSCP;
+using BradaVan.RIOS.CHWCommon.Assets;
+using BradaVan.RIOS.CHWCommon.RSCP;
 
 namespace PELDATRA.TransmissionLog
 {

@@ -10,8 +10,6 @@ using BradaVan.RIOS.CHWChat.Model;
 using BradaVan.RIOS.CHWCommon;
 using BradaVan.RIOS.CHWCommon.Assets;
 using BradaVan.RIOS.CHWCommon.ControlHeads;
-using BradaVan.RIOS.CHWCommon.MVVM;
-using BradaVan.RIOS.CHWCommon.RIOSModel;
 using BradaVan.VortexViewer.UI;
 using bradavan.rios.chat;
 using bradavan.rios.codan;

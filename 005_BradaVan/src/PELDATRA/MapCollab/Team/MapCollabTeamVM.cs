@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
 using BradaVan.Common.Visual.MVVM;
-using BradaVan.RIOS.PELDATRACommon.Assets;
-using BradaVan.RIOS.PELDATRACommon.Dialogs;
+using BradaVan.RIOS.CHWCommon.Assets;
+using BradaVan.RIOS.CHWCommon.Dialogs;
 using bradavan.rios.gps;
 
 namespace PELDATRA.MapCollab.Team

@@ -1,9 +1,5 @@
-using BradaVan.WELVINIA.CHWCommon.Comms;
-using BradaVan.WELVINIA.Common;
-using BradaVan.WELVINIA.CHWCommon.Comms.LocalObject;
-using BradaVan.WELVINIA.CHWCommon.IM;
 
-namespace BradaVan.WELVINIA.CHWCommon.BSCI
+namespace BradaVan.RIOS.CHWCommon.BSCI
 {
     /// <summary>
     /// Each member is a distinct single bit, so options combine with bitwise OR and are tested with

@@ -1,12 +1,8 @@
 using System.Data.SqlTypes;
 using System.Windows;
 using BradaVan.RIOS.CHWCommon.Assets;
-using BradaVan.RIOS.CHWCommon.DataProviders;
 using BradaVan.RIOS.CHWCommon.Dialogs;
-using BradaVan.RIOS.CHWCommon.Tracks;
-using BradaVan.RIOS.CHWCommon.Utils;
 using BradaVan.RIOS.CHWCommon.WindowSystem;
-using BradaVan.RIOS.CHWCommon.XmlSchema_SynergyGNS;
 
 namespace BradaVan.RIOS.CHW.FTS
 {

@@ -5,7 +5,6 @@ using BradaVan.Global.Tools;
 using BradaVan.RIOS.CHWCommon;
 using BradaVan.RIOS.CHWCommon.Assets;
 using BradaVan.RIOS.CHWCommon.Sites;
-using BradaVan.RIOS.CHWCommon.StorageService;
 
 using gmap = BradaVan.ZenleMex;
 

@@ -28,7 +28,6 @@ using BradaVan.ZenleMex.GoogleMaps;
 using Control = System.Windows.Forms.Control;
 using HorizontalAlignment = System.Windows.HorizontalAlignment;
 using MessageBox = System.Windows.MessageBox;
-using BradaVan.RIOS.CHWCommon.Events;
 using BradaVan.Global;
 
 namespace BradaVan.RIOS.CHW.GpsView

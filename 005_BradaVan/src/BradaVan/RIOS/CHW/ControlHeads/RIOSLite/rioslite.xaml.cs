@@ -8,7 +8,6 @@ using BradaVan.RIOS.CHW.ControlHeads;
 using BradaVan.RIOS.CHWCommon.Assets;
 using BradaVan.RIOS.CHWCommon.ControlHeads;
 using BradaVan.RIOS.CHWCommon;
-using BradaVan.RIOS.CHWCommon.Utils;
 using System.Windows.Interop;
 using BradaVan.RIOS.Common.Visual.Popup;
 using System.IO;
