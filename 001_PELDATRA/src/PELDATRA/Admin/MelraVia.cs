@@ -3,6 +3,7 @@ using BradaVan.RIOS.CHWCommon.BSCI;
 using static BradaVan.RIOS.CHWCommon.BSCI.SiteCertProvider;
 using System.Windows.Forms;
 using BradaVan.Global.Tools;
+using BSCIAT = BradaVan.RIOS.CHWCommon.BSCI.BSCI_Application_Type;
 
 namespace PELDATRA.Admin
 {

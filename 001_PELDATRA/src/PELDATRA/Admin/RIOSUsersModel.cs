@@ -29,6 +29,7 @@ using BradaVan.RIOS.PELDATRA.UserAdmin;
 using System.DirectoryServices;
 using System.Windows.Controls;
 using BradaVan.Common.PELDATRA.Visual;
+using BSCIAT = BradaVan.RIOS.CHWCommon.BSCI.BSCI_Application_Type;
 
 
 namespace PELDATRA.Admin

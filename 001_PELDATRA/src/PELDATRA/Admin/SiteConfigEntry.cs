@@ -15,6 +15,7 @@ using BradaVan.RIOS.PELDATRA.UserAdmin;
 using System.Collections.ObjectModel;
 using System.Net.NetworkInformation;
 using System.Windows;
+using BSCIAT = BradaVan.RIOS.CHWCommon.BSCI.BSCI_Application_Type;
 
 namespace PELDATRA.Admin
 {

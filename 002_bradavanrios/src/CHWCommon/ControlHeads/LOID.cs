@@ -9,15 +9,16 @@ namespace BradaVan.RIOS.CHWCommon.ControlHeads
         /// Values are not contiguous, and they differ from the SWID values under the same names.
         /// </summary>
         LadyBug = 23,
-        URC200 = 25,
+        T801 = 25,
         RF5800H = 26,
-        RIOSLite = 32,
+        LO0032_RIOSLite = 32,
         SKYTERRA = 34,
         SmartBug = 35,
         CodanHF = 36,
-        SIPPhone = 37,
+        LO0037_SIPPhone = 37,
+        LO_ASTERISK_SIP = 37,
         RDIS = 38,
-        CodanIP = 39,
+        LO_CODANLIB = 39,
         LOComputer = 40
     }
 }

@@ -10,14 +10,14 @@ namespace BradaVan.RIOS.CHWCommon.ControlHeads
         /// These IDs differ from LOID for the same device names, so the two enums must not be
         /// mixed.
         /// </summary>
-        LadyBug = 29,
-        URC200 = 31,
-        RF5800H = 32,
-        RIOSLITE = 36,
-        SKYTERRA = 40,
+        ERDCPhaseII = 29,
+        SKYTRACIIUI = 31,
+        URC2000 = 32,
+        RIOSLite = 36,
+        SkyTerra100 = 40,
         SmartBug = 41,
-        CodanIP = 42,
+        SYTAC_CodanCODEC = 42,
         SIPPhone = 43,
-        RIOSClient = 44,
+        ClientOP = 44,
     };
 }
