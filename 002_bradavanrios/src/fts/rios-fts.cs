@@ -17,18 +17,18 @@ public enum FTS_Command {
 	[ProtoEnum(Name = @"FTC_TRANSFER_RESPONSE", Value = 2)] FTC_TRANSFER_RESPONSE = 2, 
 	[ProtoEnum(Name = @"FTC_DATA_BLOCK", Value = 3)] FTC_DATA_BLOCK = 3, 
 	[ProtoEnum(Name = @"FTC_ACK_DATA_BLOCK", Value = 4)] FTC_ACK_DATA_BLOCK = 4, 
-	[ProtoEnum(Name = @"FTC_ABORT_TRANSFER", Value = 5)] FTC_ABORT_TRANSFER = 5, 
-	[ProtoEnum(Name = @"FTC_MAILBOX_REQUEST", Value = 6)] FTC_MAILBOX_REQUEST = 6, 
-	[ProtoEnum(Name = @"FTC_MAILBOX_DATA", Value = 7)] FTC_MAILBOX_DATA = 7, 
+	[ProtoEnum(Name = @"FTS_Abort_File_Transfers", Value = 5)] FTS_Abort_File_Transfers = 5, 
+	[ProtoEnum(Name = @"GET_MY_PACKAGES", Value = 6)] GET_MY_PACKAGES = 6, 
+	[ProtoEnum(Name = @"FTS_GetMailbox", Value = 7)] FTS_GetMailbox = 7, 
 	[ProtoEnum(Name = @"FTC_TRANS_STATUS", Value = 8)] FTC_TRANS_STATUS = 8, 
 	[ProtoEnum(Name = @"FTC_STATUS_DATA", Value = 9)] FTC_STATUS_DATA = 9, 
-	[ProtoEnum(Name = @"FTC_MAILBOX_AUTO", Value = 10)] FTC_MAILBOX_AUTO = 10, 
+	[ProtoEnum(Name = @"FTS_GetTransferList", Value = 10)] FTS_GetTransferList = 10, 
 	[ProtoEnum(Name = @"FTC_TRANSFER_ACK", Value = 11)] FTC_TRANSFER_ACK = 11, 
 	[ProtoEnum(Name = @"FTC_FILE_STATUS", Value = 12)] FTC_FILE_STATUS = 12, 
 	[ProtoEnum(Name = @"FTC_REQUEST_STATUS", Value = 13)] FTC_REQUEST_STATUS = 13, 
 	[ProtoEnum(Name = @"FTC_DELETE_REQUEST", Value = 14)] FTC_DELETE_REQUEST = 14, 
 	[ProtoEnum(Name = @"FTC_REQ_DATA_BLOCK", Value = 15)] FTC_REQ_DATA_BLOCK = 15, 
-	[ProtoEnum(Name = @"FTC_NOTIFICATION", Value = 16)] FTC_NOTIFICATION = 16
+	[ProtoEnum(Name = @"FTS_Notification", Value = 16)] FTS_Notification = 16
 }
 [ProtoContract(Name = @"FilePathType")]
 public enum FilePathType {
@@ -70,10 +70,13 @@ public enum PB_FILE_STATUS {
 [ProtoContract(Name = @"PB_REQUEST_STATUS")]
 public enum PB_REQUEST_STATUS {
 	[ProtoEnum(Name = @"PBNEW", Value = 0)] PBNEW = 0, 
-	[ProtoEnum(Name = @"PBPENDING", Value = 1)] PBPENDING = 1, 
-	[ProtoEnum(Name = @"PBAVAILABLE", Value = 2)] PBAVAILABLE = 2, 
-	[ProtoEnum(Name = @"PBARCHIVED", Value = 3)] PBARCHIVED = 3, 
-	[ProtoEnum(Name = @"PBDELETED", Value = 4)] PBDELETED = 4
+	[ProtoEnum(Name = @"PENDING", Value = 1)] PENDING = 1, 
+	[ProtoEnum(Name = @"READY", Value = 2)] READY = 2, 
+	[ProtoEnum(Name = @"ARCHIVED", Value = 3)] ARCHIVED = 3, 
+	[ProtoEnum(Name = @"DELETED", Value = 4)] DELETED = 4, 
+	[ProtoEnum(Name = @"PB_UNCONFIRMED", Value = 5)] PB_UNCONFIRMED = 5, 
+	[ProtoEnum(Name = @"NEW", Value = 0)] NEW = 0, 
+	[ProtoEnum(Name = @"PB_READY", Value = 2)] PB_READY = 2
 }
 /// <summary>
 /// The zero value is INVALID, as with file status, so an unset transfer status never looks like

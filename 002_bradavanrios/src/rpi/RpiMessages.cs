@@ -31,7 +31,13 @@ namespace bradavan.rios.rpi
         RPICMD_GET_RPIC_CONFIG = 8,
 
         [global::ProtoBuf.ProtoEnum(Name = @"RPICMD_SET_RPIC_CONFIG", Value = 9)]
-        RPICMD_SET_RPIC_CONFIG = 9
+        RPICMD_SET_RPIC_CONFIG = 9,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"RPICMD_GET_CONNECTION_LIST", Value = 10)]
+        RPICMD_GET_CONNECTION_LIST = 10,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"CommsAppAssetList", Value = 11)]
+        CommsAppAssetList = 11
     }
 
     [global::ProtoBuf.ProtoContract(Name = @"RPI_Direction")]
