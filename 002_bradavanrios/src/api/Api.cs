@@ -67,7 +67,10 @@ namespace bradavan.rios.api {
       /// PKCS#12 encoded file format
       /// </remarks>
       [global::ProtoBuf.ProtoEnum(Name = @"RIOSCERT_PKCS12", Value = 2)]
-      RIOSCERT_PKCS12 = 2
+      RIOSCERT_PKCS12 = 2,
+
+      [global::ProtoBuf.ProtoEnum(Name = @"BASE64", Value = 0)]
+      BASE64 = 0
     }
   
   #endregion

@@ -7,10 +7,11 @@ using ProtoBuf.Meta;
 
 namespace BradaVan.RIOS.CHWCommon.Assets {
     public enum ProfileMapOverlayClass {
-        None,
+        Unknown,
         Pda,
         Radio,
-        Camera,
+        Surveillance,
+        map_collab,
     } // ProfileMapOverlayClass
 
     /// <summary>

@@ -687,5 +687,6 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         CI_CODAN_MODEM_IP = 0x1a401,
         CI_CODAN_MODEM_ID,
         CI_CODAN_MODEM_PORT = 0x2a401,
+        CFGITEM_Global_LEDIntensityTime = 0x2a500,
     }
 }

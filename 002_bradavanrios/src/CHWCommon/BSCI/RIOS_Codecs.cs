@@ -9,6 +9,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         WMC_ULAW = 0,
         WMC_GSM610 = 1,
         GSM_AMR = 12,
+        RIOS_COMP_MULAW = WMC_ULAW,
     };
 
 }

@@ -40,8 +40,8 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         }
         public enum ColorSchemeMode
         {
-            Color_GlobalConfig,
-            Color_ClientSites
+            GLOBAL_MODE,
+            COLOR_SCHEME_LIGHT
         };
         public enum SiteSortMode
         {

@@ -9,6 +9,8 @@ namespace BradaVan.RIOS.CHWCommon.Dialogs
         /// None is zero, so test for an option with HasFlag or AND rather than comparing to None.
         /// </summary>
         None = 0,
-        DontShowDisabledAssets = 0x00000001
+        DontShowDisabledAssets = 0x00000001,
+        NeedNotUseOperational = 0x00000002,
+        RemoveDefault = 0x00000004
     }
 }

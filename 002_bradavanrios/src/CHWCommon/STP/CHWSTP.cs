@@ -12,7 +12,7 @@ namespace BradaVan.RIOS.CHWCommon.STP
 		/// <summary>not executing</summary>
 		NotExecuting = 0,
 		/// <summary>executing</summary>
-		Executing = 1
+		ON = 1
 	}
 
 	/// <summary>
@@ -47,7 +47,9 @@ namespace BradaVan.RIOS.CHWCommon.STP
 		/// <summary>state is disabled</summary>
 		Disabled,
 		/// <summary>state is enabled</summary>
-		Enabled
+		Enabled,
+		OFF = Disabled,
+		ON = Enabled
 	}
 	
 	/// <summary>Indicates the type of recurrence</summary>
@@ -67,7 +69,12 @@ namespace BradaVan.RIOS.CHWCommon.STP
 		/// 255 lies outside the sequential 0-4 range, so new recurrence types can be appended after
 		/// Monthly without colliding with it.
 		/// </summary>
-		Unavailable=255
+		Unavailable=255,
+		MINUTELY = 5,
+		AT = PlayOnce,
+		DAILY = Daily,
+		WEEKLY = Weekly,
+		MONTHLY = Monthly
 	}
 
 	/// <summary>Result of a STP operation</summary>
@@ -76,7 +83,8 @@ namespace BradaVan.RIOS.CHWCommon.STP
 		/// <summary>operation succeeded</summary>
 		Success = 0,
 		/// <summary>operation failed</summary>
-		OperationFailed = 1
+		OperationFailed = 1,
+		STP_OK = Success
 	}
 
 	/// <summary>Includes the values for the various request and response PDUs exchanged with the service manager.
@@ -90,40 +98,48 @@ namespace BradaVan.RIOS.CHWCommon.STP
 		Invalid=255,
 		/// <summary>
 		/// Requests use 0-10 with the top bit clear. Each response is its request plus 128, for
-		/// example GetAllDataReq 0 gives 128 and GetAlertFilenamesReq 10 gives 138. A new pair must
+		/// example GetAllSTs 0 gives 128 and TIPAGE 10 gives 138. A new pair must
 		/// keep this offset.
 		/// </summary>
-		GetAllDataReq=0,
-		GetAllDataResp=128,
-		ActivateSTReq=1,
+		GetAllSTs=0,
+		STs=128,
+		ActivateST=1,
 		ActivateSTResp=129,
-		DeactivateSTReq=2,
+		DeactivateST=2,
 		DeactivateSTResp=130,
-		DetachReq=3,
+		DeregisterClient=3,
 		DetachResp=131,
-		AddSTReq=4,
+		AddST=4,
 		AddSTResp=132,
-		UpdateSTReq=5,
+		ModifyST=5,
 		UpdateSTResp=133,
-		DeleteSTReq=6,
+		DeleteST=6,
 		DeleteSTResp=134,
-		AddTIReq=7,
+		CREATE_PLAYLIST_REQ=7,
 		AddTIResp=135,
-		UpdateTIReq=8,
+		MODIFY_PLAYLIST_REQ=8,
 		UpdateTIResp=136,
-		DeleteTIReq=9,
+		DELETE_TI_REQ=9,
 		DeleteTIResp=137,
-		GetAlertFilenamesReq=10,
-		GetAlertFilenamesResp=138,
+		TIPAGE=10,
+		GetAlerts=138,
 		/// <summary>
 		/// Notifications occupy 64-68, between requests and responses, and have no request
 		/// counterpart.
 		/// </summary>
-		STChangeNotification=64,
-		STDeleteNotification=65,
-		TIChangeNotification=66,
-		TIDeleteNotification=67,
-		ExecutionStateChangeNotification=68,
+		ST=64,
+		STDeleted=65,
+		TI=66,
+		DeleteTI=67,
+		ExecutionState=68,
+		ChangeAudioPipe=139,
+		ChangeRingdownExtensionNumberResponse=140,
+		ChangeSourceEntityResponse=141,
+		CreateSourceEntityResponse=142,
+		DeactivateP56ErrorHandlerResponse=143,
+		DeleteSourceEntityResponse=144,
+		NewP56Request=145,
+		NewPackageRequest=146,
 	}
 
    /// <summary>
@@ -188,7 +204,7 @@ namespace BradaVan.RIOS.CHWCommon.STP
 		STPPDUCode,
 		MessageID,
 		IDs,
-		STPPDU,
+		STP_Request,
 		/// <summary>
 		/// Name is 32. STState then takes 33.
 		/// </summary>
@@ -217,6 +233,8 @@ namespace BradaVan.RIOS.CHWCommon.STP
 		/// <summary>
 		/// CheckSum is 40, the highest information element in use.
 		/// </summary>
-		CheckSum
+		CheckSum,
+		STMS = STP_Request,
+		IE_TI_SET_ALERTLIST = STP_Request
    } 
 }

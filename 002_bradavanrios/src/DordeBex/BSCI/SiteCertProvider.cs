@@ -14,7 +14,10 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         {
             UseFileSystem = 0,
             UseCryptoStore,
-            RequireSmartCard
+            RequireSmartCard,
+            StorageDisabled,
+            CSM_AppSubDir = UseFileSystem,
+            RIOSLiteSites = UseCryptoStore
         }
 
         private System.Runtime.InteropServices.HandleRef winOSPromptParent = new HandleRef();
