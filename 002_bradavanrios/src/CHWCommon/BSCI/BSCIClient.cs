@@ -10,14 +10,13 @@ using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography.X509Certificates;
-using BradaVan.HydraWave.Types;
-using BradaVan.Security.Certificate;
 using BradaVan.Global.Tools;
 using System.Net.Security;
 using BradaVan.Global.TCPIP;
 using BradaVan.RIOS.CHWCommon.RSCP;
 using BradaVan.RIOS.CHWCommon.BSCI;
 using System.Reflection;
+using TNetMember = BradaVan.RIOS.CHWCommon.RSCP.TLegacyNetMember;
 
 namespace BradaVan.RIOS.CHWCommon.BSCI
 {

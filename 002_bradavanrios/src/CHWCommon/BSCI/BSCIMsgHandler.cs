@@ -1,4 +1,3 @@
-using Dolby.Ap;
 using System;
 using System.Collections.Generic;
 using System.Linq;

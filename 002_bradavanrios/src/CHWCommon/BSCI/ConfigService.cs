@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using BradaVan.RIOS.CHWCommon;
+using TNetMember = BradaVan.RIOS.CHWCommon.RSCP.TLegacyNetMember;
 
 namespace BradaVan.RIOS.CHWCommon.BSCI
 {

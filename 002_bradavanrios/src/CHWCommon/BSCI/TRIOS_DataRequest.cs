@@ -1,6 +1,3 @@
-using Ionic.Zlib;
-using BradaVan.Global.Crypto;
-using BradaVan.RIOS.CHWCommon.Assets;
 namespace BradaVan.RIOS.CHWCommon.BSCI
 {
 	/// <summary>

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
+using TNetMember = BradaVan.RIOS.CHWCommon.RSCP.TLegacyNetMember;
 
 namespace BradaVan.RIOS.CHWCommon.BSCIC
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using BradaVan.RIOS.CHWLib;
 
 namespace BradaVan.RIOS.CHWCommon.RSCP
 {
