@@ -13,7 +13,6 @@ using BradaVan.Global.TCPIP;
 
 using BradaVan.RIOS.CHWCommon;
 
-using PKIConstants = BradaVan.RIOS.CHWCommon.PKIAuthentication.Constants;
 
 namespace BradaVan.RIOS.CHWCommon.BSCI
 {

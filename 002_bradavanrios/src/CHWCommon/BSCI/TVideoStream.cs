@@ -1,4 +1,3 @@
-using BradaVan.RIOS.CHWCommon.Assets;
 using System;
 
 namespace BradaVan.RIOS.CHWCommon.BSCI
