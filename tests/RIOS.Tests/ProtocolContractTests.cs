@@ -26,7 +26,7 @@ namespace RIOS.Tests
             var req = new FTS_TransRequest { RequestID = Guid.NewGuid().ToByteArray(), Name = "File Pkg", SenderID = 0x10002,
                 RequestDateTime = (ulong)new DateTime(2020, 1, 2, 0, 0, 0, DateTimeKind.Utc).ToFileTimeUtc(), RequestState = PB_REQUEST_STATUS.PB_UNCONFIRMED };
             req.Files.Add(new FTS_File { FileName = "a.txt", FileSize = 3 });
-            req.Transfers.Add(new FTS_Transfer { RecipientID = 7, RecipientName = "bob", BytesTotal = 3, TranState = PB_TRANS_STATUS.PBTRANS_READY, AckState = PB_ACK_STATUS.PB_ACK, FileStatus = PB_FILE_STATUS.PBFILE_READY });
+            req.Transfers.Add(new FTS_Transfer { RecipientID = 7, RecipientName = "bob", BytesTotal = 3, TranState = PB_TRANS_STATUS.READY, AckState = PB_ACK_STATUS.PB_ACK, FileStatus = PB_FILE_STATUS.AVAILABLE });
             req.Destinations.Add(new RIOSContact { asset_id = 7, site_id = 1 });
             var msg = new FTS_Message { OpCode = FTS_Command.FTS_GetTransferList, Notification = new Notification_Message { fts_req = req }, FileBlock = new FTS_FileBlock { Data = new byte[] { 1, 2 } } };
             msg.Bundles.Add(req);
@@ -40,7 +40,7 @@ namespace RIOS.Tests
             Assert.Equal(req.RequestDateTime, b.RequestDateTime);
             Assert.Equal("a.txt", b.Files[0].FileName);
             Assert.Equal("bob", b.Transfers[0].RecipientName);
-            Assert.Equal(PB_TRANS_STATUS.PBTRANS_READY, b.Transfers[0].TranState);
+            Assert.Equal(PB_TRANS_STATUS.READY, b.Transfers[0].TranState);
             Assert.Equal(7u, b.Destinations[0].asset_id);
             Assert.Equal("File Pkg", back.Notification.fts_req.Name);
             Assert.Equal(new byte[] { 1, 2 }, back.FileBlock.Data);

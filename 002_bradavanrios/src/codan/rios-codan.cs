@@ -61,7 +61,24 @@ public enum SecureEncryptor_Type {
 	/// Zero is the unset value and means no bit is set.
 	/// </summary>
 	[ProtoEnum(Name = @"none", Value = 0)] none = 0, 
-	[ProtoEnum(Name = @"pke", Value = 8192)] pke = 8192
+	[ProtoEnum(Name = @"pke", Value = 8192)] pke = 8192, 
+	[ProtoEnum(Name = @"NONE", Value = 0)] NONE = 0, 
+	[ProtoEnum(Name = @"CIVS", Value = 1)] CIVS = 1, 
+	[ProtoEnum(Name = @"CESCOMBO", Value = 2)] CESCOMBO = 2, 
+	[ProtoEnum(Name = @"CLEAR", Value = 4)] CLEAR = 4, 
+	[ProtoEnum(Name = @"CBC500", Value = 8)] CBC500 = 8, 
+	[ProtoEnum(Name = @"DV1", Value = 8)] DV1 = 8, 
+	[ProtoEnum(Name = @"TEK3DES", Value = 16)] TEK3DES = 16, 
+	[ProtoEnum(Name = @"ERROR", Value = 16)] ERROR = 16, 
+	[ProtoEnum(Name = @"TEK3DES_V2", Value = 32)] TEK3DES_V2 = 32, 
+	[ProtoEnum(Name = @"DV2", Value = 32)] DV2 = 32, 
+	[ProtoEnum(Name = @"CLEAR_SPEECH", Value = 64)] CLEAR_SPEECH = 64, 
+	[ProtoEnum(Name = @"CLEAR_71A", Value = 128)] CLEAR_71A = 128, 
+	[ProtoEnum(Name = @"CBC40", Value = 256)] CBC40 = 256, 
+	[ProtoEnum(Name = @"CBC56", Value = 512)] CBC56 = 512, 
+	[ProtoEnum(Name = @"CBC93", Value = 1024)] CBC93 = 1024, 
+	[ProtoEnum(Name = @"CBC100", Value = 2048)] CBC100 = 2048, 
+	[ProtoEnum(Name = @"AES256PVT", Value = 4096)] AES256PVT = 4096
 }
 [ProtoContract(Name = @"SecureMod")]
 public enum SecureMod {

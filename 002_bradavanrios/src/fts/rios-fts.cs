@@ -33,7 +33,8 @@ public enum FTS_Command {
 [ProtoContract(Name = @"FilePathType")]
 public enum FilePathType {
 	[ProtoEnum(Name = @"FPT_FILENAME", Value = 0)] FPT_FILENAME = 0, 
-	[ProtoEnum(Name = @"FPT_URL", Value = 1)] FPT_URL = 1
+	[ProtoEnum(Name = @"FPT_URL", Value = 1)] FPT_URL = 1, 
+	[ProtoEnum(Name = @"ABSOLUTE", Value = 0)] ABSOLUTE = 0
 }
 /// <summary>
 /// The numbering starts at 1, so an unset value of 0 names no notification.
@@ -59,10 +60,11 @@ public enum PB_ACK_STATUS {
 [ProtoContract(Name = @"PB_FILE_STATUS")]
 public enum PB_FILE_STATUS {
 	[ProtoEnum(Name = @"PBFILE_INVALID", Value = 0)] PBFILE_INVALID = 0, 
-	[ProtoEnum(Name = @"PBFILE_PENDING", Value = 1)] PBFILE_PENDING = 1, 
-	[ProtoEnum(Name = @"PBFILE_READY", Value = 2)] PBFILE_READY = 2, 
+	[ProtoEnum(Name = @"PENDING", Value = 1)] PENDING = 1, 
+	[ProtoEnum(Name = @"AVAILABLE", Value = 2)] AVAILABLE = 2, 
 	[ProtoEnum(Name = @"PBFILE_ERROR", Value = 3)] PBFILE_ERROR = 3, 
-	[ProtoEnum(Name = @"PBFILE_PROCESSED", Value = 4)] PBFILE_PROCESSED = 4
+	[ProtoEnum(Name = @"PBFILE_PROCESSED", Value = 4)] PBFILE_PROCESSED = 4, 
+	[ProtoEnum(Name = @"CREATED", Value = 5)] CREATED = 5
 }
 /// <summary>
 /// PBNEW is 0, so an unset request status is indistinguishable from a genuinely new request.
@@ -85,10 +87,10 @@ public enum PB_REQUEST_STATUS {
 [ProtoContract(Name = @"PB_TRANS_STATUS")]
 public enum PB_TRANS_STATUS {
 	[ProtoEnum(Name = @"PBTRANS_INVALID", Value = 0)] PBTRANS_INVALID = 0, 
-	[ProtoEnum(Name = @"PBTRANS_PENDING", Value = 1)] PBTRANS_PENDING = 1, 
-	[ProtoEnum(Name = @"PBTRANS_READY", Value = 2)] PBTRANS_READY = 2, 
-	[ProtoEnum(Name = @"PBTRANS_ACCEPTED", Value = 3)] PBTRANS_ACCEPTED = 3, 
-	[ProtoEnum(Name = @"PBTRANS_REJECTED", Value = 4)] PBTRANS_REJECTED = 4, 
+	[ProtoEnum(Name = @"PENDING", Value = 1)] PENDING = 1, 
+	[ProtoEnum(Name = @"READY", Value = 2)] READY = 2, 
+	[ProtoEnum(Name = @"ACCEPTED", Value = 3)] ACCEPTED = 3, 
+	[ProtoEnum(Name = @"REJECTED", Value = 4)] REJECTED = 4, 
 	[ProtoEnum(Name = @"PBTRANS_ERROR", Value = 5)] PBTRANS_ERROR = 5, 
 	[ProtoEnum(Name = @"PBTRANS_DELIVERED", Value = 6)] PBTRANS_DELIVERED = 6
 }

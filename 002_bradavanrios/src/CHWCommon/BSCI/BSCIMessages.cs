@@ -70,4 +70,19 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         public uint RequestID;
         public DREQ_TYPE RequestType;
     }
+
+    /// <summary>
+    /// Chat picture header (20 bytes); NumMembers member ids (4 bytes each) and then the image
+    /// follow it.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct TBSCI_ChatPicture
+    {
+        public uint MsgSize;
+        public uint Code;
+        public uint SenderID;
+        public uint NumMembers;
+        public ushort Type;     /* ENumCHWChatPictureMethod */
+        public ushort Reserved;
+    }
 }

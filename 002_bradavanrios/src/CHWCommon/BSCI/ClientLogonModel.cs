@@ -20,7 +20,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
     /// <summary>
     /// View model for the sign-in dialog. The PromptMode passed in decides what OK and Cancel do.
     /// In Prompt_LogonToSite they close the logon window and raise OnLogonToSite or OnCancelLogon.
-    /// In Prompt_ImportRSP they close the import window and, for OK, raise OnImportRSP.
+    /// In RSP_IMPORT they close the import window and, for OK, raise OnImportRSP.
     /// </summary>
     public class ClientLogonModel : INotifyPropertyChanged
     {
@@ -43,10 +43,10 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         public enum PromptMode
         {
             Prompt_LogonToSite=0,
-            Prompt_ImportRSP=1
+            RSP_IMPORT=1
         }
 
-        public ClientLogonModel(PromptMode pmode)
+        public ClientLogonModel(PromptMode pmode = PromptMode.Prompt_LogonToSite)
         {
             // This must run first because it creates MyCertificateNames, which the
             // SelectedCertIndex setter and EnumerateCerts use.

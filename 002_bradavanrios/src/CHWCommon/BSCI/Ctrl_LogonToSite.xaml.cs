@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using BradaVan.Global.Tools;
 
 namespace BradaVan.RIOS.CHWCommon.BSCI
 {

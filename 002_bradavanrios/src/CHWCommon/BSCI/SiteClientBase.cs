@@ -46,7 +46,8 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         public enum SiteSortMode
         {
             Sort_By_SiteID,
-            Sort_By_SiteName
+            Sort_By_SiteName,
+            BY_SITENAME = Sort_By_SiteName
         };
         public ColorSchemeMode ColorScheme;
         public SiteColorPalette SCP = new SiteColorPalette();

@@ -56,7 +56,6 @@ using bradavan.rios.gps;
 using PELDATRA.Channels.Model;
 using BradaVan.RIOS.CHWCommon.Utilities;
 using bradavan.video.relay;
-using TBSCI_ChatPicture = BradaVan.RIOS.CHWCommon.RSCP.TRSCP_ChatPicture;
 
 namespace BradaVan.RIOS.CHW
 {
