@@ -149,7 +149,7 @@ namespace BradaVan.RIOS.CHW.FTS
             FileDateTime = DateTime.FromFileTimeUtc((long)pbFile.FileDateTime);
             BytesTransferred = (long)pbFile.BytesTransferred;
             FileSize = (long)pbFile.FileSize;
-            Status = pbFile.Status;            
+            Status = (FTS_FILE_STATUS)pbFile.Status;            
         }
         /// <summary>
         /// The wire progress is truncated to a whole number; 999 of 1000 sends 99. PathType is
@@ -166,7 +166,7 @@ namespace BradaVan.RIOS.CHW.FTS
 				BytesTransferred = (ulong)BytesTransferred,
 				FileSize = (ulong)FileSize,
 				UploadProgress = (uint)((float)BytesTransferred / (float)FileSize * 100f),
-                Status = Status,
+                Status = (bradavan.rios.fts.PB_FILE_STATUS)Status,
 				PathType = bradavan.rios.fts.FilePathType.ABSOLUTE
 			};
         }
@@ -862,9 +862,9 @@ namespace BradaVan.RIOS.CHW.FTS
 				UploadProgress = "",
 				BytesTransfered = (ulong) this.BytesTransfered,
 				BytesTotal = (ulong) this.BytesTotal,
-				TranState = this.TranState,
-				AckState = this.AckState,
-				FileStatus = this.FileStatus,
+				TranState = (bradavan.rios.fts.PB_TRANS_STATUS)this.TranState,
+				AckState = (bradavan.rios.fts.PB_ACK_STATUS)this.AckState,
+				FileStatus = (bradavan.rios.fts.PB_FILE_STATUS)this.FileStatus,
 			};
         }
         #endregion
