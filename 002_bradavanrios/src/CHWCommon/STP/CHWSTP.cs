@@ -97,7 +97,7 @@ namespace BradaVan.RIOS.CHWCommon.STP
 		/// </summary>
 		Invalid=255,
 		/// <summary>
-		/// Requests use 0-10 with the top bit clear. Each response is its request plus 128, for
+		/// Requests use 0-18 with the top bit clear. Each response is its request plus 128, for
 		/// example GetAllSTs 0 gives 128 and TIPAGE 10 gives 138. A new pair must
 		/// keep this offset.
 		/// </summary>
@@ -132,14 +132,14 @@ namespace BradaVan.RIOS.CHWCommon.STP
 		TI=66,
 		DeleteTI=67,
 		ExecutionState=68,
-		ChangeAudioPipe=139,
-		ChangeRingdownExtensionNumberResponse=140,
-		ChangeSourceEntityResponse=141,
-		CreateSourceEntityResponse=142,
-		DeactivateP56ErrorHandlerResponse=143,
-		DeleteSourceEntityResponse=144,
-		NewP56Request=145,
-		NewPackageRequest=146,
+		ChangeAudioPipe=11,
+		NewP56Request=12,
+		NewPackageRequest=13,
+		ChangeRingdownExtensionNumberResponse=142,
+		ChangeSourceEntityResponse=143,
+		CreateSourceEntityResponse=144,
+		DeactivateP56ErrorHandlerResponse=145,
+		DeleteSourceEntityResponse=146,
 	}
 
    /// <summary>
