@@ -1,9 +1,9 @@
 using bradavan.rios.config;
-using BradaVan.RIOS.PELDATRACommon.BSCI;
-using BradaVan.RIOS.PELDATRACommon.BSCI.SiteProvider;
-using BradaVan.RIOS.PELDATRACommon.BSCI.SiteCertProvider;
+using BradaVan.RIOS.CHWCommon.BSCI;
+using static BradaVan.RIOS.CHWCommon.BSCI.SiteCertProvider;
 using System.Windows.Forms;
 using BradaVan.Global.Tools;
+using BSCIAT = BradaVan.RIOS.CHWCommon.BSCI.BSCI_Application_Type;
 
 namespace PELDATRA.Admin
 {

@@ -7,8 +7,8 @@ using System.IO;
 using System.ComponentModel;
 using System.Windows;
 
-using BradaVan.RIOS.PELDATRACommon.BSCI;
-using BradaVan.RIOS.PELDATRACommon;
+using BradaVan.RIOS.CHWCommon.BSCI;
+using BradaVan.RIOS.CHWCommon;
 using bradavan.rios.udb;
 
 using BradaVan.Global;
@@ -25,13 +25,10 @@ using bradavan.rios.api;
 using BradaVan.RIOS.PELDATRA.ClientConfig;
 using System.Windows.Interop;
 using BradaVan.RIOS.PELDATRA.UserAdmin;
-using BradaVan.RIOS.PELDATRACommon.VisualComponents;
 using System.DirectoryServices;
-using BradaVan.RIOS.PELDATRACommon.Crypto;
-using BradaVan.RIOS.PELDATRACommon.Talk;
 using System.Windows.Controls;
-using BradaVan.RIOS.PELDATRACommon.VisualComponents.UI;
 using BradaVan.Common.PELDATRA.Visual;
+using BSCIAT = BradaVan.RIOS.CHWCommon.BSCI.BSCI_Application_Type;
 
 
 namespace PELDATRA.Admin

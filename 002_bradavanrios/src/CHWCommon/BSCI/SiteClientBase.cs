@@ -40,13 +40,14 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         }
         public enum ColorSchemeMode
         {
-            Color_GlobalConfig,
-            Color_ClientSites
+            GLOBAL_MODE,
+            COLOR_SCHEME_LIGHT
         };
         public enum SiteSortMode
         {
             Sort_By_SiteID,
-            Sort_By_SiteName
+            Sort_By_SiteName,
+            BY_SITENAME = Sort_By_SiteName
         };
         public ColorSchemeMode ColorScheme;
         public SiteColorPalette SCP = new SiteColorPalette();

@@ -6,7 +6,7 @@ using System.Security.Cryptography;
 using System.Runtime.InteropServices;
 using BradaVan.Global.Crypto;
 
-namespace BradaVan.RIOS.DordeBex.BSCI
+namespace BradaVan.RIOS.CHWCommon.BSCI
 {
     public class SiteCertProvider
     {
@@ -14,7 +14,10 @@ namespace BradaVan.RIOS.DordeBex.BSCI
         {
             UseFileSystem = 0,
             UseCryptoStore,
-            RequireSmartCard
+            RequireSmartCard,
+            StorageDisabled,
+            CSM_AppSubDir = UseFileSystem,
+            RIOSLiteSites = UseCryptoStore
         }
 
         private System.Runtime.InteropServices.HandleRef winOSPromptParent = new HandleRef();

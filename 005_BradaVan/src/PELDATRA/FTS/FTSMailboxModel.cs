@@ -4,11 +4,10 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
 using BradaVan.Common.Visual.MVVM;
-using BradaVan.RIOS.PELDATRACommon.DataModels;
-using BradaVan.RIOS.PELDATRACommon.Assets;
+using BradaVan.RIOS.CHWCommon.Assets;
 using System.IO;
 using bradavan.rios.fts;
-using BradaVan.RIOS.PELDATRACommon.BSCI;
+using BradaVan.RIOS.CHWCommon.BSCI;
 
 
 

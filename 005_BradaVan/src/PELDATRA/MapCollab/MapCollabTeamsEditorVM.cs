@@ -1,10 +1,8 @@
 using BradaVan.RIOS.PELDATRA.GpsView;
-using BradaVan.RIOS.PELDATRACommon.Assets;
+using BradaVan.RIOS.CHWCommon.Assets;
 using BradaVan.Common.Visual;
 using BradaVan.Common.Visual.MVVM;
-using BradaVan.RIOS.PELDATRACommon.CPP;
-using BradaVan.RIOS.PELDATRACommon.RSCP;
-using BradaVan.RIOS.PELDATRACommon.MsgService;
+using BradaVan.RIOS.CHWCommon.RSCP;
 using System;
 using System.Collections.ObjectModel;
 using bradavan.rios.gps;

@@ -1,9 +1,5 @@
-using BradaVan.WELVINIA.CHWCommon.Comms;
-using BradaVan.WELVINIA.Common;
-using BradaVan.WELVINIA.CHWCommon.Comms.LocalObject;
-using BradaVan.WELVINIA.CHWCommon.IM;
 
-namespace BradaVan.WELVINIA.CHWCommon.BSCI
+namespace BradaVan.RIOS.CHWCommon.BSCI
 {
     /// <summary>
     /// Each member is a distinct single bit, so options combine with bitwise OR and are tested with
@@ -88,10 +84,10 @@ namespace BradaVan.WELVINIA.CHWCommon.BSCI
         BSCI_ALERT_SIGNAL,
         BSCI_AUDIO_FILELIST,
         BSCI_BANDWIDTH_VALUES,
-        BSCI_CONFIG_REQ,
-        BSCI_CONFIG0,
-        BSCI_CONFIG1,
-        BSCI_CONFIG1_CONF,
+        CFG0REQ,
+        CFG0,
+        CFG1,
+        CFG1CONF,
         BSCI_NET_UPDATE_REJECTED,
         BSCI_USID_CHANGED,
         BSCI_PAGING_CONFIG_REQ,
@@ -114,6 +110,18 @@ namespace BradaVan.WELVINIA.CHWCommon.BSCI
         BSCI_MODULE_MESSAGE,
         BSCI_ACK_TRANSMISSION,
         BSCI_CIPB_UPDATE,
-        BSCI_NOT_LICENSED
+        NO_LICENSE,
+        BSCI_GPS_LOCATION,
+        BSCI_OPEN_PORT_BUNDLE_ANS,
+        BSCI_CFC_ASSIGNMENTS_UPDATE,
+        BSCI_TRANS_LOG_DATA,
+        BSCI_SERVER_EVENT,
+        BSCI_SERVER_CPU_MEM_DATA,
+        BSCI_AUTHED_DATA,
+        BSCI_NET_UPDATE = BSCI_NET_UPDATE_IND,
+        BSCI_ASSET_UPDATE = BSCI_CI_UPDATE,
+        BSCIMSG_SENDCI = BSCI_CI_UPDATE,
+        BSCI_SITE_PORT_AUTH_UPDATE = BSCI_ALL_PORTAUTH_DATA,
+        BSCI_LogonConfirmCode = BSCI_LOGON_COMPLETE
 	}
 }
