@@ -1,4 +1,3 @@
-using PELDATRA.SharedAsset;
 using BradaVan.RIOS.CHWCommon.WindowSystem;
 using System.Windows.Forms;
 
@@ -15,6 +14,18 @@ namespace PELDATRA.MapCollab
 		public MapCollabTeamsEditorView()
 		{
 			this.InitializeComponent();
+		}
+
+		/// <summary>
+		/// Keeps the view model's SelectedItems in step with the list's selection.
+		/// </summary>
+		private void Teams_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+		{
+			var vm = (MapCollabTeamsEditorVM)DataContext;
+			foreach (bradavan.rios.gps.CollabTeam t in e.RemovedItems)
+				vm.SelectedItems.Remove(t);
+			foreach (bradavan.rios.gps.CollabTeam t in e.AddedItems)
+				vm.SelectedItems.Add(t);
 		}
 	}
 }
