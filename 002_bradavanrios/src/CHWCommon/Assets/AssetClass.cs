@@ -1,0 +1,57 @@
+using System.ComponentModel;
+using BradaVan.RIOS.CHWCommon.ControlHeads;
+using BradaVan.RIOS.CHWCommon.RSCP;
+
+namespace BradaVan.RIOS.CHWCommon.Assets {
+    /// <summary>One port on a site as the site's CI updates describe it.</summary>
+    public class Asset : INotifyPropertyChanged {
+        string m_name = "";
+        string m_profileName = "";
+        AssetActivityState m_activityState;
+
+        public Asset(AssetID assetID) {
+            AssetID = assetID;
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public AssetID AssetID { get; }
+
+        public string AssetName {
+            get { return m_name; }
+            set { m_name = value; OnPropertyChanged(nameof(AssetName)); }
+        }
+
+        public string ProfileName {
+            get { return m_profileName; }
+            set { m_profileName = value; OnPropertyChanged(nameof(ProfileName)); }
+        }
+
+        public AssetActivityState ActivityState {
+            get { return m_activityState; }
+            set { m_activityState = value; OnPropertyChanged(nameof(ActivityState)); }
+        }
+
+        /// <summary>Control head type (CI_CONTROL_HEAD_TYPE).</summary>
+        public SWID Swid { get; set; }
+        public string VideoSourceName { get; set; } = "";
+        /// <summary>CI_VIDEO_FEED_TYPE: 1 = H.264 over RTSP, anything else MJPEG.</summary>
+        public int VideoFeedType { get; set; }
+
+        public string GetVideoSourceName() {
+            return VideoSourceName.Length > 0 ? VideoSourceName : AssetName;
+        }
+
+        public ENumMediaBlockType GetVideoFormat() {
+            return VideoFeedType == 1 ? ENumMediaBlockType.VideoH264 : ENumMediaBlockType.VideoMjpeg;
+        }
+
+        void OnPropertyChanged(string name) {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
+        }
+
+        public override string ToString() {
+            return AssetName;
+        }
+    } // Asset
+} // BradaVan.RIOS.CHWCommon.Assets
