@@ -47,6 +47,11 @@ namespace BradaVan.RIOS.CHWCommon.Nets {
             }
         }
 
+        /// <summary>Asks the logon site's net module to take the net's access settings.</summary>
+        public static void SetNetACL(Net net) {
+            MsgService.SendModuleMessage(new SwMessage { op_type = SwOperationType.OP_SETACL, net = net }, RIOSConst.MODULE_SW);
+        }
+
         public static List<Net> GetNetsByType(NetType type) {
             lock(m_nets) {
                 return m_nets.Values.Where(n => n.net_type == type).ToList();
