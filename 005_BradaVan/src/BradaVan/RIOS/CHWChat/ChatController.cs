@@ -25,7 +25,6 @@ namespace BradaVan.RIOS.CHWChat
         readonly IAssetRepository m_allAssets;
         readonly Dictionary<Cmid, string> m_aliases = new Dictionary<Cmid, string>();
         ChatroomVM m_selectedChatroom;
-        Window_Chat m_window;
 
         public ChatController(IAssetRepository allAssets)
         {
@@ -103,13 +102,7 @@ namespace BradaVan.RIOS.CHWChat
 
         public void ToggleChatWindow()
         {
-            if (m_window != null) {
-                m_window.Close();
-                return;
-            }
-            m_window = new Window_Chat { DataContext = this };
-            m_window.Closed += (s, e) => m_window = null;
-            m_window.Show();
+            Window_Chat.Toggle(this);
         }
 
         ChatroomVM FindChatroom(Crid crid)
