@@ -76,6 +76,10 @@ namespace BradaVan.RIOS.CHWCommon.Assets {
                     asset.VideoFeedType = ci.GetInt(0);
                     changed = AssetCIID.video_feed_type;
                     break;
+                case CIID.CI_MAP_OVERLAY_CLASS:
+                    asset.Capabilities = ci.GetInt(0) == (int)ProfileMapOverlayClass.Radio ? AssetCapability.LandMobile : AssetCapability.None;
+                    changed = AssetCIID.capabilities;
+                    break;
                 default:
                     return;
             }

@@ -3,6 +3,13 @@ using BradaVan.RIOS.CHWCommon.ControlHeads;
 using BradaVan.RIOS.CHWCommon.RSCP;
 
 namespace BradaVan.RIOS.CHWCommon.Assets {
+    [System.Flags]
+    public enum AssetCapability {
+        None = 0,
+        /// <summary>A land-mobile radio (map overlay class Radio).</summary>
+        LandMobile = 1,
+    } // AssetCapability
+
     /// <summary>One port on a site as the site's CI updates describe it.</summary>
     public class Asset : INotifyPropertyChanged {
         string m_name = "";
@@ -34,6 +41,9 @@ namespace BradaVan.RIOS.CHWCommon.Assets {
 
         /// <summary>Control head type (CI_CONTROL_HEAD_TYPE).</summary>
         public SWID Swid { get; set; }
+        public AssetCapability Capabilities { get; set; }
+        /// <summary>When the transmission log last showed this asset receiving.</summary>
+        public System.DateTime LastReceivedTransmission { get; set; }
         public string VideoSourceName { get; set; } = "";
         /// <summary>CI_VIDEO_FEED_TYPE: 1 = H.264 over RTSP, anything else MJPEG.</summary>
         public int VideoFeedType { get; set; }

@@ -10,6 +10,7 @@ namespace BradaVan.RIOS.CHWCommon.Assets {
         swid,
         video_source_name,
         video_feed_type,
+        capabilities,
     } // AssetCIID
 
     public enum AssetActivityState {
