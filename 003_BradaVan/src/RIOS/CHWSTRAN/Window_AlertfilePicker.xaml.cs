@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
-using Common.Visual;
 using BradaVan.RIOS.CHWCommon;
 using BradaVan.RIOS.CHWCommon.STP;
 using BradaVan.RIOS.CHWCommon.STP.CompoundTypes;
@@ -36,7 +35,7 @@ namespace BradaVan.RIOS.CHWSTRAN
             stMain.AlertListReceived += Window_ST_AlertListReceived;
 
             STPPDU pdu = new STPPDU(STPPDUCODE.TIPAGE);
-            MsgService.SendModuleMessage(pdu.Encode(IE.IE_TI_SET_ALERTLIST), STMain.SiteID);
+            MsgService.SendModuleMessage(pdu.Encode(IE.IE_TI_SET_ALERTLIST), STMain.SiteID, 0x15000000);
         }
         public event EventHandler<FileSelectedEventArgs> FileSelected;
 
@@ -77,7 +76,7 @@ namespace BradaVan.RIOS.CHWSTRAN
             icon.Height = 16;
             BitmapImage source = new BitmapImage();
             source.BeginInit();
-            source.UriSource = new Uri("pack://application:,,,/CHW;component/Resources/folder.png");
+            source.UriSource = new Uri("pack://application:,,,/CHWCommon;component/Resources/folder.png");
             source.EndInit();
             icon.Source = source;
 
@@ -188,7 +187,7 @@ namespace BradaVan.RIOS.CHWSTRAN
                 { 
                     FileName = file.Name, 
                     Name = System.IO.Path.GetFileNameWithoutExtension(file.Name), 
-                    IconName = "/RIOSClient;component/Resources/playcircle16.png"
+                    IconName = "/CHWCommon;component/Resources/playcircle16.png"
                 });
             }
         }

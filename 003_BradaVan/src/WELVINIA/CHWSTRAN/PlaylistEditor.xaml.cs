@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 
-namespace BradaVan.WELVINIA.CHWSTRAN
+namespace BradaVan.RIOS.CHWSTRAN
 {
     public partial class Window_PlaylistEditor : Window
     {

@@ -20,25 +20,42 @@ namespace BradaVan.Global.Prot
 			return buffer;
 		}
 
+		/// <summary>Why the last Decode(tag, data) returned false; null after a good one.</summary>
+		public string DecodingError { get; private set; }
+
 		/// <summary>
 		/// Decodes the element with the given tag from data into this object.
 		/// False when the element is missing or the data is cut short or malformed.
 		/// </summary>
 		public bool Decode(Enum tag, byte[] data)
 		{
+			DecodingError = null;
 			try
 			{
 				DecodingContext top = new DecodingContext(data, 0, data.Length);
 				int pos = top.GetPos(tag);
 				if (pos == -1)
+				{
+					DecodingError = "No element " + tag;
 					return false;
+				}
 				Decode(new DecoderBuffer(new DecodingContext(data, pos, top.GetLength(pos))));
 				return true;
 			}
-			catch (InvalidDataException)
+			catch (InvalidDataException x)
 			{
+				DecodingError = x.Message;
 				return false;
 			}
+		}
+
+		/// <summary>Makes this object a copy of other (same type) through its encoding.</summary>
+		public void CopyContent(CompoundTypeBase other)
+		{
+			EncoderBuffer buffer = new EncoderBuffer();
+			other.Encode(buffer);
+			byte[] data = buffer.ToArray();
+			Decode(new DecoderBuffer(new DecodingContext(data, 0, data.Length)));
 		}
 
 		internal void EncodeTo(EncoderBuffer buffer)
