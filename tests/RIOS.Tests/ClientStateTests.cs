@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using bradavan.rios.sw;
 using BradaVan.RIOS.CHWCommon;
@@ -159,6 +160,16 @@ namespace RIOS.Tests
             // a record cut short is refused
             log.AddTransmissionLogEntry(new byte[10]);
             Assert.Single(log.LogEntries);
+
+            // a double-click on the entry asks the screen to recall that transmission
+            var frames = new List<byte[]>();
+            var client = new RSCPClient();
+            client.OnSendRSCPMessage += frames.Add;
+            MsgService.RscpClient = client;
+            log.MouseDoubleClickCommand.Execute(null);
+            Assert.Equal(60, MarshalUtils.Int32FromBytes(frames.Single(), 4));
+            Assert.Equal(0x00070003, MarshalUtils.Int32FromBytes(frames[0], 8));
+            Assert.Equal(42, MarshalUtils.Int32FromBytes(frames[0], 12));
         }
     }
 }
