@@ -13,9 +13,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Diagnostics;
 using System.IO.Compression;
-using SyControls;
-using SyCommon;
-using Syadmin;
 
 
 using Vlc.DotNet.Core;

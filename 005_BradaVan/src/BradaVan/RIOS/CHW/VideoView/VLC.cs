@@ -12,7 +12,6 @@ using System.IO.Compression;
 using BradaVan.Global.Tools;
 using Vlc.DotNet.Core;
 using Vlc.DotNet.Forms;
-using voyc.Common;
 using Timer = System.Timers.Timer;
 using BradaVan.RIOS.CHWCommon.Assets;
 

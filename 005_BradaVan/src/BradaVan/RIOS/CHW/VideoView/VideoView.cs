@@ -10,7 +10,9 @@ namespace BradaVan.RIOS.CHW.VideoView
     {
         Invalid,
         StartRecording,
-        StopRecording
+        StopRecording,
+        AddAsset,
+        Disconnect
     }
 
     /// <summary>
