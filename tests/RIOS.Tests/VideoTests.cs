@@ -1,7 +1,13 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using BradaVan.RIOS.CHW.VideoView;
+using BradaVan.RIOS.CHWCommon;
 using BradaVan.RIOS.CHWCommon.Assets;
+using BradaVan.RIOS.CHWCommon.RSCP;
+using bradavan.video.relay;
+using ProtoBuf;
 using Vlc.DotNet.Forms;
 using Xunit;
 
@@ -9,12 +15,19 @@ namespace RIOS.Tests
 {
 	public class VideoTests
 	{
-		private static VLC Tile(string url, string label)
+		private const uint VideoModule = 0x0E000000;
+
+		private static AllAssets Camera()
 		{
 			var assets = new AllAssets();
 			assets.SetMyAsset(new AssetID(0x00010002));
 			assets.MyAsset.AssetName = "Gate camera";
-			var vlc = new VLC(0x00010002, assets, "none", 20, null);
+			return assets;
+		}
+
+		private static VLC Tile(string url, string label)
+		{
+			var vlc = new VLC(0x00010002, Camera(), "none", 20, null);
 			vlc.Connect(url, Path.GetTempPath(), label);
 			return vlc;
 		}
@@ -46,6 +59,102 @@ namespace RIOS.Tests
 		public void RtspOnAPortOtherThan554GoesOverTcp(string url, bool tcp)
 		{
 			Assert.Equal(tcp, Player(Tile(url, "")).Options.Contains("rtsp-tcp"));
+		}
+	
+		// App's recording catalogue: a DBVideoRecorderClient (internal to CHWCommon) used as IDBVideoBase.
+		private static IDBVideoBase RecorderClient()
+		{
+			return (IDBVideoBase)Activator.CreateInstance(typeof(IDBVideoBase).Assembly.GetType("PELDATRA.VideoView.DBVideoRecorderClient"));
+		}
+
+		// Runs the action and returns the video-module commands it sent through MsgService.
+		private static List<VideoRecorderCommand> Sent(Action action)
+		{
+			var sent = new List<VideoRecorderCommand>();
+			MsgService.DOnSendModuleMessage h = (msg, site, module) =>
+			{
+				if (module == VideoModule)
+					sent.Add(Serializer.Deserialize<VideoRecorderCommand>(new MemoryStream(msg)));
+			};
+			MsgService.OnSendModuleMessage += h;
+			try { action(); }
+			finally { MsgService.OnSendModuleMessage -= h; }
+			return sent;
+		}
+
+		[Fact]
+		public void ViewerRecordsACameraLocallyAndCataloguesTheRecording()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "rios-video-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			using (var form = new System.Windows.Forms.Form())
+			{
+				var viewer = new VideoViewer(new RSCPClient(), Guid.NewGuid(), Camera(), folder, RecorderClient());
+				form.Controls.Add(viewer);
+				form.Show();
+				viewer.ShowCamera(0x00010002, "http://127.0.0.1:5916/port2/mjpegserver/0a0b/65538", "Gate camera", 20);
+				viewer.ShowCamera(0x00010002, "http://127.0.0.1:5916/port2/mjpegserver/0a0b/65538", "Gate camera", 20);
+				Assert.Equal(new List<uint> { 0x00010002 }, viewer.GetCameraList());
+
+				List<VideoRecorderCommand> started = Sent(() => viewer.StartRecording(0x00010002));
+				Assert.False(viewer.CanClose());
+				List<VideoRecorderCommand> stopped = Sent(() => viewer.StopRecording(0x00010002));
+				Assert.True(viewer.CanClose());
+
+				VideoRecordingEntry create = started.Single().Recording_Entry.Single();
+				Assert.Equal(VideoRecorderCommandCodes.CREATE_VIDEO_RECORDING, started[0].Command);
+				Assert.Equal("Gate camera", create.camera_name);
+				Assert.EndsWith(".mp4", create.filename);
+				Assert.True(Guid.TryParse(create.id, out _));
+				Assert.Equal(VideoRecorderCommandCodes.END_VIDEO_RECORDING, stopped.Single().Command);
+				Assert.Equal(create.filename, stopped[0].Recording_Entry.Single().filename);
+				Assert.True(stopped[0].Recording_Entry[0].end_date >= create.start_date);
+			}
+			Directory.Delete(folder, true);
+		}
+
+		[Fact]
+		public void CommentSearchAndPurgeGoToTheVideoModuleAndResultsComeBack()
+		{
+			IDBVideoBase db = RecorderClient();
+			Guid id = Guid.NewGuid();
+			DateTime from = new DateTime(2026, 1, 2, 3, 4, 5, DateTimeKind.Utc);
+			List<string> list = null;
+			List<VideoRecorderCommand> sent = Sent(() =>
+			{
+				Assert.False(db.UpdateComment(id, "gate opened"));
+				Assert.False(db.SearchRecordings("Gate camera", from, null, "gate", out list));
+				Assert.False(db.PurgeRecordings("video"));
+			});
+
+			Assert.Equal(new[] { VideoRecorderCommandCodes.UPDATE_VIDEO_RECORDING, VideoRecorderCommandCodes.SEARCH_VIDEO_RECORDING, VideoRecorderCommandCodes.PURGE_VIDEO_RECORDING }, sent.Select(c => c.Command).ToArray());
+			Assert.Equal(id.ToString(), sent[0].Recording_Entry.Single().id);
+			Assert.Equal("gate opened", sent[0].Recording_Entry[0].comments);
+			VideoRecordingFilter filter = sent[1].Query_Filter;
+			Assert.Equal("Gate camera", filter.camera_name);
+			Assert.Equal((ulong)from.ToFileTimeUtc(), filter.start_date);
+			Assert.Equal(0ul, filter.end_date);
+			Assert.Equal("gate", filter.comments);
+			Assert.Empty(list);
+
+			// The site's answer arrives as a VideoRecordingApplet message that App hands to OnDBCommandResult.
+			var result = new VideoRecorderCommand { Command = VideoRecorderCommandCodes.GET_VIDEO_INFO_RESULT };
+			result.Recording_Entry.Add(new VideoRecordingEntry { id = id.ToString(), camera_name = "Gate camera", filename = "a.mp4" });
+			var got = new List<VideoRecorderCommand>();
+			Action<VideoRecorderCommand> read = got.Add;
+			var ev = db.GetType().GetEvent("OnQueryCommandResult");
+			ev.AddEventHandler(db, Delegate.CreateDelegate(ev.EventHandlerType, read.Target, read.Method));
+			db.GetType().GetMethod("OnDBCommandResult").Invoke(db, new object[] { Serializer.DeepClone(result) });
+			Assert.Equal("a.mp4", got.Single().Recording_Entry.Single().filename);
+		}
+
+		[Fact]
+		public void SearchWithAnEmptyRangeLeavesTheDatesOpen()
+		{
+			List<string> list;
+			VideoRecordingFilter filter = Sent(() => RecorderClient().SearchRecordings("<Any>", null, null, "", out list)).Single().Query_Filter;
+			Assert.Equal(0ul, filter.start_date);
+			Assert.Equal(0ul, filter.end_date);
 		}
 	}
 }

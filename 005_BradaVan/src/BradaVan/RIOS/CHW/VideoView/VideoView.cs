@@ -11,8 +11,10 @@ namespace BradaVan.RIOS.CHW.VideoView
         Invalid,
         StartRecording,
         StopRecording,
-        AddAsset,
-        Disconnect
+        // Sent to the screen: the media-session codes (AddAsset as the GPS viewer's AddAssets;
+        // Disconnect takes 7, a code no other sender in the tree uses: 0-6 and 8 are taken).
+        AddAsset = (int)BradaVan.RIOS.CHWCommon.RSCP.MediaSessionCommands.AddAssets,
+        Disconnect = 7
     }
 
     /// <summary>
