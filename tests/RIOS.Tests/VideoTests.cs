@@ -114,6 +114,17 @@ namespace RIOS.Tests
 		}
 
 		[Fact]
+		public void CameraDroppedFromTheSessionLeavesTheViewerAndCanComeBack()
+		{
+			var viewer = new VideoViewer(new RSCPClient(), Guid.NewGuid(), Camera(), Path.GetTempPath(), null);
+			viewer.ShowCamera(0x00010002, "http://127.0.0.1:5916/port2/mjpegserver/0a0b/65538", "Gate camera", 20);
+			viewer.RemoveCamera(0x00010002);
+			Assert.False(viewer.ExistCamera(0x00010002));
+			viewer.ShowCamera(0x00010002, "http://127.0.0.1:5916/port2/mjpegserver/0a0b/65538", "Gate camera", 20);
+			Assert.True(viewer.ExistCamera(0x00010002));
+		}
+
+		[Fact]
 		public void CommentSearchAndPurgeGoToTheVideoModuleAndResultsComeBack()
 		{
 			IDBVideoBase db = RecorderClient();

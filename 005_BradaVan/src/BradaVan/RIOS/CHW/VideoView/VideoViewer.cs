@@ -91,15 +91,16 @@ namespace BradaVan.RIOS.CHW.VideoView
         {
             try
             {
-                // Only the first view showing the asset is disconnected. An unknown asset does
-                // nothing.
+                // Only the first view showing the asset is disconnected and taken out of the panel.
+                // An unknown asset does nothing.
                 for ( int i = 0; i < flowLayoutPanelViewer.Controls.Count; ++i )
                 {
                     VLC vg = flowLayoutPanelViewer.Controls[i] as VLC;
                     if ( vg.AssetID == assetID )
                     {
                         vg.Disconnect();
-                        vg = null;
+                        flowLayoutPanelViewer.Controls.Remove( vg );
+                        vg.Dispose();
                         return;
                     }
                 }

@@ -138,15 +138,19 @@ namespace BradaVan.RIOS.CHW.VideoView
                     camUrl = buildAssetCamUrl(sessionGuid, a);
                     camName = a.GetVideoSourceName();
 
-                    // Showing the camera here clears one pending-recording entry for that ID.
+                    // A recording asked for before the camera was shown starts once it is shown.
+                    bool pending = false;
                     for (int j = 0; j < mPendingRecordings.Count; j++)
                         if (mPendingRecordings[j] == assetID)
                         {
                             mPendingRecordings.RemoveAt(j);
+                            pending = true;
                             break;
                         }
 
                     mVideoViewer.ShowCamera(assetID, camUrl, camName, mVideoReconnect, decoder);
+                    if (pending)
+                        mVideoViewer.StartRecording(assetID);
                     // Pumping the message loop after each camera lets the UI update while a long
                     // list loads.
                     System.Windows.Forms.Application.DoEvents();
@@ -173,7 +177,7 @@ namespace BradaVan.RIOS.CHW.VideoView
             switch ((VideoViewerRemoteCommand)commandCode)
             {
                 case VideoViewerRemoteCommand.StartRecording:
-                    // The asset is remembered as pending only when recording actually starts.
+                    // An asset with no view yet is remembered as pending until UpdateCameras shows it.
                     if (mVideoViewer.StartRecording(assetID))
                     {
                         mPendingRecordings.Add(assetID);
