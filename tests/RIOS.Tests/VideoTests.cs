@@ -7,6 +7,7 @@ using BradaVan.RIOS.CHWCommon;
 using BradaVan.RIOS.CHWCommon.Assets;
 using BradaVan.RIOS.CHWCommon.RSCP;
 using bradavan.video.relay;
+using PELDATRA.VideoView;
 using ProtoBuf;
 using Vlc.DotNet.Forms;
 using Xunit;
@@ -61,12 +62,6 @@ namespace RIOS.Tests
 			Assert.Equal(tcp, Player(Tile(url, "")).Options.Contains("rtsp-tcp"));
 		}
 	
-		// App's recording catalogue: a DBVideoRecorderClient (internal to CHWCommon) used as IDBVideoBase.
-		private static IDBVideoBase RecorderClient()
-		{
-			return (IDBVideoBase)Activator.CreateInstance(typeof(IDBVideoBase).Assembly.GetType("PELDATRA.VideoView.DBVideoRecorderClient"));
-		}
-
 		// Runs the action and returns the video-module commands it sent through MsgService.
 		private static List<VideoRecorderCommand> Sent(Action action)
 		{
@@ -89,7 +84,7 @@ namespace RIOS.Tests
 			Directory.CreateDirectory(folder);
 			using (var form = new System.Windows.Forms.Form())
 			{
-				var viewer = new VideoViewer(new RSCPClient(), Guid.NewGuid(), Camera(), folder, RecorderClient());
+				var viewer = new VideoViewer(new RSCPClient(), Guid.NewGuid(), Camera(), folder, new DBVideoRecorderClient());
 				form.Controls.Add(viewer);
 				form.Show();
 				viewer.ShowCamera(0x00010002, "http://127.0.0.1:5916/port2/mjpegserver/0a0b/65538", "Gate camera", 20);
@@ -127,15 +122,15 @@ namespace RIOS.Tests
 		[Fact]
 		public void CommentSearchAndPurgeGoToTheVideoModuleAndResultsComeBack()
 		{
-			IDBVideoBase db = RecorderClient();
+			var client = new DBVideoRecorderClient();
 			Guid id = Guid.NewGuid();
 			DateTime from = new DateTime(2026, 1, 2, 3, 4, 5, DateTimeKind.Utc);
 			List<string> list = null;
 			List<VideoRecorderCommand> sent = Sent(() =>
 			{
-				Assert.False(db.UpdateComment(id, "gate opened"));
-				Assert.False(db.SearchRecordings("Gate camera", from, null, "gate", out list));
-				Assert.False(db.PurgeRecordings("video"));
+				Assert.False(client.UpdateComment(id, "gate opened"));
+				Assert.False(client.SearchRecordings("Gate camera", from, null, "gate", out list));
+				Assert.False(client.PurgeRecordings("video"));
 			});
 
 			Assert.Equal(new[] { VideoRecorderCommandCodes.UPDATE_VIDEO_RECORDING, VideoRecorderCommandCodes.SEARCH_VIDEO_RECORDING, VideoRecorderCommandCodes.PURGE_VIDEO_RECORDING }, sent.Select(c => c.Command).ToArray());
@@ -152,10 +147,8 @@ namespace RIOS.Tests
 			var result = new VideoRecorderCommand { Command = VideoRecorderCommandCodes.GET_VIDEO_INFO_RESULT };
 			result.Recording_Entry.Add(new VideoRecordingEntry { id = id.ToString(), camera_name = "Gate camera", filename = "a.mp4" });
 			var got = new List<VideoRecorderCommand>();
-			Action<VideoRecorderCommand> read = got.Add;
-			var ev = db.GetType().GetEvent("OnQueryCommandResult");
-			ev.AddEventHandler(db, Delegate.CreateDelegate(ev.EventHandlerType, read.Target, read.Method));
-			db.GetType().GetMethod("OnDBCommandResult").Invoke(db, new object[] { Serializer.DeepClone(result) });
+			client.OnQueryCommandResult += got.Add;
+			client.OnDBCommandResult(Serializer.DeepClone(result));
 			Assert.Equal("a.mp4", got.Single().Recording_Entry.Single().filename);
 		}
 
@@ -163,7 +156,7 @@ namespace RIOS.Tests
 		public void SearchWithAnEmptyRangeLeavesTheDatesOpen()
 		{
 			List<string> list;
-			VideoRecordingFilter filter = Sent(() => RecorderClient().SearchRecordings("<Any>", null, null, "", out list)).Single().Query_Filter;
+			VideoRecordingFilter filter = Sent(() => new DBVideoRecorderClient().SearchRecordings("<Any>", null, null, "", out list)).Single().Query_Filter;
 			Assert.Equal(0ul, filter.start_date);
 			Assert.Equal(0ul, filter.end_date);
 		}

@@ -7,7 +7,7 @@ namespace PELDATRA.VideoView
 	/// Each command is sent and the method returns false without waiting; results surface only
 	/// through OnQueryCommandResult when OnDBCommandResult is called.
 	/// </summary>
-	internal class DBVideoRecorderClient : IDBVideoBase
+	public class DBVideoRecorderClient : IDBVideoBase
 	{
 		/// <summary>
 		/// Message id used for every command this class sends.

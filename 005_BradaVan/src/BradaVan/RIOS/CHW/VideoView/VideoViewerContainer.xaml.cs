@@ -24,7 +24,7 @@ namespace BradaVan.RIOS.CHW.VideoView
             get { return mSessionGuid; }
         }
 
-        public uint MaxFrameRate { get; internal set; }
+        public uint MaxFrameRate { get; set; }
 
         /// <summary>
         /// The video folder is created here if it is missing. A failure is only reported, and the
