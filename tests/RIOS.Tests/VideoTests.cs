@@ -61,7 +61,7 @@ namespace RIOS.Tests
 		{
 			Assert.Equal(tcp, Player(Tile(url, "")).Options.Contains("rtsp-tcp"));
 		}
-	
+
 		// Runs the action and returns the video-module commands it sent through MsgService.
 		private static List<VideoRecorderCommand> Sent(Action action)
 		{
