@@ -1,8 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using BradaVan.RIOS.ClientServices;
-using BradaVan.RIOS.Administration;
-using BradaVan.RIOS.LibCHW_HL;
 
 namespace PELDATRA.Admin
 {
