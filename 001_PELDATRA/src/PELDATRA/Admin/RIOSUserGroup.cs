@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Controls;
 using bradavan.rios.udb;
-using BradaVan.RIOS.PELDATRA.UserAdmin;
 using bradavan.rios.config;
 using BradaVan.Global.Tools;
 using BradaVan.Common.Visual.MVVM;

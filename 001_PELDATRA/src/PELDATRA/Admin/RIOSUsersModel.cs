@@ -22,12 +22,10 @@ using System.Security.Cryptography.X509Certificates;
 using bradavan.rios.config;
 using bradavan.rios.sw;
 using bradavan.rios.api;
-using BradaVan.RIOS.PELDATRA.ClientConfig;
+using BradaVan.RIOS.CHW.ClientConfig;
 using System.Windows.Interop;
-using BradaVan.RIOS.PELDATRA.UserAdmin;
 using System.DirectoryServices;
 using System.Windows.Controls;
-using BradaVan.Common.PELDATRA.Visual;
 using BSCIAT = BradaVan.RIOS.CHWCommon.BSCI.BSCI_Application_Type;
 
 

@@ -4,14 +4,11 @@ using System.Text;
 using System.Windows.Media;
 using BradaVan.RIOS.CHWCommon.BSCI;
 using BradaVan.Global.TCPIP;
-using BradaVan.RIOS.PELDATRA.Config;
-using BradaVan.RIOS.PELDATRA.GlobalConfig;
 using BradaVan.Global.Tools;
 using bradavan.rios.config;
 using bradavan.rios.udb;
 using BradaVan.Common.Visual.MVVM;
 
-using BradaVan.RIOS.PELDATRA.UserAdmin;
 using System.Collections.ObjectModel;
 using System.Net.NetworkInformation;
 using System.Windows;

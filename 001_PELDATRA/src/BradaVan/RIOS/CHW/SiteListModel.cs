@@ -17,9 +17,7 @@ using Windows = System.Windows;
 using System.Windows.Interop;
 
 using PELDATRA.Admin;
-using PELDATRA.Admin.ViewModel;
 
-using BradaVan.Common.Tools;
 using BradaVan.Common.Visual;
 using BradaVan.Common.Visual.MVVM;
 

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using BradaVan.RIOS.CHWCommon.STP.CompoundTypes;
-using BradaVan.RIOS.MelraVia.CHWM_Services;
 using BradaVan.RIOS.CHWCommon.STP;
 using BradaVan.Common.Visual;
 using BradaVan.Common.Visual.MVVM;
