@@ -2152,7 +2152,7 @@ Contact your RIOS System Administrator for further assitance.
             win_UserAdmin.Show();
             win_UserAdmin.BringIntoView();
 
-            foreach (Net i in Nets.AllNets.GetNetsByType(NetType.UDBNET) )
+            foreach (Net i in BradaVan.RIOS.CHWCommon.Nets.AllNets.GetNetsByType(NetType.UDBNET) )
             {
                 System.Console.WriteLine(i);
             }
