@@ -1095,7 +1095,7 @@ namespace BradaVan.RIOS.CHW
         }
 
         /// <summary>
-        /// Writes the protobuf ClientSites.dat that LoadLocalClientSites reads back, plus an
+        /// Writes the protobuf clientsites.dat that LoadLocalClientSites reads back, plus an
         /// indented JSON copy in ClientSites.txt. FileMode.Create truncates an existing file. Each
         /// write has its own catch so one failing does not stop the other. Errors go only to the
         /// console, and callers are never told.
@@ -1105,7 +1105,7 @@ namespace BradaVan.RIOS.CHW
             try
             {
                 Log.WriteDebug("ClientConfigModel", "SaveLocalSiteList() saving clientsites.dat.");
-                FileStream s = new FileStream(BradaVan.Global.Tools.BradaVanFolders.AppDataRiosClientFileName("ClientSites.dat"), FileMode.Create);
+                FileStream s = new FileStream(BradaVan.Global.Tools.BradaVanFolders.AppDataRiosClientFileName("clientsites.dat"), FileMode.Create);
                 Serializer.Serialize<bradavan.rios.config.RIOSSiteList>(s, LocalSiteList);
                 s.Close();
             }
