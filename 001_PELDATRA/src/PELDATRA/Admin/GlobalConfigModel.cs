@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using bradavan.rios.config;
+using BradaVan.Common.Visual.MVVM;
 using BradaVan.RIOS.CHWCommon.BSCI;
 using static BradaVan.RIOS.CHWCommon.BSCI.SiteCertProvider;
 
@@ -20,7 +21,30 @@ namespace PELDATRA.Admin
         public ClientLogonModel CLM { get; } = new ClientLogonModel();
         public ObservableCollection<SiteConfigEntry> Sites { get; } = new ObservableCollection<SiteConfigEntry>();
 
+        public GUIAction ApplyChangesCommand { get; }
+
         Window_GlobalConfigTool mWin;
+
+        public GlobalConfigModel()
+        {
+            ApplyChangesCommand = new GUIAction(p => ApplyChanges(), p => TempAllConfig != null, "Apply");
+        }
+
+        /// <summary>
+        /// The edited configuration becomes AllConfig and is written to every connected site.
+        /// </summary>
+        void ApplyChanges()
+        {
+            AllConfig = TempAllConfig;
+            foreach (SiteConfigEntry sce in Sites)
+            {
+                if (sce.IsConnected)
+                {
+                    sce.AllConfig = AllConfig;
+                    sce.WriteConfig();
+                }
+            }
+        }
 
         public void LoadModelSiteList(RIOSSiteList rsl)
         {

@@ -55,9 +55,9 @@ namespace PELDATRA.Admin
         }
 
         public uint UserID { get { return mRec.UserID; } set { mRec.UserID = value; OnPropertyChanged("UserID"); } }
-        public string LoginID { get { return mRec.LogonName; } set { mRec.LogonName = value; OnPropertyChanged("LoginID"); } }
-        public string DisplayName { get { return mRec.DisplayName; } set { mRec.DisplayName = value; OnPropertyChanged("DisplayName"); } }
-        public string LoginPassword { get { return mRec.LogonPass; } set { mRec.LogonPass = value; OnPropertyChanged("LoginPassword"); } }
+        public string LoginID { get { return mRec.LogonName ?? ""; } set { mRec.LogonName = value; OnPropertyChanged("LoginID"); } }
+        public string DisplayName { get { return mRec.DisplayName ?? ""; } set { mRec.DisplayName = value; OnPropertyChanged("DisplayName"); } }
+        public string LoginPassword { get { return mRec.LogonPass ?? ""; } set { mRec.LogonPass = value; OnPropertyChanged("LoginPassword"); } }
         public UserStatusType AccountStatus { get { return mRec.UserStatus; } set { mRec.UserStatus = value; OnPropertyChanged("AccountStatus"); } }
         public bool IsGlobal { get { return mRec.IsGlobal; } set { mRec.IsGlobal = value; OnPropertyChanged("IsGlobal"); } }
         public bool IsSystemUser { get { return mRec.IsSystemUser; } }
