@@ -3,6 +3,7 @@ using System.IO;
 using bradavan.rios.config;
 using bradavan.rios.udb;
 using BradaVan.RIOS.CHW.ClientConfig;
+using PELDATRA.Admin;
 using Xunit;
 
 namespace RIOS.Tests
@@ -64,6 +65,14 @@ namespace RIOS.Tests
 				Assert.NotEqual("", error);
 			}
 			finally { File.Delete(file); }
+		}
+
+		[Fact]
+		public void LdapTestReportsAnUnreachableServer()
+		{
+			var ldap = new LDAPClient(new ADServiceConfig { IPAddress = "127.0.0.1:1", RootDN = "DC=rios,DC=test", Username = "u", Password = "p" });
+			Assert.Equal(-1, ldap.TestConnection());
+			Assert.False(string.IsNullOrEmpty(ldap.LastError));
 		}
 	}
 }
