@@ -1034,6 +1034,10 @@ using bradavan.rios.config;
 	            _config.BringIntoView();
 	        }
 
+	        public void ShowConfig(Window_ConfigModel.WindowPage page) {
+	            ShowConfig((int)page);
+	        }
+
 	        public delegate void DOnShowLogonDialog();
 	        public event DOnShowLogonDialog OnShowLogonDialog;
 	        /// <summary>
