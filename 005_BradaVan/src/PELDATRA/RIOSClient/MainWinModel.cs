@@ -11,7 +11,7 @@ namespace PELDATRA.RIOSClient
 	class MainWinModel : INotifyPropertyChanged
 	{
 		public GUIAction ViewWebCommand { get; set; }
-		public BradaVan.RIOS.PELDATRA.RIOSClient RC { get; internal set; }
+		public BradaVan.RIOS.CHW.RIOSClient RC { get; internal set; }
 		public int SIPStoreMode { get; set; }
 		public string MediaBaseHost { get; set; }
 		public string MediaBasePort { get; set; }

@@ -1,10 +1,7 @@
 using PELDATRA;
 using PELDATRA.Admin;
-using CHW.Share;
 using ProtoBuf;
-using Branotor.RIOS;
 using bradavan.rios.config;
-using bradavan.rios.frm;
 using bradavan.rios.rpi;
 using bradavan.rios.sw;
 using bradavan.rios.udb;
