@@ -1738,5 +1738,4 @@ namespace BradaVan.RIOS.CHW.GpsView
         }
 
     }
-    public delegate void GPSViewerCloseHandler(object sender, EventArgs e);
 }
