@@ -393,7 +393,7 @@ namespace BradaVan.RIOS.CHW
             AllNets.NetChanged += mRIOSClient.NetChanged;
 
             bool noUpdate = Array.IndexOf(Args, "noupdate") != -1;
-            if(!mRIOSClient.InitClient(mainWindow, !noUpdate)) {
+            if(!mRIOSClient.InitClient(mainWindow, noUpdate)) {
                 CloseApplication();
                 return;
             }
