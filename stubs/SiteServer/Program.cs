@@ -1,0 +1,35 @@
+// Start of the stand-in site server (see SiteServer.cs): SiteServer.exe [port] [-site id] [-cert file.pfx] user:password ...
+using System;
+using System.Collections.Generic;
+using System.Security.Cryptography.X509Certificates;
+
+namespace RIOS.SiteServer
+{
+	public static class Program
+	{
+		public static void Main(string[] args)
+		{
+			int port = SiteServer.DefaultPort;
+			ushort siteId = 1;
+			X509Certificate2 cert = null;
+			var users = new List<string>();
+			for (int i = 0; i < args.Length; i++)
+			{
+				if (args[i] == "-site")
+					siteId = ushort.Parse(args[++i]);
+				else if (args[i] == "-cert")
+					cert = new X509Certificate2(args[++i]);
+				else if (args[i].Contains(":"))
+					users.Add(args[i]);
+				else
+					port = int.Parse(args[i]);
+			}
+			var server = new SiteServer(siteId, users) { Certificate = cert };
+			server.MessageReceived += (s, code) => Console.WriteLine("{0} {1}: {2}", DateTime.Now.ToString("T"), s, code);
+			server.SessionClosed += s => Console.WriteLine("{0} {1}: closed", DateTime.Now.ToString("T"), s);
+			Console.WriteLine("Site {0} listening on 127.0.0.1:{1}{2}; Enter stops.", siteId, server.Start(port), cert != null ? " (TLS)" : "");
+			Console.ReadLine();
+			server.Stop();
+		}
+	}
+}

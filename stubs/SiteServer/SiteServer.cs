@@ -1,0 +1,274 @@
+// Stands in for the RIOS site server that BSCIClient logs on to, which is not to be had here. It speaks
+// BSCI over TCP (TLS when given a certificate) on loopback: logon request and answer, keep-alive, update
+// check, net updates and module messages. It keeps what clients send (users and groups, nets, module
+// messages) and answers from that; it makes up no data of its own.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
+using System.Threading;
+using BradaVan.RIOS.CHWCommon;
+using BradaVan.RIOS.CHWCommon.BSCI;
+using bradavan.rios.sw;
+using bradavan.rios.udb;
+using ProtoBuf;
+using TNetMember = BradaVan.RIOS.CHWCommon.RSCP.TLegacyNetMember;
+
+namespace RIOS.SiteServer
+{
+	public class SiteServer
+	{
+		public const int DefaultPort = 5915;
+		private const int NetUpdateSize = 149, NetMemberSize = 8;
+
+		private TcpListener listener;
+		private readonly List<SiteSession> sessions = new List<SiteSession>();
+		private readonly Dictionary<uint, Net> nets = new Dictionary<uint, Net>();
+		private int lastAsset, lastNet;
+
+		public ushort SiteID { get; private set; }
+		public UserDb Users { get; private set; }
+		/// <summary>The server's certificate (with private key); when set, links are TLS 1.2.</summary>
+		public X509Certificate2 Certificate { get; set; }
+		/// <summary>Module messages as clients sent them (payload after the 12-byte header), by module.</summary>
+		public Dictionary<uint, List<byte[]>> ModuleMessages { get; private set; }
+		/// <summary>
+		/// The version in the logon answer: the client's own (BSCIClient.GetFileVersionCode of the same
+		/// assembly), so the client never finds a newer one and asks for no update.
+		/// </summary>
+		public int ServerVersion { get; private set; }
+
+		public event Action<SiteSession, BSCI_MESSAGE_CODES> MessageReceived;
+		public event Action<SiteSession> SessionClosed;
+
+		public SiteServer(ushort siteId, IEnumerable<string> users)
+		{
+			SiteID = siteId;
+			Users = new UserDb(users);
+			ModuleMessages = new Dictionary<uint, List<byte[]>>();
+			Version v = typeof(MarshalUtils).Assembly.GetName().Version;
+			ServerVersion = v.Revision + 0x800000 + (v.Minor << 24);
+		}
+
+		/// <summary>Listens on 127.0.0.1:port (0 = a free port) and gives the port.</summary>
+		public int Start(int port)
+		{
+			listener = new TcpListener(IPAddress.Loopback, port);
+			listener.Start();
+			new Thread(Accept) { IsBackground = true }.Start();
+			return ((IPEndPoint)listener.LocalEndpoint).Port;
+		}
+
+		public void Stop()
+		{
+			listener.Stop();
+			foreach (SiteSession s in Sessions)
+				s.Close();
+		}
+
+		public SiteSession[] Sessions
+		{
+			get { lock (sessions) return sessions.ToArray(); }
+		}
+
+		private void Accept()
+		{
+			try
+			{
+				while (true)
+				{
+					var session = new SiteSession(listener.AcceptTcpClient());
+					lock (sessions)
+						sessions.Add(session);
+					new Thread(() => session.Run(this, Certificate)) { IsBackground = true }.Start();
+				}
+			}
+			catch (SocketException)
+			{
+				// Stop() ends the listener.
+			}
+			catch (ObjectDisposedException)
+			{
+			}
+		}
+
+		internal void Closed(SiteSession s)
+		{
+			lock (sessions)
+				sessions.Remove(s);
+			SessionClosed?.Invoke(s);
+		}
+
+		internal void Handle(SiteSession s, BSCI_MESSAGE_CODES code, byte[] frame)
+		{
+			switch (code)
+			{
+				case BSCI_MESSAGE_CODES.BSCI_LOGON_REQ:
+					Logon(s, frame);
+					break;
+				case BSCI_MESSAGE_CODES.BSCI_KEEPALIVE:
+					s.KeepAlives++;
+					if ((s.SessionFlags & (uint)BSCI_FLAGS.SESSION_FLAG_KEEPALIVE_REPLY) != 0)
+						s.Send(frame);
+					break;
+				case BSCI_MESSAGE_CODES.BSCI_UPDATE_REQ:
+					// No update to give: an answer of size 0.
+					s.Send(MarshalUtils.StructureToByteArray(new TBSCI_UpdateAns { MsgSize = 12, Code = (uint)BSCI_MESSAGE_CODES.BSCI_UPDATE_ANS }));
+					break;
+				case BSCI_MESSAGE_CODES.BSCI_NET_UPDATE_IND:
+					if (s.LoggedOn)
+						NetUpdate(frame);
+					break;
+				case BSCI_MESSAGE_CODES.BSCI_MODULE_MESSAGE:
+					if (s.LoggedOn)
+						ModuleMessage(s, frame);
+					break;
+			}
+			MessageReceived?.Invoke(s, code);
+		}
+
+		private static string Text(byte[] b)
+		{
+			int n = Array.IndexOf(b, (byte)0);
+			return Encoding.ASCII.GetString(b, 0, n < 0 ? b.Length : n);
+		}
+
+		private void Logon(SiteSession s, byte[] frame)
+		{
+			object o = new TBSCI_LogonReq();
+			MarshalUtils.ByteArrayToStructure(frame, ref o);
+			var req = (TBSCI_LogonReq)o;
+			string user = Text(req.Username);
+			var ans = new TBSCI_LogonAns
+			{
+				MsgSize = 52,
+				Code = (int)BSCI_MESSAGE_CODES.BSCI_LOGON_ANS,
+				Result = Users.Check(user, Text(req.Password)),
+				NumServers = 1,
+				SiteID = SiteID,
+				ServerVersion = ServerVersion,
+				SessionFlags = (int)req.SessionFlags
+			};
+			if (ans.Result == UserDb.Success)
+			{
+				s.UserName = user;
+				s.SessionFlags = req.SessionFlags;
+				if (req.LogonToAsset != 0)
+					s.AssetID = (uint)(SiteID << 16) | (uint)Interlocked.Increment(ref lastAsset);
+				ans.AssetID = (int)s.AssetID;
+				ans.UserRights = (int)Enum.GetValues(typeof(EN_USER_RIGHTS)).Cast<uint>().Aggregate((a, b) => a | b);
+			}
+			s.Send(MarshalUtils.StructureToByteArray(ans));
+			if (ans.Result != UserDb.Success)
+				return;
+			s.LoggedOn = true;
+			lock (nets)
+				foreach (Net net in nets.Values)
+					s.Send(NetUpdateFrame(net, NET_ACTION.NET_ACTION_ADDNET));
+		}
+
+		/// <summary>A net the client made or changed (TBSCI_NetUpdate, then members); every client hears of it.</summary>
+		private void NetUpdate(byte[] frame)
+		{
+			object o = new TBSCI_NetUpdate();
+			MarshalUtils.ByteArrayToStructure(frame, ref o);
+			var nu = (TBSCI_NetUpdate)o;
+			var members = new List<NetMember>();
+			for (int i = 0; i < nu.NumMembers && NetUpdateSize + (i + 1) * NetMemberSize <= frame.Length; i++)
+			{
+				object m = new TNetMember();
+				MarshalUtils.ByteArrayToStructureExt(frame, NetUpdateSize + i * NetMemberSize, ref m);
+				var tm = (TNetMember)m;
+				members.Add(new NetMember { net_member_type = (NetMemberType)tm.Type, priority = tm.Priority, siteID = tm.ID >> 16, portIndex = tm.ID & 0xFFFF });
+			}
+			var action = (NET_ACTION)nu.NetAction;
+			Net net;
+			lock (nets)
+			{
+				if (action == NET_ACTION.NET_ACTION_ADDNET)
+				{
+					net = new Net { net_id = (uint)(SiteID << 16) | (uint)Interlocked.Increment(ref lastNet), net_type = (NetType)nu.Type, net_enabled = true };
+					nets[net.net_id] = net;
+				}
+				else if (!nets.TryGetValue(nu.NetID, out net))
+					return;
+				switch (action)
+				{
+					case NET_ACTION.NET_ACTION_ADDNET:
+					case NET_ACTION.NET_ACTION_CHANGE_NAME:
+						net.name = Text(nu.Name);
+						break;
+					case NET_ACTION.NET_ACTION_DELNET:
+						nets.Remove(net.net_id);
+						net.net_enabled = false;
+						break;
+					case NET_ACTION.NET_ACTION_DELMB:
+						net.net_members.RemoveAll(a => members.Any(b => a.siteID == b.siteID && a.portIndex == b.portIndex && a.net_member_type == b.net_member_type));
+						members.Clear();
+						break;
+				}
+				net.net_members.InsertRange(Math.Min(nu.InsertIndex, net.net_members.Count), members);
+			}
+			byte[] update = NetUpdateFrame(net, action);
+			foreach (SiteSession s in Sessions.Where(x => x.LoggedOn))
+				s.Send(update);
+		}
+
+		/// <summary>NET_UPDATE as the client reads it: TBSCI_NetUpdate, the members, then protobuf Net.</summary>
+		private byte[] NetUpdateFrame(Net net, NET_ACTION action)
+		{
+			var pb = new MemoryStream();
+			Serializer.Serialize(pb, net);
+			int n = net.net_members.Count, size = NetUpdateSize + n * NetMemberSize + (int)pb.Length;
+			var nu = new TBSCI_NetUpdate
+			{
+				MsgSize = (uint)size,
+				Code = (uint)BSCI_MESSAGE_CODES.BSCI_NET_UPDATE,
+				NetID = net.net_id,
+				Type = (byte)net.net_type,
+				Name = new byte[128],
+				NetAction = (byte)action,
+				NumMembers = (ushort)n
+			};
+			Encoding.ASCII.GetBytes(net.name ?? "").Take(127).ToArray().CopyTo(nu.Name, 0);
+			byte[] frame = new byte[size];
+			MarshalUtils.StructureToByteArray(nu, frame, 0);
+			for (int i = 0; i < n; i++)
+			{
+				NetMember m = net.net_members[i];
+				var tm = new TNetMember { Type = (ushort)m.net_member_type, Priority = (ushort)m.priority, ID = m.siteID << 16 | m.portIndex };
+				MarshalUtils.StructureToByteArray(tm, frame, NetUpdateSize + i * NetMemberSize);
+			}
+			pb.ToArray().CopyTo(frame, NetUpdateSize + n * NetMemberSize);
+			return frame;
+		}
+
+		/// <summary>Keeps the message for its module and answers those the server keeps state for (UDB).</summary>
+		private void ModuleMessage(SiteSession s, byte[] frame)
+		{
+			uint module = BitConverter.ToUInt32(frame, 8);
+			byte[] payload = frame.Skip(12).ToArray();
+			lock (ModuleMessages)
+			{
+				if (!ModuleMessages.ContainsKey(module))
+					ModuleMessages[module] = new List<byte[]>();
+				ModuleMessages[module].Add(payload);
+			}
+			if (module != RIOSConst.MODULE_UDB)
+				return;
+			UDBOperation ans = Users.Handle(Serializer.Deserialize<UDBOperation>(new MemoryStream(payload)), SiteID);
+			if (ans == null)
+				return;
+			var pb = new MemoryStream();
+			Serializer.Serialize(pb, ans);
+			byte[] reply = new byte[12 + pb.Length];
+			MarshalUtils.StructureToByteArray(new TBSCI_ModuleMessage { MsgSize = (uint)reply.Length, Code = (uint)BSCI_MESSAGE_CODES.BSCI_MODULE_MESSAGE, DestinationModule = module }, reply, 0);
+			pb.ToArray().CopyTo(reply, 12);
+			s.Send(reply);
+		}
+	}
+}
