@@ -12,6 +12,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 using BradaVan.RIOS.CHWCommon;
+using BradaVan.RIOS.CHWCommon.Assets;
 using BradaVan.RIOS.CHWCommon.BSCI;
 using bradavan.rios.sw;
 using bradavan.rios.udb;
@@ -166,9 +167,37 @@ namespace RIOS.SiteServer
 			if (ans.Result != UserDb.Success)
 				return;
 			s.LoggedOn = true;
+			if (s.AssetID != 0)
+			{
+				byte[] mine = AssetNameFrame(s);
+				foreach (SiteSession other in Sessions.Where(x => x.LoggedOn))
+				{
+					other.Send(mine);
+					if (other != s && other.AssetID != 0)
+						s.Send(AssetNameFrame(other));
+				}
+			}
 			lock (nets)
 				foreach (Net net in nets.Values)
 					s.Send(NetUpdateFrame(net, NET_ACTION.NET_ACTION_ADDNET));
+		}
+
+		/// <summary>ASSET_UPDATE with the asset's name (the user logged on to it) as one CI item: {asset ID, length, item}.</summary>
+		private static byte[] AssetNameFrame(SiteSession s)
+		{
+			var ci = new TCFGItem();
+			ci.SetItemCode((uint)CIID.CI_SCREEN_PORT_NAME);
+			byte[] name = Encoding.ASCII.GetBytes(s.UserName), item = null;
+			ci.UpdateValueBuffer(name, (uint)name.Length);
+			uint size = 0;
+			ci.GetBuffer(ref item, ref size, true, true);
+			byte[] frame = new byte[16 + size];
+			MarshalUtils.Int32ToBytes((uint)frame.Length, frame, 0);
+			MarshalUtils.Int32ToBytes((uint)BSCI_MESSAGE_CODES.BSCI_ASSET_UPDATE, frame, 4);
+			MarshalUtils.Int32ToBytes(s.AssetID, frame, 8);
+			MarshalUtils.Int32ToBytes(size, frame, 12);
+			item.CopyTo(frame, 16);
+			return frame;
 		}
 
 		/// <summary>A net the client made or changed (TBSCI_NetUpdate, then members); every client hears of it.</summary>
