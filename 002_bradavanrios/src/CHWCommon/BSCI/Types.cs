@@ -268,49 +268,37 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
     }
 
     /// <summary>
-    /// Explicit offsets fix the wire layout; the last field ends at 216+100 = 316, matching Size.
+    /// Sequential at Pack 4 gives the wire offsets (UserID at 28, Username at 116, Password at 216,
+    /// ending at 316 = Size); explicit offsets would put the arrays' references at offsets a 64-bit
+    /// process cannot load.
     /// </summary>
     [System.Runtime.InteropServices.StructLayoutAttribute(
-            System.Runtime.InteropServices.LayoutKind.Explicit,
+            System.Runtime.InteropServices.LayoutKind.Sequential, Pack = 4,
             CharSet = System.Runtime.InteropServices.CharSet.Unicode, Size = 316)]
     public struct TBSCI_LogonReq {
-    [System.Runtime.InteropServices.FieldOffset(0)]
 	    public int MsgSize;
-        [System.Runtime.InteropServices.FieldOffset(4)]
         public int Code;
-        [System.Runtime.InteropServices.FieldOffset(8)]
 	    public int BSCIVersion;
-        [System.Runtime.InteropServices.FieldOffset(12)]
 	    public int SiteID;
-        [System.Runtime.InteropServices.FieldOffset(16)]
 	    public int ClientID;
-        [System.Runtime.InteropServices.FieldOffset(20)]
 	    public int LogonToAsset;
-        [System.Runtime.InteropServices.FieldOffset(24)]
 	    public int ApplicationType;
         /// <summary>
         /// The 32-byte UserID spans offsets 28 to 59, so AudioCompression starts at 60.
         /// </summary>
-        [System.Runtime.InteropServices.FieldOffset(28)]
         [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.ByValArray, SizeConst = 32)]
 	    public byte[] UserID;       // incoming logon string, nul can be last.
-        [System.Runtime.InteropServices.FieldOffset(60)]
 	    public int AudioCompression;	// signals that audio is compressed
-        [System.Runtime.InteropServices.FieldOffset(64)]
         [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.ByValArray, SizeConst = 32)]
 	    public byte[] ClientName;		// client station name
-        [System.Runtime.InteropServices.FieldOffset(96)]
         [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.ByValArray, SizeConst = 16)]
 	    public byte[] GUID;			// traffic key for encryption of all traffic other than logon
-        [System.Runtime.InteropServices.FieldOffset(112)]
 	    public uint SessionFlags;		// EN_SESSION_FLAG
         /// <summary>
         /// Username spans 116 to 215 and Password spans 216 to 315, with no gap between them.
         /// </summary>
-        [System.Runtime.InteropServices.FieldOffset(116)]
         [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.ByValArray, SizeConst = 100)]
         public byte[] Username;       // Username string 100 chars max, nul can be last.
-        [System.Runtime.InteropServices.FieldOffset(216)]
         [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.ByValArray, SizeConst = 100)]
         public byte[] Password;       // password string 100 chars max, nul can be last.
     };
