@@ -1,7 +1,7 @@
 // Stands in for the RIOS site server that BSCIClient logs on to, which is not to be had here. It speaks
 // BSCI over TCP (TLS when given a certificate) on loopback: logon request and answer, keep-alive, update
-// check, net updates and module messages. It keeps what clients send (users and groups, nets, module
-// messages) and answers from that; it makes up no data of its own.
+// check, net updates and module messages. It keeps what clients send (users and groups, site
+// configuration, nets, module messages) and answers from that; it makes up no data of its own.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,6 +14,7 @@ using System.Threading;
 using BradaVan.RIOS.CHWCommon;
 using BradaVan.RIOS.CHWCommon.Assets;
 using BradaVan.RIOS.CHWCommon.BSCI;
+using bradavan.rios.config;
 using bradavan.rios.sw;
 using bradavan.rios.udb;
 using ProtoBuf;
@@ -30,6 +31,7 @@ namespace RIOS.SiteServer
 		private readonly List<SiteSession> sessions = new List<SiteSession>();
 		private readonly Dictionary<uint, Net> nets = new Dictionary<uint, Net>();
 		private int lastAsset, lastNet;
+		private ConfigCommand config;
 
 		public ushort SiteID { get; private set; }
 		public UserDb Users { get; private set; }
@@ -276,7 +278,27 @@ namespace RIOS.SiteServer
 			return frame;
 		}
 
-		/// <summary>Keeps the message for its module and answers those the server keeps state for (UDB).</summary>
+		/// <summary>The site configuration as a client last set it (CMD_SET_ALL_CONFIG); the get requests answer from it.</summary>
+		private ConfigCommand Config(ConfigCommand cmd)
+		{
+			lock (nets)
+			{
+				switch (cmd.CmdCode)
+				{
+					case ConfigOperation.CMD_SET_ALL_CONFIG:
+						config = cmd;
+						return null;
+					case ConfigOperation.CMD_GET_ALL_CONFIG:
+					case ConfigOperation.CMD_CONFIG_REQ:
+						if (config == null || config.Config == null)
+							return new ConfigCommand { CmdCode = ConfigOperation.CMD_CONFIG_ERROR, site_id = SiteID, error_code = 1, error_message = "No configuration set" };
+						return new ConfigCommand { CmdCode = cmd.CmdCode, site_id = SiteID, Guid = config.Config.Guid, Config = cmd.CmdCode == ConfigOperation.CMD_GET_ALL_CONFIG ? config.Config : null, ServerSettings = config.ServerSettings };
+				}
+			}
+			return null;
+		}
+
+		/// <summary>Keeps the message for its module and answers those the server keeps state for (UDB, CONFIG).</summary>
 		private void ModuleMessage(SiteSession s, byte[] frame)
 		{
 			uint module = BitConverter.ToUInt32(frame, 8);
@@ -287,13 +309,15 @@ namespace RIOS.SiteServer
 					ModuleMessages[module] = new List<byte[]>();
 				ModuleMessages[module].Add(payload);
 			}
-			if (module != RIOSConst.MODULE_UDB)
-				return;
-			UDBOperation ans = Users.Handle(Serializer.Deserialize<UDBOperation>(new MemoryStream(payload)), SiteID);
+			object ans = null;
+			if (module == RIOSConst.MODULE_UDB)
+				ans = Users.Handle(Serializer.Deserialize<UDBOperation>(new MemoryStream(payload)), SiteID);
+			else if (module == RIOSConst.MODULE_CONFIG)
+				ans = Config(Serializer.Deserialize<ConfigCommand>(new MemoryStream(payload)));
 			if (ans == null)
 				return;
 			var pb = new MemoryStream();
-			Serializer.Serialize(pb, ans);
+			Serializer.NonGeneric.Serialize(pb, ans);
 			byte[] reply = new byte[12 + pb.Length];
 			MarshalUtils.StructureToByteArray(new TBSCI_ModuleMessage { MsgSize = (uint)reply.Length, Code = (uint)BSCI_MESSAGE_CODES.BSCI_MODULE_MESSAGE, DestinationModule = module }, reply, 0);
 			pb.ToArray().CopyTo(reply, 12);

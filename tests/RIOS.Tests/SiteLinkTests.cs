@@ -72,6 +72,7 @@ namespace RIOS.Tests
             public readonly List<ClientConnectionState> States = new List<ClientConnectionState>();
             public readonly List<string> Errors = new List<string>();
             public readonly List<UDBOperation> Udb = new List<UDBOperation>();
+            public readonly List<ConfigCommand> Config = new List<ConfigCommand>();
             public readonly AllAssets Assets = new AllAssets();
 
             public void SiteClient_SiteConnectedEvent(RIOSSiteClient site, ClientConnectionState cstate) { States.Add(cstate); }
@@ -83,6 +84,8 @@ namespace RIOS.Tests
             {
                 if (mm.DestinationModule == (uint)ENumBSCIModule.UDB)
                     Udb.Add(Serializer.Deserialize<UDBOperation>(new MemoryStream(buffer)));
+                if (mm.DestinationModule == (uint)ENumBSCIModule.ConfigurationSA)
+                    Config.Add(Serializer.Deserialize<ConfigCommand>(new MemoryStream(buffer)));
             }
 
             // As App.ConfModel_OnSiteMessageReceived does (App is not in the build yet).
@@ -276,5 +279,27 @@ namespace RIOS.Tests
             Assert.True(ui.Pump(() => h.Udb.Count == 3));
             Assert.NotEqual(0u, h.Udb[2].status_code);
         }
+
+        /// <summary>As SiteConfigEntry.GetAllConfig/WriteConfig do: nothing set yet is an error; what is set comes back.</summary>
+        [Fact]
+        public void SiteConfigWrittenByClientIsWhatALaterGetReturns()
+        {
+            var h = new Handlers();
+            var se = LogOn(h, "alice", "secret");
+            Assert.True(ui.Pump(() => se.LoggedIn));
+            se.SendConfigCommand(new ConfigCommand { CmdCode = ConfigOperation.CMD_GET_ALL_CONFIG, site_id = 1, Guid = new byte[16] });
+            Assert.True(ui.Pump(() => h.Config.Count == 1));
+            Assert.Equal(ConfigOperation.CMD_CONFIG_ERROR, h.Config[0].CmdCode);
+
+            var guid = Guid.NewGuid().ToByteArray();
+            var all = new RIOSGlobalConfig { Guid = guid };
+            se.SendConfigCommand(new ConfigCommand { CmdCode = ConfigOperation.CMD_SET_ALL_CONFIG, site_id = 1, Config = all, Guid = guid });
+            se.SendConfigCommand(new ConfigCommand { CmdCode = ConfigOperation.CMD_GET_ALL_CONFIG, site_id = 1, Guid = new byte[16] });
+
+            Assert.True(ui.Pump(() => h.Config.Count == 2));
+            Assert.Equal(ConfigOperation.CMD_GET_ALL_CONFIG, h.Config[1].CmdCode);
+            Assert.Equal(guid, h.Config[1].Config.Guid);
+        }
+
     }
 }
