@@ -19,7 +19,7 @@ using TNetMember = BradaVan.RIOS.CHWCommon.RSCP.TLegacyNetMember;
 
 namespace RIOS.Tests
 {
-    /// <summary>The client's site link (SiteClientEntry, RIOSSiteClient, BSCIClient) against the stand-in site server.</summary>
+    /// <summary>The client's site link (RIOSSiteClient, BSCIClient over TCP_Client) against the stand-in site server.</summary>
     public class SiteLinkTests : IDisposable
     {
         /// <summary>
