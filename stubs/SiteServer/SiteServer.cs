@@ -1,7 +1,8 @@
 // Stands in for the RIOS site server that BSCIClient logs on to, which is not to be had here. It speaks
 // BSCI over TCP (TLS when given a certificate) on loopback: logon request and answer, keep-alive, update
 // check, net updates and module messages. It keeps what clients send (users and groups, site
-// configuration, nets, module messages) and answers from that; it makes up no data of its own.
+// configuration, nets, scheduled transmissions, video recordings, chat, module messages) and answers
+// from that; it makes up no data of its own.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,9 +15,11 @@ using System.Threading;
 using BradaVan.RIOS.CHWCommon;
 using BradaVan.RIOS.CHWCommon.Assets;
 using BradaVan.RIOS.CHWCommon.BSCI;
+using bradavan.rios.chat;
 using bradavan.rios.config;
 using bradavan.rios.sw;
 using bradavan.rios.udb;
+using bradavan.video.relay;
 using ProtoBuf;
 using TNetMember = BradaVan.RIOS.CHWCommon.RSCP.TLegacyNetMember;
 
@@ -35,6 +38,9 @@ namespace RIOS.SiteServer
 
 		public ushort SiteID { get; private set; }
 		public UserDb Users { get; private set; }
+		public VideoRecordings Videos { get; private set; }
+		public ScheduledTransmissions Transmissions { get; private set; }
+		public ChatRooms Chat { get; private set; }
 		/// <summary>The server's certificate (with private key); when set, links are TLS 1.2.</summary>
 		public X509Certificate2 Certificate { get; set; }
 		/// <summary>Module messages as clients sent them (payload after the 12-byte header), by module.</summary>
@@ -52,6 +58,9 @@ namespace RIOS.SiteServer
 		{
 			SiteID = siteId;
 			Users = new UserDb(users);
+			Videos = new VideoRecordings();
+			Transmissions = new ScheduledTransmissions();
+			Chat = new ChatRooms(this);
 			ModuleMessages = new Dictionary<uint, List<byte[]>>();
 			Version v = typeof(MarshalUtils).Assembly.GetName().Version;
 			ServerVersion = v.Revision + 0x800000 + (v.Minor << 24);
@@ -103,6 +112,8 @@ namespace RIOS.SiteServer
 		{
 			lock (sessions)
 				sessions.Remove(s);
+			if (s.UserName != null)
+				Chat.Notify();
 			SessionClosed?.Invoke(s);
 		}
 
@@ -169,6 +180,7 @@ namespace RIOS.SiteServer
 			if (ans.Result != UserDb.Success)
 				return;
 			s.LoggedOn = true;
+			Chat.Joined(s);
 			if (s.AssetID != 0)
 			{
 				byte[] mine = AssetNameFrame(s);
@@ -298,7 +310,7 @@ namespace RIOS.SiteServer
 			return null;
 		}
 
-		/// <summary>Keeps the message for its module and answers those the server keeps state for (UDB, CONFIG).</summary>
+		/// <summary>Keeps the message for its module and hands it to the module that keeps state for it.</summary>
 		private void ModuleMessage(SiteSession s, byte[] frame)
 		{
 			uint module = BitConverter.ToUInt32(frame, 8);
@@ -314,14 +326,14 @@ namespace RIOS.SiteServer
 				ans = Users.Handle(Serializer.Deserialize<UDBOperation>(new MemoryStream(payload)), SiteID);
 			else if (module == RIOSConst.MODULE_CONFIG)
 				ans = Config(Serializer.Deserialize<ConfigCommand>(new MemoryStream(payload)));
-			if (ans == null)
-				return;
-			var pb = new MemoryStream();
-			Serializer.NonGeneric.Serialize(pb, ans);
-			byte[] reply = new byte[12 + pb.Length];
-			MarshalUtils.StructureToByteArray(new TBSCI_ModuleMessage { MsgSize = (uint)reply.Length, Code = (uint)BSCI_MESSAGE_CODES.BSCI_MODULE_MESSAGE, DestinationModule = module }, reply, 0);
-			pb.ToArray().CopyTo(reply, 12);
-			s.Send(reply);
+			else if (module == RIOSConst.MODULE_ADISP)
+				ans = Videos.Handle(Serializer.Deserialize<VideoRecorderCommand>(new MemoryStream(payload)));
+			else if (module == RIOSConst.MODULE_STRAN)
+				Transmissions.Handle(s, payload);
+			else if (module == RIOSConst.MODULE_CHAT)
+				Chat.Handle(s, Serializer.Deserialize<ChatPdu>(new MemoryStream(payload)));
+			if (ans != null)
+				s.SendModule(module, ans);
 		}
 	}
 }

@@ -7,6 +7,7 @@ using System.Security.Authentication;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using BradaVan.RIOS.CHWCommon.BSCI;
+using ProtoBuf;
 
 namespace RIOS.SiteServer
 {
@@ -82,6 +83,20 @@ namespace RIOS.SiteServer
 			catch (Exception e) when (e is IOException || e is ObjectDisposedException)
 			{
 			}
+		}
+
+		/// <summary>A module message: the 12-byte header, then the payload (a protobuf message unless bytes).</summary>
+		public void SendModule(uint module, object payload)
+		{
+			var pb = new MemoryStream();
+			if (payload is byte[] b)
+				pb.Write(b, 0, b.Length);
+			else
+				Serializer.NonGeneric.Serialize(pb, payload);
+			byte[] frame = new byte[12 + pb.Length];
+			MarshalUtils.StructureToByteArray(new TBSCI_ModuleMessage { MsgSize = (uint)frame.Length, Code = (uint)BSCI_MESSAGE_CODES.BSCI_MODULE_MESSAGE, DestinationModule = module }, frame, 0);
+			pb.ToArray().CopyTo(frame, 12);
+			Send(frame);
 		}
 
 		/// <summary>Drops the link, as a server going down does.</summary>

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text;
 using BradaVan.RIOS.CHWChat;
 using BradaVan.RIOS.CHWChat.Model;
+using BradaVan.RIOS.CHWCommon.BSCI;
 using bradavan.rios.chat;
 using ProtoBuf;
 using Xunit;
@@ -68,6 +69,50 @@ namespace RIOS.Tests
             Assert.Equal("hi", line.Text);
             Assert.Equal("Bob B.", line.SenderName);
             Assert.Contains(chat.SelectedChatroom.Members, m => m.Name == "Bob B.");
+        }
+
+        // A client logged on to the site with its ChatController wired as App wires it: what the controller
+        // sends goes to the site's chat module (chat_SendDataRequested), what that module sends goes to ProcessPdu.
+        static ChatController ChatClient(SiteRig rig, string user, string password, out RIOSSiteClient site)
+        {
+            var chat = new ChatController(null);
+            site = rig.LogOn(user, password, (module, data) =>
+            {
+                if (module == (uint)ENumBSCIModule.ChatApplet)
+                    chat.ProcessPdu(data);
+            });
+            var sc = site;
+            chat.SendDataRequested += (s, e) => sc.SendModuleMessage(e.Data, (uint)ENumBSCIModule.ChatApplet);
+            return chat;
+        }
+
+        [Fact]
+        public void LineTypedOnOneClientReachesTheOtherThroughTheSiteAndIsConfirmed()
+        {
+            using (var rig = new SiteRig())
+            {
+                RIOSSiteClient site;
+                var alice = ChatClient(rig, "alice", "secret", out site);
+                var bob = ChatClient(rig, "bob", "pw", out site);
+                Assert.True(rig.Ui.Pump(() => alice.SelectedChatroom != null && alice.SelectedChatroom.Members.Count == 2 && bob.SelectedChatroom != null));
+                Assert.Equal("alice", alice.MyCmid.cmid_str);
+
+                var room = alice.SelectedChatroom;
+                room.Text = "hello";
+                room.SendCommand.Execute(null);
+
+                Assert.True(rig.Ui.Pump(() => bob.SelectedChatroom.ChatLines.Count == 1 && room.ChatLines.Single().MessageProgress == ChatMessageProgress.SendOk));
+                var line = bob.SelectedChatroom.ChatLines.Single();
+                Assert.Equal("hello", line.Text);
+                Assert.Equal("alice", line.SenderName);
+
+                // A user who logs on later gets the room's earlier lines on asking for its history.
+                var carol = ChatClient(rig, "carol", "pw3", out site);
+                Assert.True(rig.Ui.Pump(() => carol.SelectedChatroom != null));
+                site.SendModuleMessage(Bytes(new ChatPdu(PduType.CHATROOM_HISTORY_REQ) { chatroom_history_req = new PduChatroomHistoryReq { crid = room.Crid, num_messages = 10 } }), (uint)ENumBSCIModule.ChatApplet);
+                Assert.True(rig.Ui.Pump(() => carol.SelectedChatroom.ChatLines.Count == 1));
+                Assert.Equal("hello", carol.SelectedChatroom.ChatLines[0].Text);
+            }
         }
     }
 }

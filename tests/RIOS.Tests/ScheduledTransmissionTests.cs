@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using BradaVan.RIOS.CHWCommon.BSCI;
 using BradaVan.RIOS.CHWCommon.STP;
 using BradaVan.RIOS.CHWCommon.STP.CompoundTypes;
 using Xunit;
@@ -9,45 +10,29 @@ namespace RIOS.Tests
 {
     /// <summary>
     /// STP messages as the scheduled-transmission window and the playlist view send them, kept and
-    /// answered the way the site server does, and read back by the window's decoding.
+    /// answered by the stand-in site server, and read back by the window's decoding.
     /// </summary>
-    public class ScheduledTransmissionTests
+    public class ScheduledTransmissionTests : IDisposable
     {
-        // What the site server keeps of the requests and how it answers them.
+        // A client logged on to the site: it sends what the window's SendPDU sends, as App hands MsgService's
+        // module messages on to the site client, and reads the site's answer as ProcessSTP does.
         class Site
         {
-            readonly Dictionary<Guid, ST> m_sts = new Dictionary<Guid, ST>();
-            readonly Dictionary<Guid, TI> m_tis = new Dictionary<Guid, TI>();
+            public readonly SiteRig Rig = new SiteRig();
+            readonly List<STPPDU> m_received = new List<STPPDU>();
+            RIOSSiteClient m_client;
 
             public STPPDU Send(STPPDU request)
             {
-                STPPDU req = Receive(request.Encode(IE.STMS).ToArray());
-                STPPDU reply;
-                switch (req.Code)
+                m_client = m_client ?? Rig.LogOn("alice", "secret", (module, data) =>
                 {
-                    case STPPDUCODE.AddST:
-                    case STPPDUCODE.ModifyST:
-                        m_sts[req.ST.ID] = req.ST;
-                        reply = new STPPDU(STPPDUCODE.ST) { ST = req.ST };
-                        break;
-                    case STPPDUCODE.DeleteST:
-                        m_sts.Remove(req.ID.Value);
-                        reply = new STPPDU(STPPDUCODE.STDeleted) { ID = req.ID };
-                        break;
-                    case STPPDUCODE.CREATE_PLAYLIST_REQ:
-                    case STPPDUCODE.MODIFY_PLAYLIST_REQ:
-                        m_tis[req.TI.ID] = req.TI;
-                        reply = new STPPDU(STPPDUCODE.TI) { TI = req.TI };
-                        break;
-                    case STPPDUCODE.DELETE_TI_REQ:
-                        m_tis.Remove(req.ID.Value);
-                        reply = new STPPDU(STPPDUCODE.DeleteTI) { ID = req.ID };
-                        break;
-                    default:
-                        reply = new STPPDU(STPPDUCODE.STs) { STs = m_sts.Values.ToArray(), TIs = m_tis.Values.ToArray() };
-                        break;
-                }
-                return Receive(reply.Encode(IE.STMS).ToArray());
+                    if (module == (uint)ENumBSCIModule.ScheduledTransmissionSA)
+                        m_received.Add(Receive(data));
+                });
+                int n = m_received.Count;
+                m_client.SendModuleMessage(request.Encode(IE.STMS).ToArray(), (uint)ENumBSCIModule.ScheduledTransmissionSA);
+                Assert.True(Rig.Ui.Pump(() => m_received.Count > n), "no answer");
+                return m_received[n];
             }
 
             public STPPDU GetAll()
@@ -56,6 +41,13 @@ namespace RIOS.Tests
                 Assert.Equal(STPPDUCODE.STs, all.Code);
                 return all;
             }
+        }
+
+        readonly Site site = new Site();
+
+        public void Dispose()
+        {
+            site.Rig.Dispose();
         }
 
         static STPPDU Receive(byte[] data)
@@ -68,7 +60,6 @@ namespace RIOS.Tests
         [Fact]
         public void TransmissionIsAddedModifiedAndDeleted()
         {
-            var site = new Site();
             var st = new ST { Name = "Shift change", ID = Guid.NewGuid(), RecurringType = RECURTYPE.DAILY, RecurringInterval = 8 * 3600 };
             var pl = (PLAYLIST)st.TI;
             pl.Items.Add(new AUDIOFILE(@"alerts\bell.wav"));
@@ -113,7 +104,6 @@ namespace RIOS.Tests
         [Fact]
         public void PlaylistIsAddedModifiedAndDeleted()
         {
-            var site = new Site();
             var pl = new PLAYLIST { Name = "Morning", ID = Guid.NewGuid() };
             pl.Items.Add(new SILENCE(60000));
             Assert.Equal(STPPDUCODE.TI, site.Send(new STPPDU(STPPDUCODE.CREATE_PLAYLIST_REQ) { TI = pl }).Code);

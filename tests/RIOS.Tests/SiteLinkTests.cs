@@ -26,7 +26,7 @@ namespace RIOS.Tests
         /// The UI thread's message loop, as the program has it: the link's events (TCP_Client sends them to
         /// the context it was made on) and the keep-alive timer run on the test thread while it pumps.
         /// </summary>
-        class UiLoop : SynchronizationContext
+        internal class UiLoop : SynchronizationContext
         {
             readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
             volatile bool closed;

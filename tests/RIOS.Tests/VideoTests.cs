@@ -5,6 +5,7 @@ using System.Linq;
 using BradaVan.RIOS.CHW.VideoView;
 using BradaVan.RIOS.CHWCommon;
 using BradaVan.RIOS.CHWCommon.Assets;
+using BradaVan.RIOS.CHWCommon.BSCI;
 using BradaVan.RIOS.CHWCommon.RSCP;
 using bradavan.video.relay;
 using PELDATRA.VideoView;
@@ -62,14 +63,18 @@ namespace RIOS.Tests
 			Assert.Equal(tcp, Player(Tile(url, "")).Options.Contains("rtsp-tcp"));
 		}
 
-		// Runs the action and returns the video-module commands it sent through MsgService.
-		private static List<VideoRecorderCommand> Sent(Action action)
+		// Runs the action and returns the video-module commands it sent through MsgService; given a site
+		// client, they go on to it as App sends them.
+		private static List<VideoRecorderCommand> Sent(Action action, RIOSSiteClient to = null)
 		{
 			var sent = new List<VideoRecorderCommand>();
 			MsgService.DOnSendModuleMessage h = (msg, site, module) =>
 			{
 				if (module == VideoModule)
+				{
 					sent.Add(Serializer.Deserialize<VideoRecorderCommand>(new MemoryStream(msg)));
+					to?.SendModuleMessage(msg, module);
+				}
 			};
 			MsgService.OnSendModuleMessage += h;
 			try { action(); }
@@ -122,34 +127,61 @@ namespace RIOS.Tests
 		[Fact]
 		public void CommentSearchAndPurgeGoToTheVideoModuleAndResultsComeBack()
 		{
-			var client = new DBVideoRecorderClient();
-			Guid id = Guid.NewGuid();
-			DateTime from = new DateTime(2026, 1, 2, 3, 4, 5, DateTimeKind.Utc);
-			List<string> list = null;
-			List<VideoRecorderCommand> sent = Sent(() =>
+			using (var rig = new SiteRig())
 			{
-				Assert.False(client.UpdateComment(id, "gate opened"));
-				Assert.False(client.SearchRecordings("Gate camera", from, null, "gate", out list));
-				Assert.False(client.PurgeRecordings("video"));
-			});
+				var client = new DBVideoRecorderClient();
+				var got = new List<VideoRecorderCommand>();
+				client.OnQueryCommandResult += got.Add;
+				// The site's answers arrive as VideoRecordingApplet messages that App hands to OnDBCommandResult.
+				RIOSSiteClient site = rig.LogOn("alice", "secret", (module, data) =>
+				{
+					if (module == VideoModule)
+						client.OnDBCommandResult(Serializer.Deserialize<VideoRecorderCommand>(new MemoryStream(data)));
+				});
+				string file = Path.GetTempFileName(), name = Path.GetFileName(file);
+				rig.Server.Videos.Folder = Path.GetDirectoryName(file);
+				DateTime from = new DateTime(2026, 1, 2, 3, 4, 5, DateTimeKind.Utc);
+				List<string> list = null;
+				Sent(() =>
+				{
+					client.CreateRecording(name, "Gate camera", from);
+					client.CreateRecording("gone.mp4", "Door camera", from.AddHours(1));
+					client.EndRecording(name, from.AddMinutes(5));
+					client.SearchRecordings("<Any>", null, null, "", out list);
+				}, site);
+				Assert.True(rig.Ui.Pump(() => got.Count == 1));
+				Assert.Equal(new[] { "gone.mp4", name }, got[0].Recording_Entry.Select(e => e.filename));
+				Assert.Equal((ulong)from.AddMinutes(5).ToFileTimeUtc(), got[0].Recording_Entry[1].end_date);
+				Guid id = Guid.Parse(got[0].Recording_Entry[1].id);
 
-			Assert.Equal(new[] { VideoRecorderCommandCodes.UPDATE_VIDEO_RECORDING, VideoRecorderCommandCodes.SEARCH_VIDEO_RECORDING, VideoRecorderCommandCodes.PURGE_VIDEO_RECORDING }, sent.Select(c => c.Command).ToArray());
-			Assert.Equal(id.ToString(), sent[0].Recording_Entry.Single().id);
-			Assert.Equal("gate opened", sent[0].Recording_Entry[0].comments);
-			VideoRecordingFilter filter = sent[1].Query_Filter;
-			Assert.Equal("Gate camera", filter.camera_name);
-			Assert.Equal((ulong)from.ToFileTimeUtc(), filter.start_date);
-			Assert.Equal(0ul, filter.end_date);
-			Assert.Equal("gate", filter.comments);
-			Assert.Empty(list);
+				List<VideoRecorderCommand> sent = Sent(() =>
+				{
+					Assert.False(client.UpdateComment(id, "gate opened"));
+					Assert.False(client.SearchRecordings("Gate camera", from, null, "gate", out list));
+					Assert.False(client.PurgeRecordings("video"));
+				}, site);
 
-			// The site's answer arrives as a VideoRecordingApplet message that App hands to OnDBCommandResult.
-			var result = new VideoRecorderCommand { Command = VideoRecorderCommandCodes.GET_VIDEO_INFO_RESULT };
-			result.Recording_Entry.Add(new VideoRecordingEntry { id = id.ToString(), camera_name = "Gate camera", filename = "a.mp4" });
-			var got = new List<VideoRecorderCommand>();
-			client.OnQueryCommandResult += got.Add;
-			client.OnDBCommandResult(Serializer.DeepClone(result));
-			Assert.Equal("a.mp4", got.Single().Recording_Entry.Single().filename);
+				Assert.Equal(new[] { VideoRecorderCommandCodes.UPDATE_VIDEO_RECORDING, VideoRecorderCommandCodes.SEARCH_VIDEO_RECORDING, VideoRecorderCommandCodes.PURGE_VIDEO_RECORDING }, sent.Select(c => c.Command).ToArray());
+				Assert.Equal(id.ToString(), sent[0].Recording_Entry.Single().id);
+				Assert.Equal("gate opened", sent[0].Recording_Entry[0].comments);
+				VideoRecordingFilter filter = sent[1].Query_Filter;
+				Assert.Equal("Gate camera", filter.camera_name);
+				Assert.Equal((ulong)from.ToFileTimeUtc(), filter.start_date);
+				Assert.Equal(0ul, filter.end_date);
+				Assert.Equal("gate", filter.comments);
+				Assert.Empty(list);
+
+				Assert.True(rig.Ui.Pump(() => got.Count == 2));
+				VideoRecordingEntry found = got[1].Recording_Entry.Single();
+				Assert.Equal(name, found.filename);
+				Assert.Equal("gate opened", found.comments);
+
+				// The purge dropped the recording whose file is not in the site's folder.
+				Sent(() => client.GetCameraNames(out list), site);
+				Assert.True(rig.Ui.Pump(() => got.Count == 3));
+				Assert.Equal(new[] { "Gate camera" }, got[2].camera_names);
+				File.Delete(file);
+			}
 		}
 
 		[Fact]

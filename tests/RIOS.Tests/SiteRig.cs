@@ -1,0 +1,60 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using BradaVan.RIOS.CHWCommon.BSCI;
+using bradavan.rios.config;
+using bradavan.rios.sw;
+using Xunit;
+
+namespace RIOS.Tests
+{
+    /// <summary>
+    /// The stand-in site server in this process and clients logged on to it as SiteLinkTests does. The module
+    /// messages the site sends a client go to the given handler, as App's ConfModel_OnSiteModuleMessageReceived
+    /// gets them; the link's events run on the test thread while Ui pumps.
+    /// </summary>
+    class SiteRig : IDisposable
+    {
+        public readonly SiteLinkTests.UiLoop Ui = new SiteLinkTests.UiLoop();
+        public readonly SiteServer.SiteServer Server = new SiteServer.SiteServer(1, new[] { "alice:secret", "bob:pw", "carol:pw3" });
+        readonly List<RIOSSiteClient> clients = new List<RIOSSiteClient>();
+        SynchronizationContext before;
+        readonly int port;
+
+        public SiteRig()
+        {
+            port = Server.Start(0);
+        }
+
+        public RIOSSiteClient LogOn(string user, string password, Action<uint, byte[]> moduleMessage)
+        {
+            if (SynchronizationContext.Current != Ui)
+            {
+                before = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(Ui);
+            }
+            var site = new RIOSLiteSite { siteID = 1, siteName = "Stand-in", siteIP = "127.0.0.1", sitePort = (uint)port, VPNType = "", isLogonSite = true };
+            var sc = new RIOSSiteClient(site, SiteCertProvider.CertStorageMode.UseCryptoStore, BSCI_Application_Type.BSCIA_CLIENT);
+            sc.BSCIC.OnBSCIMessageReceived += (s, code, buffer) => { if (code == BSCI_MESSAGE_CODES.BSCI_LOGON_ANS) s.BSCIC.OnLogonComplete(); };
+            sc.BSCIC.OnModuleMessageReceived += (s, mm, buffer) => moduleMessage(mm.DestinationModule, buffer);
+            clients.Add(sc);
+            sc.UserName = user;
+            sc.Password = password;
+            sc.BSCIC.SetConnectionParams(sc.AudioCodec, sc.KeepAliveInterval, sc.ApplicationType);
+            sc.DefaultConnect();
+            Assert.True(Ui.Pump(() => sc.LoggedIn), "no logon");
+            return sc;
+        }
+
+        public void Dispose()
+        {
+            var current = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(Ui);
+            foreach (var sc in clients)
+                sc.Disconnect();
+            Server.Stop();
+            Ui.Close();
+            SynchronizationContext.SetSynchronizationContext(current == Ui ? before : current);
+        }
+    }
+}
