@@ -85,4 +85,15 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         public ushort Type;     /* ENumCHWChatPictureMethod */
         public ushort Reserved;
     }
+
+    /// <summary>Moves a port to a new position in a net (code 15).</summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct TBSCI_NetChangePos
+    {
+        public uint MsgSize;
+        public uint Code;
+        public uint NetID;
+        public uint PortID;
+        public uint NewPos;
+    }
 }

@@ -24,6 +24,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         NT_VRXGROUP = 131,      //! Dual Audio Vocie Receive Only
         NT_GRXGROUP = 132,       //! Dual Audio Group Tram Net
         NT_DCONNECT = 133,      //! Dual Connect Net
-        NT_MAP = 134
+        NT_MAP = 134,
+        NT_PTT_SUMMING = 135    //! PTT summing net (legacy client)
     };
 }

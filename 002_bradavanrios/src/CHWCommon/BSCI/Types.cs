@@ -65,6 +65,11 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         public uint sourcePort;
         public uint MediaFlags;
         public uint Timestamp; // Add a dword on the end so I don't have to recompile everything else.
+
+        // MediaFlags bits below the TS level (bits 16-23) for video feed requests.
+        public const uint MEDIA_VIDEOREQ = 1;
+        public const uint MEDIA_SCREEN = 2;
+        public const uint MEDIA_CPM_UIDATA = 4;
     };
 
     #endregion

@@ -1,4 +1,3 @@
-using RIOS.Common;
 using BradaVan.Global.Tools;
 using BradaVan.RIOS.CHWCommon.BSCI;
 using System;
