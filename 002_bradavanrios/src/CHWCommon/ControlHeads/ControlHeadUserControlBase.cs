@@ -46,5 +46,14 @@ namespace BradaVan.RIOS.CHWCommon.ControlHeads
             Encoding.ASCII.GetBytes(text, 0, text.Length, data, 4);
             SendLOMessage(data);
         }
+
+        /// <summary>The command code, then the bytes as they are (e.g. an encoded protobuf).</summary>
+        protected void SendLOBinMessage(uint commandCode, byte[] bytes)
+        {
+            byte[] data = new byte[4 + bytes.Length];
+            CommonConversion.Int32ToBytes(commandCode, data, 0);
+            System.Array.Copy(bytes, 0, data, 4, bytes.Length);
+            SendLOMessage(data);
+        }
     }
 }

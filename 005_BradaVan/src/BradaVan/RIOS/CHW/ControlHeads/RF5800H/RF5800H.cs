@@ -1,6 +1,5 @@
 using BradaVan.RIOS.CHW;
 using System.Net.Sockets;
-using BradaVan.RIOS.Common;
 using BradaVan.RIOS.CHW.ControlHeads.RF5800H;
 
 namespace BradaVan.RIOS.CHW.ControlHeads.RF5800H

@@ -3,13 +3,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Runtime.InteropServices;
-using BradaVan.RIOS.CHW.AddressBook;
 using BradaVan.RIOS.CHW.ControlHeads;
 using BradaVan.RIOS.CHWCommon.Assets;
 using BradaVan.RIOS.CHWCommon.ControlHeads;
 using BradaVan.RIOS.CHWCommon;
 using System.Windows.Interop;
-using BradaVan.RIOS.Common.Visual.Popup;
 using System.IO;
 using System.Threading;
 

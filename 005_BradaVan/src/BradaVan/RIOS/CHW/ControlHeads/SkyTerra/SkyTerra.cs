@@ -1,6 +1,5 @@
 using BradaVan.RIOS.CHW;
 using System.Net.Sockets;
-using BradaVan.RIOS.Common;
 using BradaVan.RIOS.CHW.ControlHeads.SkyTerra;
 
 namespace BradaVan.RIOS.CHW.ControlHeads.SkyTerra

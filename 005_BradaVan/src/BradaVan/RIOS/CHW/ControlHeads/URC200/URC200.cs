@@ -36,24 +36,19 @@ namespace BradaVan.RIOS.CHW.ControlHeads.URC200
         CT
     }
 
-    public enum URC200LOCommand
+    public enum URC200PDU
     {
         /// <summary>
         /// Codes run from 600 to 607 in declaration order, so inserting a member shifts every later
         /// code.
         /// </summary>
-        URC200_STATE = 600,
-        URC200_LEFTCLICK,
-        URC200_RIGHTCLICK,
-        URC200_MODULATION_CLICK,
-        URC200_TXPOWER_CLICK,
-        URC200_ENCRYPTION_CLICK,
-        URC200_NEW_RX_FREQ,
-        URC200_NEW_TX_FREQ
-    }
-
-    public enum URC200PDU
-    {
-        State = 1
+        State = 600,
+        SwitchChannelUp,
+        SwitchChannelDown,
+        SwitchModulation,
+        SwitchRFOutput,
+        SwitchTEK,
+        ChangeRxFrequency,
+        ChangeTxFrequency
     }
 }
