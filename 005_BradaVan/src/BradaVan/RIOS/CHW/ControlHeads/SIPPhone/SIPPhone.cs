@@ -24,7 +24,7 @@ namespace BradaVan.RIOS.CHW.ControlHeads.SIPPhone
         LO_SIPPhone_PRESS_8,
         LO_SIPPhone_PRESS_9,
         /// <summary>
-        /// Pinned to 866, so 865 is skipped. The following members are 867 to 872.
+        /// Pinned to 866, so 865 is skipped. The following members are 867 to 874.
         /// </summary>
         LO_SIPPhone_PRESS_STAR = 866,
         LO_SIPPhone_PRESS_HASH,
