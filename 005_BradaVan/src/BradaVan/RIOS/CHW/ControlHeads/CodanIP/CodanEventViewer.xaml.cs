@@ -81,5 +81,11 @@ namespace BradaVan.RIOS.CHW.ControlHeads.CodanIP
         {
             VM.AssetPtt(false);
         }
+
+        private void CallLog_DoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            if (VM.SelectedCallLogEntry != null)
+                VM.ShowCallLogDetail(VM.SelectedCallLogEntry);
+        }
     }
 }
