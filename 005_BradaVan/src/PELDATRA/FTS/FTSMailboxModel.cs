@@ -1,4 +1,4 @@
-using BradaVan.RIOS.PELDATRA.FTS;
+using BradaVan.RIOS.CHW.FTS;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

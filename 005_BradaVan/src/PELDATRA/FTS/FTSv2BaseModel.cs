@@ -2,7 +2,7 @@ using System;
 using BradaVan.Common.Visual.MVVM;
 using bradavan.rios.fts;
 using BradaVan.RIOS.CHWCommon.BSCI;
-using BradaVan.RIOS.PELDATRA.FTS;
+using BradaVan.RIOS.CHW.FTS;
 using System.Collections.Generic;
 using System.Windows;
 using bradavan.rios.config;

@@ -2,7 +2,7 @@ using System.Windows.Controls;
 using System.Windows;
 using BradaVan.RIOS.CHWCommon.WindowSystem;
 using System.Collections.Generic;
-using BradaVan.RIOS.PELDATRA.FTS;
+using BradaVan.RIOS.CHW.FTS;
 using BradaVan.RIOS.CHWCommon.Assets;
 using BradaVan.RIOS.CHWCommon.BSCI;
 

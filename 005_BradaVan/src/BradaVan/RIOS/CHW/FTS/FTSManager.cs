@@ -40,7 +40,7 @@ namespace BradaVan.RIOS.CHW.FTS
 
         private string mLogonSiteIP;
         public string m_FTPath;
-        public ushort m_FTPort;
+        public ushort m_FTPort = FTS_PORT;
 
         private RSCPClient mClient;
         private CHW_AppletIdentifiers mAppType;
@@ -103,6 +103,7 @@ namespace BradaVan.RIOS.CHW.FTS
             TransView = CollectionViewSource.GetDefaultView(TransList);
 
             mWorkSets = new List<IE_TransRequest>();
+            mWorkSets2 = new List<PB_TransRequest>();
             mMailboxModel = new FTSMailboxModel(this, m_AllAssets);
             mMailboxModel.OnNotificationReceived += MMailboxModel_OnNotificationReceived;
         }
@@ -778,11 +779,11 @@ namespace BradaVan.RIOS.CHW.FTS
                 var fileHexId = FTSUtils.guidStr(t.File.ID);
                 var reqHexId = FTSUtils.guidStr(t.RequestId);
 
-                // The address is always plain HTTP on FTS_PORT, whatever m_FTPort or SSLMode hold.
-                // The src value chooses the side: for upload it is our asset ID, for download it
+                // The address is always plain HTTP on m_FTPort (FTS_PORT unless changed), whatever
+                // SSLMode holds. The src value chooses the side: for upload it is our asset ID, for download it
                 // is the recipient's. Returns an empty string when the transfer or its file is
                 // missing.
-                url = $"http://{LogonSiteIP}:{FTS_PORT}/src={src};guid={sesHexId}&tid={transHexId}&fid={fileHexId}&rid={reqHexId}&ftsclient=1";
+                url = $"http://{LogonSiteIP}:{m_FTPort}/src={src};guid={sesHexId}&tid={transHexId}&fid={fileHexId}&rid={reqHexId}&ftsclient=1";
             }
             catch(Exception ex)
             {
@@ -882,8 +883,7 @@ namespace BradaVan.RIOS.CHW.FTS
         }
         public void RequestFileTransferMailboxV2(FTSPDUCODE requestCode)
         {
-            // Clears only the V1 lists. mWorkSets2 is never created in the code shown, so
-            // addWorkSet2 and findWorkSet2 throw until something assigns it.
+            // Clears only the V1 lists.
             clearAllData();
 
             FTS_Message msg = new FTS_Message();

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using Common;
 
 namespace BradaVan.RIOS.CHW.FTS
 {

@@ -115,6 +115,10 @@ namespace BradaVan.RIOS.CHW.FTS
         /// Starts as NEW with a fresh RequestID, the current local time and empty file and
         /// destination lists.
         /// </summary>
+        public IE_TransRequest() : this(null)
+        {
+        }
+
         public IE_TransRequest(FTSManager ftsManager)
         {
             this.mFTSManager = ftsManager;
