@@ -76,9 +76,9 @@ namespace BradaVan.Global.Prot
 			return b == null ? defaultValue : DateTime.FromBinary(BitConverter.ToInt64(b, 0));
 		}
 
-		public int GetInteger(Enum tag, int defaultValue)
+		public int GetInteger(Enum tag, int defaultValue, int index = 0)
 		{
-			byte[] b = Get(tag, 0, 4);
+			byte[] b = Get(tag, index, 4);
 			return b == null ? defaultValue : BitConverter.ToInt32(b, 0);
 		}
 

@@ -360,6 +360,7 @@ namespace BradaVan.RIOS.CHW.FTS
 
                     case FTSPDUCODE.FTSPDUCODE_TRANSFER_REQUEST:
                         IE_TransRequest xfer = (IE_TransRequest)pdu.TransferRequest;
+                        xfer.linkRecords();
                         addWorkSet(xfer);
                         break;
 
@@ -914,7 +915,7 @@ namespace BradaVan.RIOS.CHW.FTS
         }
         internal void SendPDUToServerModule(FTSPDU pdu)
         {
-            IBuffer pdu1_buffer = pdu.Encode(FTSIE.FTSPDU);
+            BradaVan.Global.Prot.IBuffer pdu1_buffer = pdu.Encode(FTSIE.FTSPDU);
             // The second argument is the site number, taken from the upper 16 bits of our asset
             // ID. It is only valid after OnMyAssetIDChanged has set that ID.
             MsgService.SendModuleMessage(pdu1_buffer, (int)(m_myAssetID >> 16), 318767104u);

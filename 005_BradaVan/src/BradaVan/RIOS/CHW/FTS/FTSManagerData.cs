@@ -347,7 +347,7 @@ namespace BradaVan.RIOS.CHW.FTS
 			{
 				return a.AssetName; 
 			}
-			return ai.Name;
+			return ai.ToString();
 		}
 		public string RecipientName {
 			get
@@ -686,7 +686,7 @@ namespace BradaVan.RIOS.CHW.FTS
 			{
 				return a.AssetName; 
 			}
-			return ai.Name;
+			return ai.ToString();
 		}
 		public string RecipientName {
 			get

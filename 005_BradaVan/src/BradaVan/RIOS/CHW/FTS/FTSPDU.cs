@@ -11,7 +11,7 @@ namespace BradaVan.RIOS.CHW.FTS
     /// <summary>
     /// Holds a Protocol Data Unit for FTS
     /// </summary>
-    class FTSPDU : CompoundTypeBase, INotifyPropertyChanged
+    public class FTSPDU : CompoundTypeBase, INotifyPropertyChanged
     {
         #region INotifyPropertyChanged
         public event PropertyChangedEventHandler PropertyChanged;
@@ -115,6 +115,7 @@ namespace BradaVan.RIOS.CHW.FTS
             // when zero or empty.
             buffer.AddENUM_BYTE(FTSIE.FTSPDUCode, Code);
             buffer.AddINTEGER(FTSIE.Version, Version);
+            buffer.AddGUID(FTSIE.MessageID, MessageID);
             if (ErrorString != null)
             {
                 buffer.AddSTRING(FTSIE.ErrorString, ErrorString);

@@ -28,7 +28,7 @@ namespace BradaVan.RIOS.CHW.FTS
             {
                 return a.AssetName;
             }
-            return ai.Name;
+            return ai.ToString();
         }
 
         /// <summary>

@@ -26,10 +26,6 @@ namespace BradaVan.RIOS.CHW.FTS
             List<Guid> uploaded = new List<Guid>();
             foreach (IE_Transfer t in mWorkSet.Transfers)
             {
-                if (t.File == null)
-                {
-                    t.File = mWorkSet.findFile(t.FileId);
-                }
                 if (mWorkSet.SenderID == mFTSManager.MyAssetID)
                 {
                     if (uploaded.Contains(t.FileId))

@@ -9,7 +9,6 @@ using BradaVan.RIOS.CHWCommon.STP.CompoundTypes;
 using BradaVan.RIOS.CHWCommon.Assets;
 
 using System.IO;
-using BradaVan.RIOS.MelraVia;
 namespace BradaVan.RIOS.CHW.FTS
 {
     /// <summary>

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Media;
 
 using BradaVan.Global.Prot;
-using BradaVan.RIOS.MelraVia;
 using BradaVan.RIOS.CHWCommon.Assets;
 using BradaVan.RIOS.CHWCommon.STP;
 using BradaVan.RIOS.CHWCommon.STP.CompoundTypes;
