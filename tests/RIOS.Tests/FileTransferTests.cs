@@ -18,10 +18,17 @@ using Xunit;
 
 namespace RIOS.Tests
 {
+    // Runs alone, after the parallel tests: its windows and MsgService hook are process-wide.
+    [CollectionDefinition("FileTransfer", DisableParallelization = true)]
+    public class FileTransferCollection
+    {
+    }
+
     /// <summary>
     /// File transfer v1: mailbox PDUs through MsgService (the test plays the site server and its
     /// FTS module), files over HTTP from a loopback responder that keeps what is uploaded.
     /// </summary>
+    [Collection("FileTransfer")]
     public class FileTransferTests : IDisposable
     {
         const uint A = 0x00010001, B = 0x00010002;
