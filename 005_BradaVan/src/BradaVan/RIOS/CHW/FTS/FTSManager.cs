@@ -40,7 +40,7 @@ namespace BradaVan.RIOS.CHW.FTS
 
         private string mLogonSiteIP;
         public string m_FTPath;
-        public ushort m_FTPort;
+        public ushort m_FTPort = FTS_PORT;
 
         private RSCPClient mClient;
         private CHW_AppletIdentifiers mAppType;
@@ -103,6 +103,7 @@ namespace BradaVan.RIOS.CHW.FTS
             TransView = CollectionViewSource.GetDefaultView(TransList);
 
             mWorkSets = new List<IE_TransRequest>();
+            mWorkSets2 = new List<PB_TransRequest>();
             mMailboxModel = new FTSMailboxModel(this, m_AllAssets);
             mMailboxModel.OnNotificationReceived += MMailboxModel_OnNotificationReceived;
         }
@@ -359,6 +360,7 @@ namespace BradaVan.RIOS.CHW.FTS
 
                     case FTSPDUCODE.FTSPDUCODE_TRANSFER_REQUEST:
                         IE_TransRequest xfer = (IE_TransRequest)pdu.TransferRequest;
+                        xfer.linkRecords();
                         addWorkSet(xfer);
                         break;
 
@@ -778,11 +780,11 @@ namespace BradaVan.RIOS.CHW.FTS
                 var fileHexId = FTSUtils.guidStr(t.File.ID);
                 var reqHexId = FTSUtils.guidStr(t.RequestId);
 
-                // The address is always plain HTTP on FTS_PORT, whatever m_FTPort or SSLMode hold.
-                // The src value chooses the side: for upload it is our asset ID, for download it
+                // The address is always plain HTTP on m_FTPort (FTS_PORT unless changed), whatever
+                // SSLMode holds. The src value chooses the side: for upload it is our asset ID, for download it
                 // is the recipient's. Returns an empty string when the transfer or its file is
                 // missing.
-                url = $"http://{LogonSiteIP}:{FTS_PORT}/src={src};guid={sesHexId}&tid={transHexId}&fid={fileHexId}&rid={reqHexId}&ftsclient=1";
+                url = $"http://{LogonSiteIP}:{m_FTPort}/src={src};guid={sesHexId}&tid={transHexId}&fid={fileHexId}&rid={reqHexId}&ftsclient=1";
             }
             catch(Exception ex)
             {
@@ -882,8 +884,7 @@ namespace BradaVan.RIOS.CHW.FTS
         }
         public void RequestFileTransferMailboxV2(FTSPDUCODE requestCode)
         {
-            // Clears only the V1 lists. mWorkSets2 is never created in the code shown, so
-            // addWorkSet2 and findWorkSet2 throw until something assigns it.
+            // Clears only the V1 lists.
             clearAllData();
 
             FTS_Message msg = new FTS_Message();
@@ -914,7 +915,7 @@ namespace BradaVan.RIOS.CHW.FTS
         }
         internal void SendPDUToServerModule(FTSPDU pdu)
         {
-            IBuffer pdu1_buffer = pdu.Encode(FTSIE.FTSPDU);
+            BradaVan.Global.Prot.IBuffer pdu1_buffer = pdu.Encode(FTSIE.FTSPDU);
             // The second argument is the site number, taken from the upper 16 bits of our asset
             // ID. It is only valid after OnMyAssetIDChanged has set that ID.
             MsgService.SendModuleMessage(pdu1_buffer, (int)(m_myAssetID >> 16), 318767104u);

@@ -9,7 +9,6 @@ using BradaVan.RIOS.CHWCommon.STP.CompoundTypes;
 using BradaVan.RIOS.CHWCommon.Assets;
 
 using System.IO;
-using BradaVan.RIOS.MelraVia;
 namespace BradaVan.RIOS.CHW.FTS
 {
     /// <summary>
@@ -115,6 +114,10 @@ namespace BradaVan.RIOS.CHW.FTS
         /// Starts as NEW with a fresh RequestID, the current local time and empty file and
         /// destination lists.
         /// </summary>
+        public IE_TransRequest() : this(null)
+        {
+        }
+
         public IE_TransRequest(FTSManager ftsManager)
         {
             this.mFTSManager = ftsManager;
