@@ -826,7 +826,7 @@ namespace BradaVan.ZenleMex
             polyline.SpatialReference = _aMap.SpatialReference;
 
             SimpleLineSymbol lsimbol = new SimpleLineSymbol();
-            if (plOptions.EndType != POLYLINEENDS.NONE)
+            if (plOptions.EndType != SyPolylineEndType.None)
             {
                 // A line end style loads a ControlTemplate from Resources named after the enum
                 // value plus "ControlTemplate". A missing key yields null and the default line

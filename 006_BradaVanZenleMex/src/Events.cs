@@ -1,13 +1,9 @@
 using System;
-using BradaVan.Control;
 using System.Windows.Forms;
 using BradaVan.Common;
 using System.Xml.Serialization;
 using BradaVan.Common.Visual.Images;
-using ESRI.ArcGIS.Client.Geometry;
 using System.Drawing.Imaging;
-using MapPoint;
-using ESRI.ArcGIS.Client.Symbols;
 
 namespace BradaVan.ZenleMex
 {

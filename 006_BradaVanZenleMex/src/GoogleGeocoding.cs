@@ -13,6 +13,9 @@ namespace BradaVan.ZenleMex
         /// </summary>
         private static GoogleMapsKeysConfig __gcConfig = null;
 
+        /// <summary>Geocoding service host (scheme and authority), settable for a local service.</summary>
+        public static string Host = "https://maps.googleapis.com";
+
         public static void Init(GoogleMapsKeysConfig gcConfig)
         {
             __gcConfig = gcConfig;
@@ -27,7 +30,7 @@ namespace BradaVan.ZenleMex
         {
             // Leading commas and spaces are trimmed so an address built from empty leading parts,
             // e.g. ", , Main St", starts at its first real part.
-            string requestUrl = string.Format(@"https://maps.googleapis.com/maps/api/geocode/json?address={0}&sensor={1}",
+            string requestUrl = string.Format(Host + "/maps/api/geocode/json?address={0}&sensor={1}",
                 address.TrimStart(',', ' '), sensor.ToString().ToLower());
             if (__gcConfig.UseGoogleMapsKeyType != GoogleMapsKeyType.NoApiKey)
             {

@@ -12,7 +12,7 @@ namespace BradaVan.ZenleMex
     /// keys and channels. Copies are shallow field copies, which is enough because every member is
     /// a string or an enum.
     /// </summary>
-    public class GoogleMapsKeysConfig
+    public partial class GoogleMapsKeysConfig
     {
         private string _bradaVanGoogleMapsKey = string.Empty;
         [XmlElement(ElementName = "BradaVanGoogleMapsKey", IsNullable = false)]

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
-using BradaVan.Control;
 
 namespace BradaVan.ZenleMex
 {
@@ -102,13 +101,13 @@ namespace BradaVan.ZenleMex
         {
             double radiusDegree = SyMapHelper.DistanceToDegrees(scOptions.Radius);
 
-            double lng1 = scOptions.Lat - radiusDegree;
-            double lat1 = scOptions.Lng - radiusDegree;
-            double lng2 = scOptions.Lat + radiusDegree;
-            double lat2 = scOptions.Lng + radiusDegree;
+            double lat1 = scOptions.Lat - radiusDegree;
+            double lng1 = scOptions.Lng - radiusDegree;
+            double lat2 = scOptions.Lat + radiusDegree;
+            double lng2 = scOptions.Lng + radiusDegree;
                     
-            Include(lng1, lat1);
-            Include(lng2, lat2);
+            Include(lat1, lng1);
+            Include(lat2, lng2);
         }
     }
 

@@ -1,6 +1,7 @@
+extern alias MapPointStub;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using MapPoint;
+using MapPointStub::MapPoint;
 
 namespace BradaVan.ZenleMex
 {

@@ -4,7 +4,6 @@ using System.IO;
 using System.Net;
 using System.Xml;
 using System.Xml.Serialization;
-using Common;
 
 namespace BradaVan.ZenleMex
 {
@@ -15,6 +14,9 @@ namespace BradaVan.ZenleMex
         /// </summary>
         private static readonly XmlSerializer OsmSerializer = new XmlSerializer(typeof(searchresults));
 
+        /// <summary>Nominatim service root (its key is part of the path), settable for a local service.</summary>
+        public static string Host = "https://nominatim.geo-service.example/YOUR_API_KEY";
+
         public static void Init()
         {
         }
@@ -24,7 +26,7 @@ namespace BradaVan.ZenleMex
             // Drops leading commas and spaces: ", Berlin" becomes "Berlin".
             address = address.TrimStart(',', ' ');
             // Escaping keeps spaces or "&" in the address from breaking the query.
-            string requestUri = "https://nominatim.geo-service.example/YOUR_API_KEY/nominatim/search.php?q=" + Uri.EscapeDataString(address) + "&format=xml";
+            string requestUri = Host + "/nominatim/search.php?q=" + Uri.EscapeDataString(address) + "&format=xml";
             searchresults response = null;
 
             var request = WebRequest.Create(requestUri) as HttpWebRequest;

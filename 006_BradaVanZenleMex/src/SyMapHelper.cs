@@ -1,5 +1,4 @@
 using ESRI.ArcGIS.Client.Geometry;
-using ESRI.ArcGIS.Client.Tasks;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -8,7 +7,6 @@ using System.Globalization;
 using System.Web;
 using System.Web.Script.Serialization;
 using System.Xml.Linq;
-using MapPointObjModel = AxMapPoint;
 
 namespace BradaVan.ZenleMex
 {

@@ -1,16 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BradaVan.Control;
 using System.Drawing;
-using ESRI.ArcGIS.Client.Symbols;
 using BradaVan.Global.Tools;
-using ESRI.ArcGIS.Client.Geometry;
 using BradaVan.Common.Visual.Images;
 using System.IO;
 using System.Drawing.Imaging;
-using WpfWebGoogleMaps;
-using BMP;
 
 namespace BradaVan.ZenleMex
 {

@@ -247,7 +247,7 @@ namespace BradaVan.RIOS.CHW.GpsView
                 name = slo.Name,
                 sender_id = myAssetId.CPPID,
                 color = (uint)slo.LineForeColor.ToArgb(),
-                arrows = slo.EndType
+                arrows = (bradavan.rios.gps.MapLineArrows)slo.EndType
             };
 
             foreach (var wp in slo.WayPoints)
@@ -313,7 +313,7 @@ namespace BradaVan.RIOS.CHW.GpsView
             retVal.SenderID = path.sender_id;
             retVal.SenderName = GetAssetName(path.sender_id, allAssets);
             retVal.SenderType = GetAssetType(path.sender_id, allAssets);
-            retVal.EndType = path.arrows;
+            retVal.EndType = (gmap.SyPolylineEndType)path.arrows;
 
             foreach (bradavan.rios.gps.Location loc in path.path)
             {
