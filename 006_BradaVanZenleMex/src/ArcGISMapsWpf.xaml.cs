@@ -13,11 +13,9 @@ using System.Windows.Media.Imaging;
 using System.Windows.Navigation;
 using ESRI.ArcGIS.Client;
 using ESRI.ArcGIS.Client.Geometry;
-using ESRI.ArcGIS.Client.Primitives;
 using ESRI.ArcGIS.Client.Projection;
 using ESRI.ArcGIS.Client.Symbols;
 using ESRI.ArcGIS.Client.Toolkit;
-using ESRI.ArcGIS.Client.Tasks;
 using Envelope = ESRI.ArcGIS.Client.Geometry.Envelope;
 using Point = System.Windows.Point;
 using MapPoint = ESRI.ArcGIS.Client.Geometry.MapPoint;
@@ -191,7 +189,7 @@ namespace BradaVan.ZenleMex
             // Every pushpin graphic is created with an "infoWindow" attribute. A click toggles
             // that balloon after bringing it into view.
             InfoWindow iw = (sender as Graphic).Attributes["infoWindow"] as InfoWindow;
-            (iw as UIElement).BringIntoView();
+            (iw as FrameworkElement).BringIntoView();
             iw.IsOpen = !iw.IsOpen;
         }
         private void RadioButton_Click(object sender, RoutedEventArgs e)
@@ -1223,7 +1221,7 @@ namespace BradaVan.ZenleMex
                 Graphic wm = pushpin as Graphic;
                 
                 InfoWindow infoWindow = wm.Attributes["infoWindow"] as InfoWindow;
-                (infoWindow as UIElement).BringIntoView();
+                (infoWindow as FrameworkElement).BringIntoView();
                 infoWindow.IsOpen = (balloonState == SyBalloonState.geoDisplayBalloon);
             }
         }

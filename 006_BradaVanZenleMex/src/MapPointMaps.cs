@@ -1,5 +1,6 @@
-using MapPoint;
-using BradaVan.Common.Extensions;
+extern alias MapPointStub;
+using MapPointStub::MapPoint;
+using AxMapPoint = MapPointStub::AxMapPoint;
 using BradaVan.Common.Visual;
 using BradaVan.Global.Tools;
 using System;
@@ -754,7 +755,7 @@ namespace BradaVan.ZenleMex
 
             if (pOptions.SetBalloonState)
             {
-                pushpin.BalloonState = pOptions.BalloonState;
+                pushpin.BalloonState = (GeoBalloonState)pOptions.BalloonState;
             }
             
             return pushpin;
@@ -776,7 +777,7 @@ namespace BradaVan.ZenleMex
 
             if (pOptions.SetBalloonState)
             {
-                p.BalloonState = pOptions.BalloonState;
+                p.BalloonState = (GeoBalloonState)pOptions.BalloonState;
             }
         }
 
@@ -801,7 +802,7 @@ namespace BradaVan.ZenleMex
         {
             if (marker != null)
             {
-                (marker as Pushpin).BalloonState = balloonState;
+                (marker as Pushpin).BalloonState = (GeoBalloonState)balloonState;
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using BradaVan.Common.Visual.MVVM;
 
 namespace BradaVan.ZenleMex.Draw
 {

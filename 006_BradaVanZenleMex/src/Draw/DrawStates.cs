@@ -1,0 +1,6 @@
+namespace BradaVan.ZenleMex.Draw
+{
+    public enum DrawProgressStates { Start, InProgress, Stop }
+
+    public enum DrawItemVisibility { Show, Hide }
+}
