@@ -730,8 +730,7 @@ namespace BradaVan.ZenleMex
         }
         public double ZoomOut()
         {
-            _currentMapCpnt?.ZoomOut();
-            return 1;
+            return _currentMapCpnt?.ZoomOut() ?? 1;
         }
         public double GetZoomLevel()
         {

@@ -1,4 +1,4 @@
-using BradaVan.RIOS.PELDATRA.FTS;
+using BradaVan.RIOS.CHW.FTS;
 using BradaVan.RIOS.CHWCommon.Assets;
 using BradaVan.RIOS.CHWCommon.Nets;
 using BradaVan.RIOS.CHWCommon.RSCP;

@@ -28,7 +28,7 @@ namespace PELDATRA.MapCollab
 
         static void AllNets_NetChanged(object sender, NetsEventArgs e)
         {
-            if (e.Net.net_type == 0x86) //Cooperative Net Type
+            if (e.Net.net_type == bradavan.rios.sw.NetType.MapCollab) //Cooperative Net Type
             {
                 // Only the first team with a matching id is rebuilt, with its members replaced
                 // wholesale from the net.
@@ -73,7 +73,7 @@ namespace PELDATRA.MapCollab
         static void AllNets_NetAdded(object sender, NetsEventArgs e)
         {
             // Only cooperative nets become teams, so NetChanged ignores any other type as well.
-            if (e.Net.net_type == 0x86) //Cooperative Net Type
+            if (e.Net.net_type == bradavan.rios.sw.NetType.MapCollab) //Cooperative Net Type
             {
                 var newTeam = new CollabTeam
                 {

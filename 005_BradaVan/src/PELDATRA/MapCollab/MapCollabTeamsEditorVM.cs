@@ -1,4 +1,4 @@
-using BradaVan.RIOS.PELDATRA.GpsView;
+using BradaVan.RIOS.CHW.GpsView;
 using BradaVan.RIOS.CHWCommon.Assets;
 using BradaVan.Common.Visual;
 using BradaVan.Common.Visual.MVVM;

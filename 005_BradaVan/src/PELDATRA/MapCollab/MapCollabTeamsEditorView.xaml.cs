@@ -1,4 +1,3 @@
-using PELDATRA.SharedAsset;
 using BradaVan.RIOS.CHWCommon.WindowSystem;
 using System.Windows.Forms;
 

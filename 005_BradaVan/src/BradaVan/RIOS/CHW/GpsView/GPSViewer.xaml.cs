@@ -24,7 +24,6 @@ using bradavan.rios.gps;
 using PELDATRA.MapCollab;
 using PELDATRA.MapCollab.Team;
 using bradavan.rios.sw;
-using BradaVan.ZenleMex.GoogleMaps;
 using Control = System.Windows.Forms.Control;
 using HorizontalAlignment = System.Windows.HorizontalAlignment;
 using MessageBox = System.Windows.MessageBox;
@@ -1738,5 +1737,4 @@ namespace BradaVan.RIOS.CHW.GpsView
         }
 
     }
-    public delegate void GPSViewerCloseHandler(object sender, EventArgs e);
 }

@@ -7,7 +7,6 @@ using BradaVan.Global.TCPIP;
 
 using BradaVan.ZenleMex;
 using BradaVan.Global.Tools;
-using BradaVan.RIOS.CHW.Properties;
 using BradaVan.RIOS.CHWCommon.Assets;
 
 namespace BradaVan.RIOS.CHW.GpsView
