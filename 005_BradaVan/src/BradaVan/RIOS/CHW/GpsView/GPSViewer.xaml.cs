@@ -1068,7 +1068,7 @@ namespace BradaVan.RIOS.CHW.GpsView
 
         private BitmapImage GetImage(string imageStr)
         {
-            return BitmapTools.GetBitmapImage(@"pack://application:,,,/CHW;component/GpsView/images/" + imageStr);
+            return BitmapTools.GetBitmapImage(@"pack://application:,,,/CHWCommon;component/Resources/" + imageStr);
         }
 
         /// <summary>
