@@ -111,7 +111,7 @@ namespace RIOS.Tests
 		}
 
 		[Fact]
-		public void GoogleGeocodingReadsTheAnswerAndSendsTheKey()
+		public void GoogleGeocodingReadsTheAnswerSendsTheKeyAndReadsANoResultAnswer()
 		{
 			var request = Respond(out string host, "application/json",
 				"{\"status\":\"OK\",\"results\":[{\"formatted_address\":\"1 Main St\",\"geometry\":{\"location\":{\"lat\":38.5,\"lng\":-77.25}}}]}");
@@ -126,6 +126,11 @@ namespace RIOS.Tests
 			Assert.Equal(38.5, found[0].Latitude);
 			Assert.Equal(-77.25, found[0].Longitude);
 			Assert.Equal("1 Main St", found[0].FormattedAddress);
+
+			request = Respond(out host, "application/json", "{\"status\":\"ZERO_RESULTS\",\"results\":[]}");
+			GoogleGeocoding.Host = host;
+			Assert.Empty(GoogleGeocoding.Geocode("Nowhere"));
+			Assert.True(request.Wait(2000));
 		}
 
 		[Fact]
