@@ -3,6 +3,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
+using BradaVan.Global.TCPIP;
 using BradaVan.ZenleMex;
 using Xunit;
 
@@ -82,6 +83,17 @@ namespace RIOS.Tests
 			Assert.Equal(-90, adj.xbottom);
 			Assert.Equal(-180, adj.yleft);
 			Assert.Equal(180, adj.yright);
+		}
+
+		[Fact]
+		public void ConnectivityProbeTellsAnOpenPortFromAClosedOne()
+		{
+			var listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			Assert.True(TcpSocketTest.Test("127.0.0.1", port));
+			listener.Stop();
+			Assert.False(TcpSocketTest.Test("127.0.0.1", port));
 		}
 
 		/// <summary>Answers one HTTP request on loopback with body, and hands back the request's URL.</summary>
