@@ -24,7 +24,6 @@ using bradavan.rios.gps;
 using PELDATRA.MapCollab;
 using PELDATRA.MapCollab.Team;
 using bradavan.rios.sw;
-using BradaVan.ZenleMex.GoogleMaps;
 using Control = System.Windows.Forms.Control;
 using HorizontalAlignment = System.Windows.HorizontalAlignment;
 using MessageBox = System.Windows.MessageBox;
@@ -1069,7 +1068,7 @@ namespace BradaVan.RIOS.CHW.GpsView
 
         private BitmapImage GetImage(string imageStr)
         {
-            return BitmapTools.GetBitmapImage(@"pack://application:,,,/CHW;component/GpsView/images/" + imageStr);
+            return BitmapTools.GetBitmapImage(@"pack://application:,,,/CHWCommon;component/Resources/" + imageStr);
         }
 
         /// <summary>
@@ -1738,5 +1737,4 @@ namespace BradaVan.RIOS.CHW.GpsView
         }
 
     }
-    public delegate void GPSViewerCloseHandler(object sender, EventArgs e);
 }
