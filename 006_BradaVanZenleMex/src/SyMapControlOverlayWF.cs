@@ -20,5 +20,11 @@ namespace BradaVan.ZenleMex
             SyMapControl = new SyMapControl();
             host.Child = SyMapControl;
         }
+
+        /// <summary>Closes the map engines when the hosting window closes.</summary>
+        public void DeInit()
+        {
+            SyMapControl.DeinitMaps();
+        }
     }
 }

@@ -10,7 +10,8 @@ namespace BradaVan.ZenleMex
 
     public enum DrawItemType { Pushpin, Circle, Line, Path, Polyline, Polygon, Rectangle, Scribble, Distance }
 
-    public enum SySenderType { Local, Remote }
+    /// <summary>Who drew an item: this client, a remote one, or a remote asset's map overlay class (same values as ProfileMapOverlayClass).</summary>
+    public enum SySenderType { Unknown, Pda, Radio, Surveillance, map_collab, Local, Remote }
 
     /// <summary>Same values as the wire enum bradavan.rios.gps.MapOperationType.</summary>
     public enum SyMapOperation { Add = 1, Update = 2, Remove = 3 }

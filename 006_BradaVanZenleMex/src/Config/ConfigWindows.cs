@@ -59,19 +59,6 @@ namespace BradaVan.ZenleMex.Config
         }
     }
 
-    public class SmtpWindow : OptionsWindow
-    {
-        public SmtpWindow(SyMapSmtpParams smtp) : base("Mail server")
-        {
-            AddText("Server", smtp.Server, v => smtp.Server = v);
-            AddNumber("Port", smtp.Port, v => smtp.Port = (int)v);
-            AddText("User", smtp.User, v => smtp.User = v);
-            AddText("Password", smtp.Pass, v => smtp.Pass = v);
-            AddCheck("SSL", smtp.IsSslEnable, v => smtp.IsSslEnable = v);
-            AddText("Sender", smtp.Sender, v => smtp.Sender = v);
-        }
-    }
-
     public class MyLocationSettings : OptionsWindow
     {
         public MyLocationSettings(SyMapMyLocationSettings settings) : base("My location")

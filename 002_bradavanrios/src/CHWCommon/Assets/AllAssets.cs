@@ -77,8 +77,22 @@ namespace BradaVan.RIOS.CHWCommon.Assets {
                     changed = AssetCIID.video_feed_type;
                     break;
                 case CIID.CI_MAP_OVERLAY_CLASS:
-                    asset.Capabilities = ci.GetInt(0) == (int)ProfileMapOverlayClass.Radio ? AssetCapability.LandMobile : AssetCapability.None;
+                    asset.MapOverlayClass = (ProfileMapOverlayClass)ci.GetInt(0);
+                    asset.Capabilities = asset.MapOverlayClass == ProfileMapOverlayClass.Radio ? AssetCapability.LandMobile : AssetCapability.None;
                     changed = AssetCIID.capabilities;
+                    break;
+                case CIID.CI_GPS_LATITUDE when ci.GetValueBufferSize() >= 8:
+                    // A double CI (type 7 in the code's third byte): eight bytes in machine order.
+                    asset.Latitude = BitConverter.ToDouble(ci.GetValueBuffer(), 0);
+                    changed = AssetCIID.none;
+                    break;
+                case CIID.CI_GPS_LONGITUDE when ci.GetValueBufferSize() >= 8:
+                    asset.Longitude = BitConverter.ToDouble(ci.GetValueBuffer(), 0);
+                    changed = AssetCIID.none;
+                    break;
+                case CIID.CI_GPS_TIMESTAMP:
+                    asset.Timestamp = new DateTime(1970, 1, 1).AddSeconds((uint)ci.GetInt(0));
+                    changed = AssetCIID.none;
                     break;
                 default:
                     return;

@@ -48,6 +48,30 @@ namespace BradaVan.RIOS.CHWCommon.Assets {
         /// <summary>CI_VIDEO_FEED_TYPE: 1 = H.264 over RTSP, anything else MJPEG.</summary>
         public int VideoFeedType { get; set; }
 
+        /// <summary>This client's own settings for the asset (not sent to the site).</summary>
+        public AssetLocalConfig AssetLocalConfig { get; } = new AssetLocalConfig();
+        /// <summary>CI_MAP_OVERLAY_CLASS, CI_GPS_LATITUDE/LONGITUDE/TIMESTAMP: the configured (fixed) map position.</summary>
+        internal ProfileMapOverlayClass MapOverlayClass { get; set; }
+        internal double Latitude { get; set; }
+        internal double Longitude { get; set; }
+        internal System.DateTime Timestamp { get; set; } = System.DateTime.MinValue;
+
+        public ProfileMapOverlayClass GetMapOverlayClass() {
+            return MapOverlayClass;
+        }
+
+        public double GetLatitude() {
+            return Latitude;
+        }
+
+        public double GetLongitude() {
+            return Longitude;
+        }
+
+        public System.DateTime GetTimestamp() {
+            return Timestamp;
+        }
+
         public string GetVideoSourceName() {
             return VideoSourceName.Length > 0 ? VideoSourceName : AssetName;
         }
@@ -64,4 +88,9 @@ namespace BradaVan.RIOS.CHWCommon.Assets {
             return AssetName;
         }
     } // Asset
+
+    public class AssetLocalConfig {
+        /// <summary>Colour of the asset's tile and marker in the GPS viewer (SyMapColors index).</summary>
+        public int GpsColorIndex { get; set; }
+    } // AssetLocalConfig
 } // BradaVan.RIOS.CHWCommon.Assets

@@ -16,6 +16,8 @@ namespace BradaVan.RIOS.CHWCommon.Assets {
         public uint CPPID { get; }
         public ushort SiteID { get { return (ushort)(CPPID >> 16); } }
         public ushort PortNumber { get { return (ushort)(CPPID & 0xFFFF); } }
+        /// <summary>The ID as shown where no asset name is known ("site.port").</summary>
+        public string Name { get { return ToString(); } }
 
         public bool Equals(AssetID other) {
             return !ReferenceEquals(other, null) && other.CPPID == CPPID;

@@ -32,6 +32,16 @@ namespace BradaVan.RIOS.CHWCommon.RSCP {
             Send(CommonConversion.StructureToByteArray(msg));
         }
 
+        /// <summary>Keys (down) or releases an asset's transmitter from the console (RSCP_PTT).</summary>
+        public void SendPTTMessage(uint assetID, bool down) {
+            TRSCPPTT msg = new TRSCPPTT();
+            msg.MsgSize = (uint)Marshal.SizeOf(msg);
+            msg.Code = (uint)RSCP_CODES.RSCP_PTT;
+            msg.AssetID = assetID;
+            msg.Down = down;
+            Send(CommonConversion.StructureToByteArray(msg));
+        }
+
         public void Send_SetNetVolume(uint netId, double volume) {
             TRSCP_Set_Net_Volume msg = new TRSCP_Set_Net_Volume();
             msg.MsgSize = (uint)Marshal.SizeOf(msg);

@@ -158,7 +158,7 @@ namespace BradaVan.RIOS.CHW.GpsView
             Asset asset;
             if (allAssets.TryGetAsset(new AssetID(cppid), out asset))
             {
-                retVal = asset.GetMapOverlayClass();
+                retVal = (gmap.SySenderType)asset.GetMapOverlayClass();
             }
 
             return retVal;
