@@ -1,10 +1,16 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using BradaVan.Global.TCPIP;
+using BradaVan.RIOS.CHW.GpsView;
+using BradaVan.RIOS.CHWCommon.Assets;
 using BradaVan.ZenleMex;
+using bradavan.rios.gps;
 using Xunit;
 
 namespace RIOS.Tests
@@ -160,6 +166,100 @@ namespace RIOS.Tests
 			OsmGeocoding.Host = host;
 			Assert.Empty(OsmGeocoding.Geocode("Nowhere"));
 			Assert.True(request.Wait(2000));
+		}
+			/// <summary>One CI item of an asset update in its short wire form: code, flags 0, value.</summary>
+		private static void Ci(AllAssets assets, AssetID id, CIID code, byte[] value)
+		{
+			var buf = new byte[6 + value.Length];
+			BitConverter.GetBytes((uint)code).CopyTo(buf, 0);
+			value.CopyTo(buf, 6);
+			assets.Update(id, buf);
+		}
+
+		/// <summary>A map message as GPSViewer sends it and ProcessMapMessage reads it back.</summary>
+		private static MapObject Shared(MapObject mo)
+		{
+			var ms = new MemoryStream();
+			ProtoBuf.Serializer.Serialize(ms, new MapMessage { map_net_id = 0x00050201, op_type = MapOperationType.Add, map_object = mo });
+			var back = ProtoBuf.Serializer.Deserialize<MapMessage>(new MemoryStream(ms.ToArray()));
+			Assert.Equal(MapOperationType.Add, back.op_type);
+			return back.map_object;
+		}
+
+		[Fact]
+		public void AssetPositionAndKindFromItsUpdatesMarkItsSharedPin()
+		{
+			var assets = new AllAssets();
+			var cam = new AssetID(7, 12);
+			Ci(assets, cam, CIID.CI_SCREEN_PORT_NAME, Encoding.ASCII.GetBytes("Gate cam"));
+			Ci(assets, cam, CIID.CI_MAP_OVERLAY_CLASS, BitConverter.GetBytes((int)ProfileMapOverlayClass.Surveillance));
+			Ci(assets, cam, CIID.CI_GPS_LATITUDE, BitConverter.GetBytes(38.8185));
+			Ci(assets, cam, CIID.CI_GPS_LONGITUDE, BitConverter.GetBytes(-77.1377));
+			Ci(assets, cam, CIID.CI_GPS_TIMESTAMP, BitConverter.GetBytes(1700000000));
+
+			Assert.True(assets.TryGetAsset(cam, out Asset a));
+			Assert.Equal(ProfileMapOverlayClass.Surveillance, a.GetMapOverlayClass());
+			Assert.Equal(38.8185, a.GetLatitude());
+			Assert.Equal(-77.1377, a.GetLongitude());
+			Assert.Equal(new DateTime(2023, 11, 14, 22, 13, 20), a.GetTimestamp());
+
+			var pin = new SyPushpinOptions { ID = Guid.NewGuid(), Lat = a.GetLatitude(), Lng = a.GetLongitude(), Name = "Gate", Note = "north" };
+			SyPushpinOptions got = GpsMapObjConverter.GetPushpinOptions(Shared(GpsMapObjConverter.GetMapMapMarker(pin, cam)), assets);
+
+			Assert.Equal(pin.ID, got.ID);
+			Assert.Equal(38.8185, got.Lat);
+			Assert.Equal(-77.1377, got.Lng);
+			Assert.Equal("Gate cam", got.SenderName);
+			Assert.Equal(SySenderType.Surveillance, got.SenderType);
+
+			// a sender the client does not know is drawn as Remote under its site.port
+			got = GpsMapObjConverter.GetPushpinOptions(Shared(GpsMapObjConverter.GetMapMapMarker(pin, new AssetID(9, 4))), assets);
+			Assert.Equal("9.4", got.SenderName);
+			Assert.Equal(SySenderType.Remote, got.SenderType);
+		}
+
+		[Fact]
+		public void DrawnCircleIsSharedInMetresAndComesBackInMiles()
+		{
+			var circle = new SyCircleOptions { ID = Guid.NewGuid(), Lat = 51.5, Lng = -0.12, Radius = 1.5, LineForeColor = Color.FromArgb(255, 0, 0, 255), Name = "Zone", Text = "keep out" };
+
+			MapObject mo = Shared(GpsMapObjConverter.GetMapCircle(circle, new AssetID(7, 3)));
+			Assert.Equal((uint)MapItemType.MapItemTypeCircle, mo.obj_type);
+			Assert.Equal(2414u, mo.map_circle.radius);
+
+			SyCircleOptions back = GpsMapObjConverter.GetCircleOptions(mo, new AllAssets());
+			Assert.Equal(circle.ID, back.ID);
+			Assert.Equal(51.5, back.Lat);
+			Assert.Equal(-0.12, back.Lng);
+			Assert.Equal(1.5, back.Radius, 3);
+			Assert.Equal(circle.LineForeColor.ToArgb(), back.LineForeColor.ToArgb());
+			Assert.Equal("keep out", back.Text);
+			Assert.Equal((uint)0x00070003, back.SenderID);
+		}
+
+		[Fact]
+		public void DrawnLineIsSharedWithItsPointsAndArrowsAndComesBack()
+		{
+			var line = new SyPolylineOptions
+			{
+				ID = Guid.NewGuid(), Name = "Route", Text = "in", LineWeight = 5, LineForeColor = Color.Red,
+				EndType = SyPolylineEndType.EndArrow,
+				WayPoints = new List<SyLatLng> { new SyLatLng(10, 20), new SyLatLng(11, 21.5), new SyLatLng(12, 23) }
+			};
+
+			MapObject mo = Shared(GpsMapObjConverter.GetMapLine(line, new AssetID(7, 3)));
+			Assert.Equal((uint)MapItemType.MapItemTypeLine, mo.obj_type);
+			Assert.Equal(MapLineArrows.ARW_FINISH, mo.map_path.arrows);
+
+			SyPolylineOptions back = GpsMapObjConverter.GetLineOptions(mo, new AllAssets());
+			Assert.Equal(line.ID, back.ID);
+			Assert.Equal(DrawItemType.Line, back.DrawItemType);
+			Assert.Equal(SyPolylineEndType.EndArrow, back.EndType);
+			Assert.Equal(new[] { 10.0, 11, 12 }, back.WayPoints.ConvertAll(p => p.Lat));
+			Assert.Equal(new[] { 20.0, 21.5, 23 }, back.WayPoints.ConvertAll(p => p.Lng));
+			// the received line keeps its colour but is drawn at weight 2
+			Assert.Equal(Color.Red.ToArgb(), back.LineForeColor.ToArgb());
+			Assert.Equal(2, back.LineWeight);
 		}
 	}
 }
