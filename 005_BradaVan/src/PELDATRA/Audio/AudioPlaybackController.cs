@@ -8,7 +8,7 @@ namespace PELDATRA.Audio
     /// <summary>
     ///     Represents an object for handling single and dual audio channel processing and playback.
     /// </summary>
-    internal class AudioPlaybackController
+    public class AudioPlaybackController
     {
         #region Constants and Fields
 
@@ -35,7 +35,7 @@ namespace PELDATRA.Audio
         ///     Initializes a new instance of the <see cref="AudioPlaybackController" /> class.
         /// </summary>
         /// <param name="sampleSink">The sample sink.</param>
-        internal AudioPlaybackController(Action<byte[]> sampleSink)
+        public AudioPlaybackController(Action<byte[]> sampleSink)
         {
             m_sampleSink = sampleSink;
             m_audioCombiner.StereoAudioReady += M_audioCombiner_StereoAudioReady;
@@ -62,7 +62,7 @@ namespace PELDATRA.Audio
         /// Both duplicates each mu-law byte into left and right; Left or Right goes through the
         /// combiner, which raises the stereo result later.
         /// </summary>
-        internal void ProcessAudioBuffer(byte[] audiobuffer, AudioChannel channel)
+        public void ProcessAudioBuffer(byte[] audiobuffer, AudioChannel channel)
         {
             LS.WriteDebug(string.Format("Processing {0} bytes for channel '{1}'", audiobuffer.Length, channel));
             if (channel == AudioChannel.Both)

@@ -142,6 +142,7 @@ namespace PELDATRA.Channels.ChannelEditor
         }
     }
     
+#if DUPLICATE_OF_CONVERTERS_CS
     /// <summary>
     /// Same as the converter of this name in CHW.Channels.Converters. The namespace decides which
     /// one XAML resolves.
@@ -163,5 +164,6 @@ namespace PELDATRA.Channels.ChannelEditor
             return null;
         }
     }
+#endif
     #endregion
 }

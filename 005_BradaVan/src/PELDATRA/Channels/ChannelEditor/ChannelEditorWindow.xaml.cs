@@ -49,5 +49,36 @@ namespace PELDATRA.Channels.ChannelEditor
         
         #endregion
 
+        private ChannelEditorVM VM
+        {
+            get { return (ChannelEditorVM)DataContext; }
+        }
+
+        private void PttButton_Down(object sender, MouseButtonEventArgs e)
+        {
+            VM.PttDownCommand.Execute(null);
+        }
+
+        private void PttButton_Up(object sender, MouseButtonEventArgs e)
+        {
+            VM.PttUpCommand.Execute(null);
+        }
+
+        private void Members_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            VM.SelectedItems.Clear();
+            foreach (Model.ChannelMember m in members.SelectedItems)
+            {
+                VM.SelectedItems.Add(m);
+            }
+        }
+
+        private void Members_DoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            if (members.SelectedItem != null)
+            {
+                VM.ToggleAssetSelectionCommand.Execute(members.SelectedItem);
+            }
+        }
     }
 }
