@@ -1064,7 +1064,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
                 header[i + 9] = header[i + 12];
 
             byte[] d = new byte[hdrsize + bsize];
-            header.CopyTo(d, 0);
+            Buffer.BlockCopy(header, 0, d, 0, (int)hdrsize);
             Buffer.BlockCopy(buf, 0, d, (int)hdrsize, bsize);
 
             Send(d, d.Length, BSCI_MESSAGE_CODES.BSCI_AUDIO_BLOCK_EX);
