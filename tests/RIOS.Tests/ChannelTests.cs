@@ -65,6 +65,96 @@ namespace RIOS.Tests
 			Assert.Equal(new short[] { 32124, 132, -32124, 0 }, played[1]);
 		}
 
+		private static Net Conference(uint id, string name, params uint[] members)
+		{
+			var net = new Net { net_id = id, name = name, net_type = NetType.Instant_Conference, net_enabled = true };
+			net.net_members.AddRange(members.Select(m => new NetMember { CPPID = m }));
+			return net;
+		}
+
+		[Fact]
+		public void ChannelsFollowConferenceNetsOnlyAndIgnoreUnknownNets()
+		{
+			var channels = new AllChannels(new ChannelsPreferences(), new AllAssets());
+			var deleted = new List<Channel>();
+			channels.Deleted += (s, e) => deleted.Add(e.Item);
+
+			AllNets.ApplyNetUpdate(new Net { net_id = 0x00010901, net_type = NetType.GPSViewer });
+			AllNets.ApplyNetUpdate(Conference(0x00010902, "empty"));
+			Channel empty = channels.Items.Single(c => c.Id == 0x00010902);
+			Assert.Empty(empty.Members);
+
+			AllNets.ApplyNetUpdate(Conference(0x00010902, "two", 0x00010001, 0x00010002));
+			Assert.Equal("two", empty.Name);
+			Assert.Equal(new uint[] { 0x00010001, 0x00010002 }, empty.Members.Select(m => m.NetMemberId.CPPID));
+
+			AllNets.EraseNet(new Net { net_id = 0x00010999 });
+			Assert.Empty(deleted);
+			AllNets.EraseNet(Conference(0x00010902, "two"));
+			Assert.Same(empty, deleted.Single());
+			Assert.DoesNotContain(channels.Items, c => c.Id == 0x00010902 || c.Id == 0x00010901);
+		}
+	
+		[Fact]
+		public void ChannelPttDownAndUpTellEveryOtherMemberThroughTheLogonSite()
+		{
+			var assets = new AllAssets();
+			assets.SetMyAsset(new AssetID(0x00010001));
+			var channels = new AllChannels(new ChannelsPreferences(), assets);
+			AllNets.ApplyNetUpdate(Conference(0x00010911, "nobody"));
+			AllNets.ApplyNetUpdate(Conference(0x00010912, "team", 0x00010001, 0x00010002, 0x00010003));
+
+			var listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			var tcp = new TCP_Client();
+			tcp.Connect("127.0.0.1", (ushort)((IPEndPoint)listener.LocalEndpoint).Port);
+			using (var peer = listener.AcceptTcpClient())
+			{
+				listener.Stop();
+				for (int i = 0; i < 300 && tcp.CState != ClientConnectionState.cstConnected; i++)
+					Thread.Sleep(10);
+				var site = new RIOSSiteClient(new bradavan.rios.config.RIOSLiteSite { siteIP = "127.0.0.1" }, SiteCertProvider.CertStorageMode.StorageDisabled, BSCI_Application_Type.BSCIAT_RIOS_CLIENT);
+				site.BSCIC.ClientConnection = tcp;
+				MsgService.LogonSiteClient = site;
+				var ptt = new PTTControl(false) { LogonSiteClient = site };
+				MsgService.PTTCtrl = ptt;
+				var stream = peer.GetStream();
+				stream.ReadTimeout = 3000;
+				var got = new List<uint[]>();
+				System.Action read = () =>
+				{
+					var frame = new byte[20];
+					for (int n = 0; n < 20; )
+						n += stream.Read(frame, n, 20 - n);
+					got.Add(Enumerable.Range(0, 5).Select(i => (uint)MarshalUtils.Int32FromBytes(frame, i * 4)).ToArray());
+				};
+
+				// No members: no one to tell.
+				channels.PttDown(channels.Items.Single(c => c.Id == 0x00010911));
+				Channel team = channels.Items.Single(c => c.Id == 0x00010912);
+				channels.PttDown(team);
+				read(); read();
+				// While down, captured audio goes out as a mu-law block for the channel's net.
+				ptt.CAC.OnAudio(new byte[] { 0, 0, 0x84, 0 }, 4);
+				var block = new byte[19];
+				for (int n = 0; n < 19; )
+					n += stream.Read(block, n, 19 - n);
+				Assert.Equal((int)BSCI_MESSAGE_CODES.BSCI_AUDIO_BLOCK_EX, MarshalUtils.Int32FromBytes(block, 4));
+				Assert.Equal(0x00010912, MarshalUtils.Int32FromBytes(block, 9));
+				Assert.Equal(new byte[] { 0xFF, 0xEF }, block.Skip(17));
+				channels.PttUp(team);
+				read(); read();
+
+				uint code = (uint)BSCI_MESSAGE_CODES.BSCI_AUDIO_ACTIVE;
+				Assert.Equal(new[]
+				{
+					new uint[] { 20, code, 0x00010912, 0x00010002, 0 }, new uint[] { 20, code, 0x00010912, 0x00010003, 0 },
+					new uint[] { 20, code, 0x00010912, 0x00010002, 1 }, new uint[] { 20, code, 0x00010912, 0x00010003, 1 },
+				}, got);
+				tcp.Disconnect("test");
+			}
+		}
+
 		[Fact]
 		public void NetVolumeGoesToTheScreenThroughMsgService()
 		{
