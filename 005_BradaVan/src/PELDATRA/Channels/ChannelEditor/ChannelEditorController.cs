@@ -14,6 +14,7 @@ namespace PELDATRA.Channels.ChannelEditor
     {
         private readonly ChannelEditorVM m_vm;
         private readonly ChannelEditorWindow m_window;
+        private bool m_windowClosing;
 
         public event EventHandler Closing;
 
@@ -41,6 +42,7 @@ namespace PELDATRA.Channels.ChannelEditor
 
         private void Window_Closing(object sender, CancelEventArgs e)
         {
+            m_windowClosing = true;
             if (Closing != null)
             {
                 Closing(this, EventArgs.Empty);
@@ -50,7 +52,11 @@ namespace PELDATRA.Channels.ChannelEditor
         public void Dispose()
         {
             m_window.Closing -= Window_Closing;
-            m_window.Close();
+            // A window cannot be closed again from inside its own Closing event.
+            if (!m_windowClosing)
+            {
+                m_window.Close();
+            }
             m_vm.Dispose();
         }
     }
