@@ -96,6 +96,39 @@ namespace RIOS.Tests
 		}
 	
 		[Fact]
+		public void MemberEditsAreAskedOfTheSwitchWhilePttPicksStayLocal()
+		{
+			var assets = new AllAssets();
+			assets.SetMyAsset(new AssetID(0x00010001));
+			var channels = new AllChannels(new ChannelsPreferences(), assets);
+			AllNets.ApplyNetUpdate(Conference(0x00010921, "ops", 0x00010001, 0x00010002));
+			Channel ops = channels.Items.Single(c => c.Id == 0x00010921);
+			var sent = new List<KeyValuePair<uint, byte[]>>();
+			MsgService.DOnSendModuleMessage capture = (msg, site, module) => sent.Add(new KeyValuePair<uint, byte[]>(module, msg));
+			MsgService.OnSendModuleMessage += capture;
+			try
+			{
+				channels.AddMembers(ops, new uint[] { 0x00010003 });
+				channels.AddTempChannelMembers(ops, new uint[] { 0x00010002 });
+				Assert.Equal(new uint[] { 0x00010001, 0x00010002 }, ops.TempChannel.Members.Select(m => m.NetMemberId.CPPID));
+				channels.RemoveTempChannelMembers(ops, new uint[] { 0x00010001, 0x00010002 });
+				Assert.Equal(0x00010001u, ops.TempChannel.Members.Single().NetMemberId.CPPID);
+			}
+			finally
+			{
+				MsgService.OnSendModuleMessage -= capture;
+			}
+
+			// The member joins only when the site answers with the net update.
+			Assert.Equal(2, ops.Members.Count);
+			Assert.Equal(RIOSConst.MODULE_SW, sent.Single().Key);
+			var req = ProtoBuf.Serializer.Deserialize<SwMessage>(new System.IO.MemoryStream(sent.Single().Value));
+			Assert.Equal(SwOperationType.OP_ADDMB, req.op_type);
+			Assert.Equal(0x00010921u, req.net.net_id);
+			Assert.Equal(0x00010003u, req.net.net_members.Single().CPPID);
+		}
+
+		[Fact]
 		public void ChannelPttDownAndUpTellEveryOtherMemberThroughTheLogonSite()
 		{
 			var assets = new AllAssets();
