@@ -10,6 +10,7 @@ using Xunit;
 
 namespace RIOS.Tests
 {
+    [Collection("Site")]
     public class ChatTests
     {
         static byte[] Bytes(ChatPdu pdu)

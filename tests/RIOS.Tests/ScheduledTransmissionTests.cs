@@ -12,6 +12,7 @@ namespace RIOS.Tests
     /// STP messages as the scheduled-transmission window and the playlist view send them, kept and
     /// answered by the stand-in site server, and read back by the window's decoding.
     /// </summary>
+    [Collection("Site")]
     public class ScheduledTransmissionTests : IDisposable
     {
         // A client logged on to the site: it sends what the window's SendPDU sends, as App hands MsgService's

@@ -9,6 +9,16 @@ using Xunit;
 namespace RIOS.Tests
 {
     /// <summary>
+    /// The classes whose tests use SiteRig or MsgService's static send event run alone, one after another:
+    /// that event is shared by the whole process, and Mono's WinForms (forms, the link's keep-alive timer,
+    /// DoEvents) was seen to hang when test threads drive it at once.
+    /// </summary>
+    [CollectionDefinition("Site", DisableParallelization = true)]
+    public class SiteCollection
+    {
+    }
+
+    /// <summary>
     /// The stand-in site server in this process and clients logged on to it as SiteLinkTests does. The module
     /// messages the site sends a client go to the given handler, as App's ConfModel_OnSiteModuleMessageReceived
     /// gets them; the link's events run on the test thread while Ui pumps.

@@ -15,6 +15,7 @@ using Xunit;
 
 namespace RIOS.Tests
 {
+	[Collection("Site")]
 	public class VideoTests
 	{
 		private const uint VideoModule = 0x0E000000;
