@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using BradaVan.RIOS.CHWCommon.BSCI;
 using bradavan.rios.config;
-using bradavan.rios.sw;
 using Xunit;
 
 namespace RIOS.Tests
