@@ -73,8 +73,27 @@ namespace RIOS.SiteServer
 			return true;
 		}
 
+		/// <summary>Frames sent zlib-compressed, as the client asks with SESSION_FLAG_ZLIB_COMPRESSION.</summary>
+		public int CompressedFrames { get; private set; }
+
+		/// <summary>
+		/// Payloads over 64 bytes go zlib-compressed when the client asked for it: the header keeps the
+		/// code in its low byte and the uncompressed size above it, and MsgSize is the size sent.
+		/// </summary>
 		public void Send(byte[] frame)
 		{
+			if ((SessionFlags & (uint)BSCI_FLAGS.SESSION_FLAG_ZLIB_COMPRESSION) != 0 && frame.Length > 72)
+			{
+				byte[] body = new byte[frame.Length - 8];
+				Buffer.BlockCopy(frame, 8, body, 0, body.Length);
+				byte[] packed = Ionic.Zlib.ZlibStream.CompressBuffer(body);
+				uint code = (uint)frame.Length << 8 | frame[4];
+				frame = new byte[8 + packed.Length];
+				BitConverter.GetBytes((uint)frame.Length).CopyTo(frame, 0);
+				BitConverter.GetBytes(code).CopyTo(frame, 4);
+				packed.CopyTo(frame, 8);
+				CompressedFrames++;
+			}
 			try
 			{
 				lock (sendLock)

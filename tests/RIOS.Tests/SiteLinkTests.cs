@@ -274,6 +274,9 @@ namespace RIOS.Tests
             var carol = LogOn(new Handlers(), "carol", "pw3");
             Assert.True(ui.Pump(() => carol.LoggedIn));
 
+            // The user list is long enough to come zlib-compressed, and is read intact.
+            Assert.True(server.Sessions.First(s => s.UserName == "alice").CompressedFrames > 0);
+
             // Adding the same logon name again is refused.
             se.SendToUDB(add);
             Assert.True(ui.Pump(() => h.Udb.Count == 3));
