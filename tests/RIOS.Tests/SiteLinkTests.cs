@@ -26,7 +26,7 @@ namespace RIOS.Tests
         /// The UI thread's message loop, as the program has it: the link's events (TCP_Client sends them to
         /// the context it was made on) and the keep-alive timer run on the test thread while it pumps.
         /// </summary>
-        class UiLoop : SynchronizationContext
+        internal class UiLoop : SynchronizationContext
         {
             readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
             volatile bool closed;
@@ -273,6 +273,9 @@ namespace RIOS.Tests
             Assert.Contains(h.Udb[1].Users, u => u.LogonName == "carol" && u.UserID == h.Udb[0].Users[0].UserID);
             var carol = LogOn(new Handlers(), "carol", "pw3");
             Assert.True(ui.Pump(() => carol.LoggedIn));
+
+            // The user list is long enough to come zlib-compressed, and is read intact.
+            Assert.True(server.Sessions.First(s => s.UserName == "alice").CompressedFrames > 0);
 
             // Adding the same logon name again is refused.
             se.SendToUDB(add);
