@@ -1,7 +1,7 @@
 // Stands in for the RIOS site server that BSCIClient logs on to, which is not to be had here. It speaks
 // BSCI over TCP (TLS when given a certificate) on loopback: logon request and answer, keep-alive, update
 // check, net updates and module messages. It keeps what clients send (users and groups, site
-// configuration, nets, scheduled transmissions, video recordings, chat, module messages) and answers
+// configuration, nets, scheduled transmissions, video recordings, chat, file transfers, module messages) and answers
 // from that; it makes up no data of its own.
 using System;
 using System.Collections.Generic;
@@ -41,6 +41,8 @@ namespace RIOS.SiteServer
 		public VideoRecordings Videos { get; private set; }
 		public ScheduledTransmissions Transmissions { get; private set; }
 		public ChatRooms Chat { get; private set; }
+		/// <summary>File transfers; their files are served over HTTP once Files.Start is called.</summary>
+		public FileTransfers Files { get; private set; }
 		/// <summary>The server's certificate (with private key); when set, links are TLS 1.2.</summary>
 		public X509Certificate2 Certificate { get; set; }
 		/// <summary>Module messages as clients sent them (payload after the 12-byte header), by module.</summary>
@@ -61,6 +63,7 @@ namespace RIOS.SiteServer
 			Videos = new VideoRecordings();
 			Transmissions = new ScheduledTransmissions();
 			Chat = new ChatRooms(this);
+			Files = new FileTransfers(this);
 			ModuleMessages = new Dictionary<uint, List<byte[]>>();
 			Version v = typeof(MarshalUtils).Assembly.GetName().Version;
 			ServerVersion = v.Revision + 0x800000 + (v.Minor << 24);
@@ -78,6 +81,7 @@ namespace RIOS.SiteServer
 		public void Stop()
 		{
 			listener.Stop();
+			Files.Stop();
 			foreach (SiteSession s in Sessions)
 				s.Close();
 		}
@@ -332,6 +336,8 @@ namespace RIOS.SiteServer
 				Transmissions.Handle(s, payload);
 			else if (module == RIOSConst.MODULE_CHAT)
 				Chat.Handle(s, Serializer.Deserialize<ChatPdu>(new MemoryStream(payload)));
+			else if (module == RIOSConst.MODULE_FTS)
+				Files.Handle(s, payload);
 			if (ans != null)
 				s.SendModule(module, ans);
 		}

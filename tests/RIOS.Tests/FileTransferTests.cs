@@ -2,117 +2,83 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.Serialization;
-using System.Text.RegularExpressions;
-using System.Threading;
 using System.Windows.Forms;
 using BradaVan.RIOS.CHW.FTS;
 using BradaVan.RIOS.CHWCommon;
 using BradaVan.RIOS.CHWCommon.Assets;
+using BradaVan.RIOS.CHWCommon.BSCI;
 using BradaVan.RIOS.CHWCommon.Sites;
 using BradaVan.RIOS.CHWCommon.STP.CompoundTypes;
 using Xunit;
 
 namespace RIOS.Tests
 {
-    // Runs alone, after the parallel tests: its windows and MsgService hook are process-wide.
-    [CollectionDefinition("FileTransfer", DisableParallelization = true)]
-    public class FileTransferCollection
-    {
-    }
-
     /// <summary>
-    /// File transfer v1: mailbox PDUs through MsgService (the test plays the site server and its
-    /// FTS module), files over HTTP from a loopback responder that keeps what is uploaded.
+    /// File transfer v1: two clients logged on to the stand-in site server, their FTSManagers wired as App
+    /// wires them (mailbox PDUs through MsgService to the site's FTS module and back), files over the
+    /// site's HTTP on loopback.
     /// </summary>
-    [Collection("FileTransfer")]
+    [Collection("Site")]
     public class FileTransferTests : IDisposable
     {
         const uint A = 0x00010001, B = 0x00010002;
         readonly List<FTSPDU> sent = new List<FTSPDU>();
-        readonly Dictionary<string, byte[]> stored = new Dictionary<string, byte[]>();
-        readonly HttpListener http = new HttpListener();
+        readonly SiteRig rig = new SiteRig();
         readonly int port;
         readonly AllAssets assets = new AllAssets();
+        RIOSSiteClient active;
 
         public FileTransferTests()
         {
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            http.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            http.Start();
-            new Thread(Serve) { IsBackground = true }.Start();
+            port = rig.Server.Files.Start(0);
             AllSites.UpdateOrAdd("Site1", "127.0.0.1", "", 1, true, 0);
-            assets.SetMyAsset(new AssetID(A));
-            assets.SetMyAsset(new AssetID(B));
-            assets.MyAsset.AssetName = "Bob";
             MsgService.OnSendModuleMessage += Capture;
         }
 
         public void Dispose()
         {
             MsgService.OnSendModuleMessage -= Capture;
-            http.Close();
             foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f is FTSEditor || f is FTSViewer || f is FrmWorkSets).ToList())
             {
                 f.Dispose();
             }
+            rig.Dispose();
         }
 
+        // What an FTSManager sends goes to the site over the link of the client acting (App sends it over
+        // its logon site) and is kept to check.
         void Capture(byte[] msg, uint siteID, uint moduleID)
         {
             FTSPDU pdu = new FTSPDU();
-            if (moduleID == 0x13000000 && pdu.Decode(FTSIE.FTSPDU, msg))
+            if (moduleID == RIOSConst.MODULE_FTS && pdu.Decode(FTSIE.FTSPDU, msg))
                 sent.Add(pdu);
-        }
-
-        // POST keeps the body under its file id, GET returns it or 404.
-        void Serve()
-        {
-            try
-            {
-                while (true)
-                {
-                    HttpListenerContext c = http.GetContext();
-                    string fid = Regex.Match(c.Request.RawUrl, "fid=([0-9a-f]{32})").Groups[1].Value;
-                    byte[] body;
-                    if (c.Request.HttpMethod == "POST")
-                    {
-                        MemoryStream ms = new MemoryStream();
-                        c.Request.InputStream.CopyTo(ms);
-                        lock (stored) stored[fid] = ms.ToArray();
-                        body = new byte[0];
-                    }
-                    else
-                    {
-                        lock (stored) stored.TryGetValue(fid, out body);
-                    }
-                    c.Response.StatusCode = body == null ? 404 : 200;
-                    if (body != null) c.Response.OutputStream.Write(body, 0, body.Length);
-                    c.Response.Close();
-                }
-            }
-            catch (Exception)
-            {
-            }
+            active.SendModuleMessage(msg, moduleID);
         }
 
         // FTSManager's constructor also builds the v2 mailbox model and a WPF collection view, which
         // Mono cannot load; the v1 state it sets up (its lists) is made here instead.
-        FTSManager Client(uint asset)
+        FTSManager Client(string user, string password, out RIOSSiteClient site)
         {
             FTSManager m = (FTSManager)FormatterServices.GetUninitializedObject(typeof(FTSManager));
             foreach (FieldInfo f in typeof(FTSManager).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
                 if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
                     f.SetValue(m, Activator.CreateInstance(f.FieldType));
+            RIOSSiteClient sc = null;
+            sc = rig.LogOn(user, password, (module, data) =>
+            {
+                if (module == RIOSConst.MODULE_FTS)
+                {
+                    active = sc;
+                    m.HandleFTModuleMessage(data);
+                }
+            });
+            assets.SetMyAsset(new AssetID(sc.MyAssetID));
             m.m_AllAssets = assets;
             m.m_FTPort = (ushort)port;
-            m.OnMyAssetIDChanged(asset, null);
+            active = site = sc;
+            m.OnMyAssetIDChanged(sc.MyAssetID, null);
             sent.Clear();
             return m;
         }
@@ -163,37 +129,40 @@ namespace RIOS.Tests
             string file = Path.GetTempFileName();
             byte[] content = Enumerable.Range(0, 40000).Select(i => (byte)(i * 7)).ToArray();
             File.WriteAllBytes(file, content);
-            FTSManager sender = Client(A);
+            RIOSSiteClient a, b;
+            FTSManager sender = Client("alice", "secret", out a);
+            FTSManager recipient = Client("bob", "pw", out b);
+            assets.MyAsset.AssetName = "Bob";
 
-            sender.NewSendFilesRequest(new[] { B });
+            active = a;
+            sender.NewSendFilesRequest(new[] { b.MyAssetID });
             FTSEditor editor = Application.OpenForms.OfType<FTSEditor>().Single();
             Assert.Equal("To: Bob", editor.lblTo.Text);
             editor.AddFile(file);
             editor.btnSend.PerformClick();
             FTSPDU request = sent.Single();
             Assert.Equal(FTSPDUCODE.FTSPDUCODE_TRANSFER_REQUEST, request.Code);
-            Assert.Equal(A, request.TransferRequest.SenderID);
+            Assert.Equal(a.MyAssetID, request.TransferRequest.SenderID);
 
-            // The server acks: the sender uploads and reports the transfer ready.
-            sender.HandleFTModuleMessage(Bytes(Status(FTSPDUCODE.FTSPDUCODE_TRANSFER_ACK, request.RequestID)));
+            // The server acks, the sender uploads and reports the file ready; the server passes the
+            // request on and, with every file up, marks it available: the recipient's viewer opens.
+            Assert.True(rig.Ui.Pump(() => Application.OpenForms.OfType<FTSViewer>().Any()));
             Assert.True(editor.IsDisposed);
             Assert.Equal(FTS_TRANS_STATUS.READY, sent.Last().TranState);
-            Assert.Equal(content, stored.Values.Single());
-
-            // The server passes the request on and marks it available: the recipient's viewer opens.
-            FTSManager recipient = Client(B);
-            recipient.HandleFTModuleMessage(Bytes(request));
-            recipient.HandleFTModuleMessage(Bytes(Status(FTSPDUCODE.FTSPDUCODE_REQUEST_STATUS, request.RequestID)));
             FTSViewer viewer = Application.OpenForms.OfType<FTSViewer>().Single();
             Assert.Equal(Path.GetFileName(file), viewer.lvTransfers.Items[0].Text);
 
+            active = b;
             viewer.btnDownload.PerformClick();
             string got = Path.Combine(recipient.GetUserHomeDir(), Path.GetFileName(file));
             try
             {
                 Assert.Equal(content, File.ReadAllBytes(got));
-                Assert.Equal(FTS_TRANS_STATUS.DELIVERED, sent.Last().TranState);
-                Assert.Equal(content.Length, sent.Last().BytesTransferred);
+                FTSPDU delivered = sent.Last();
+                Assert.Equal(FTS_TRANS_STATUS.DELIVERED, delivered.TranState);
+                Assert.Equal(content.Length, delivered.BytesTransferred);
+                // The server passes the delivery on to the sender.
+                Assert.True(rig.Ui.Pump(() => sender.GetTransRecord(delivered.RequestID, delivered.TransID).TranState == FTS_TRANS_STATUS.DELIVERED));
             }
             finally
             {
@@ -205,23 +174,30 @@ namespace RIOS.Tests
         [Fact]
         public void MailboxListsRequestsAndAFileTheServerLacksEndsInError()
         {
+            RIOSSiteClient a, b;
+            FTSManager sender = Client("alice", "secret", out a);
+            FTSManager recipient = Client("bob", "pw", out b);
             IE_TransRequest req = new IE_TransRequest();
-            req.SenderID = A;
-            req.Destinations.Assets.Add(new RIOSASSET(B));
+            req.SenderID = a.MyAssetID;
+            req.Destinations.Assets.Add(new RIOSASSET(b.MyAssetID));
             req.Files.Add(new IE_File { FileName = "gone.bin", FileSize = 10 });
             req.CreateTransferRecords();
-            FTSManager recipient = Client(B);
+            active = a;
+            sender.SendFTRequestMessage(req);
+            Assert.True(rig.Ui.Pump(() => recipient.findWorkSet(req.RequestID) != null));
             Form1 log = new Form1(recipient);
 
+            active = b;
+            sent.Clear();
             recipient.RequestFileTransferMailbox(FTSPDUCODE.FTSPDUCODE_MAILBOX_REQUEST);
             Assert.Equal(FTSPDUCODE.FTSPDUCODE_MAILBOX_REQUEST, sent.Single().Code);
-            FTSPDU box = new FTSPDU(FTSPDUCODE.FTSPDUCODE_MAILBOX_REQUEST);
-            box.RequestList = new[] { req };
-            recipient.HandleFTModuleMessage(Bytes(box));
+            Assert.True(rig.Ui.Pump(() => Application.OpenForms.OfType<FrmWorkSets>().Any()));
             FrmWorkSets mailbox = Application.OpenForms.OfType<FrmWorkSets>().Single();
-            Assert.Equal("no-name", mailbox.lvRequests.Items.Cast<ListViewItem>().Single().Text);
+            ListViewItem item = mailbox.lvRequests.Items.Cast<ListViewItem>().Single();
+            Assert.Equal("no-name", item.Text);
 
-            recipient.HandleFTModuleMessage(Bytes(Status(FTSPDUCODE.FTSPDUCODE_REQUEST_STATUS, req.RequestID)));
+            // Its file never came up: the request opened from the mailbox (as a double-click does) fails to download.
+            recipient.ShowRequestWindow((Guid)item.Tag);
             Application.OpenForms.OfType<FTSViewer>().Single().btnDownload.PerformClick();
             Assert.Equal(FTS_TRANS_STATUS.ERROR, sent.Last().TranState);
             Assert.Contains("Download gone.bin failed", log.txtLog.Text);
