@@ -1,28 +1,17 @@
 using System;
-using System.Security.Cryptography;
-using System.Text;
 
 namespace BradaVan.Global.Tools
 {
 	/// <summary>
-	/// Password-based string decryption: base64 of (16-byte salt, AES-CBC cipher text), with key
-	/// and IV derived from the password and salt by PBKDF2 (1000 rounds).
+	/// Decrypts the maker's own hidden strings (BingMaps' built-in key). Their scheme and key are the
+	/// maker's and are not part of this build, so nothing is decoded here: the call fails and the
+	/// caller's error path runs; a private key works in its place.
 	/// </summary>
 	public class EncryptString
 	{
 		public string Decrypting(string cipherText, string password)
 		{
-			byte[] data = Convert.FromBase64String(cipherText);
-			byte[] salt = new byte[16];
-			Array.Copy(data, salt, 16);
-			using (var kdf = new Rfc2898DeriveBytes(password, salt, 1000))
-			using (var aes = Aes.Create())
-			{
-				aes.Key = kdf.GetBytes(32);
-				aes.IV = kdf.GetBytes(16);
-				using (var dec = aes.CreateDecryptor())
-					return Encoding.UTF8.GetString(dec.TransformFinalBlock(data, 16, data.Length - 16));
-			}
+			throw new NotSupportedException("The built-in key cannot be decrypted in this build; use a private key.");
 		}
 	}
 }
