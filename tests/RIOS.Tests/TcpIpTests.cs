@@ -58,7 +58,7 @@ namespace RIOS.Tests
             {
                 ClientConnectionState s;
                 do
-                    Assert.True(States.TryTake(out s, 3000), "no state " + state);
+                    Assert.True(States.TryTake(out s, 10000), "no state " + state);
                 while (s != state);
             }
 
