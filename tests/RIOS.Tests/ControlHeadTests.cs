@@ -94,14 +94,14 @@ namespace RIOS.Tests
             var body = new MemoryStream();
             foreach (int v in new[] { (int)URC200IE.RXFreq, 225000, 99, 5, (int)URC200IE.Modulation, (int)URC200Modulation.FM, (int)URC200IE.Channel, 12, 3 })
                 body.Write(BitConverter.GetBytes(v), 0, 4);
-            byte[] msg = LO((int)URC200PDU.State, body.ToArray());
+            byte[] msg = LO((int)URC200LOCommand.URC200_STATE, body.ToArray());
 
             // as the URC200 panel does with a State message
             var st = new URC200State();
             st.Decode(URC200PDU.State, msg, 4, msg.Length - 4);
             var vm = new URC200ViewModel { RadioState = st };
 
-            Assert.Equal(600, (int)URC200PDU.State);
+            Assert.Equal(600, (int)URC200LOCommand.URC200_STATE);
             Assert.Equal("225.000", vm.RadioState.RXFreq);
             Assert.Equal(URC200Modulation.FM, vm.RadioState.Modulation);
             Assert.Equal(12, vm.RadioState.Channel);

@@ -14,14 +14,16 @@ namespace bradavan.rios.chat {
         /// </summary>
         [global::ProtoBuf.ProtoEnum(Name = @"INVALID", Value = 0)]
         INVALID = 0,
-        [global::ProtoBuf.ProtoEnum(Name = @"TEXT", Value = 1)]
-        TEXT = 1,
+        [global::ProtoBuf.ProtoEnum(Name = @"TEXT_UTF8", Value = 1)]
+        TEXT_UTF8 = 1,
         [global::ProtoBuf.ProtoEnum(Name = @"PICTURE_JPG", Value = 16)]
         PICTURE_JPG = 16,
         [global::ProtoBuf.ProtoEnum(Name = @"FILE_ANY", Value = 17)]
         FILE_ANY = 17,
         [global::ProtoBuf.ProtoEnum(Name = @"MAP_OBJECT", Value = 18)]
-        MAP_OBJECT = 18
+        MAP_OBJECT = 18,
+        [global::ProtoBuf.ProtoEnum(Name = @"TEXT", Value = 1)]
+        TEXT = TEXT_UTF8
     }
   
     /// <summary>

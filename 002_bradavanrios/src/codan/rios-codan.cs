@@ -8,15 +8,17 @@ namespace bradavan.rios.codan {
 [ProtoContract(Name = @"MuteStateMode")]
 public enum MuteStateMode {
 	[ProtoEnum(Name = @"Mute_Voice", Value = 0)] Mute_Voice = 0, 
-	[ProtoEnum(Name = @"SelCall", Value = 1)] SelCall = 1, 
-	[ProtoEnum(Name = @"Digital", Value = 2)] Digital = 2, 
+	[ProtoEnum(Name = @"Mute_SelCall", Value = 1)] Mute_SelCall = 1, 
+	[ProtoEnum(Name = @"Mute_Digital", Value = 2)] Mute_Digital = 2, 
 	[ProtoEnum(Name = @"Mute_Unknown", Value = 3)] Mute_Unknown = 3, 
 	/// <summary>
 	/// Value 4 is the highest, so a new mode added after it can take 5 without shifting existing
 	/// codes.
 	/// </summary>
 	[ProtoEnum(Name = @"Mute_LeaveAsIs", Value = 4)] Mute_LeaveAsIs = 4, 
-	[ProtoEnum(Name = @"Voice", Value = 0)] Voice = 0
+	[ProtoEnum(Name = @"Voice", Value = 0)] Voice = 0, 
+	[ProtoEnum(Name = @"SelCall", Value = 1)] SelCall = Mute_SelCall, 
+	[ProtoEnum(Name = @"Digital", Value = 2)] Digital = Mute_Digital
 }
 /// <summary>
 /// The nonzero values are distinct powers of two, so several states can be combined bitwise in one
@@ -45,7 +47,7 @@ public enum ScanFlag {
 [ProtoContract(Name = @"SecureEncryptor_Type")]
 public enum SecureEncryptor_Type {
 	[ProtoEnum(Name = @"SE_VoiceCES128", Value = 1)] SE_VoiceCES128 = 1, 
-	[ProtoEnum(Name = @"aes", Value = 2)] aes = 2, 
+	[ProtoEnum(Name = @"SE_VoiceAES256", Value = 2)] SE_VoiceAES256 = 2, 
 	[ProtoEnum(Name = @"SE_VoiceCIVS", Value = 4)] SE_VoiceCIVS = 4, 
 	[ProtoEnum(Name = @"SE_VoiceRM50iAES256", Value = 8)] SE_VoiceRM50iAES256 = 8, 
 	[ProtoEnum(Name = @"SE_VoiceRM50iDES56", Value = 16)] SE_VoiceRM50iDES56 = 16, 
@@ -60,7 +62,7 @@ public enum SecureEncryptor_Type {
 	/// <summary>
 	/// Zero is the unset value and means no bit is set.
 	/// </summary>
-	[ProtoEnum(Name = @"none", Value = 0)] none = 0, 
+	[ProtoEnum(Name = @"SE_Unknown", Value = 0)] SE_Unknown = 0, 
 	[ProtoEnum(Name = @"pke", Value = 8192)] pke = 8192, 
 	[ProtoEnum(Name = @"NONE", Value = 0)] NONE = 0, 
 	[ProtoEnum(Name = @"CIVS", Value = 1)] CIVS = 1, 
@@ -78,7 +80,9 @@ public enum SecureEncryptor_Type {
 	[ProtoEnum(Name = @"CBC56", Value = 512)] CBC56 = 512, 
 	[ProtoEnum(Name = @"CBC93", Value = 1024)] CBC93 = 1024, 
 	[ProtoEnum(Name = @"CBC100", Value = 2048)] CBC100 = 2048, 
-	[ProtoEnum(Name = @"AES256PVT", Value = 4096)] AES256PVT = 4096
+	[ProtoEnum(Name = @"AES256PVT", Value = 4096)] AES256PVT = 4096, 
+	[ProtoEnum(Name = @"aes", Value = 2)] aes = SE_VoiceAES256, 
+	[ProtoEnum(Name = @"none", Value = 0)] none = SE_Unknown
 }
 [ProtoContract(Name = @"SecureMod")]
 public enum SecureMod {
@@ -100,10 +104,10 @@ public enum SecureMod {
 [ProtoContract(Name = @"SecureRate_Type")]
 public enum SecureRate_Type {
 	[ProtoEnum(Name = @"SecureRate_1200", Value = 0)] SecureRate_1200 = 0, 
-	[ProtoEnum(Name = @"csr_2400", Value = 1)] csr_2400 = 1, 
-	[ProtoEnum(Name = @"csr_600", Value = 2)] csr_600 = 2, 
-	[ProtoEnum(Name = @"RATE480", Value = 3)] RATE480 = 3, 
-	[ProtoEnum(Name = @"RATE300", Value = 4)] RATE300 = 4, 
+	[ProtoEnum(Name = @"SecureRate_2400", Value = 1)] SecureRate_2400 = 1, 
+	[ProtoEnum(Name = @"SecureRate_600", Value = 2)] SecureRate_600 = 2, 
+	[ProtoEnum(Name = @"SecureRate_480", Value = 3)] SecureRate_480 = 3, 
+	[ProtoEnum(Name = @"SecureRate_300", Value = 4)] SecureRate_300 = 4, 
 	/// <summary>
 	/// 5 comes after every named rate, so a rate added later would come after Unknown.
 	/// </summary>
@@ -111,6 +115,10 @@ public enum SecureRate_Type {
 	[ProtoEnum(Name = @"csr_1200", Value = 0)] csr_1200 = 0, 
 	[ProtoEnum(Name = @"RATE1K2", Value = 0)] RATE1K2 = 0, 
 	[ProtoEnum(Name = @"RATE2K4", Value = 1)] RATE2K4 = 1, 
-	[ProtoEnum(Name = @"RATE600", Value = 2)] RATE600 = 2
+	[ProtoEnum(Name = @"RATE600", Value = 2)] RATE600 = 2, 
+	[ProtoEnum(Name = @"csr_2400", Value = 1)] csr_2400 = SecureRate_2400, 
+	[ProtoEnum(Name = @"csr_600", Value = 2)] csr_600 = SecureRate_600, 
+	[ProtoEnum(Name = @"RATE480", Value = 3)] RATE480 = SecureRate_480, 
+	[ProtoEnum(Name = @"RATE300", Value = 4)] RATE300 = SecureRate_300
 }
 }

@@ -13,23 +13,23 @@ public enum ChatNotificationsType {
 	[ProtoEnum(Name = @"NotificationAndPopup", Value = 3)] NotificationAndPopup = 3
 }
 /// <summary>
-/// A zero here, whether unset or missing, decodes as CMD_CONFIG_ERROR. A request whose operation
+/// A zero here, whether unset or missing, decodes as GLOBAL_CONFIG_ERROR. A request whose operation
 /// field was dropped is therefore seen as an error, not as a valid operation.
 /// </summary>
 [ProtoContract(Name = @"ConfigOperation")]
 public enum ConfigOperation {
-	[ProtoEnum(Name = @"CMD_CONFIG_ERROR", Value = 0)] CMD_CONFIG_ERROR = 0, 
+	[ProtoEnum(Name = @"GLOBAL_CONFIG_ERROR", Value = 0)] GLOBAL_CONFIG_ERROR = 0, 
 	[ProtoEnum(Name = @"GLOBAL_CONFIG_MODULE", Value = 1)] GLOBAL_CONFIG_MODULE = 1, 
 	[ProtoEnum(Name = @"GLOBAL_GET_CONFIG_STATE", Value = 2)] GLOBAL_GET_CONFIG_STATE = 2, 
-	[ProtoEnum(Name = @"CMD_GET_ALL_CONFIG", Value = 3)] CMD_GET_ALL_CONFIG = 3, 
-	[ProtoEnum(Name = @"CMD_SET_ALL_CONFIG", Value = 4)] CMD_SET_ALL_CONFIG = 4, 
+	[ProtoEnum(Name = @"GLOBAL_GET_ALL_CONFIG", Value = 3)] GLOBAL_GET_ALL_CONFIG = 3, 
+	[ProtoEnum(Name = @"GLOBAL_SET_ALL_CONFIG", Value = 4)] GLOBAL_SET_ALL_CONFIG = 4, 
 	[ProtoEnum(Name = @"GLOBAL_SET_LEGACY_CONFIG", Value = 5)] GLOBAL_SET_LEGACY_CONFIG = 5, 
 	[ProtoEnum(Name = @"GLOBAL_GET_LEGACY_CONFIG", Value = 6)] GLOBAL_GET_LEGACY_CONFIG = 6, 
-	[ProtoEnum(Name = @"CFG_UPDATE_DEVICE", Value = 7)] CFG_UPDATE_DEVICE = 7, 
-	[ProtoEnum(Name = @"LIST", Value = 8)] LIST = 8, 
-	[ProtoEnum(Name = @"UPDATE", Value = 9)] UPDATE = 9, 
-	[ProtoEnum(Name = @"CFG_REQ", Value = 10)] CFG_REQ = 10, 
-	[ProtoEnum(Name = @"CMD_CONFIG_REQ", Value = 11)] CMD_CONFIG_REQ = 11, 
+	[ProtoEnum(Name = @"GLOBAL_CLIENT_UPDATE", Value = 7)] GLOBAL_CLIENT_UPDATE = 7, 
+	[ProtoEnum(Name = @"GLOBAL_UDB_GET", Value = 8)] GLOBAL_UDB_GET = 8, 
+	[ProtoEnum(Name = @"GLOBAL_UDB_SET", Value = 9)] GLOBAL_UDB_SET = 9, 
+	[ProtoEnum(Name = @"GLOBAL_GET_CLIENT_CONFIG", Value = 10)] GLOBAL_GET_CLIENT_CONFIG = 10, 
+	[ProtoEnum(Name = @"GLOBAL_GET_SERVER_CONFIG", Value = 11)] GLOBAL_GET_SERVER_CONFIG = 11, 
 	[ProtoEnum(Name = @"GLOBAL_SET_SERVER_CONFIG", Value = 12)] GLOBAL_SET_SERVER_CONFIG = 12, 
 	[ProtoEnum(Name = @"GLOBAL_RESET_SERVER_CONFIG", Value = 13)] GLOBAL_RESET_SERVER_CONFIG = 13, 
 	[ProtoEnum(Name = @"GLOBAL_RESTART_SERVER", Value = 14)] GLOBAL_RESTART_SERVER = 14, 
@@ -42,12 +42,24 @@ public enum ConfigOperation {
 	[ProtoEnum(Name = @"CONFIG_SERVER_VALIDATION", Value = 17)] CONFIG_SERVER_VALIDATION = 17, 
 	[ProtoEnum(Name = @"GLOBAL_SET_ALIAS_FILE", Value = 18)] GLOBAL_SET_ALIAS_FILE = 18, 
 	[ProtoEnum(Name = @"GLOBAL_SET_SSL_MODE", Value = 19)] GLOBAL_SET_SSL_MODE = 19, 
-	[ProtoEnum(Name = @"CMD_GET_SITE_STATUS", Value = 20)] CMD_GET_SITE_STATUS = 20, 
-	[ProtoEnum(Name = @"CMD_CONNECTION_LIST", Value = 21)] CMD_CONNECTION_LIST = 21, 
-	[ProtoEnum(Name = @"CMD_DROP_ALL_CONNECTIONS", Value = 22)] CMD_DROP_ALL_CONNECTIONS = 22, 
-	[ProtoEnum(Name = @"CMD_DROP_CONNECTION", Value = 23)] CMD_DROP_CONNECTION = 23, 
+	[ProtoEnum(Name = @"GLOBAL_GET_ALL_PORTS", Value = 20)] GLOBAL_GET_ALL_PORTS = 20, 
+	[ProtoEnum(Name = @"GLOBAL_GET_BSCI_CLIENTS", Value = 21)] GLOBAL_GET_BSCI_CLIENTS = 21, 
+	[ProtoEnum(Name = @"GLOBAL_DROP_BSCI_ALL", Value = 22)] GLOBAL_DROP_BSCI_ALL = 22, 
+	[ProtoEnum(Name = @"GLOBAL_DROP_BSCI_CLIENT", Value = 23)] GLOBAL_DROP_BSCI_CLIENT = 23, 
 	[ProtoEnum(Name = @"GLOBAL_PORT_GET_DESTS", Value = 24)] GLOBAL_PORT_GET_DESTS = 24, 
-	[ProtoEnum(Name = @"GLOBAL_PORT_GET_NETS", Value = 25)] GLOBAL_PORT_GET_NETS = 25
+	[ProtoEnum(Name = @"GLOBAL_PORT_GET_NETS", Value = 25)] GLOBAL_PORT_GET_NETS = 25, 
+	[ProtoEnum(Name = @"CMD_CONFIG_ERROR", Value = 0)] CMD_CONFIG_ERROR = GLOBAL_CONFIG_ERROR, 
+	[ProtoEnum(Name = @"CMD_GET_ALL_CONFIG", Value = 3)] CMD_GET_ALL_CONFIG = GLOBAL_GET_ALL_CONFIG, 
+	[ProtoEnum(Name = @"CMD_SET_ALL_CONFIG", Value = 4)] CMD_SET_ALL_CONFIG = GLOBAL_SET_ALL_CONFIG, 
+	[ProtoEnum(Name = @"CFG_UPDATE_DEVICE", Value = 7)] CFG_UPDATE_DEVICE = GLOBAL_CLIENT_UPDATE, 
+	[ProtoEnum(Name = @"LIST", Value = 8)] LIST = GLOBAL_UDB_GET, 
+	[ProtoEnum(Name = @"UPDATE", Value = 9)] UPDATE = GLOBAL_UDB_SET, 
+	[ProtoEnum(Name = @"CFG_REQ", Value = 10)] CFG_REQ = GLOBAL_GET_CLIENT_CONFIG, 
+	[ProtoEnum(Name = @"CMD_CONFIG_REQ", Value = 11)] CMD_CONFIG_REQ = GLOBAL_GET_SERVER_CONFIG, 
+	[ProtoEnum(Name = @"CMD_GET_SITE_STATUS", Value = 20)] CMD_GET_SITE_STATUS = GLOBAL_GET_ALL_PORTS, 
+	[ProtoEnum(Name = @"CMD_CONNECTION_LIST", Value = 21)] CMD_CONNECTION_LIST = GLOBAL_GET_BSCI_CLIENTS, 
+	[ProtoEnum(Name = @"CMD_DROP_ALL_CONNECTIONS", Value = 22)] CMD_DROP_ALL_CONNECTIONS = GLOBAL_DROP_BSCI_ALL, 
+	[ProtoEnum(Name = @"CMD_DROP_CONNECTION", Value = 23)] CMD_DROP_CONNECTION = GLOBAL_DROP_BSCI_CLIENT
 }
 /// <summary>
 /// A missing event code reads as 0, ClientEvtConnected. A receiver cannot tell an unset code from a
@@ -56,10 +68,13 @@ public enum ConfigOperation {
 [ProtoContract(Name = @"ConnectionEventCode")]
 public enum ConnectionEventCode {
 	[ProtoEnum(Name = @"ClientEvtConnected", Value = 0)] ClientEvtConnected = 0, 
-	[ProtoEnum(Name = @"CONNECTION_EVENT_CLIENTID_READY", Value = 1)] CONNECTION_EVENT_CLIENTID_READY = 1, 
-	[ProtoEnum(Name = @"CONNECTION_EVENT_CLIENTID_NOTREADY", Value = 2)] CONNECTION_EVENT_CLIENTID_NOTREADY = 2, 
-	[ProtoEnum(Name = @"CONNECTION_EVENT_DROP", Value = 3)] CONNECTION_EVENT_DROP = 3, 
-	[ProtoEnum(Name = @"CONNECTION_EVENT_ADD", Value = 0)] CONNECTION_EVENT_ADD = 0
+	[ProtoEnum(Name = @"ClientEvtLoggedIn", Value = 1)] ClientEvtLoggedIn = 1, 
+	[ProtoEnum(Name = @"ClientEvtLogonFail", Value = 2)] ClientEvtLogonFail = 2, 
+	[ProtoEnum(Name = @"ClientEvtDisconnected", Value = 3)] ClientEvtDisconnected = 3, 
+	[ProtoEnum(Name = @"CONNECTION_EVENT_ADD", Value = 0)] CONNECTION_EVENT_ADD = 0, 
+	[ProtoEnum(Name = @"CONNECTION_EVENT_CLIENTID_READY", Value = 1)] CONNECTION_EVENT_CLIENTID_READY = ClientEvtLoggedIn, 
+	[ProtoEnum(Name = @"CONNECTION_EVENT_CLIENTID_NOTREADY", Value = 2)] CONNECTION_EVENT_CLIENTID_NOTREADY = ClientEvtLogonFail, 
+	[ProtoEnum(Name = @"CONNECTION_EVENT_DROP", Value = 3)] CONNECTION_EVENT_DROP = ClientEvtDisconnected
 }
 /// <summary>
 /// The balanced mode is value 0, so it is the mode used whenever the field is absent.

@@ -17,18 +17,23 @@ public enum FTS_Command {
 	[ProtoEnum(Name = @"FTC_TRANSFER_RESPONSE", Value = 2)] FTC_TRANSFER_RESPONSE = 2, 
 	[ProtoEnum(Name = @"FTC_DATA_BLOCK", Value = 3)] FTC_DATA_BLOCK = 3, 
 	[ProtoEnum(Name = @"FTC_ACK_DATA_BLOCK", Value = 4)] FTC_ACK_DATA_BLOCK = 4, 
-	[ProtoEnum(Name = @"FTS_Abort_File_Transfers", Value = 5)] FTS_Abort_File_Transfers = 5, 
-	[ProtoEnum(Name = @"GET_MY_PACKAGES", Value = 6)] GET_MY_PACKAGES = 6, 
-	[ProtoEnum(Name = @"FTS_GetMailbox", Value = 7)] FTS_GetMailbox = 7, 
+	[ProtoEnum(Name = @"FTC_ABORT_TRANSFER", Value = 5)] FTC_ABORT_TRANSFER = 5, 
+	[ProtoEnum(Name = @"FTC_MAILBOX_REQUEST", Value = 6)] FTC_MAILBOX_REQUEST = 6, 
+	[ProtoEnum(Name = @"FTC_MAILBOX_DATA", Value = 7)] FTC_MAILBOX_DATA = 7, 
 	[ProtoEnum(Name = @"FTC_TRANS_STATUS", Value = 8)] FTC_TRANS_STATUS = 8, 
 	[ProtoEnum(Name = @"FTC_STATUS_DATA", Value = 9)] FTC_STATUS_DATA = 9, 
-	[ProtoEnum(Name = @"FTS_GetTransferList", Value = 10)] FTS_GetTransferList = 10, 
+	[ProtoEnum(Name = @"FTC_MAILBOX_AUTO", Value = 10)] FTC_MAILBOX_AUTO = 10, 
 	[ProtoEnum(Name = @"FTC_TRANSFER_ACK", Value = 11)] FTC_TRANSFER_ACK = 11, 
 	[ProtoEnum(Name = @"FTC_FILE_STATUS", Value = 12)] FTC_FILE_STATUS = 12, 
 	[ProtoEnum(Name = @"FTC_REQUEST_STATUS", Value = 13)] FTC_REQUEST_STATUS = 13, 
 	[ProtoEnum(Name = @"FTC_DELETE_REQUEST", Value = 14)] FTC_DELETE_REQUEST = 14, 
 	[ProtoEnum(Name = @"FTC_REQ_DATA_BLOCK", Value = 15)] FTC_REQ_DATA_BLOCK = 15, 
-	[ProtoEnum(Name = @"FTS_Notification", Value = 16)] FTS_Notification = 16
+	[ProtoEnum(Name = @"FTC_NOTIFICATION", Value = 16)] FTC_NOTIFICATION = 16, 
+	[ProtoEnum(Name = @"FTS_Abort_File_Transfers", Value = 5)] FTS_Abort_File_Transfers = FTC_ABORT_TRANSFER, 
+	[ProtoEnum(Name = @"GET_MY_PACKAGES", Value = 6)] GET_MY_PACKAGES = FTC_MAILBOX_REQUEST, 
+	[ProtoEnum(Name = @"FTS_GetMailbox", Value = 7)] FTS_GetMailbox = FTC_MAILBOX_DATA, 
+	[ProtoEnum(Name = @"FTS_GetTransferList", Value = 10)] FTS_GetTransferList = FTC_MAILBOX_AUTO, 
+	[ProtoEnum(Name = @"FTS_Notification", Value = 16)] FTS_Notification = FTC_NOTIFICATION
 }
 [ProtoContract(Name = @"FilePathType")]
 public enum FilePathType {
@@ -60,11 +65,13 @@ public enum PB_ACK_STATUS {
 [ProtoContract(Name = @"PB_FILE_STATUS")]
 public enum PB_FILE_STATUS {
 	[ProtoEnum(Name = @"PBFILE_INVALID", Value = 0)] PBFILE_INVALID = 0, 
-	[ProtoEnum(Name = @"PENDING", Value = 1)] PENDING = 1, 
-	[ProtoEnum(Name = @"AVAILABLE", Value = 2)] AVAILABLE = 2, 
+	[ProtoEnum(Name = @"PBFILE_PENDING", Value = 1)] PBFILE_PENDING = 1, 
+	[ProtoEnum(Name = @"PBFILE_READY", Value = 2)] PBFILE_READY = 2, 
 	[ProtoEnum(Name = @"PBFILE_ERROR", Value = 3)] PBFILE_ERROR = 3, 
 	[ProtoEnum(Name = @"PBFILE_PROCESSED", Value = 4)] PBFILE_PROCESSED = 4, 
-	[ProtoEnum(Name = @"CREATED", Value = 5)] CREATED = 5
+	[ProtoEnum(Name = @"CREATED", Value = 5)] CREATED = 5, 
+	[ProtoEnum(Name = @"PENDING", Value = 1)] PENDING = PBFILE_PENDING, 
+	[ProtoEnum(Name = @"AVAILABLE", Value = 2)] AVAILABLE = PBFILE_READY
 }
 /// <summary>
 /// PBNEW is 0, so an unset request status is indistinguishable from a genuinely new request.
@@ -72,13 +79,17 @@ public enum PB_FILE_STATUS {
 [ProtoContract(Name = @"PB_REQUEST_STATUS")]
 public enum PB_REQUEST_STATUS {
 	[ProtoEnum(Name = @"PBNEW", Value = 0)] PBNEW = 0, 
-	[ProtoEnum(Name = @"PENDING", Value = 1)] PENDING = 1, 
-	[ProtoEnum(Name = @"READY", Value = 2)] READY = 2, 
-	[ProtoEnum(Name = @"ARCHIVED", Value = 3)] ARCHIVED = 3, 
-	[ProtoEnum(Name = @"DELETED", Value = 4)] DELETED = 4, 
+	[ProtoEnum(Name = @"PBPENDING", Value = 1)] PBPENDING = 1, 
+	[ProtoEnum(Name = @"PBAVAILABLE", Value = 2)] PBAVAILABLE = 2, 
+	[ProtoEnum(Name = @"PBARCHIVED", Value = 3)] PBARCHIVED = 3, 
+	[ProtoEnum(Name = @"PBDELETED", Value = 4)] PBDELETED = 4, 
 	[ProtoEnum(Name = @"PB_UNCONFIRMED", Value = 5)] PB_UNCONFIRMED = 5, 
 	[ProtoEnum(Name = @"NEW", Value = 0)] NEW = 0, 
-	[ProtoEnum(Name = @"PB_READY", Value = 2)] PB_READY = 2
+	[ProtoEnum(Name = @"PB_READY", Value = 2)] PB_READY = 2, 
+	[ProtoEnum(Name = @"PENDING", Value = 1)] PENDING = PBPENDING, 
+	[ProtoEnum(Name = @"READY", Value = 2)] READY = PBAVAILABLE, 
+	[ProtoEnum(Name = @"ARCHIVED", Value = 3)] ARCHIVED = PBARCHIVED, 
+	[ProtoEnum(Name = @"DELETED", Value = 4)] DELETED = PBDELETED
 }
 /// <summary>
 /// The zero value is INVALID, as with file status, so an unset transfer status never looks like
@@ -87,11 +98,15 @@ public enum PB_REQUEST_STATUS {
 [ProtoContract(Name = @"PB_TRANS_STATUS")]
 public enum PB_TRANS_STATUS {
 	[ProtoEnum(Name = @"PBTRANS_INVALID", Value = 0)] PBTRANS_INVALID = 0, 
-	[ProtoEnum(Name = @"PENDING", Value = 1)] PENDING = 1, 
-	[ProtoEnum(Name = @"READY", Value = 2)] READY = 2, 
-	[ProtoEnum(Name = @"ACCEPTED", Value = 3)] ACCEPTED = 3, 
-	[ProtoEnum(Name = @"REJECTED", Value = 4)] REJECTED = 4, 
+	[ProtoEnum(Name = @"PBTRANS_PENDING", Value = 1)] PBTRANS_PENDING = 1, 
+	[ProtoEnum(Name = @"PBTRANS_READY", Value = 2)] PBTRANS_READY = 2, 
+	[ProtoEnum(Name = @"PBTRANS_ACCEPTED", Value = 3)] PBTRANS_ACCEPTED = 3, 
+	[ProtoEnum(Name = @"PBTRANS_REJECTED", Value = 4)] PBTRANS_REJECTED = 4, 
 	[ProtoEnum(Name = @"PBTRANS_ERROR", Value = 5)] PBTRANS_ERROR = 5, 
-	[ProtoEnum(Name = @"PBTRANS_DELIVERED", Value = 6)] PBTRANS_DELIVERED = 6
+	[ProtoEnum(Name = @"PBTRANS_DELIVERED", Value = 6)] PBTRANS_DELIVERED = 6, 
+	[ProtoEnum(Name = @"PENDING", Value = 1)] PENDING = PBTRANS_PENDING, 
+	[ProtoEnum(Name = @"READY", Value = 2)] READY = PBTRANS_READY, 
+	[ProtoEnum(Name = @"ACCEPTED", Value = 3)] ACCEPTED = PBTRANS_ACCEPTED, 
+	[ProtoEnum(Name = @"REJECTED", Value = 4)] REJECTED = PBTRANS_REJECTED
 }
 }

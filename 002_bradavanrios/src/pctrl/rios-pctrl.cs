@@ -6,10 +6,11 @@ namespace bradavan.rios.pctrl {
 /// </summary>
 [ProtoContract(Name = @"PCtrlCommandCode")]
 public enum PCtrlCommandCode {
-	[ProtoEnum(Name = @"GET_ALL_PORTS", Value = 1)] GET_ALL_PORTS = 1, 
+	[ProtoEnum(Name = @"PCTRL_ALL_PORTS", Value = 1)] PCTRL_ALL_PORTS = 1, 
 	[ProtoEnum(Name = @"PCTRL_CI_UPDATE", Value = 2)] PCTRL_CI_UPDATE = 2, 
 	[ProtoEnum(Name = @"PCTRL_RELOAD_SIP", Value = 3)] PCTRL_RELOAD_SIP = 3, 
-	[ProtoEnum(Name = @"PCTRL_PTT_CHANNEL", Value = 4)] PCTRL_PTT_CHANNEL = 4
+	[ProtoEnum(Name = @"PCTRL_PTT_CHANNEL", Value = 4)] PCTRL_PTT_CHANNEL = 4, 
+	[ProtoEnum(Name = @"GET_ALL_PORTS", Value = 1)] GET_ALL_PORTS = PCTRL_ALL_PORTS
 }
 [ProtoContract(Name = @"PortDataSets")]
 public enum PortDataSets {

@@ -27,8 +27,8 @@ namespace bradavan.rios.sw
         [global::ProtoBuf.ProtoEnum(Name = @"NT_INVALID", Value = 0)]
         NT_INVALID = 0,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"Instant_Conference", Value = 1)]
-        Instant_Conference = 1,
+        [global::ProtoBuf.ProtoEnum(Name = @"NT_TALKGROUP", Value = 1)]
+        NT_TALKGROUP = 1,
 
         [global::ProtoBuf.ProtoEnum(Name = @"NT_DISPATCHGROUP", Value = 2)]
         NT_DISPATCHGROUP = 2,
@@ -48,26 +48,26 @@ namespace bradavan.rios.sw
         [global::ProtoBuf.ProtoEnum(Name = @"NT_CHANNEL", Value = 7)]
         NT_CHANNEL = 7,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"RC_ASSET_FLAG_RING", Value = 128)]
-        RC_ASSET_FLAG_RING = 128,
+        [global::ProtoBuf.ProtoEnum(Name = @"NT_RXGROUP", Value = 128)]
+        NT_RXGROUP = 128,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"RC_LFD_FLAG_RING", Value = 129)]
-        RC_LFD_FLAG_RING = 129,
+        [global::ProtoBuf.ProtoEnum(Name = @"NT_LFD", Value = 129)]
+        NT_LFD = 129,
 
         [global::ProtoBuf.ProtoEnum(Name = @"NT_ALL", Value = 130)]
         NT_ALL = 130,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"RC_MULTI_FLAG_RING", Value = 131)]
-        RC_MULTI_FLAG_RING = 131,
+        [global::ProtoBuf.ProtoEnum(Name = @"NT_VRXGROUP", Value = 131)]
+        NT_VRXGROUP = 131,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"RC_GROUP_FLAG_RING", Value = 132)]
-        RC_GROUP_FLAG_RING = 132,
+        [global::ProtoBuf.ProtoEnum(Name = @"NT_GRXGROUP", Value = 132)]
+        NT_GRXGROUP = 132,
 
         [global::ProtoBuf.ProtoEnum(Name = @"NT_DCONNECT", Value = 133)]
         NT_DCONNECT = 133,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"MapCollab", Value = 134)]
-        MapCollab = 134,
+        [global::ProtoBuf.ProtoEnum(Name = @"NT_MAP", Value = 134)]
+        NT_MAP = 134,
 
         [global::ProtoBuf.ProtoEnum(Name = @"COLLAB_TEAM", Value = 134)]
         COLLAB_TEAM = 134,
@@ -82,7 +82,25 @@ namespace bradavan.rios.sw
         Shared_Map_Business_Private = 136,
 
         [global::ProtoBuf.ProtoEnum(Name = @"UDBNET", Value = 137)]
-        UDBNET = 137
+        UDBNET = 137,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"Instant_Conference", Value = 1)]
+        Instant_Conference = NT_TALKGROUP,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"RC_ASSET_FLAG_RING", Value = 128)]
+        RC_ASSET_FLAG_RING = NT_RXGROUP,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"RC_LFD_FLAG_RING", Value = 129)]
+        RC_LFD_FLAG_RING = NT_LFD,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"RC_MULTI_FLAG_RING", Value = 131)]
+        RC_MULTI_FLAG_RING = NT_VRXGROUP,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"RC_GROUP_FLAG_RING", Value = 132)]
+        RC_GROUP_FLAG_RING = NT_GRXGROUP,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"MapCollab", Value = 134)]
+        MapCollab = NT_MAP
     }
 
     [global::ProtoBuf.ProtoContract(Name = @"SwOperationType")]

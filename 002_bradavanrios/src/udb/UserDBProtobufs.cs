@@ -7,112 +7,148 @@ namespace bradavan.rios.udb
     public enum PortRightBits
     {
 
-        [global::ProtoBuf.ProtoEnum(Name = @"LinkGroups", Value = 1)]
-        LinkGroups = 1,
+        [global::ProtoBuf.ProtoEnum(Name = @"PAR_MAKE_AND_BREAK", Value = 1)]
+        PAR_MAKE_AND_BREAK = 1,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"Record", Value = 2)]
-        Record = 2,
+        [global::ProtoBuf.ProtoEnum(Name = @"PAR_CONTROL_RECORDING", Value = 2)]
+        PAR_CONTROL_RECORDING = 2,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"Chat", Value = 4)]
-        Chat = 4,
+        [global::ProtoBuf.ProtoEnum(Name = @"PAR_INITIATE_CHAT", Value = 4)]
+        PAR_INITIATE_CHAT = 4,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"UseVoicePrompts", Value = 8)]
-        UseVoicePrompts = 8,
+        [global::ProtoBuf.ProtoEnum(Name = @"PAR_USE_VOICE_PROMPT", Value = 8)]
+        PAR_USE_VOICE_PROMPT = 8,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"CanTransmit", Value = 16)]
-        CanTransmit = 16,
+        [global::ProtoBuf.ProtoEnum(Name = @"PAR_CAN_TRANSMIT", Value = 16)]
+        PAR_CAN_TRANSMIT = 16,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"Alert", Value = 32)]
-        Alert = 32,
+        [global::ProtoBuf.ProtoEnum(Name = @"PAR_CAN_SEND_ALERT_SIGNALS", Value = 32)]
+        PAR_CAN_SEND_ALERT_SIGNALS = 32,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"ControlPort", Value = 64)]
-        ControlPort = 64,
+        [global::ProtoBuf.ProtoEnum(Name = @"PAR_CAN_CONTROL_WINDOW", Value = 64)]
+        PAR_CAN_CONTROL_WINDOW = 64,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"ConfigurePort", Value = 128)]
-        ConfigurePort = 128,
+        [global::ProtoBuf.ProtoEnum(Name = @"PAR_CAN_CONFIG_ASSET", Value = 128)]
+        PAR_CAN_CONFIG_ASSET = 128,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"ChangeUCHChannel", Value = 256)]
-        ChangeUCHChannel = 256,
+        [global::ProtoBuf.ProtoEnum(Name = @"PAR_CAN_CHANGE_UCH_CHANNEL", Value = 256)]
+        PAR_CAN_CHANGE_UCH_CHANNEL = 256,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"MonitorAudio", Value = 512)]
-        MonitorAudio = 512,
+        [global::ProtoBuf.ProtoEnum(Name = @"PAR_CAN_MONITOR_LOCAL", Value = 512)]
+        PAR_CAN_MONITOR_LOCAL = 512,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"ViewVideo", Value = 1024)]
-        ViewVideo = 1024,
+        [global::ProtoBuf.ProtoEnum(Name = @"PAR_CAN_MONITOR_VIDEO_FEEDS", Value = 1024)]
+        PAR_CAN_MONITOR_VIDEO_FEEDS = 1024,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"GetGPS", Value = 2048)]
-        GetGPS = 2048,
+        [global::ProtoBuf.ProtoEnum(Name = @"PAR_CAN_MONITOR_GPS_FEEDS", Value = 2048)]
+        PAR_CAN_MONITOR_GPS_FEEDS = 2048,
 
         [global::ProtoBuf.ProtoEnum(Name = @"FlagAsDimmed", Value = 4096)]
-        FlagAsDimmed = 4096
+        FlagAsDimmed = 4096,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"LinkGroups", Value = 1)]
+        LinkGroups = PAR_MAKE_AND_BREAK,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"Record", Value = 2)]
+        Record = PAR_CONTROL_RECORDING,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"Chat", Value = 4)]
+        Chat = PAR_INITIATE_CHAT,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"UseVoicePrompts", Value = 8)]
+        UseVoicePrompts = PAR_USE_VOICE_PROMPT,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"CanTransmit", Value = 16)]
+        CanTransmit = PAR_CAN_TRANSMIT,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"Alert", Value = 32)]
+        Alert = PAR_CAN_SEND_ALERT_SIGNALS,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"ControlPort", Value = 64)]
+        ControlPort = PAR_CAN_CONTROL_WINDOW,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"ConfigurePort", Value = 128)]
+        ConfigurePort = PAR_CAN_CONFIG_ASSET,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"ChangeUCHChannel", Value = 256)]
+        ChangeUCHChannel = PAR_CAN_CHANGE_UCH_CHANNEL,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"MonitorAudio", Value = 512)]
+        MonitorAudio = PAR_CAN_MONITOR_LOCAL,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"ViewVideo", Value = 1024)]
+        ViewVideo = PAR_CAN_MONITOR_VIDEO_FEEDS,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"GetGPS", Value = 2048)]
+        GetGPS = PAR_CAN_MONITOR_GPS_FEEDS
     }
 
     [global::ProtoBuf.ProtoContract(Name = @"UDBCommandCode")]
     public enum UDBCommandCode
     {
 
-        [global::ProtoBuf.ProtoEnum(Name = @"UDB_CMD_LOGON", Value = 1)]
-        UDB_CMD_LOGON = 1,
+        [global::ProtoBuf.ProtoEnum(Name = @"UDC_LOGON", Value = 1)]
+        UDC_LOGON = 1,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"QUIT", Value = 2)]
-        QUIT = 2,
+        [global::ProtoBuf.ProtoEnum(Name = @"UDC_LOGOFF", Value = 2)]
+        UDC_LOGOFF = 2,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"USER_SESSION_START", Value = 3)]
-        USER_SESSION_START = 3,
+        [global::ProtoBuf.ProtoEnum(Name = @"UDC_SESSION", Value = 3)]
+        UDC_SESSION = 3,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"LIST_USERS", Value = 4)]
-        LIST_USERS = 4,
+        [global::ProtoBuf.ProtoEnum(Name = @"UDC_ALL_USERS", Value = 4)]
+        UDC_ALL_USERS = 4,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"ADD_USER", Value = 5)]
-        ADD_USER = 5,
+        [global::ProtoBuf.ProtoEnum(Name = @"UDC_NEW_USER", Value = 5)]
+        UDC_NEW_USER = 5,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"LIST_GROUPS", Value = 6)]
-        LIST_GROUPS = 6,
+        [global::ProtoBuf.ProtoEnum(Name = @"UDC_ALL_USERGROUPS", Value = 6)]
+        UDC_ALL_USERGROUPS = 6,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"ADD_GROUP", Value = 7)]
-        ADD_GROUP = 7,
+        [global::ProtoBuf.ProtoEnum(Name = @"UDC_NEW_USERGROUP", Value = 7)]
+        UDC_NEW_USERGROUP = 7,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"UPDATE_GROUP", Value = 8)]
-        UPDATE_GROUP = 8,
+        [global::ProtoBuf.ProtoEnum(Name = @"UDC_USERGROUP", Value = 8)]
+        UDC_USERGROUP = 8,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"UPDATE_USER", Value = 9)]
-        UPDATE_USER = 9,
+        [global::ProtoBuf.ProtoEnum(Name = @"UDC_USER", Value = 9)]
+        UDC_USER = 9,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"DELETE_USER", Value = 10)]
-        DELETE_USER = 10,
+        [global::ProtoBuf.ProtoEnum(Name = @"UDC_USER_DEL", Value = 10)]
+        UDC_USER_DEL = 10,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"DELETE_GROUP", Value = 11)]
-        DELETE_GROUP = 11,
+        [global::ProtoBuf.ProtoEnum(Name = @"UDC_GROUP_DEL", Value = 11)]
+        UDC_GROUP_DEL = 11,
 
         [global::ProtoBuf.ProtoEnum(Name = @"UDC_USER_GET_CERT", Value = 12)]
         UDC_USER_GET_CERT = 12,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"EDIT_USER", Value = 13)]
-        EDIT_USER = 13,
+        [global::ProtoBuf.ProtoEnum(Name = @"UDC_USER_SET_CERT", Value = 13)]
+        UDC_USER_SET_CERT = 13,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"REVOKE_USER_CERT", Value = 14)]
-        REVOKE_USER_CERT = 14,
+        [global::ProtoBuf.ProtoEnum(Name = @"UDC_USER_REVOKE_CERT", Value = 14)]
+        UDC_USER_REVOKE_CERT = 14,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"REGEN_USER_CERT", Value = 15)]
-        REGEN_USER_CERT = 15,
+        [global::ProtoBuf.ProtoEnum(Name = @"UDC_USER_CREATE_CERT", Value = 15)]
+        UDC_USER_CREATE_CERT = 15,
 
         [global::ProtoBuf.ProtoEnum(Name = @"UDC_USER_GET_SITE_PROFILE", Value = 16)]
         UDC_USER_GET_SITE_PROFILE = 16,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"ASSIGN_PDA_LOGON_ASSET", Value = 17)]
-        ASSIGN_PDA_LOGON_ASSET = 17,
+        [global::ProtoBuf.ProtoEnum(Name = @"UDC_USER_SET_PDA_ASSET", Value = 17)]
+        UDC_USER_SET_PDA_ASSET = 17,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"ASSIGN_PC_LOGON_ASSET", Value = 18)]
-        ASSIGN_PC_LOGON_ASSET = 18,
+        [global::ProtoBuf.ProtoEnum(Name = @"UDC_USER_SET_PC_ASSET", Value = 18)]
+        UDC_USER_SET_PC_ASSET = 18,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"CLEAR_PDA_LOGON_ASSET", Value = 19)]
-        CLEAR_PDA_LOGON_ASSET = 19,
+        [global::ProtoBuf.ProtoEnum(Name = @"UDC_USER_CLEAR_PDA_ASSET", Value = 19)]
+        UDC_USER_CLEAR_PDA_ASSET = 19,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"CLEAR_PC_LOGON_ASSET", Value = 20)]
-        CLEAR_PC_LOGON_ASSET = 20,
+        [global::ProtoBuf.ProtoEnum(Name = @"UDC_USER_CLEAR_PC_ASSET", Value = 20)]
+        UDC_USER_CLEAR_PC_ASSET = 20,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"GROUP_SET_GLOBAL", Value = 21)]
-        GROUP_SET_GLOBAL = 21,
+        [global::ProtoBuf.ProtoEnum(Name = @"UDC_USER_SET_GLOBAL_STATE", Value = 21)]
+        UDC_USER_SET_GLOBAL_STATE = 21,
 
         [global::ProtoBuf.ProtoEnum(Name = @"UDC_USER_SUPPRESS_TX", Value = 22)]
         UDC_USER_SUPPRESS_TX = 22,
@@ -120,8 +156,8 @@ namespace bradavan.rios.udb
         [global::ProtoBuf.ProtoEnum(Name = @"UDC_USER_REQUEST_LOGOFF", Value = 23)]
         UDC_USER_REQUEST_LOGOFF = 23,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"GROUP_VERIFY_USER_CERT", Value = 24)]
-        GROUP_VERIFY_USER_CERT = 24,
+        [global::ProtoBuf.ProtoEnum(Name = @"UDC_VERIFY_USER_CERTS", Value = 24)]
+        UDC_VERIFY_USER_CERTS = 24,
 
         [global::ProtoBuf.ProtoEnum(Name = @"RecreateUserCertsRequest", Value = 25)]
         RecreateUserCertsRequest = 25,
@@ -130,7 +166,67 @@ namespace bradavan.rios.udb
         NULL_COMMAND = 0,
 
         [global::ProtoBuf.ProtoEnum(Name = @"UDB_LOGON", Value = 1)]
-        UDB_LOGON = 1
+        UDB_LOGON = 1,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"UDB_CMD_LOGON", Value = 1)]
+        UDB_CMD_LOGON = UDC_LOGON,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"QUIT", Value = 2)]
+        QUIT = UDC_LOGOFF,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"USER_SESSION_START", Value = 3)]
+        USER_SESSION_START = UDC_SESSION,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"LIST_USERS", Value = 4)]
+        LIST_USERS = UDC_ALL_USERS,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"ADD_USER", Value = 5)]
+        ADD_USER = UDC_NEW_USER,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"LIST_GROUPS", Value = 6)]
+        LIST_GROUPS = UDC_ALL_USERGROUPS,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"ADD_GROUP", Value = 7)]
+        ADD_GROUP = UDC_NEW_USERGROUP,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"UPDATE_GROUP", Value = 8)]
+        UPDATE_GROUP = UDC_USERGROUP,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"UPDATE_USER", Value = 9)]
+        UPDATE_USER = UDC_USER,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"DELETE_USER", Value = 10)]
+        DELETE_USER = UDC_USER_DEL,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"DELETE_GROUP", Value = 11)]
+        DELETE_GROUP = UDC_GROUP_DEL,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"EDIT_USER", Value = 13)]
+        EDIT_USER = UDC_USER_SET_CERT,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"REVOKE_USER_CERT", Value = 14)]
+        REVOKE_USER_CERT = UDC_USER_REVOKE_CERT,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"REGEN_USER_CERT", Value = 15)]
+        REGEN_USER_CERT = UDC_USER_CREATE_CERT,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"ASSIGN_PDA_LOGON_ASSET", Value = 17)]
+        ASSIGN_PDA_LOGON_ASSET = UDC_USER_SET_PDA_ASSET,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"ASSIGN_PC_LOGON_ASSET", Value = 18)]
+        ASSIGN_PC_LOGON_ASSET = UDC_USER_SET_PC_ASSET,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"CLEAR_PDA_LOGON_ASSET", Value = 19)]
+        CLEAR_PDA_LOGON_ASSET = UDC_USER_CLEAR_PDA_ASSET,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"CLEAR_PC_LOGON_ASSET", Value = 20)]
+        CLEAR_PC_LOGON_ASSET = UDC_USER_CLEAR_PC_ASSET,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"GROUP_SET_GLOBAL", Value = 21)]
+        GROUP_SET_GLOBAL = UDC_USER_SET_GLOBAL_STATE,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"GROUP_VERIFY_USER_CERT", Value = 24)]
+        GROUP_VERIFY_USER_CERT = UDC_VERIFY_USER_CERTS
     }
 
     [global::ProtoBuf.ProtoContract(Name = @"UserStatusType")]
@@ -140,16 +236,25 @@ namespace bradavan.rios.udb
         [global::ProtoBuf.ProtoEnum(Name = @"USER_DELETED", Value = 0)]
         USER_DELETED = 0,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"DISABLED", Value = 1)]
-        DISABLED = 1,
+        [global::ProtoBuf.ProtoEnum(Name = @"USER_INACTIVE", Value = 1)]
+        USER_INACTIVE = 1,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"ENABLED", Value = 2)]
-        ENABLED = 2,
+        [global::ProtoBuf.ProtoEnum(Name = @"USER_ACTIVE", Value = 2)]
+        USER_ACTIVE = 2,
 
-        [global::ProtoBuf.ProtoEnum(Name = @"TimeLimited", Value = 3)]
-        TimeLimited = 3,
+        [global::ProtoBuf.ProtoEnum(Name = @"USER_TIME_RESTRICTED", Value = 3)]
+        USER_TIME_RESTRICTED = 3,
 
         [global::ProtoBuf.ProtoEnum(Name = @"USER_ACCOUNT_LOCKED", Value = 4)]
-        USER_ACCOUNT_LOCKED = 4
+        USER_ACCOUNT_LOCKED = 4,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"DISABLED", Value = 1)]
+        DISABLED = USER_INACTIVE,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"ENABLED", Value = 2)]
+        ENABLED = USER_ACTIVE,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"TimeLimited", Value = 3)]
+        TimeLimited = USER_TIME_RESTRICTED
     }
 }

@@ -220,7 +220,7 @@ public class RIOSUserGroup : INotifyPropertyChanged, IComparable
         if (NumPorts == pUG.PortsAccessRights.Count)
         {
             mPortRights.Clear();
-            foreach (PortRightBits rb in Enum.GetValues(typeof(PortRightBits)))
+            foreach (PortRightBits rb in Enum.GetValues(typeof(PortRightBits)).Cast<PortRightBits>().Distinct())
             {
                 PortRightsData pdata = new PortRightsData( rb, pUG.PortsAccessRights);
                 // FlagAsDimmed is left out of the editable rights, so ToPB never applies it.
@@ -320,7 +320,7 @@ public class RIOSUserGroup : INotifyPropertyChanged, IComparable
             lpp.Add(pp);
         }
         mPortRights.Clear();
-        foreach (PortRightBits rb in Enum.GetValues(typeof(PortRightBits)))
+        foreach (PortRightBits rb in Enum.GetValues(typeof(PortRightBits)).Cast<PortRightBits>().Distinct())
         {
             PortRightsData pdata = new PortRightsData(rb, lpp);
             if (rb == PortRightBits.FlagAsDimmed) continue; 

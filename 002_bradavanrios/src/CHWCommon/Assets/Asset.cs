@@ -7,11 +7,13 @@ using ProtoBuf.Meta;
 
 namespace BradaVan.RIOS.CHWCommon.Assets {
     public enum ProfileMapOverlayClass {
-        Unknown,
+        None,
         Pda,
         Radio,
-        Surveillance,
+        Camera,
         map_collab,
+        Unknown = None,
+        Surveillance = Camera
     } // ProfileMapOverlayClass
 
     /// <summary>

@@ -20,7 +20,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
     /// <summary>
     /// View model for the sign-in dialog. The PromptMode passed in decides what OK and Cancel do.
     /// In Prompt_LogonToSite they close the logon window and raise OnLogonToSite or OnCancelLogon.
-    /// In RSP_IMPORT they close the import window and, for OK, raise OnImportRSP.
+    /// In Prompt_ImportRSP they close the import window and, for OK, raise OnImportRSP.
     /// </summary>
     public class ClientLogonModel : INotifyPropertyChanged
     {
@@ -43,7 +43,8 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         public enum PromptMode
         {
             Prompt_LogonToSite=0,
-            RSP_IMPORT=1
+            Prompt_ImportRSP=1,
+            RSP_IMPORT = Prompt_ImportRSP
         }
 
         public ClientLogonModel(PromptMode pmode = PromptMode.Prompt_LogonToSite)

@@ -40,8 +40,10 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         }
         public enum ColorSchemeMode
         {
-            GLOBAL_MODE,
-            COLOR_SCHEME_LIGHT
+            Color_GlobalConfig,
+            Color_ClientSites,
+            GLOBAL_MODE = Color_GlobalConfig,
+            COLOR_SCHEME_LIGHT = Color_ClientSites
         };
         public enum SiteSortMode
         {

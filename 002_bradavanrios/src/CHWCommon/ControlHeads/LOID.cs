@@ -9,16 +9,20 @@ namespace BradaVan.RIOS.CHWCommon.ControlHeads
         /// Values are not contiguous, and they differ from the SWID values under the same names.
         /// </summary>
         LadyBug = 23,
-        T801 = 25,
+        URC200 = 25,
         RF5800H = 26,
-        LO0032_RIOSLite = 32,
+        RIOSLite = 32,
         SKYTERRA = 34,
         SmartBug = 35,
         CodanHF = 36,
-        LO0037_SIPPhone = 37,
+        SIPPhone = 37,
         LO_ASTERISK_SIP = 37,
         RDIS = 38,
-        LO_CODANLIB = 39,
-        LOComputer = 40
+        CodanIP = 39,
+        LOComputer = 40,
+        T801 = URC200,
+        LO0032_RIOSLite = RIOSLite,
+        LO0037_SIPPhone = SIPPhone,
+        LO_CODANLIB = CodanIP
     }
 }

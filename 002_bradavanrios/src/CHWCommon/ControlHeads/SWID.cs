@@ -10,14 +10,21 @@ namespace BradaVan.RIOS.CHWCommon.ControlHeads
         /// These IDs differ from LOID for the same device names, so the two enums must not be
         /// mixed.
         /// </summary>
-        ERDCPhaseII = 29,
-        SKYTRACIIUI = 31,
-        URC2000 = 32,
-        RIOSLite = 36,
-        SkyTerra100 = 40,
+        LadyBug = 29,
+        URC200 = 31,
+        RF5800H = 32,
+        RIOSLITE = 36,
+        SKYTERRA = 40,
         SmartBug = 41,
-        SYTAC_CodanCODEC = 42,
+        CodanIP = 42,
         SIPPhone = 43,
-        ClientOP = 44,
+        RIOSClient = 44,
+        ERDCPhaseII = LadyBug,
+        SKYTRACIIUI = URC200,
+        URC2000 = RF5800H,
+        RIOSLite = RIOSLITE,
+        SkyTerra100 = SKYTERRA,
+        SYTAC_CodanCODEC = CodanIP,
+        ClientOP = RIOSClient
     };
 }

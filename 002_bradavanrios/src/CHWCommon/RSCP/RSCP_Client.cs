@@ -20,38 +20,50 @@ namespace BradaVan.RIOS.CHWCommon.RSCP
     {
         MBT_UNKNOWN,
         MBT_AUDIO,
-        JPEG,
+        MBT_MJPEG_FRAME,
         MBT_SDP_PACKET,
-        H264_UDP,
+        MBT_RTP_PACKET,
         MBT_GPS_RECORD,
         MBT_RTSP_MJPEG_MULAW_AUDIO,
         MBT_RTSP_MJPEG_FRAME,
         MBT_MULTI_LOCATION_UPDATE,
         MBT_SINGLE_LOCATION_UPDATE,
-        H264_TCP,
-        GISMESSAGE,
+        MBT_H264_NAL_UNIT,
+        MBT_MAP_OBJECT,
         TEXTCHAT,
         POINTCHAT,
         CONTROLKEY,
         VideoMjpeg = JPEG,
-        VideoH264 = H264_TCP
+        VideoH264 = H264_TCP,
+        JPEG = MBT_MJPEG_FRAME,
+        H264_UDP = MBT_RTP_PACKET,
+        H264_TCP = MBT_H264_NAL_UNIT,
+        GISMESSAGE = MBT_MAP_OBJECT
     }
 
     public enum RCFG_OP
     {
-        OP_MERGE_READONLY_DEVICE,
+        SetAllParameters,
         GetAllParameters,
-        OP_MERGE_READWRITE_DEVICE,
+        SetAllAndEdit,
         ApplyAndRestart,
-        OP_GET_AUDIO_READWRITE_DEVICE,
-        OP_GET_USERADMIN_SESSION,
-        OP_GET_CONFIGADMIN_SESSION,
+        EditAudioConfig,
+        ShowUserAdmin,
+        ShowGlobalConfig,
         SetSiteList,
         Reset_Connections,
-        OP_SITELIST_READWRITE_DEVICE,
-        RCFG_OP_SENDFILES,
-        RCFG_OP_OPEN_V2FILETRANSFER,
-        OP_SHOW_SITE_RESULTS
+        EditSiteList,
+        ShowFTSWindow,
+        ShowFTSv2Window,
+        OP_SHOW_SITE_RESULTS,
+        OP_MERGE_READONLY_DEVICE = SetAllParameters,
+        OP_MERGE_READWRITE_DEVICE = SetAllAndEdit,
+        OP_GET_AUDIO_READWRITE_DEVICE = EditAudioConfig,
+        OP_GET_USERADMIN_SESSION = ShowUserAdmin,
+        OP_GET_CONFIGADMIN_SESSION = ShowGlobalConfig,
+        OP_SITELIST_READWRITE_DEVICE = EditSiteList,
+        RCFG_OP_SENDFILES = ShowFTSWindow,
+        RCFG_OP_OPEN_V2FILETRANSFER = ShowFTSv2Window
     }
 
     public enum RC_ABT
@@ -209,7 +221,7 @@ namespace BradaVan.RIOS.CHWCommon.RSCP
         /* 40 */ RSCP_ALLCALL_UP,
         /* 41 */ RSCP_ALLCALL_POS,
         /* 42 */ RSCP_CHAT_LINE,
-        /* 43 */ RSCP_SETAUDIOMODE,
+        /* 43 */ RSCP_SET_AUDIO_MODE,
         /* 44 */ RSCP_SITE_CONNECTED,
         /* 45 */ RSCP_VOLUME_CONTROL,
         /* 46 */ RSCP_INSTANT_REPLAY,
@@ -241,7 +253,7 @@ namespace BradaVan.RIOS.CHWCommon.RSCP
         /* 72 */ RSCP_GPS_MAP_TEAM,
         /* 73 */ RSCP_GPS_LOCATION,
         /* 74-79 */ /* Reserved */
-        /* 80 */ RSCP_CLIENTCONFIG = 80,
+        /* 80 */ RSCP_CLIENT_CONFIG = 80,
         /* 81-84 */ /* Reserved */
         /* 85 */ RSCP_CHANNEL_PTT_DOWN = 85,
         /* 86 */ RSCP_CHANNEL_PTT_UP,
@@ -249,18 +261,25 @@ namespace BradaVan.RIOS.CHWCommon.RSCP
         /* 88 */ RSCP_SET_FOOTPEDAL_CHANNEL,
         /* 89 */ //Reserved
         /* 90 */ //Reserved
-        /* 91 */ RSCP_DISCONNECT = 91,
+        /* 91 */ RSCP_LOGOFF = 91,
         /* 92 */ RSCP_SHOW_IR_PLAYBACK,
-        /* 93 */ RSCP_PTTASSET,
-        /* 94 */ RSCP_SET_AUDIO_SOUND_OUTPUT_MODE,
-        /* 95 */ RSCP_VOLUME_LEVEL,
-        /* 96 */ RSCP_INSTANTRECALLAUDIO,
+        /* 93 */ RSCP_ASSET_PTT_EVENT,
+        /* 94 */ RSCP_SOUND_OUTPUT_MODE,
+        /* 95 */ RSCP_SOUND_VOLUME,
+        /* 96 */ RSCP_RECALL_AUDIO_BLOCK,
         /* 97 */ RSCP_AUDIO_BLOCK,
         /* 98 */ RSCP_SHOW_CHANNELS,
         /* 99 */ RSCP_SENDINSTANTRECALLAUDIO,
         /* 100 */ RSCP_ASSETINFO_REFERENCETONE,
         /* 101 */ RSCP_INSERT_CHANNELVIEW_ROW,
-        /* 102 */ RSCP_NETPORTROW
+        /* 102 */ RSCP_NETPORTROW,
+        RSCP_SETAUDIOMODE = RSCP_SET_AUDIO_MODE,
+        RSCP_CLIENTCONFIG = RSCP_CLIENT_CONFIG,
+        RSCP_DISCONNECT = RSCP_LOGOFF,
+        RSCP_PTTASSET = RSCP_ASSET_PTT_EVENT,
+        RSCP_SET_AUDIO_SOUND_OUTPUT_MODE = RSCP_SOUND_OUTPUT_MODE,
+        RSCP_VOLUME_LEVEL = RSCP_SOUND_VOLUME,
+        RSCP_INSTANTRECALLAUDIO = RSCP_RECALL_AUDIO_BLOCK
     }
 
     public enum SelectionListIDs
@@ -660,14 +679,14 @@ namespace BradaVan.RIOS.CHWCommon.RSCP
         public byte[] SMSMembers;
     } /* #define RSCP_CHAT_LINE 42 */
 
-    /* RSCP_SETAUDIOMODE */
+    /* RSCP_SET_AUDIO_MODE */
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode, Size = 8, Pack = 4)]
     public struct TRSCPSetAudioMode
     {
         public uint MsgSize;
         public uint Code;
         public uint AudioMode;
-    } /* #define RSCP_SETAUDIOMODE 43 */
+    } /* #define RSCP_SET_AUDIO_MODE 43 */
 
     /* RSCP_SITE_CONNECTED */
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode, Size = 28, Pack = 4)]
@@ -935,7 +954,7 @@ namespace BradaVan.RIOS.CHWCommon.RSCP
         public uint MsgSize;
         public uint Code;
         public uint Operation;
-    }; /* RSCP_CLIENTCONFIG      80  */
+    }; /* RSCP_CLIENT_CONFIG      80  */
 
     /* RSCP_CHW_CLIENT_MESSAGE		67 */
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode, Size = 8, Pack = 4)]

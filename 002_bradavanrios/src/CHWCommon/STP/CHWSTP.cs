@@ -12,7 +12,8 @@ namespace BradaVan.RIOS.CHWCommon.STP
 		/// <summary>not executing</summary>
 		NotExecuting = 0,
 		/// <summary>executing</summary>
-		ON = 1
+		Executing = 1,
+		ON = Executing
 	}
 
 	/// <summary>
@@ -70,7 +71,7 @@ namespace BradaVan.RIOS.CHWCommon.STP
 		/// Monthly without colliding with it.
 		/// </summary>
 		Unavailable=255,
-		MINUTELY = 5,
+		MINUTELY = Hourly,
 		AT = PlayOnce,
 		DAILY = Daily,
 		WEEKLY = Weekly,
@@ -98,40 +99,40 @@ namespace BradaVan.RIOS.CHWCommon.STP
 		Invalid=255,
 		/// <summary>
 		/// Requests use 0-18 with the top bit clear. Each response is its request plus 128, for
-		/// example GetAllSTs 0 gives 128 and TIPAGE 10 gives 138. A new pair must
+		/// example GetAllDataReq 0 gives 128 and GetAlertFilenamesReq 10 gives 138. A new pair must
 		/// keep this offset.
 		/// </summary>
-		GetAllSTs=0,
-		STs=128,
-		ActivateST=1,
+		GetAllDataReq=0,
+		GetAllDataResp=128,
+		ActivateSTReq=1,
 		ActivateSTResp=129,
-		DeactivateST=2,
+		DeactivateSTReq=2,
 		DeactivateSTResp=130,
-		DeregisterClient=3,
+		DetachReq=3,
 		DetachResp=131,
-		AddST=4,
+		AddSTReq=4,
 		AddSTResp=132,
-		ModifyST=5,
+		UpdateSTReq=5,
 		UpdateSTResp=133,
-		DeleteST=6,
+		DeleteSTReq=6,
 		DeleteSTResp=134,
-		CREATE_PLAYLIST_REQ=7,
+		AddTIReq=7,
 		AddTIResp=135,
-		MODIFY_PLAYLIST_REQ=8,
+		UpdateTIReq=8,
 		UpdateTIResp=136,
-		DELETE_TI_REQ=9,
+		DeleteTIReq=9,
 		DeleteTIResp=137,
-		TIPAGE=10,
-		GetAlerts=138,
+		GetAlertFilenamesReq=10,
+		GetAlertFilenamesResp=138,
 		/// <summary>
 		/// Notifications occupy 64-68, between requests and responses, and have no request
 		/// counterpart.
 		/// </summary>
-		ST=64,
-		STDeleted=65,
-		TI=66,
-		DeleteTI=67,
-		ExecutionState=68,
+		STChangeNotification=64,
+		STDeleteNotification=65,
+		TIChangeNotification=66,
+		TIDeleteNotification=67,
+		ExecutionStateChangeNotification=68,
 		ChangeAudioPipe=11,
 		NewP56Request=12,
 		NewPackageRequest=13,
@@ -140,6 +141,24 @@ namespace BradaVan.RIOS.CHWCommon.STP
 		CreateSourceEntityResponse=144,
 		DeactivateP56ErrorHandlerResponse=145,
 		DeleteSourceEntityResponse=146,
+		GetAllSTs = GetAllDataReq,
+		STs = GetAllDataResp,
+		ActivateST = ActivateSTReq,
+		DeactivateST = DeactivateSTReq,
+		DeregisterClient = DetachReq,
+		AddST = AddSTReq,
+		ModifyST = UpdateSTReq,
+		DeleteST = DeleteSTReq,
+		CREATE_PLAYLIST_REQ = AddTIReq,
+		MODIFY_PLAYLIST_REQ = UpdateTIReq,
+		DELETE_TI_REQ = DeleteTIReq,
+		TIPAGE = GetAlertFilenamesReq,
+		GetAlerts = GetAlertFilenamesResp,
+		ST = STChangeNotification,
+		STDeleted = STDeleteNotification,
+		TI = TIChangeNotification,
+		DeleteTI = TIDeleteNotification,
+		ExecutionState = ExecutionStateChangeNotification
 	}
 
    /// <summary>
@@ -204,7 +223,7 @@ namespace BradaVan.RIOS.CHWCommon.STP
 		STPPDUCode,
 		MessageID,
 		IDs,
-		STP_Request,
+		STPPDU,
 		/// <summary>
 		/// Name is 32. STState then takes 33.
 		/// </summary>
@@ -234,7 +253,8 @@ namespace BradaVan.RIOS.CHWCommon.STP
 		/// CheckSum is 40, the highest information element in use.
 		/// </summary>
 		CheckSum,
-		STMS = STP_Request,
-		IE_TI_SET_ALERTLIST = STP_Request
+		STP_Request = STPPDU,
+		STMS = STPPDU,
+		IE_TI_SET_ALERTLIST = STPPDU
    } 
 }

@@ -11,14 +11,18 @@ namespace BradaVan.RIOS.CHW.ControlHeads.RIOSLite
     public enum RIOSLiteLOCommand
     {
         LO_RIOSLite_STATE = 700,
-        LO_RIOSLite_GENERIC_CMD,
-        LO_RIOSLite_REMOTE_WIPE,
+        LO_RIOSLite_GCM_MESSAGE,
+        LO_RIOSLite_GCM_REMOTEWIPE,
         LO_RIOSLite_LOG_EVENT,
         LO_RIOSLite_SUPPRESS_TX = 705,
-        LO_RIOSLite_FORCE_LOGOUT,
+        LO_RIOSLite_LOGOFF,
         LO_RIOSLite_CLEAR_ALERT,
-        LO_RIOSLite_FCM_SEND,
-        LO_RIOSLite_FCM_RESPONSE
+        LO_RIOSLite_FCM_MESSAGE,
+        LO_RIOSLite_FCM_RESPONSE,
+        LO_RIOSLite_GENERIC_CMD = LO_RIOSLite_GCM_MESSAGE,
+        LO_RIOSLite_REMOTE_WIPE = LO_RIOSLite_GCM_REMOTEWIPE,
+        LO_RIOSLite_FORCE_LOGOUT = LO_RIOSLite_LOGOFF,
+        LO_RIOSLite_FCM_SEND = LO_RIOSLite_FCM_MESSAGE
     }
 
     public enum RIOSLitePDU 

@@ -39,7 +39,7 @@ namespace BradaVan.RIOS.CHW.ControlHeads.URC200
         {
             switch (GetCommandCode(messageData))
             {
-                case (int)URC200PDU.State: URC200State radioState = new URC200State(); 
+                case (int)URC200LOCommand.URC200_STATE: URC200State radioState = new URC200State(); 
                     // The first four bytes hold the command code, so the state decodes from offset
                     // 4 onward.
                     radioState.Decode(URC200PDU.State, messageData, 4, messageData.Length-4);
