@@ -103,6 +103,16 @@ namespace RIOS.Tests
         }
 
         [Fact]
+        public void HourlyTransmissionIsListedWithItsMinute()
+        {
+            // as the window's "Send hourly" saves it: the minute as seconds past the hour
+            var st = new ST { Name = "On the hour", ID = Guid.NewGuid(), RecurringType = RECURTYPE.MINUTELY, RecurringInterval = 15 * 60 };
+            site.Send(new STPPDU(STPPDUCODE.AddST) { ST = st });
+
+            Assert.Equal("Hourly at minute 15", site.GetAll().STs.Single().ScheduleText);
+        }
+
+        [Fact]
         public void PlaylistIsAddedModifiedAndDeleted()
         {
             var pl = new PLAYLIST { Name = "Morning", ID = Guid.NewGuid() };

@@ -27,6 +27,10 @@ namespace BradaVan.Common.Audio.Rtsp.Client.Transport
 		private readonly object _writeLock = new object();
 		private readonly UdpClient[] _udp = new UdpClient[2];
 		private readonly int[] _interleaved = { 0, 2 };
+		private readonly BinaryInterleaved _binaryInterleaved = new BinaryInterleaved();
+		private readonly List<byte> _response = new List<byte>();
+		private int _headLength;
+		private int _responseLength;
 		private Uri _uri;
 		private string _authorization;
 		private RtspTransportType _transportType;
@@ -35,6 +39,14 @@ namespace BradaVan.Common.Audio.Rtsp.Client.Transport
 		private int _cseq;
 
 		public RtspClientTransportState State { get; private set; }
+
+		public RtspClientTransportSession()
+		{
+			_binaryInterleaved.NewData += BinaryInterleaved_NewData;
+			// With a listener the splitter counts header bytes, so Receiving tells whether a packet
+			// is under way.
+			_binaryInterleaved.CorruptedDataDetected += (s, e) => Progress("Interleaved data corrupted");
+		}
 
 		public void EstablishSession(Uri uri, string userName, string password, RtspTransportType transportType)
 		{
@@ -143,20 +155,15 @@ namespace BradaVan.Common.Audio.Rtsp.Client.Transport
 				Progress("Connecting to " + _uri.Host + ":" + _uri.Port);
 				tcp.Connect(_uri.Host, _uri.IsDefaultPort || _uri.Port < 0 ? 554 : _uri.Port);
 				_stream = tcp.GetStream();
-				// Reads are buffered apart from writes, which go straight out.
-				Stream input = new BufferedStream(_stream);
+				_binaryInterleaved.Reset();
+				_response.Clear();
+				_headLength = 0;
 				State = RtspClientTransportState.Connected;
 				Raise(() => SessionEstablished?.Invoke(this, EventArgs.Empty));
-				while (true)
-				{
-					int first = input.ReadByte();
-					if (first == -1)
-						break;
-					if (first == '$')
-						ReadInterleaved(input);
-					else
-						ReadResponse(input, (byte)first);
-				}
+				byte[] buffer = new byte[65536];
+				int n;
+				while ((n = _stream.Read(buffer, 0, buffer.Length)) > 0)
+					DataReceived(new ReceivedDataEventArgs(buffer, n));
 				Progress("Connection closed by server");
 			}
 			catch (Exception e)
@@ -172,47 +179,48 @@ namespace BradaVan.Common.Audio.Rtsp.Client.Transport
 			}
 		}
 
-		/// <summary>'$', channel, 16-bit big-endian length, RTP packet.</summary>
-		private void ReadInterleaved(Stream input)
+		/// <summary>
+		/// '$'-framed RTP goes through the interleave splitter, one byte at a time so that it stops
+		/// where its packet ends; anything else is an RTSP response.
+		/// </summary>
+		private void DataReceived(ReceivedDataEventArgs e)
 		{
-			byte[] head = ReadExactly(input, 3);
-			byte[] rtp = ReadExactly(input, (head[1] << 8) | head[2]);
-			int channel = Array.IndexOf(_interleaved, (int)head[0]);
+			for (int i = 0; i < e.BufferSize; i++)
+			{
+				if (_binaryInterleaved.Receiving || (_response.Count == 0 && e.Buffer[i] == '$'))
+					_binaryInterleaved.ProcessData(e.Buffer, i, i + 1);
+				else
+					ResponseByte(e.Buffer[i]);
+			}
+		}
+
+		private void BinaryInterleaved_NewData(object sender, NewDataEventArgs e)
+		{
+			BinaryInterleavedPacket packet = e.Packet;
+			int channel = Array.IndexOf(_interleaved, packet.Channel);
 			if (channel != -1)
-				Raise(() => RtpReceived?.Invoke(this, new RtpReceivedEventArgs(rtp, channel)));
+				Raise(() => RtpReceived?.Invoke(this, new RtpReceivedEventArgs(packet.Data, channel)));
 		}
 
 		/// <summary>Status line and headers up to an empty line, then Content-Length bytes.</summary>
-		private void ReadResponse(Stream input, byte first)
+		private void ResponseByte(byte b)
 		{
-			List<byte> head = new List<byte> { first };
-			while (head.Count < 4 || head[head.Count - 1] != '\n' || head[head.Count - 2] != '\r' || head[head.Count - 3] != '\n' || head[head.Count - 4] != '\r')
+			_response.Add(b);
+			int n = _response.Count;
+			if (_headLength == 0 && n >= 4 && b == '\n' && _response[n - 2] == '\r' && _response[n - 3] == '\n' && _response[n - 4] == '\r')
 			{
-				int b = input.ReadByte();
-				if (b == -1)
-					throw new EndOfStreamException("Response cut short");
-				head.Add((byte)b);
+				_headLength = n;
+				string length = new RtspClientTransportEventArgs(Encoding.UTF8.GetString(_response.ToArray()), "").GetValue("Content-Length");
+				_responseLength = n + (length == "" ? 0 : int.Parse(length));
 			}
-			string response = Encoding.UTF8.GetString(head.ToArray());
-			var args = new RtspClientTransportEventArgs(response, "");
-			string length = args.GetValue("Content-Length");
-			if (length != "")
-				args = new RtspClientTransportEventArgs(response, Encoding.UTF8.GetString(ReadExactly(input, int.Parse(length))));
-			Raise(() => CommandResponse?.Invoke(this, args));
-		}
-
-		private static byte[] ReadExactly(Stream input, int size)
-		{
-			byte[] data = new byte[size];
-			int pos = 0;
-			while (pos < size)
+			if (_headLength != 0 && n == _responseLength)
 			{
-				int n = input.Read(data, pos, size - pos);
-				if (n <= 0)
-					throw new EndOfStreamException("Data cut short");
-				pos += n;
+				byte[] data = _response.ToArray();
+				var args = new RtspClientTransportEventArgs(Encoding.UTF8.GetString(data, 0, _headLength), Encoding.UTF8.GetString(data, _headLength, n - _headLength));
+				_response.Clear();
+				_headLength = 0;
+				Raise(() => CommandResponse?.Invoke(this, args));
 			}
-			return data;
 		}
 
 		private void ReceiveUdp(UdpClient udp, int channel)
