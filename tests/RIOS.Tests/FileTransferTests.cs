@@ -163,6 +163,7 @@ namespace RIOS.Tests
                 Assert.Equal(content.Length, delivered.BytesTransferred);
                 // The server passes the delivery on to the sender.
                 Assert.True(rig.Ui.Pump(() => sender.GetTransRecord(delivered.RequestID, delivered.TransID).TranState == FTS_TRANS_STATUS.DELIVERED));
+                Assert.Equal(content.Length, sender.GetTransRecord(delivered.RequestID, delivered.TransID).BytesTransfered);
             }
             finally
             {
@@ -205,6 +206,11 @@ namespace RIOS.Tests
             // A status for a request the client does not hold is only logged.
             recipient.HandleFTModuleMessage(Bytes(Status(FTSPDUCODE.FTSPDUCODE_REQUEST_STATUS, Guid.NewGuid())));
             Assert.Contains("cannot find request", log.txtLog.Text);
+
+            // Delete on the selected request: the site deletes it and the mailbox drops it.
+            item.Selected = true;
+            mailbox.btnDelete.PerformClick();
+            Assert.True(rig.Ui.Pump(() => mailbox.lvRequests.Items.Count == 0 && recipient.findWorkSet(req.RequestID) == null));
             log.Dispose();
         }
     }

@@ -17,7 +17,8 @@ namespace RIOS.Tests
         [Fact]
         public void TeamNetsBecomeTeamsAndADeletedTeamGoesOutAsAMapMessage()
         {
-            MapCollabTeams.Init();
+            if (MapCollabTeams.AllTeams == null)
+                MapCollabTeams.Init();
             var net = new Net { net_id = 0x00070100, name = "Team A", net_type = NetType.COLLAB_TEAM };
             net.net_members.Add(new NetMember { CPPID = 0x00070003 });
             AllNets.ApplyNetUpdate(net);

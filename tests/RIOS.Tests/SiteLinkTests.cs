@@ -13,6 +13,9 @@ using BradaVan.RIOS.CHWCommon.Nets;
 using bradavan.rios.config;
 using bradavan.rios.sw;
 using bradavan.rios.udb;
+using PELDATRA.Channels;
+using PELDATRA.Channels.Model;
+using PELDATRA.MapCollab;
 using ProtoBuf;
 using Xunit;
 using TNetMember = BradaVan.RIOS.CHWCommon.RSCP.TLegacyNetMember;
@@ -106,7 +109,9 @@ namespace RIOS.Tests
                         break;
                     case BSCI_MESSAGE_CODES.BSCI_NET_UPDATE:
                         int pb = 149 + BitConverter.ToUInt16(buffer, 147) * 8;
-                        AllNets.ApplyNetUpdate(Serializer.Deserialize<Net>(new MemoryStream(buffer, pb, buffer.Length - pb)));
+                        var net = Serializer.Deserialize<Net>(new MemoryStream(buffer, pb, buffer.Length - pb));
+                        if (!AllNets.EraseIfDeleted(net, buffer[145]))
+                            AllNets.ApplyNetUpdate(net);
                         break;
                 }
             }
@@ -255,6 +260,30 @@ namespace RIOS.Tests
             Assert.Equal(1u, net.net_id >> 16);
             var m = Assert.Single(net.net_members);
             Assert.Equal(se.MyAssetID, m.siteID << 16 | m.portIndex);
+        }
+
+        [Fact]
+        public void NetDeletedOnTheSiteLeavesTheChannelsAndTheTeams()
+        {
+            // Nets of earlier tests' servers (same site, same IDs) go first: a known ID is a change, not a new team.
+            foreach (NetType t in Enum.GetValues(typeof(NetType)))
+                AllNets.GetNetsByType(t).ForEach(AllNets.EraseNet);
+            if (MapCollabTeams.AllTeams == null)
+                MapCollabTeams.Init();
+            var channels = new AllChannels(new ChannelsPreferences(), new AllAssets());
+            var se = LogOn(new Handlers(), "alice", "secret");
+            Assert.True(ui.Pump(() => se.LoggedIn));
+            var members = new List<TNetMember> { new TNetMember { Type = (ushort)NETMEMBER_TYPE.NMT_PORT, Priority = 1, ID = se.MyAssetID } };
+            se.BSCIC.CreateNet(NET_TYPE.NT_TALKGROUP, "North", members);
+            se.BSCIC.CreateNet(NET_TYPE.NT_TALKGROUP, "South", members);
+            se.BSCIC.CreateNet(NET_TYPE.NT_MAP, "Search team", members);
+            Assert.True(ui.Pump(() => channels.Items.Count == 2 && MapCollabTeams.AllTeams.Count == 1));
+
+            se.BSCIC.RemoveNet(channels.Items.Single(c => c.Name == "North").Id);
+            se.BSCIC.RemoveNet(MapCollabTeams.AllTeams.Single().team_id.id);
+
+            Assert.True(ui.Pump(() => channels.Items.Count == 1 && MapCollabTeams.AllTeams.Count == 0));
+            Assert.Equal("South", channels.Items.Single().Name);
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using bradavan.rios.sw;
+using BradaVan.RIOS.CHWCommon.BSCI;
 
 namespace BradaVan.RIOS.CHWCommon.Nets {
     public class NetsEventArgs : EventArgs {
@@ -39,6 +40,15 @@ namespace BradaVan.RIOS.CHWCommon.Nets {
             if(known) {
                 NetRemoved?.Invoke(null, new NetsEventArgs(net));
             }
+        }
+
+        /// <summary>A site's net update that deletes the net (NET_ACTION_DELNET) erases it; false for any other action.</summary>
+        public static bool EraseIfDeleted(Net net, byte netAction) {
+            if(netAction != (byte)NET_ACTION.NET_ACTION_DELNET) {
+                return false;
+            }
+            EraseNet(net);
+            return true;
         }
 
         public static bool TryGetNet(uint netID, out Net net) {

@@ -168,7 +168,7 @@ namespace PELDATRA.FTS
             Worksets.Clear();
             foreach (FTS_TransRequest wk in mbdata)
             {
-                AllWorksets.Add(new PB_TransRequest(wk));
+                AllWorksets.Add(new PB_TransRequest(wk) { mFTSManager = mFTSManager });
             }
             UpdateViewWorksets();
         }

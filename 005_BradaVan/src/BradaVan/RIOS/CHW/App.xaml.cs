@@ -665,6 +665,9 @@ namespace BradaVan.RIOS.CHW
                         }
                         MemoryStream stream3 = new MemoryStream(buffer, Marshal.SizeOf(nu) + nu.NumMembers * 8, (int)length - (Marshal.SizeOf(nu) + nu.NumMembers * 8));
                         Net net = ProtoBuf.Serializer.Deserialize<bradavan.rios.sw.Net>(stream3);
+                        if(AllNets.EraseIfDeleted(net, nu.NetAction)) {
+                            break;
+                        }
 
                         // Only care about network updates for business private or center instant conferences. Need to check the originating site
                         // against the mission of the sites instead of the is_private flag because there may be some private networks being
@@ -971,6 +974,18 @@ namespace BradaVan.RIOS.CHW
                     case RSCP_CODES.RSCP_SITE_LIST:
                         this.RSCPMsg_SiteList((TRSCPSiteList)CommonConversion.ByteArrayToStructure(data, typeof(TRSCPSiteList)));
                         break;
+
+                    case RSCP_CODES.RSCP_MEDIA_BLOCK: {
+                            TRSCPMediaBlock msg = (TRSCPMediaBlock)CommonConversion.ByteArrayToStructure(data, typeof(TRSCPMediaBlock));
+                            int size = (int)msg.MsgSize - Marshal.SizeOf(msg);
+                            if(size < 0 || size > data.Length - Marshal.SizeOf(msg)) {
+                                break;
+                            }
+                            byte[] payload = new byte[size];
+                            Buffer.BlockCopy(data, Marshal.SizeOf(msg), payload, 0, size);
+                            this.RSCPMsg_MediaBlock(msg, payload);
+                            break;
+                        }
 
                     case RSCP_CODES.RSCP_MEDIA_SESSION_COMMAND:
                         this.RCSPMsg_MediaSessionCommand((TRSCP_MediaSession_Command)CommonConversion.ByteArrayToStructure(data, typeof(TRSCP_MediaSession_Command)));

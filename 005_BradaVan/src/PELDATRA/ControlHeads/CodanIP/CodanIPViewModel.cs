@@ -1077,6 +1077,7 @@ namespace PELDATRA.ControlHeads.CodanIP
                 CurrentCall = pdu.CallEvent.EventCode.ToString() + ": " + CurrentCallerID;
             Console.WriteLine("CALL: " + CurrentCall);
             OnPropertyChanged("CurrentCall");
+            OnPropertyChanged("CurrentCallerID");
         }
 
         /// <summary>
@@ -1171,6 +1172,7 @@ namespace PELDATRA.ControlHeads.CodanIP
             SetDisplayOptionsForMode(RadioState.TransceiverMode);
 
             OnPropertyChanged("SecureStateImage");
+            OnPropertyChanged("SecureStateText");
 
             OnPropertyChanged("DisplayText1");
             OnPropertyChanged("DisplayText2");

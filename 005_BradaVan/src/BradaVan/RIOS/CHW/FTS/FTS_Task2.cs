@@ -59,9 +59,9 @@ namespace BradaVan.RIOS.CHW.FTS
                         Directory.CreateDirectory(dir);
                         wc.DownloadFile(mFTSManager.GetFileDownloadURL(t), Path.Combine(dir, t.FileName));
                         t.TranState = FTS_TRANS_STATUS.DELIVERED;
+                        t.BytesTransfered = t.File.FileSize;
                     }
                 }
-                t.BytesTransfered = t.File.FileSize;
                 mFTSManager.LogMessage(String.Format("{0} {1} done", upload ? "Upload" : "Download", t.FileName));
             }
             catch (Exception ex)

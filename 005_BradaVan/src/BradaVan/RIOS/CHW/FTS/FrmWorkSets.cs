@@ -5,13 +5,15 @@ using BradaVan.RIOS.CHWCommon.Assets;
 namespace BradaVan.RIOS.CHW.FTS
 {
     /// <summary>
-    /// The mailbox: every request the manager holds; a double click opens the request.
+    /// The mailbox: every request the manager holds; a double click opens the request, Delete asks the
+    /// site to delete the selected one (the list drops it when the site reports it deleted).
     /// </summary>
     public class FrmWorkSets : Form
     {
         private FTSManager mFTSManager;
         private IAssetRepository mAllAssets;
         public ListView lvRequests = new ListView();
+        public Button btnDelete = new Button();
 
         public FrmWorkSets(FTSManager ftsManager, IAssetRepository allAssets)
         {
@@ -35,7 +37,17 @@ namespace BradaVan.RIOS.CHW.FTS
                     mFTSManager.ShowRequestWindow((Guid)lvRequests.SelectedItems[0].Tag);
                 }
             };
+            btnDelete.Text = "Delete";
+            btnDelete.Dock = DockStyle.Bottom;
+            btnDelete.Click += (s, e) =>
+            {
+                if (lvRequests.SelectedItems.Count > 0)
+                {
+                    mFTSManager.sendDeleteWorksetRequest((Guid)lvRequests.SelectedItems[0].Tag);
+                }
+            };
             Controls.Add(lvRequests);
+            Controls.Add(btnDelete);
         }
 
         public void InitViewData()

@@ -97,7 +97,7 @@ namespace BradaVan.RIOS.CHW.FTS
         public List<PB_Transfer> Transfers = new List<PB_Transfer>();
         public DESTLIST Destinations;
 
-        FTSManager mFTSManager = null;
+        internal FTSManager mFTSManager = null;
 
         /// <summary>
         /// Data must be assigned first because the Name, SenderID and Status setters write into it.
@@ -119,7 +119,7 @@ namespace BradaVan.RIOS.CHW.FTS
         public Brush UserColor { get { return Brushes.Black; } }
         public double MyRowHeight { get { return 26; } }
         /// <summary>
-        /// Needs mFTSManager, which only the FTSManager constructor sets.
+        /// Needs mFTSManager: the constructor given it sets it, the mailbox model hands it in.
         /// </summary>
         public String SenderName { get { return FTSUtils.getAssetDisplayName(SenderID, mFTSManager.m_AllAssets); } }
         DateTime mRequestDateTime;
