@@ -1,4 +1,4 @@
-// Start of the stand-in site server (see SiteServer.cs): SiteServer.exe [port] [-site id] [-cert file.pfx] [-fts httpport] user:password ...
+// Start of the stand-in site server (see SiteServer.cs): SiteServer.exe [port] [-site id] [-cert file.pfx] [-fts httpport] [-video httpport] user:password ...
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography.X509Certificates;
@@ -10,6 +10,7 @@ namespace RIOS.SiteServer
 		public static void Main(string[] args)
 		{
 			int port = SiteServer.DefaultPort, ftsPort = FileTransfers.DefaultPort;
+			int videoPort = VideoRelay.DefaultPort;
 			ushort siteId = 1;
 			X509Certificate2 cert = null;
 			var users = new List<string>();
@@ -21,6 +22,8 @@ namespace RIOS.SiteServer
 					cert = new X509Certificate2(args[++i]);
 				else if (args[i] == "-fts")
 					ftsPort = int.Parse(args[++i]);
+				else if (args[i] == "-video")
+					videoPort = int.Parse(args[++i]);
 				else if (args[i].Contains(":"))
 					users.Add(args[i]);
 				else
@@ -30,6 +33,7 @@ namespace RIOS.SiteServer
 			server.MessageReceived += (s, code) => Console.WriteLine("{0} {1}: {2}", DateTime.Now.ToString("T"), s, code);
 			server.SessionClosed += s => Console.WriteLine("{0} {1}: closed", DateTime.Now.ToString("T"), s);
 			Console.WriteLine("Site {0} listening on 127.0.0.1:{1}{2}, files on http://127.0.0.1:{3}/; Enter stops.", siteId, server.Start(port), cert != null ? " (TLS)" : "", server.Files.Start(ftsPort));
+			Console.WriteLine("Live video on http{0}://127.0.0.1:{1}/ from the camera<asset> folders here.", cert != null ? "s" : "", server.Relay.Start(videoPort));
 			Console.ReadLine();
 			server.Stop();
 		}

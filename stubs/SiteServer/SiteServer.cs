@@ -43,6 +43,8 @@ namespace RIOS.SiteServer
 		public ChatRooms Chat { get; private set; }
 		/// <summary>File transfers; their files are served over HTTP once Files.Start is called.</summary>
 		public FileTransfers Files { get; private set; }
+		/// <summary>The live video of the cameras (MJPEG over HTTP) once Relay.Start is called.</summary>
+		public VideoRelay Relay { get; private set; }
 		/// <summary>The server's certificate (with private key); when set, links are TLS 1.2.</summary>
 		public X509Certificate2 Certificate { get; set; }
 		/// <summary>Module messages as clients sent them (payload after the 12-byte header), by module.</summary>
@@ -64,6 +66,7 @@ namespace RIOS.SiteServer
 			Transmissions = new ScheduledTransmissions();
 			Chat = new ChatRooms(this);
 			Files = new FileTransfers(this);
+			Relay = new VideoRelay(this);
 			ModuleMessages = new Dictionary<uint, List<byte[]>>();
 			Version v = typeof(MarshalUtils).Assembly.GetName().Version;
 			ServerVersion = v.Revision + 0x800000 + (v.Minor << 24);
@@ -82,6 +85,7 @@ namespace RIOS.SiteServer
 		{
 			listener.Stop();
 			Files.Stop();
+			Relay.Stop();
 			foreach (SiteSession s in Sessions)
 				s.Close();
 		}

@@ -40,20 +40,52 @@ namespace RIOS.Tests
 			return vlc.Controls.OfType<VlcControl>().Single();
 		}
 
-		[Fact]
-		public void VlcTileOpensAndPlaysTheLiveUrlUnderTheAssetsName()
+		// A fresh folder with the relay's JPEG frames of the camera (camera65538); gives the frames.
+		private static byte[][] Frames(string folder)
 		{
+			string camera = Path.Combine(folder, "camera65538");
+			Directory.CreateDirectory(camera);
+			var frames = new byte[2][];
+			for (int i = 0; i < 2; i++)
+				using (var bmp = new System.Drawing.Bitmap(16, 12))
+				{
+					bmp.SetPixel(i, i, System.Drawing.Color.Red);
+					bmp.Save(Path.Combine(camera, i + ".jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
+					frames[i] = File.ReadAllBytes(Path.Combine(camera, i + ".jpg"));
+				}
+			return frames;
+		}
+
+		// The live URL of the camera as VideoViewerContainer builds it for an MJPEG asset, on the relay's port.
+		private static string LiveUrl(int port, Guid session)
+		{
+			return string.Format("http://127.0.0.1:{0}/port{1}/mjpegserver/{2}/{3}", port, 0x00010002 & 0xFFFF, session, 0x00010002);
+		}
+
+		[Fact]
+		public void LiveTilePlaysOnlyOnceTheRelayStreamsTheCamera()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "rios-video-" + Guid.NewGuid().ToString("N"));
+			using (var rig = new SiteRig())
 			using (var form = new System.Windows.Forms.Form())
 			{
-				VLC vlc = Tile("http://127.0.0.1:5916/port2/mjpegserver/0a0b/65538", "Gate camera");
-				form.Controls.Add(vlc);
+				rig.Server.Relay.Folder = folder;
+				Guid session = Guid.NewGuid();
+				var viewer = new VideoViewer(new RSCPClient(), session, Camera(), folder, null);
+				form.Controls.Add(viewer);
 				form.Show();
+				viewer.ShowCamera(0x00010002, LiveUrl(rig.Server.Relay.Start(0), session), "Gate camera", 1);
+				VLC vlc = viewer.Controls[0].Controls.OfType<VLC>().Single();
 				Assert.Equal("Gate camera", vlc.AssetName);
 				Assert.Contains(vlc.Controls.OfType<System.Windows.Forms.Label>(), l => l.Text == "Gate camera");
-				Assert.Equal("http://127.0.0.1:5916/port2/mjpegserver/0a0b/65538", Player(vlc).Media.ToString());
-				Assert.Equal(new[] { "network-caching=0" }, Player(vlc).Options);
-				Assert.True(Player(vlc).Visible);
+
+				// No frames yet: the relay answers 404, the tile hides its player and tries again a second later.
+				Assert.True(rig.Ui.Pump(() => !Player(vlc).Visible));
+				Frames(folder);
+				Assert.True(rig.Ui.Pump(() => Player(vlc).Visible));
+				viewer.RemoveCameras();
 			}
+			Directory.Delete(folder, true);
 		}
 
 		[Theory]
@@ -64,11 +96,11 @@ namespace RIOS.Tests
 			Assert.Equal(tcp, Player(Tile(url, "")).Options.Contains("rtsp-tcp"));
 		}
 
-		// Runs the action and returns the video-module commands it sent through MsgService; given a site
-		// client, they go on to it as App sends them.
-		private static List<VideoRecorderCommand> Sent(Action action, RIOSSiteClient to = null)
+		// Runs the action and returns the video-module commands it sent through MsgService (into sent, if given, as
+		// they go); given a site client, they go on to it as App sends them.
+		private static List<VideoRecorderCommand> Sent(Action action, RIOSSiteClient to = null, List<VideoRecorderCommand> sent = null)
 		{
-			var sent = new List<VideoRecorderCommand>();
+			sent = sent ?? new List<VideoRecorderCommand>();
 			MsgService.DOnSendModuleMessage h = (msg, site, module) =>
 			{
 				if (module == VideoModule)
@@ -84,34 +116,61 @@ namespace RIOS.Tests
 		}
 
 		[Fact]
-		public void ViewerRecordsACameraLocallyAndCataloguesTheRecording()
+		public void ViewerRecordsTheCamerasStreamToAFileAndCataloguesIt()
 		{
 			string folder = Path.Combine(Path.GetTempPath(), "rios-video-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(folder);
+			byte[][] frames = Frames(folder);
+			using (var rig = new SiteRig())
 			using (var form = new System.Windows.Forms.Form())
 			{
-				var viewer = new VideoViewer(new RSCPClient(), Guid.NewGuid(), Camera(), folder, new DBVideoRecorderClient());
+				rig.Server.Relay.Folder = folder;
+				Guid session = Guid.NewGuid();
+				var viewer = new VideoViewer(new RSCPClient(), session, Camera(), folder, new DBVideoRecorderClient());
 				form.Controls.Add(viewer);
 				form.Show();
-				viewer.ShowCamera(0x00010002, "http://127.0.0.1:5916/port2/mjpegserver/0a0b/65538", "Gate camera", 20);
-				viewer.ShowCamera(0x00010002, "http://127.0.0.1:5916/port2/mjpegserver/0a0b/65538", "Gate camera", 20);
+				string url = LiveUrl(rig.Server.Relay.Start(0), session);
+				viewer.ShowCamera(0x00010002, url, "Gate camera", 20);
+				viewer.ShowCamera(0x00010002, url, "Gate camera", 20);
 				Assert.Equal(new List<uint> { 0x00010002 }, viewer.GetCameraList());
 
-				List<VideoRecorderCommand> started = Sent(() => viewer.StartRecording(0x00010002));
-				Assert.False(viewer.CanClose());
-				List<VideoRecorderCommand> stopped = Sent(() => viewer.StopRecording(0x00010002));
+				// The catalogue entry is made once the recording plays (on the player's thread); the file fills as the stream comes.
+				var sent = new List<VideoRecorderCommand>();
+				Sent(() =>
+				{
+					viewer.StartRecording(0x00010002);
+					Assert.False(viewer.CanClose());
+					Assert.True(rig.Ui.Pump(() => sent.Count == 1 && Holds(Path.Combine(folder, sent[0].Recording_Entry[0].filename), frames)));
+					viewer.StopRecording(0x00010002);
+				}, null, sent);
 				Assert.True(viewer.CanClose());
+				viewer.RemoveCameras();
 
-				VideoRecordingEntry create = started.Single().Recording_Entry.Single();
-				Assert.Equal(VideoRecorderCommandCodes.CREATE_VIDEO_RECORDING, started[0].Command);
+				VideoRecordingEntry create = sent[0].Recording_Entry.Single();
+				Assert.Equal(VideoRecorderCommandCodes.CREATE_VIDEO_RECORDING, sent[0].Command);
 				Assert.Equal("Gate camera", create.camera_name);
 				Assert.EndsWith(".mp4", create.filename);
 				Assert.True(Guid.TryParse(create.id, out _));
-				Assert.Equal(VideoRecorderCommandCodes.END_VIDEO_RECORDING, stopped.Single().Command);
-				Assert.Equal(create.filename, stopped[0].Recording_Entry.Single().filename);
-				Assert.True(stopped[0].Recording_Entry[0].end_date >= create.start_date);
+				Assert.Equal(VideoRecorderCommandCodes.END_VIDEO_RECORDING, sent[1].Command);
+				Assert.Equal(create.filename, sent[1].Recording_Entry.Single().filename);
+				Assert.True(sent[1].Recording_Entry[0].end_date >= create.start_date);
+				Assert.Equal(2, sent.Count);
 			}
 			Directory.Delete(folder, true);
+		}
+
+		// Whether the file holds each frame whole, as the relay sent it.
+		private static bool Holds(string file, byte[][] frames)
+		{
+			if (!File.Exists(file))
+				return false;
+			var latin1 = System.Text.Encoding.GetEncoding(28591);
+			using (var f = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+			using (var r = new StreamReader(f, latin1))
+			{
+				string written = r.ReadToEnd();
+				return frames.All(b => written.Contains(latin1.GetString(b)));
+			}
 		}
 
 		[Fact]

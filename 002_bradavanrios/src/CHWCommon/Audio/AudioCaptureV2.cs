@@ -2,6 +2,7 @@ using System;
 using BradaVan.Common.Audio.Codecs.XLaw;
 using NAudio.CoreAudioApi;
 using NAudio.Wave;
+using NAudio.Wave.SampleProviders;
 
 namespace BradaVan.RIOS.CHWCommon.Audio {
     /// <summary>
@@ -81,21 +82,25 @@ namespace BradaVan.RIOS.CHWCommon.Audio {
         }
     } // AudioCaptureV2
 
-    /// <summary>Plays 8 kHz 16-bit stereo samples on an output device.</summary>
+    /// <summary>Plays 8 kHz 16-bit stereo samples on an output device, at the player's own level.</summary>
     public class AudioPlayer {
         readonly BufferedWaveProvider m_buffer = new BufferedWaveProvider(new WaveFormat(8000, 16, 2)) { DiscardOnBufferOverflow = true };
+        readonly VolumeSampleProvider m_gain;
         WasapiOut m_waveOut;
-        float m_volume = 1f;
 
+        public AudioPlayer() {
+            m_gain = new VolumeSampleProvider(m_buffer.ToSampleProvider());
+        }
+
+        /// <summary>Gain on this player's samples (1 = unchanged); the device's master volume is left alone.</summary>
         public float Volume {
-            get { return m_volume; }
-            set { m_volume = value; if(m_waveOut != null) m_waveOut.Volume = value; }
+            get { return m_gain.Volume; }
+            set { m_gain.Volume = value; }
         }
 
         internal void Open(MMDevice device) {
             m_waveOut = new WasapiOut(device, AudioClientShareMode.Shared, true, 60);
-            m_waveOut.Init(m_buffer);
-            m_waveOut.Volume = m_volume;
+            m_waveOut.Init(m_gain, true);
             m_waveOut.Play();
         }
 
