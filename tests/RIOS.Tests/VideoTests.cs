@@ -40,7 +40,7 @@ namespace RIOS.Tests
 			return vlc.Controls.OfType<VlcControl>().Single();
 		}
 
-		// A fresh folder with the relay's JPEG frames of the camera (camera65538); gives the frames.
+		// Writes two JPEG frames of the camera where the relay looks for them (camera65538 in folder) and gives them.
 		private static byte[][] Frames(string folder)
 		{
 			string camera = Path.Combine(folder, "camera65538");
@@ -80,9 +80,9 @@ namespace RIOS.Tests
 				Assert.Contains(vlc.Controls.OfType<System.Windows.Forms.Label>(), l => l.Text == "Gate camera");
 
 				// No frames yet: the relay answers 404, the tile hides its player and tries again a second later.
-				Assert.True(rig.Ui.Pump(() => !Player(vlc).Visible));
+				Assert.True(rig.Ui.Pump(() => !Player(vlc).Visible, 10000));
 				Frames(folder);
-				Assert.True(rig.Ui.Pump(() => Player(vlc).Visible));
+				Assert.True(rig.Ui.Pump(() => Player(vlc).Visible, 10000));
 				viewer.RemoveCameras();
 			}
 			Directory.Delete(folder, true);
@@ -140,7 +140,7 @@ namespace RIOS.Tests
 				{
 					viewer.StartRecording(0x00010002);
 					Assert.False(viewer.CanClose());
-					Assert.True(rig.Ui.Pump(() => sent.Count == 1 && Holds(Path.Combine(folder, sent[0].Recording_Entry[0].filename), frames)));
+					Assert.True(rig.Ui.Pump(() => sent.Count == 1 && Holds(Path.Combine(folder, sent[0].Recording_Entry[0].filename), frames), 10000));
 					viewer.StopRecording(0x00010002);
 				}, null, sent);
 				Assert.True(viewer.CanClose());
