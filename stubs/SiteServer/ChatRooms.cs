@@ -1,6 +1,8 @@
 // Chat (module ChatApplet) of the stand-in site server (see SiteServer.cs), standing in for the site's chat
 // service: one room for the site holding every logged-on user, the rooms clients create, and the lines sent
-// in them, which go to the room's other members and are kept for history requests.
+// in them, which go to the room's other members and are kept for history requests; chat pictures go to the
+// members they name.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using BradaVan.RIOS.CHWCommon;
@@ -91,6 +93,20 @@ namespace RIOS.SiteServer
 				}
 			}
 			Notify();
+		}
+
+		/// <summary>
+		/// A chat picture (TBSCI_ChatPicture: size, code, sender, member count, type, then the member asset ids and
+		/// the image) goes as it came to the other sessions of the members it names.
+		/// </summary>
+		internal void Picture(SiteSession s, byte[] frame)
+		{
+			uint n = frame.Length >= 20 ? BitConverter.ToUInt32(frame, 12) : 0;
+			var members = new List<uint>();
+			for (int i = 0; i < n && 24 + i * 4 <= frame.Length; i++)
+				members.Add(BitConverter.ToUInt32(frame, 20 + i * 4));
+			foreach (SiteSession to in server.Sessions.Where(x => x.LoggedOn && x != s && x.AssetID != 0 && members.Contains(x.AssetID)))
+				to.Send(frame);
 		}
 
 		/// <summary>A line goes to the room's other members; the sender gets a confirmation for each member reached.</summary>

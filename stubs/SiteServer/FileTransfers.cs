@@ -1,6 +1,7 @@
-// File transfers (module FileTransferApplet, v1 FTSPDU) of the stand-in site server (see SiteServer.cs),
-// standing in for the site's file transfer service: it keeps the transfer requests clients send and passes
-// them and their status between sender and recipients, and it keeps the files over HTTP on loopback:
+// File transfers (module FileTransferApplet, v1 FTSPDU and v2 FTS_Message) of the stand-in site server (see
+// SiteServer.cs), standing in for the site's file transfer service: it keeps the transfer requests clients send
+// and passes v1 ones and their status between sender and recipients, lists v2 ones in the mailbox and transfer
+// list, and it keeps the files over HTTP on loopback:
 // POST /src=..;guid=..&tid=..&fid=<32 hex>&rid=..&ftsclient=1 stores the body under fid, GET returns it or 404.
 using System;
 using System.Collections.Generic;
@@ -12,6 +13,8 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using BradaVan.RIOS.CHW.FTS;
 using BradaVan.RIOS.CHWCommon;
+using bradavan.rios.fts;
+using ProtoBuf;
 
 namespace RIOS.SiteServer
 {
@@ -21,6 +24,7 @@ namespace RIOS.SiteServer
 
 		private readonly SiteServer server;
 		private readonly List<IE_TransRequest> requests = new List<IE_TransRequest>();
+		private readonly List<FTS_TransRequest> bundles = new List<FTS_TransRequest>();
 		private readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
 		private HttpListener http;
 
@@ -106,8 +110,53 @@ namespace RIOS.SiteServer
 			return new FTSPDU(code) { MessageID = Guid.NewGuid(), RequestID = request, RequestState = state }.Encode(FTSIE.FTSPDU).ToArray();
 		}
 
+		/// <summary>
+		/// v2 (FTS_Message after the marker byte 150): transfer requests are kept; the mailbox (asked on the file
+		/// transfer link, which asks nothing but to abort its transfers once logged on) and the transfer list
+		/// (GET_MY_PACKAGES) hold the requests the user's assets send or receive. Answers go after the byte
+		/// FTSPDUCODE_MAILBOX_NOTIFY, by which App tells them from v1 PDUs.
+		/// </summary>
+		private void HandleV2(SiteSession s, FTS_Message msg)
+		{
+			var mine = new HashSet<uint>(server.Sessions.Where(x => x.LoggedOn && x.UserName == s.UserName && x.AssetID != 0).Select(x => x.AssetID)) { msg.SenderID };
+			mine.Remove(0);
+			var ans = new FTS_Message { OpCode = FTS_Command.FTS_GetTransferList };
+			lock (requests)
+			{
+				switch (msg.OpCode)
+				{
+					case FTS_Command.FTC_TRANSFER_REQUEST:
+						foreach (FTS_TransRequest r in msg.Bundles.Where(r => r.RequestID != null))
+						{
+							bundles.RemoveAll(b => b.RequestID.SequenceEqual(r.RequestID));
+							bundles.Add(r);
+						}
+						return;
+					case FTS_Command.FTS_Abort_File_Transfers:
+					case FTS_Command.FTS_GetMailbox:
+						ans.OpCode = FTS_Command.FTS_GetMailbox;
+						break;
+					case FTS_Command.GET_MY_PACKAGES:
+					case FTS_Command.FTS_GetTransferList:
+						break;
+					default:
+						return;
+				}
+				ans.Bundles.AddRange(bundles.Where(b => mine.Contains(b.SenderID) || b.Destinations.Any(d => mine.Contains(d.asset_id))));
+			}
+			var ms = new MemoryStream();
+			ms.WriteByte((byte)FTSPDUCODE.FTSPDUCODE_MAILBOX_NOTIFY);
+			Serializer.Serialize(ms, ans);
+			s.SendModule(RIOSConst.MODULE_FTS, ms.ToArray());
+		}
+
 		internal void Handle(SiteSession s, byte[] payload)
 		{
+			if (payload.Length > 0 && payload[0] == 150)
+			{
+				HandleV2(s, Serializer.Deserialize<FTS_Message>(new MemoryStream(payload, 1, payload.Length - 1)));
+				return;
+			}
 			var pdu = new FTSPDU();
 			if (!pdu.Decode(FTSIE.FTSPDU, payload))
 				return;

@@ -1,9 +1,11 @@
 // Scheduled transmissions (module ScheduledTransmissionSA) of the stand-in site server (see SiteServer.cs),
 // standing in for the site's transmission service: the STs and playlists clients add, change and delete in
 // STP PDUs (as 003's windows encode them). Every client that has spoken STP and not deregistered hears of
-// each change as the ST, STDeleted, TI and DeleteTI notices the window reads.
+// each change as the ST, STDeleted, TI and DeleteTI notices the window reads. The alert file picker's TIPAGE is
+// answered with the .wav files in its folder.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using BradaVan.RIOS.CHWCommon;
 using BradaVan.RIOS.CHWCommon.STP;
@@ -16,6 +18,9 @@ namespace RIOS.SiteServer
 		private readonly Dictionary<Guid, ST> sts = new Dictionary<Guid, ST>();
 		private readonly Dictionary<Guid, TI> tis = new Dictionary<Guid, TI>();
 		private readonly List<SiteSession> clients = new List<SiteSession>();
+
+		/// <summary>The folder whose .wav files are the site's alert files (TIPAGE); the working folder unless set.</summary>
+		public string Folder { get; set; } = ".";
 
 		internal void Handle(SiteSession s, byte[] payload)
 		{
@@ -32,6 +37,10 @@ namespace RIOS.SiteServer
 				{
 					case STPPDUCODE.GetAllSTs:
 						Send(s, new STPPDU(STPPDUCODE.STs) { STs = sts.Values.ToArray(), TIs = tis.Values.ToArray() });
+						return;
+					case STPPDUCODE.TIPAGE:
+						Send(s, new STPPDU(STPPDUCODE.GetAlerts) { Files = new DirectoryInfo(Folder).GetFiles().Where(f => f.Extension.Equals(".wav", StringComparison.OrdinalIgnoreCase))
+							.Select(f => new STPFILE { Name = f.Name, Size = f.Length, LastModified = f.LastWriteTime }).ToArray() });
 						return;
 					case STPPDUCODE.AddST:
 					case STPPDUCODE.ModifyST:

@@ -17,6 +17,7 @@ using BradaVan.RIOS.CHWCommon.Assets;
 using BradaVan.RIOS.CHWCommon.BSCI;
 using bradavan.rios.chat;
 using bradavan.rios.config;
+using bradavan.rios.gps;
 using bradavan.rios.sw;
 using bradavan.rios.udb;
 using bradavan.video.relay;
@@ -25,7 +26,7 @@ using TNetMember = BradaVan.RIOS.CHWCommon.RSCP.TLegacyNetMember;
 
 namespace RIOS.SiteServer
 {
-	public class SiteServer
+	public partial class SiteServer
 	{
 		public const int DefaultPort = 5915;
 		private const int NetUpdateSize = 149, NetMemberSize = 8;
@@ -43,6 +44,8 @@ namespace RIOS.SiteServer
 		public ChatRooms Chat { get; private set; }
 		/// <summary>File transfers; their files are served over HTTP once Files.Start is called.</summary>
 		public FileTransfers Files { get; private set; }
+		public SwitchModule Switch { get; private set; }
+		public GisModule Maps { get; private set; }
 		/// <summary>The server's certificate (with private key); when set, links are TLS 1.2.</summary>
 		public X509Certificate2 Certificate { get; set; }
 		/// <summary>Module messages as clients sent them (payload after the 12-byte header), by module.</summary>
@@ -64,6 +67,8 @@ namespace RIOS.SiteServer
 			Transmissions = new ScheduledTransmissions();
 			Chat = new ChatRooms(this);
 			Files = new FileTransfers(this);
+			Switch = new SwitchModule(this);
+			Maps = new GisModule(this);
 			ModuleMessages = new Dictionary<uint, List<byte[]>>();
 			Version v = typeof(MarshalUtils).Assembly.GetName().Version;
 			ServerVersion = v.Revision + 0x800000 + (v.Minor << 24);
@@ -145,6 +150,10 @@ namespace RIOS.SiteServer
 					if (s.LoggedOn)
 						ModuleMessage(s, frame);
 					break;
+				case BSCI_MESSAGE_CODES.BSCI_CHAT_PICTURE:
+					if (s.LoggedOn)
+						Chat.Picture(s, frame);
+					break;
 			}
 			MessageReceived?.Invoke(s, code);
 		}
@@ -198,6 +207,7 @@ namespace RIOS.SiteServer
 			lock (nets)
 				foreach (Net net in nets.Values)
 					s.Send(NetUpdateFrame(net, NET_ACTION.NET_ACTION_ADDNET));
+			s.Send(MarshalUtils.StructureToByteArray(new TBSCI_Basic { MsgSize = 8, Code = (int)BSCI_MESSAGE_CODES.BSCI_LOGON_COMPLETE }));
 		}
 
 		/// <summary>ASSET_UPDATE with the asset's name (the user logged on to it) as one CI item: {asset ID, length, item}.</summary>
@@ -338,6 +348,10 @@ namespace RIOS.SiteServer
 				Chat.Handle(s, Serializer.Deserialize<ChatPdu>(new MemoryStream(payload)));
 			else if (module == RIOSConst.MODULE_FTS)
 				Files.Handle(s, payload);
+			else if (module == RIOSConst.MODULE_SW)
+				Switch.Handle(Serializer.Deserialize<SwMessage>(new MemoryStream(payload)));
+			else if (module == RIOSConst.MODULE_GIS)
+				Maps.Handle(s, Serializer.Deserialize<MapMessage>(new MemoryStream(payload)), payload);
 			if (ans != null)
 				s.SendModule(module, ans);
 		}

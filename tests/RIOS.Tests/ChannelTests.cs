@@ -20,6 +20,7 @@ using Xunit;
 
 namespace RIOS.Tests
 {
+	[Collection("Site")]
 	public class ChannelTests
 	{
 		private static short[] Samples(byte[] pcm)
@@ -185,6 +186,57 @@ namespace RIOS.Tests
 					new uint[] { 20, code, 0x00010912, 0x00010002, 1 }, new uint[] { 20, code, 0x00010912, 0x00010003, 1 },
 				}, got);
 				tcp.Disconnect("test");
+			}
+		}
+
+		// Alice's AllChannels asks the site over her link (as App hands MsgService's module messages to its site);
+		// Bob's link feeds AllNets as App's BSCI_NET_UPDATE case does, and his AllChannels follows.
+		[Fact]
+		public void ChannelMadeAndEditedOnOneClientLandsInTheOthersChannels()
+		{
+			using (var rig = new SiteRig())
+			{
+				RIOSSiteClient alice = rig.LogOn("alice", "secret", (m, d) => { });
+				RIOSSiteClient bob = rig.LogOn("bob", "pw", (m, d) => { }, BSCI_Application_Type.BSCIA_CLIENT, (code, buffer) =>
+				{
+					if (code != BSCI_MESSAGE_CODES.BSCI_NET_UPDATE)
+						return;
+					int pb = 149 + System.BitConverter.ToUInt16(buffer, 147) * 8;
+					AllNets.ApplyNetUpdate(ProtoBuf.Serializer.Deserialize<Net>(new System.IO.MemoryStream(buffer, pb, buffer.Length - pb)));
+				});
+				var assets = new AllAssets();
+				assets.SetMyAsset(new AssetID(alice.MyAssetID));
+				var mine = new AllChannels(new ChannelsPreferences(), assets);
+				var bobs = new AllChannels(new ChannelsPreferences(), new AllAssets());
+				MsgService.DOnSendModuleMessage send = (msg, site, module) => alice.SendModuleMessage(msg, module);
+				MsgService.OnSendModuleMessage += send;
+				try
+				{
+					string name = "Ops " + System.Guid.NewGuid().ToString("N").Substring(0, 8);
+					var made = new Channel(assets) { Name = name, Enabled = true };
+					made.Members.Add(new ChannelMember(made, assets.MyAssetID, assets));
+					mine.Create(made);
+					Channel got = null;
+					Assert.True(rig.Ui.Pump(() => (got = bobs.Items.FirstOrDefault(c => c.Name == name)) != null), "no channel");
+					Assert.Equal(1u, got.Id >> 16);
+					Assert.Equal(alice.MyAssetID, got.Members.Single().NetMemberId.CPPID);
+
+					// Alice, already a member, is not added twice.
+					Channel ours = mine.Items.Single(c => c.Id == got.Id);
+					mine.AddMembers(ours, new[] { bob.MyAssetID, alice.MyAssetID });
+					Assert.True(rig.Ui.Pump(() => got.Members.Count == 2));
+					mine.Rename(ours, name + " North");
+					mine.RemoveMembers(ours, new[] { alice.MyAssetID });
+					Assert.True(rig.Ui.Pump(() => got.Name == name + " North" && got.Members.Count == 1));
+					Assert.Equal(bob.MyAssetID, got.Members.Single().NetMemberId.CPPID);
+
+					mine.Delete(new[] { ours });
+					Assert.True(rig.Ui.Pump(() => !bobs.Items.Contains(got) || !got.Enabled));
+				}
+				finally
+				{
+					MsgService.OnSendModuleMessage -= send;
+				}
 			}
 		}
 

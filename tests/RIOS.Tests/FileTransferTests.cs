@@ -11,6 +11,8 @@ using BradaVan.RIOS.CHWCommon.Assets;
 using BradaVan.RIOS.CHWCommon.BSCI;
 using BradaVan.RIOS.CHWCommon.Sites;
 using BradaVan.RIOS.CHWCommon.STP.CompoundTypes;
+using bradavan.rios.fts;
+using ProtoBuf;
 using Xunit;
 
 namespace RIOS.Tests
@@ -25,6 +27,7 @@ namespace RIOS.Tests
     {
         const uint A = 0x00010001, B = 0x00010002;
         readonly List<FTSPDU> sent = new List<FTSPDU>();
+        readonly Dictionary<string, List<FTS_Message>> v2 = new Dictionary<string, List<FTS_Message>>();
         readonly SiteRig rig = new SiteRig();
         readonly int port;
         readonly AllAssets assets = new AllAssets();
@@ -66,9 +69,13 @@ namespace RIOS.Tests
                 if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
                     f.SetValue(m, Activator.CreateInstance(f.FieldType));
             RIOSSiteClient sc = null;
+            var got = v2[user] = new List<FTS_Message>();
             sc = rig.LogOn(user, password, (module, data) =>
             {
-                if (module == RIOSConst.MODULE_FTS)
+                // As App: v2 after the byte FTSPDUCODE_MAILBOX_NOTIFY (HandleFTSv2Message skips it), else v1.
+                if (module == RIOSConst.MODULE_FTS && data[0] == (byte)FTSPDUCODE.FTSPDUCODE_MAILBOX_NOTIFY)
+                    got.Add(Serializer.Deserialize<FTS_Message>(new MemoryStream(data, 1, data.Length - 1)));
+                else if (module == RIOSConst.MODULE_FTS)
                 {
                     active = sc;
                     m.HandleFTModuleMessage(data);
@@ -77,7 +84,7 @@ namespace RIOS.Tests
             assets.SetMyAsset(new AssetID(sc.MyAssetID));
             m.m_AllAssets = assets;
             m.m_FTPort = (ushort)port;
-            active = site = sc;
+            active = site = m.SiteClient = sc;
             m.OnMyAssetIDChanged(sc.MyAssetID, null);
             sent.Clear();
             return m;
@@ -206,6 +213,62 @@ namespace RIOS.Tests
             recipient.HandleFTModuleMessage(Bytes(Status(FTSPDUCODE.FTSPDUCODE_REQUEST_STATUS, Guid.NewGuid())));
             Assert.Contains("cannot find request", log.txtLog.Text);
             log.Dispose();
+        }
+
+        // v2: the console's own file transfer link (FileTransferSiteClient: its user, BSCI_APP_FILE_TRANSFER), whose
+        // FTS_Messages go out as FTSManager.SendFTSMessage frames them, and the consoles' transfer lists.
+        [Fact]
+        public void V2BundleSentOverTheFileTransferLinkIsInTheMailboxesOfSenderAndRecipient()
+        {
+            RIOSSiteClient a, b;
+            Client("alice", "secret", out a);
+            FTSManager recipient = Client("bob", "pw", out b);
+            FTSManager other = Client("carol", "pw3", out RIOSSiteClient c);
+            // Each console asked for its packages when it got its asset: none yet.
+            Assert.True(rig.Ui.Pump(() => v2.Values.All(l => l.Count == 1)), "no transfer list");
+            Assert.Equal(FTS_Command.FTS_GetTransferList, v2["bob"][0].OpCode);
+            Assert.Empty(v2["bob"][0].Bundles);
+
+            var mailbox = new List<FTS_Message>();
+            bool complete = false;
+            RIOSSiteClient link = rig.LogOn("alice", "secret", (module, data) =>
+            {
+                if (module == RIOSConst.MODULE_FTS)
+                    mailbox.Add(Serializer.Deserialize<FTS_Message>(new MemoryStream(data, 1, data.Length - 1)));
+            }, BSCI_Application_Type.BSCI_APP_FILE_TRANSFER, (code, buffer) => complete |= code == BSCI_MESSAGE_CODES.BSCI_LogonConfirmCode);
+            var ftc = (FTSManager)FormatterServices.GetUninitializedObject(typeof(FTSManager));
+            ftc.SiteClient = link;
+
+            // Once the logon is complete the link asks to abort its transfers (FTSv2BaseModel) and gets the mailbox.
+            Assert.True(rig.Ui.Pump(() => complete), "no logon complete");
+            ftc.SendFTSMessage(new FTS_Message { OpCode = FTS_Command.FTS_Abort_File_Transfers });
+            Assert.True(rig.Ui.Pump(() => mailbox.Count == 1), "no mailbox");
+            Assert.Equal(FTS_Command.FTS_GetMailbox, mailbox[0].OpCode);
+            Assert.Empty(mailbox[0].Bundles);
+
+            // The bundle as FTSRequestModel.Send sends it, twice over (sent again, it is listed once).
+            var bundle = new FTS_TransRequest { RequestID = Guid.NewGuid().ToByteArray(), Name = "Maps", SenderID = a.MyAssetID, RequestState = PB_REQUEST_STATUS.PENDING };
+            bundle.Destinations.Add(new RIOSContact { asset_id = b.MyAssetID });
+            var msg = new FTS_Message { OpCode = FTS_Command.FTC_TRANSFER_REQUEST, SenderID = a.MyAssetID, RequestID = bundle.RequestID };
+            msg.Bundles.Add(bundle);
+            ftc.SendFTSMessage(msg);
+            ftc.SendFTSMessage(msg);
+            ftc.SendFTSMessage(new FTS_Message { OpCode = FTS_Command.FTS_Abort_File_Transfers });
+            Assert.True(rig.Ui.Pump(() => mailbox.Count == 2), "no mailbox");
+            Assert.Equal("Maps", mailbox[1].Bundles.Single().Name);
+
+            recipient.RequestFileTransferMailboxV2(FTSPDUCODE.FTSPDUCODE_MAILBOX_REQUEST);
+            Assert.True(rig.Ui.Pump(() => v2["bob"].Count == 2), "no transfer list");
+            FTS_TransRequest listed = v2["bob"][1].Bundles.Single();
+            Assert.Equal(bundle.RequestID, listed.RequestID);
+            Assert.Equal(a.MyAssetID, listed.SenderID);
+            Assert.Equal(PB_REQUEST_STATUS.PENDING, listed.RequestState);
+            Assert.Equal(b.MyAssetID, listed.Destinations.Single().asset_id);
+
+            // Carol is neither sender nor recipient.
+            other.RequestFileTransferMailboxV2(FTSPDUCODE.FTSPDUCODE_MAILBOX_REQUEST);
+            Assert.True(rig.Ui.Pump(() => v2["carol"].Count == 2));
+            Assert.Empty(v2["carol"][1].Bundles);
         }
     }
 }

@@ -20,7 +20,8 @@ namespace RIOS.Tests
     /// <summary>
     /// The stand-in site server in this process and clients logged on to it as SiteLinkTests does. The module
     /// messages the site sends a client go to the given handler, as App's ConfModel_OnSiteModuleMessageReceived
-    /// gets them; the link's events run on the test thread while Ui pumps.
+    /// gets them, and its other messages to the message handler if given; the link's events run on the test
+    /// thread while Ui pumps.
     /// </summary>
     class SiteRig : IDisposable
     {
@@ -35,7 +36,7 @@ namespace RIOS.Tests
             port = Server.Start(0);
         }
 
-        public RIOSSiteClient LogOn(string user, string password, Action<uint, byte[]> moduleMessage)
+        public RIOSSiteClient LogOn(string user, string password, Action<uint, byte[]> moduleMessage, BSCI_Application_Type type = BSCI_Application_Type.BSCIA_CLIENT, Action<BSCI_MESSAGE_CODES, byte[]> message = null)
         {
             if (SynchronizationContext.Current != Ui)
             {
@@ -43,9 +44,11 @@ namespace RIOS.Tests
                 SynchronizationContext.SetSynchronizationContext(Ui);
             }
             var site = new RIOSLiteSite { siteID = 1, siteName = "Stand-in", siteIP = "127.0.0.1", sitePort = (uint)port, VPNType = "", isLogonSite = true };
-            var sc = new RIOSSiteClient(site, SiteCertProvider.CertStorageMode.UseCryptoStore, BSCI_Application_Type.BSCIA_CLIENT);
-            sc.BSCIC.OnBSCIMessageReceived += (s, code, buffer) => { if (code == BSCI_MESSAGE_CODES.BSCI_LOGON_ANS) s.BSCIC.OnLogonComplete(); };
+            var sc = new RIOSSiteClient(site, SiteCertProvider.CertStorageMode.UseCryptoStore, type);
+            sc.BSCIC.OnBSCIMessageReceived += (s, code, buffer) => { if (code == BSCI_MESSAGE_CODES.BSCI_LOGON_ANS) s.BSCIC.OnLogonComplete(); message?.Invoke(code, buffer); };
             sc.BSCIC.OnModuleMessageReceived += (s, mm, buffer) => moduleMessage(mm.DestinationModule, buffer);
+            if (type == BSCI_Application_Type.BSCI_APP_FILE_TRANSFER)
+                sc.KeepAliveInterval = 30; // as FileTransferSiteClient.InitSiteClient sets it
             clients.Add(sc);
             sc.UserName = user;
             sc.Password = password;

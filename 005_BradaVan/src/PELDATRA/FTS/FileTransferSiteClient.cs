@@ -62,9 +62,7 @@ namespace PELDATRA.FTS
                 MemoryStream ms = new MemoryStream();
                 ms.WriteByte(150);
                 Serializer.Serialize(ms, msg);
-                // GetBuffer returns the whole internal array, which can be longer than the written
-                // bytes, so the tail of the sent buffer may be unused capacity.
-                SiteClient.SendModuleMessage(ms.GetBuffer(), 0x13000000);
+                SiteClient.SendModuleMessage(ms.ToArray(), 0x13000000);
             }
             catch (Exception e)
             {

@@ -904,10 +904,7 @@ namespace BradaVan.RIOS.CHW.FTS
                 ms.WriteByte((byte)150);
                 ProtoBuf.Serializer.Serialize<FTS_Message>(ms, msg);
                 
-                // GetBuffer returns the whole backing array, which can be longer than the bytes
-                // written, so the receiver may see trailing zero bytes after the serialized
-                // message.
-                SiteClient.SendModuleMessage(ms.GetBuffer(), 318767104u);
+                SiteClient.SendModuleMessage(ms.ToArray(), 318767104u);
             }
             catch (Exception ex)
             {
