@@ -44,13 +44,14 @@ namespace RIOS.SiteServer
 					case MapOperationType.Update:
 					case MapOperationType.Remove:
 						net = MapNet(msg.map_net_id);
-						if (net == null || (msg.map_object == null) != (msg.op_type == MapOperationType.Remove))
+						bool remove = msg.op_type == MapOperationType.Remove;
+						if (net == null || (remove ? msg.obj_id == null : msg.map_object == null))
 							return;
 						if (!objects.ContainsKey(net.net_id))
 							objects[net.net_id] = new List<MapObject>();
-						byte[] id = msg.map_object != null ? ID(msg.map_object) : msg.obj_id ?? new byte[0];
+						byte[] id = remove ? msg.obj_id : ID(msg.map_object);
 						objects[net.net_id].RemoveAll(o => ID(o).SequenceEqual(id));
-						if (msg.map_object != null)
+						if (!remove)
 							objects[net.net_id].Add(msg.map_object);
 						foreach (SiteSession to in server.Sessions.Where(x => x.LoggedOn && x != s && x.AssetID != 0 && net.net_members.Any(m => m.CPPID == x.AssetID)))
 							to.SendModule(RIOSConst.MODULE_GIS, payload);
