@@ -261,5 +261,28 @@ namespace RIOS.Tests
 			Assert.Equal(Color.Red.ToArgb(), back.LineForeColor.ToArgb());
 			Assert.Equal(2, back.LineWeight);
 		}
+
+		[Fact]
+		public void EveryMarkerImageAnAssetOrDrawnPinAsksForIsAVisibleResource()
+		{
+			var resources = new Dictionary<string, object>();
+			using (var set = new System.Resources.ResourceSet(typeof(SyMapIcons).Assembly.GetManifestResourceStream("CHWCommon.g.resources")))
+				foreach (System.Collections.DictionaryEntry e in set)
+					resources[Uri.UnescapeDataString((string)e.Key)] = e.Value;
+			var names = new List<string> { SyMapConstants.FixedCamera, SyMapConstants.DrawPushpinIcon };
+			for (double angle = -3; angle <= 360; angle += 0.5)
+			{
+				names.Add(SyMapHelper.GetTrackingImageName(angle));
+				names.Add(SyMapHelper.GetClientImageName(angle));
+			}
+			foreach (string name in names)
+			{
+				Assert.True(resources.TryGetValue(("resources/" + name + ".png").ToLowerInvariant(), out object png), name);
+				var stream = (Stream)png;
+				stream.Position = 0;
+				using (var bmp = new Bitmap(stream))
+					Assert.Equal(255, bmp.GetPixel(bmp.Width / 2, bmp.Height / 2).A);
+			}
+		}
 	}
 }
