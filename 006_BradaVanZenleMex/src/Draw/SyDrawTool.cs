@@ -28,6 +28,7 @@ namespace BradaVan.ZenleMex.Draw
         private uint _senderID;
         private string _senderName = "";
         private System.Windows.Forms.Integration.ElementHost _listHost;
+        private SyDrawItemsListView _listView;
 
         public ObservableCollection<SyDrawSenderVM> Senders { get; } = new ObservableCollection<SyDrawSenderVM>();
         public object AllSelectedItems { get; set; }
@@ -54,7 +55,17 @@ namespace BradaVan.ZenleMex.Draw
             list.Click += (s, e) =>
             {
                 if (_listHost == null)
-                    _listHost = new System.Windows.Forms.Integration.ElementHost { Dock = DockStyle.Fill, Child = new SyDrawItemsListView(this) };
+                {
+                    _listView = new SyDrawItemsListView(this);
+                    _listView.SwitchAttachedBehavior(_tool.GetValueOrDefault());
+                    // The Delete key on the tree deletes the selected item, or all items of the selected sender.
+                    _listView.TreeViewDrawItems.KeyDown += (ks, ke) =>
+                    {
+                        if (ke.Key == System.Windows.Input.Key.Delete)
+                            (SelectedItem as BradaVan.Common.Visual.MVVM.TreeViewItemViewModel)?.OnDelete();
+                    };
+                    _listHost = new System.Windows.Forms.Integration.ElementHost { Dock = DockStyle.Fill, Child = _listView };
+                }
                 _map.ToggleDrawItemsControl(_listHost);
             };
             _bar.Items.Add(list);
@@ -90,6 +101,7 @@ namespace BradaVan.ZenleMex.Draw
             foreach (ToolStripItem b in _bar.Items)
                 if (b != button && b is ToolStripButton tb) tb.Checked = false;
             _tool = button.Checked ? (DrawItemType?)button.Tag : null;
+            _listView?.SwitchAttachedBehavior(_tool.GetValueOrDefault());
         }
 
         private SyDrawItem Create(DrawItemType type, Color color, SyPolylineEndType endType)
