@@ -23,6 +23,7 @@ namespace RIOS.Tests
         [Fact]
         public void TeamNetsBecomeTeamsAndADeletedTeamGoesOutAsAMapMessage()
         {
+            SiteRig.ForgetNets();
             if (MapCollabTeams.AllTeams == null)
                 MapCollabTeams.Init();
             var net = new Net { net_id = 0x00070100, name = "Team A", net_type = NetType.COLLAB_TEAM };

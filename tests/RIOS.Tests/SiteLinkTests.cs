@@ -265,9 +265,7 @@ namespace RIOS.Tests
         [Fact]
         public void NetDeletedOnTheSiteLeavesTheChannelsAndTheTeams()
         {
-            // Nets of earlier tests' servers (same site, same IDs) go first: a known ID is a change, not a new team.
-            foreach (NetType t in Enum.GetValues(typeof(NetType)))
-                AllNets.GetNetsByType(t).ForEach(AllNets.EraseNet);
+            SiteRig.ForgetNets();
             if (MapCollabTeams.AllTeams == null)
                 MapCollabTeams.Init();
             var channels = new AllChannels(new ChannelsPreferences(), new AllAssets());

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using BradaVan.RIOS.CHWCommon.BSCI;
+using BradaVan.RIOS.CHWCommon.Nets;
+using bradavan.rios.sw;
 using bradavan.rios.config;
 using Xunit;
 
@@ -33,7 +35,15 @@ namespace RIOS.Tests
 
         public SiteRig()
         {
+            ForgetNets();
             port = Server.Start(0);
+        }
+
+        /// <summary>Nets of earlier tests' servers (same site, same IDs) go first: a known ID is a change, not a new net.</summary>
+        public static void ForgetNets()
+        {
+            foreach (NetType t in Enum.GetValues(typeof(NetType)))
+                AllNets.GetNetsByType(t).ForEach(AllNets.EraseNet);
         }
 
         public RIOSSiteClient LogOn(string user, string password, Action<uint, byte[]> moduleMessage, BSCI_Application_Type type = BSCI_Application_Type.BSCIA_CLIENT, Action<BSCI_MESSAGE_CODES, byte[]> message = null)
