@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Windows;
 
 namespace BradaVan.RIOS.CHWCommon.BSCI
@@ -21,6 +22,18 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         public void setPromptLabel(string text)
         {
             lblPrompt.Content = text;
+        }
+
+        /// <summary>While its model reuses the window, closing only hides it, so it can be shown again.</summary>
+        protected override void OnClosing(CancelEventArgs e)
+        {
+            ClientLogonModel clm = DataContext as ClientLogonModel;
+            if (clm != null && clm.ReUseWindow)
+            {
+                e.Cancel = true;
+                Hide();
+            }
+            base.OnClosing(e);
         }
     }
 }
