@@ -161,6 +161,9 @@ namespace BradaVan.RIOS.CHW
         {
             SLM.CertStoreMode = (SiteCertProvider.CertStorageMode)cc.GeneralSettings.CertStoreMode;
             SiteCertProvider.AcceptedCAs = cc.GeneralSettings.AcceptableCAs.Split( '|' );
+            // A new configuration takes the GUID this client already made, so it is saved with it.
+            if ( cc.GeneralSettings.ClientGUID == null )
+                cc.GeneralSettings.ClientGUID = SLM.ClientGUID.ToByteArray();
             // new Guid(string) throws FormatException if ClientGUID is not a valid GUID.
             SLM.ClientGUID = new Guid( cc.GeneralSettings.ClientGUID );
         }
@@ -674,6 +677,8 @@ namespace BradaVan.RIOS.CHW
             if ( LogonSE != null )
             {
                 SiteCertProvider.CertStorageMode CertMode = (SiteCertProvider.CertStorageMode)CFGFile.GeneralSettings.CertStoreMode;
+                mGlobalConfigTool.GCONFIG.CLM.PrimaryLogonUser = CLM.PrimaryLogonUser;
+                mGlobalConfigTool.GCONFIG.CLM.PrimaryLogonPassword = CLM.PrimaryLogonPassword;
                 mGlobalConfigTool.ShowGlobalConfig( LogonSE.SiteClient.Site, CertMode );
             }
             else
