@@ -99,6 +99,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         {
             SiteID = pbsite.siteID;
             IPAddress = pbsite.siteIP;
+            SitePort = pbsite.sitePort;
             SiteName = pbsite.siteName;
             SiteColor = pbsite.Color;
             IPOverride = pbsite.IPOverride;

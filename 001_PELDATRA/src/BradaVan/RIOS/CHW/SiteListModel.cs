@@ -328,7 +328,7 @@ namespace BradaVan.RIOS.CHW
         {
             if (TempNewSite.IsNew == true)
             {
-                SiteList.Add(this.TempNewSite);
+                AddToSiteList(this.TempNewSite);
                 AllSites.UpdateOrAdd(this.TempNewSite.Site);
                 win_BasicSiteInfo.Close();
                 win_BasicSiteInfo = null;
@@ -407,7 +407,7 @@ namespace BradaVan.RIOS.CHW
 
             this.TempNewSite = new SiteClientEntry(newEntry, BradaVan.RIOS.CHWCommon.BSCI.BSCI_Application_Type.BSCIA_CLIENT, this.ClientGUID);
             this.TempNewSite.disableUpdate = DisableUpdate;
-            this.TempNewSite.SiteNameReadOnly = this.ClientGlobalProfile.ForceSiteAttributes;
+            this.TempNewSite.SiteNameReadOnly = this.ClientGlobalProfile != null && this.ClientGlobalProfile.ForceSiteAttributes;
             this.TempNewSite.IsNew = true;
             this.TempNewSite.IPOverride = "";
 
@@ -534,8 +534,8 @@ namespace BradaVan.RIOS.CHW
 
             SiteClientEntry sce = (SiteClientEntry)scb;
             sce.IsAdminMode = false;
-            sce.InitSiteClient(this.CertStoreMode);
             sce.disableUpdate = DisableUpdate;
+            sce.InitSiteClient(this.CertStoreMode);
             sce.HookRIOSClientEvents(this.CustomSiteHandlers);
 
             SiteList.Add(sce);
