@@ -53,14 +53,14 @@ namespace RIOS.Tests
 		}
 
 		[Fact]
-		public void WrongSecurityCodeGivesNoSites()
+		public void WrongSecurityCodeGivesNoProfileAndNoSites()
 		{
 			string file = Export(true);
 			try
 			{
 				RIOSSiteList sites;
 				string error;
-				RIOSProfileImporter.ImportRSPFile(file, "nope", out sites, out error);
+				Assert.Null(RIOSProfileImporter.ImportRSPFile(file, "nope", out sites, out error));
 				Assert.Null(sites);
 				Assert.NotEqual("", error);
 			}

@@ -29,8 +29,7 @@ namespace BradaVan.RIOS.CHW.ClientConfig
 				FileStream fileStream = new FileStream(FileName, FileMode.Open);
 				RIOSUserProfile _tmpProfile = Serializer.Deserialize<RIOSUserProfile>(fileStream);
 				fileStream.Close();
-				ImportRSPFile(_tmpProfile, KeyPassword, out sitelist, out error);
-				return _tmpProfile;
+				return ImportRSPFile(_tmpProfile, KeyPassword, out sitelist, out error);
 			}
 			catch (Exception)
 			{
