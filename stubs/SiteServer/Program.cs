@@ -1,6 +1,8 @@
-// Start of the stand-in site server (see SiteServer.cs): SiteServer.exe [port] [-site id] [-cert file.pfx] [-fts httpport] user:password ...
+// Start of the stand-in site server (see SiteServer.cs): SiteServer.exe [port] [-site id] [-cert file.pfx] [-fts httpport]
+// [-ports n] [-update file] user:password ...
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Security.Cryptography.X509Certificates;
 
 namespace RIOS.SiteServer
@@ -9,7 +11,8 @@ namespace RIOS.SiteServer
 	{
 		public static void Main(string[] args)
 		{
-			int port = SiteServer.DefaultPort, ftsPort = FileTransfers.DefaultPort;
+			int port = SiteServer.DefaultPort, ftsPort = FileTransfers.DefaultPort, ports = SitePorts.DefaultCount;
+			string update = null;
 			ushort siteId = 1;
 			X509Certificate2 cert = null;
 			var users = new List<string>();
@@ -21,12 +24,18 @@ namespace RIOS.SiteServer
 					cert = new X509Certificate2(args[++i]);
 				else if (args[i] == "-fts")
 					ftsPort = int.Parse(args[++i]);
+				else if (args[i] == "-ports")
+					ports = int.Parse(args[++i]);
+				else if (args[i] == "-update")
+					update = args[++i];
 				else if (args[i].Contains(":"))
 					users.Add(args[i]);
 				else
 					port = int.Parse(args[i]);
 			}
-			var server = new SiteServer(siteId, users) { Certificate = cert };
+			var server = new SiteServer(siteId, users, ports) { Certificate = cert };
+			if (update != null)
+				server.Update.Offer(File.ReadAllBytes(update));
 			server.MessageReceived += (s, code) => Console.WriteLine("{0} {1}: {2}", DateTime.Now.ToString("T"), s, code);
 			server.SessionClosed += s => Console.WriteLine("{0} {1}: closed", DateTime.Now.ToString("T"), s);
 			Console.WriteLine("Site {0} listening on 127.0.0.1:{1}{2}, files on http://127.0.0.1:{3}/; Enter stops.", siteId, server.Start(port), cert != null ? " (TLS)" : "", server.Files.Start(ftsPort));

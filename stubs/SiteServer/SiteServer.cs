@@ -17,6 +17,8 @@ using BradaVan.RIOS.CHWCommon.Assets;
 using BradaVan.RIOS.CHWCommon.BSCI;
 using bradavan.rios.chat;
 using bradavan.rios.config;
+using bradavan.rios.pctrl;
+using bradavan.rios.rpi;
 using bradavan.rios.sw;
 using bradavan.rios.udb;
 using bradavan.video.relay;
@@ -33,8 +35,7 @@ namespace RIOS.SiteServer
 		private TcpListener listener;
 		private readonly List<SiteSession> sessions = new List<SiteSession>();
 		private readonly Dictionary<uint, Net> nets = new Dictionary<uint, Net>();
-		private int lastAsset, lastNet;
-		private ConfigCommand config;
+		private int lastNet;
 
 		public ushort SiteID { get; private set; }
 		public UserDb Users { get; private set; }
@@ -43,30 +44,40 @@ namespace RIOS.SiteServer
 		public ChatRooms Chat { get; private set; }
 		/// <summary>File transfers; their files are served over HTTP once Files.Start is called.</summary>
 		public FileTransfers Files { get; private set; }
+		/// <summary>The site's ports and the panels that show them (PCTRL, RPI).</summary>
+		public SitePorts Ports { get; private set; }
+		/// <summary>The site configuration, its push to clients, and the connection panel.</summary>
+		public SiteConfiguration Configuration { get; private set; }
+		/// <summary>The client update offered, if any.</summary>
+		public ClientUpdate Update { get; private set; }
 		/// <summary>The server's certificate (with private key); when set, links are TLS 1.2.</summary>
 		public X509Certificate2 Certificate { get; set; }
 		/// <summary>Module messages as clients sent them (payload after the 12-byte header), by module.</summary>
 		public Dictionary<uint, List<byte[]>> ModuleMessages { get; private set; }
 		/// <summary>
 		/// The version in the logon answer: the client's own (BSCIClient.GetFileVersionCode of the same
-		/// assembly), so the client never finds a newer one and asks for no update.
+		/// assembly), so the client never finds a newer one and asks for no update, unless one is offered (Update).
 		/// </summary>
-		public int ServerVersion { get; private set; }
+		public int ServerVersion { get { return Update.Version(version); } }
+		private readonly int version;
 
 		public event Action<SiteSession, BSCI_MESSAGE_CODES> MessageReceived;
 		public event Action<SiteSession> SessionClosed;
 
-		public SiteServer(ushort siteId, IEnumerable<string> users)
+		public SiteServer(ushort siteId, IEnumerable<string> users, int ports = SitePorts.DefaultCount)
 		{
 			SiteID = siteId;
-			Users = new UserDb(users);
+			Ports = new SitePorts(this, ports);
+			Configuration = new SiteConfiguration(this);
+			Update = new ClientUpdate();
+			Users = new UserDb(users, Ports);
 			Videos = new VideoRecordings();
 			Transmissions = new ScheduledTransmissions();
 			Chat = new ChatRooms(this);
 			Files = new FileTransfers(this);
 			ModuleMessages = new Dictionary<uint, List<byte[]>>();
 			Version v = typeof(MarshalUtils).Assembly.GetName().Version;
-			ServerVersion = v.Revision + 0x800000 + (v.Minor << 24);
+			version = v.Revision + 0x800000 + (v.Minor << 24);
 		}
 
 		/// <summary>Listens on 127.0.0.1:port (0 = a free port) and gives the port.</summary>
@@ -134,8 +145,10 @@ namespace RIOS.SiteServer
 						s.Send(frame);
 					break;
 				case BSCI_MESSAGE_CODES.BSCI_UPDATE_REQ:
-					// No update to give: an answer of size 0.
-					s.Send(MarshalUtils.StructureToByteArray(new TBSCI_UpdateAns { MsgSize = 12, Code = (uint)BSCI_MESSAGE_CODES.BSCI_UPDATE_ANS }));
+					Update.Request(s, frame, ServerVersion);
+					break;
+				case BSCI_MESSAGE_CODES.BSCI_UPDATE_ACK:
+					Update.Acknowledged(s);
 					break;
 				case BSCI_MESSAGE_CODES.BSCI_NET_UPDATE_IND:
 					if (s.LoggedOn)
@@ -149,7 +162,7 @@ namespace RIOS.SiteServer
 			MessageReceived?.Invoke(s, code);
 		}
 
-		private static string Text(byte[] b)
+		internal static string Text(byte[] b)
 		{
 			int n = Array.IndexOf(b, (byte)0);
 			return Encoding.ASCII.GetString(b, 0, n < 0 ? b.Length : n);
@@ -169,6 +182,8 @@ namespace RIOS.SiteServer
 				NumServers = 1,
 				SiteID = SiteID,
 				ServerVersion = ServerVersion,
+				NumPorts = Ports.Count,
+				NumPhysicalPorts = Ports.Count,
 				SessionFlags = (int)req.SessionFlags
 			};
 			if (ans.Result == UserDb.Success)
@@ -176,7 +191,7 @@ namespace RIOS.SiteServer
 				s.UserName = user;
 				s.SessionFlags = req.SessionFlags;
 				if (req.LogonToAsset != 0)
-					s.AssetID = (uint)(SiteID << 16) | (uint)Interlocked.Increment(ref lastAsset);
+					Ports.Take(s, user, req.ApplicationType);
 				ans.AssetID = (int)s.AssetID;
 				ans.UserRights = (int)Enum.GetValues(typeof(EN_USER_RIGHTS)).Cast<uint>().Aggregate((a, b) => a | b);
 			}
@@ -185,6 +200,7 @@ namespace RIOS.SiteServer
 				return;
 			s.LoggedOn = true;
 			Chat.Joined(s);
+			Configuration.Joined(s, req);
 			if (s.AssetID != 0)
 			{
 				byte[] mine = AssetNameFrame(s);
@@ -294,26 +310,6 @@ namespace RIOS.SiteServer
 			return frame;
 		}
 
-		/// <summary>The site configuration as a client last set it (CMD_SET_ALL_CONFIG); the get requests answer from it.</summary>
-		private ConfigCommand Config(ConfigCommand cmd)
-		{
-			lock (nets)
-			{
-				switch (cmd.CmdCode)
-				{
-					case ConfigOperation.CMD_SET_ALL_CONFIG:
-						config = cmd;
-						return null;
-					case ConfigOperation.CMD_GET_ALL_CONFIG:
-					case ConfigOperation.CMD_CONFIG_REQ:
-						if (config == null || config.Config == null)
-							return new ConfigCommand { CmdCode = ConfigOperation.CMD_CONFIG_ERROR, site_id = SiteID, error_code = 1, error_message = "No configuration set" };
-						return new ConfigCommand { CmdCode = cmd.CmdCode, site_id = SiteID, Guid = config.Config.Guid, Config = cmd.CmdCode == ConfigOperation.CMD_GET_ALL_CONFIG ? config.Config : null, ServerSettings = config.ServerSettings };
-				}
-			}
-			return null;
-		}
-
 		/// <summary>Keeps the message for its module and hands it to the module that keeps state for it.</summary>
 		private void ModuleMessage(SiteSession s, byte[] frame)
 		{
@@ -329,7 +325,11 @@ namespace RIOS.SiteServer
 			if (module == RIOSConst.MODULE_UDB)
 				ans = Users.Handle(Serializer.Deserialize<UDBOperation>(new MemoryStream(payload)), SiteID);
 			else if (module == RIOSConst.MODULE_CONFIG)
-				ans = Config(Serializer.Deserialize<ConfigCommand>(new MemoryStream(payload)));
+				ans = Configuration.Handle(s, Serializer.Deserialize<ConfigCommand>(new MemoryStream(payload)));
+			else if (module == RIOSConst.MODULE_PCTRL)
+				ans = Ports.Handle(Serializer.Deserialize<PCTRLMessage>(new MemoryStream(payload)), nets);
+			else if (module == RIOSConst.MODULE_RPI)
+				ans = Ports.Handle(s, Serializer.Deserialize<RPI_Command>(new MemoryStream(payload)), nets, Configuration.SiteList);
 			else if (module == RIOSConst.MODULE_ADISP)
 				ans = Videos.Handle(Serializer.Deserialize<VideoRecorderCommand>(new MemoryStream(payload)));
 			else if (module == RIOSConst.MODULE_STRAN)
@@ -338,7 +338,10 @@ namespace RIOS.SiteServer
 				Chat.Handle(s, Serializer.Deserialize<ChatPdu>(new MemoryStream(payload)));
 			else if (module == RIOSConst.MODULE_FTS)
 				Files.Handle(s, payload);
-			if (ans != null)
+			if (ans is UDBOperation[] each)
+				foreach (UDBOperation a in each)
+					s.SendModule(module, a);
+			else if (ans != null)
 				s.SendModule(module, ans);
 		}
 	}

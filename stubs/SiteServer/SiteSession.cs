@@ -1,6 +1,7 @@
 // One client link of the stand-in site server (see SiteServer.cs): reads BSCI frames and sends answers.
 using System;
 using System.IO;
+using System.Net;
 using System.Net.Security;
 using System.Net.Sockets;
 using System.Security.Authentication;
@@ -22,10 +23,12 @@ namespace RIOS.SiteServer
 		public bool LoggedOn { get; internal set; }
 		public uint SessionFlags { get; internal set; }
 		public int KeepAlives { get; internal set; }
+		public IPEndPoint RemoteEndPoint { get; private set; }
 
 		internal SiteSession(TcpClient tcp)
 		{
 			this.tcp = tcp;
+			RemoteEndPoint = (IPEndPoint)tcp.Client.RemoteEndPoint;
 		}
 
 		/// <summary>Reads frames (int32 size including the 8-byte header, int32 code) until the link ends.</summary>
@@ -53,7 +56,7 @@ namespace RIOS.SiteServer
 					server.Handle(this, (BSCI_MESSAGE_CODES)(frame[4]), frame);
 				}
 			}
-			catch (Exception e) when (e is IOException || e is ObjectDisposedException || e is AuthenticationException)
+			catch (Exception e) when (e is IOException || e is ObjectDisposedException || e is AuthenticationException || e is AggregateException)
 			{
 			}
 			Close();
@@ -99,7 +102,7 @@ namespace RIOS.SiteServer
 				lock (sendLock)
 					stream.Write(frame, 0, frame.Length);
 			}
-			catch (Exception e) when (e is IOException || e is ObjectDisposedException)
+			catch (Exception e) when (e is IOException || e is ObjectDisposedException || e is AggregateException)
 			{
 			}
 		}

@@ -1,5 +1,6 @@
 // The user database (UDB module) of the stand-in site server (see SiteServer.cs): users and groups as
-// clients add, change and delete them; logons are checked against it.
+// clients add, change and delete them; logons are checked against it. Users are made global, and given or cleared
+// a logon asset (one of the site's ports), one at a time or a whole group at once.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,11 +15,21 @@ namespace RIOS.SiteServer
 
 		private readonly List<RIOSUserRecord> users = new List<RIOSUserRecord>();
 		private readonly List<AccessRightsGroup> groups = new List<AccessRightsGroup>();
+		private readonly SitePorts ports;
 
-		/// <summary>Users given as "name:password" go in one group that may use the client.</summary>
-		public UserDb(IEnumerable<string> userPasswordPairs)
+		/// <summary>Users given as "name:password" go in one group that may use the client and do all on each of the site's ports.</summary>
+		public UserDb(IEnumerable<string> userPasswordPairs, SitePorts ports)
 		{
-			groups.Add(new AccessRightsGroup { GroupId = 1, GroupName = "Users", CanUseRIOSClient = true });
+			this.ports = ports;
+			var users = new AccessRightsGroup { GroupId = 1, GroupName = "Users", CanUseRIOSClient = true, NumPorts = (uint)ports.Count };
+			for (uint i = 1; i <= ports.Count; i++)
+				users.PortsAccessRights.Add(new PortPermissions
+				{
+					PortIndex = i, CanChangeUCHChannel = true, CanChatWithThisPort = true, CanConfigurePort = true, CanControlPort = true,
+					CanMakeAndBreakGroups = true, CanMonitorAudioOnPort = true, CanRecordThisPort = true, CanSendAlertSignals = true,
+					CanTransmistOnPort = true, CanUseVoicePrompts = true, CanViewGPSFromPort = true, CanViewVideoFromPort = true
+				});
+			groups.Add(users);
 			foreach (string pair in userPasswordPairs)
 			{
 				int colon = pair.IndexOf(':');
@@ -66,8 +77,8 @@ namespace RIOS.SiteServer
 			}
 		}
 
-		/// <summary>Carries out one UDB operation and gives the answer to send back, or null.</summary>
-		public UDBOperation Handle(UDBOperation op, uint siteId)
+		/// <summary>Carries out one UDB operation and gives the answer to send back (a UDBOperation, or one UPDATE_USER for each user changed), or null.</summary>
+		public object Handle(UDBOperation op, uint siteId)
 		{
 			var ans = new UDBOperation { UDBCommand = op.UDBCommand, SiteID = siteId, user_id = op.user_id, group_id = op.group_id };
 			lock (users)
@@ -136,11 +147,52 @@ namespace RIOS.SiteServer
 						if (groups.RemoveAll(g => g.GroupId == op.group_id) == 0)
 							return Failed(ans, "No group " + op.group_id);
 						break;
+					case UDBCommandCode.GROUP_SET_GLOBAL:
+					case UDBCommandCode.ASSIGN_PC_LOGON_ASSET:
+					case UDBCommandCode.ASSIGN_PDA_LOGON_ASSET:
+					case UDBCommandCode.CLEAR_PC_LOGON_ASSET:
+					case UDBCommandCode.CLEAR_PDA_LOGON_ASSET:
+						return Apply(op, siteId, ans);
 					default:
 						return null;
 				}
 			}
 			return ans;
+		}
+
+		/// <summary>
+		/// GROUP_SET_GLOBAL, ASSIGN_* and CLEAR_* on the user named (user_id) or else on every user of the group (group_id).
+		/// A logon asset assigned is a port of the site that no user has as PC or PDA asset (see SitePorts.ForUser); a user who has one keeps it.
+		/// </summary>
+		private object Apply(UDBOperation op, uint siteId, UDBOperation ans)
+		{
+			List<RIOSUserRecord> those = op.user_id != 0 ? users.Where(u => u.UserID == op.user_id).ToList() : users.Where(u => u.AccessGroupId == op.group_id).ToList();
+			if (those.Count == 0)
+				return Failed(ans, op.user_id != 0 ? "No user " + op.user_id : "No users in group " + op.group_id);
+			bool pda = op.UDBCommand == UDBCommandCode.ASSIGN_PDA_LOGON_ASSET || op.UDBCommand == UDBCommandCode.CLEAR_PDA_LOGON_ASSET;
+			foreach (RIOSUserRecord user in those)
+			{
+				uint asset = 0;
+				switch (op.UDBCommand)
+				{
+					case UDBCommandCode.GROUP_SET_GLOBAL:
+						user.IsGlobal = op.Global_State != 0;
+						continue;
+					case UDBCommandCode.ASSIGN_PC_LOGON_ASSET:
+					case UDBCommandCode.ASSIGN_PDA_LOGON_ASSET:
+						if ((pda ? user.PDA_AssetID : user.PC_AssetID) != 0)
+							continue;
+						asset = ports.ForUser(user.LogonName, new HashSet<uint>(users.SelectMany(u => new[] { u.PC_AssetID, u.PDA_AssetID })));
+						if (asset == 0)
+							return Failed(ans, "No free port for " + user.LogonName);
+						break;
+				}
+				if (pda)
+					user.PDA_AssetID = asset;
+				else
+					user.PC_AssetID = asset;
+			}
+			return those.Select(u => new UDBOperation { UDBCommand = UDBCommandCode.UPDATE_USER, SiteID = siteId, user_id = u.UserID, group_id = u.AccessGroupId, Users = { u } }).ToArray();
 		}
 
 		private static UDBOperation Failed(UDBOperation ans, string msg)

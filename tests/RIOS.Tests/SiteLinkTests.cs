@@ -299,9 +299,10 @@ namespace RIOS.Tests
             se.SendConfigCommand(new ConfigCommand { CmdCode = ConfigOperation.CMD_SET_ALL_CONFIG, site_id = 1, Config = all, Guid = guid });
             se.SendConfigCommand(new ConfigCommand { CmdCode = ConfigOperation.CMD_GET_ALL_CONFIG, site_id = 1, Guid = new byte[16] });
 
-            Assert.True(ui.Pump(() => h.Config.Count == 2));
-            Assert.Equal(ConfigOperation.CMD_GET_ALL_CONFIG, h.Config[1].CmdCode);
-            Assert.Equal(guid, h.Config[1].Config.Guid);
+            Assert.True(ui.Pump(() => h.Config.Count == 3));
+            Assert.Equal(ConfigOperation.CFG_UPDATE_DEVICE, h.Config[1].CmdCode);
+            Assert.Equal(ConfigOperation.CMD_GET_ALL_CONFIG, h.Config[2].CmdCode);
+            Assert.Equal(guid, h.Config[2].Config.Guid);
         }
 
     }
