@@ -21,15 +21,15 @@ namespace RIOS.SiteServer
 		public UserDb(IEnumerable<string> userPasswordPairs, SitePorts ports)
 		{
 			this.ports = ports;
-			var users = new AccessRightsGroup { GroupId = 1, GroupName = "Users", CanUseRIOSClient = true, NumPorts = (uint)ports.Count };
+			var all = new AccessRightsGroup { GroupId = 1, GroupName = "Users", CanUseRIOSClient = true, NumPorts = (uint)ports.Count };
 			for (uint i = 1; i <= ports.Count; i++)
-				users.PortsAccessRights.Add(new PortPermissions
+				all.PortsAccessRights.Add(new PortPermissions
 				{
 					PortIndex = i, CanChangeUCHChannel = true, CanChatWithThisPort = true, CanConfigurePort = true, CanControlPort = true,
 					CanMakeAndBreakGroups = true, CanMonitorAudioOnPort = true, CanRecordThisPort = true, CanSendAlertSignals = true,
 					CanTransmistOnPort = true, CanUseVoicePrompts = true, CanViewGPSFromPort = true, CanViewVideoFromPort = true
 				});
-			groups.Add(users);
+			groups.Add(all);
 			foreach (string pair in userPasswordPairs)
 			{
 				int colon = pair.IndexOf(':');
