@@ -268,7 +268,7 @@ namespace RIOS.SiteServer
 			{
 				if (action == NET_ACTION.NET_ACTION_ADDNET)
 				{
-					net = new Net { net_id = (uint)(SiteID << 16) | (uint)Interlocked.Increment(ref lastNet), net_type = (NetType)nu.Type, net_enabled = true };
+					net = new Net { net_id = NewNetID(), net_type = (NetType)nu.Type, net_enabled = true };
 					nets[net.net_id] = net;
 				}
 				else if (!nets.TryGetValue(nu.NetID, out net))
@@ -290,9 +290,7 @@ namespace RIOS.SiteServer
 				}
 				net.net_members.InsertRange(Math.Min(nu.InsertIndex, net.net_members.Count), members);
 			}
-			byte[] update = NetUpdateFrame(net, action);
-			foreach (SiteSession s in Sessions.Where(x => x.LoggedOn))
-				s.Send(update);
+			Publish(net, action);
 		}
 
 		/// <summary>NET_UPDATE as the client reads it: TBSCI_NetUpdate, the members, then protobuf Net.</summary>
