@@ -197,13 +197,7 @@ namespace RIOS.Tests
 			using (var rig = new SiteRig())
 			{
 				RIOSSiteClient alice = rig.LogOn("alice", "secret", (m, d) => { });
-				RIOSSiteClient bob = rig.LogOn("bob", "pw", (m, d) => { }, BSCI_Application_Type.BSCIA_CLIENT, (code, buffer) =>
-				{
-					if (code != BSCI_MESSAGE_CODES.BSCI_NET_UPDATE)
-						return;
-					int pb = 149 + System.BitConverter.ToUInt16(buffer, 147) * 8;
-					AllNets.ApplyNetUpdate(ProtoBuf.Serializer.Deserialize<Net>(new System.IO.MemoryStream(buffer, pb, buffer.Length - pb)));
-				});
+				RIOSSiteClient bob = rig.LogOn("bob", "pw", (m, d) => { }, BSCI_Application_Type.BSCIA_CLIENT, SiteRig.NetUpdate);
 				var assets = new AllAssets();
 				assets.SetMyAsset(new AssetID(alice.MyAssetID));
 				var mine = new AllChannels(new ChannelsPreferences(), assets);

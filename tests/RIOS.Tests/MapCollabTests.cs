@@ -64,10 +64,8 @@ namespace RIOS.Tests
                     got.Add(Serializer.Deserialize<MapMessage>(new MemoryStream(data)));
             }, BSCI_Application_Type.BSCIA_CLIENT, (code, buffer) =>
             {
-                if (!nets || code != BSCI_MESSAGE_CODES.BSCI_NET_UPDATE)
-                    return;
-                int pb = 149 + BitConverter.ToUInt16(buffer, 147) * 8;
-                AllNets.ApplyNetUpdate(Serializer.Deserialize<Net>(new MemoryStream(buffer, pb, buffer.Length - pb)));
+                if (nets)
+                    SiteRig.NetUpdate(code, buffer);
             });
         }
 

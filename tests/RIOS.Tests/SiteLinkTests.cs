@@ -108,10 +108,7 @@ namespace RIOS.Tests
                         }
                         break;
                     case BSCI_MESSAGE_CODES.BSCI_NET_UPDATE:
-                        int pb = 149 + BitConverter.ToUInt16(buffer, 147) * 8;
-                        var net = Serializer.Deserialize<Net>(new MemoryStream(buffer, pb, buffer.Length - pb));
-                        if (!AllNets.EraseIfDeleted(net, buffer[145]))
-                            AllNets.ApplyNetUpdate(net);
+                        SiteRig.NetUpdate(mcode, buffer);
                         break;
                 }
             }

@@ -39,6 +39,17 @@ namespace RIOS.Tests
             port = Server.Start(0);
         }
 
+        /// <summary>App's BSCI_NET_UPDATE case: the protobuf Net after TBSCI_NetUpdate and its members erases or updates the net in AllNets.</summary>
+        public static void NetUpdate(BSCI_MESSAGE_CODES code, byte[] buffer)
+        {
+            if (code != BSCI_MESSAGE_CODES.BSCI_NET_UPDATE)
+                return;
+            int pb = 149 + BitConverter.ToUInt16(buffer, 147) * 8;
+            var net = ProtoBuf.Serializer.Deserialize<Net>(new System.IO.MemoryStream(buffer, pb, buffer.Length - pb));
+            if (!AllNets.EraseIfDeleted(net, buffer[145]))
+                AllNets.ApplyNetUpdate(net);
+        }
+
         /// <summary>Nets of earlier tests' servers (same site, same IDs) go first: a known ID is a change, not a new net.</summary>
         public static void ForgetNets()
         {
