@@ -53,9 +53,14 @@ namespace RIOS.SiteServer
 				GUID = req.GUID,
 				SessionFlags = req.SessionFlags
 			};
-			connections.Remove(s);
-			connections.Add(s, c);
-			ConfigCommand push = Push(false);
+			ConfigCommand push;
+			// Under the gate with a new configuration's push, so a client logging on gets it once, from one or the other.
+			lock (gate)
+			{
+				connections.Remove(s);
+				connections.Add(s, c);
+				push = Push(false);
+			}
 			if (push != null)
 				s.SendModule(RIOSConst.MODULE_CONFIG, push);
 		}
@@ -65,15 +70,18 @@ namespace RIOS.SiteServer
 			switch (cmd.CmdCode)
 			{
 				case ConfigOperation.CMD_SET_ALL_CONFIG:
+					ConfigCommand push;
+					SiteSession[] joined;
 					lock (gate)
 					{
 						if (cmd.Config != null && (cmd.Config.Guid == null || cmd.Config.Guid.Length != 16))
 							cmd.Config.Guid = Guid.NewGuid().ToByteArray();
 						config = cmd;
+						push = Push(true);
+						joined = server.Sessions.Where(x => x.LoggedOn && connections.TryGetValue(x, out _)).ToArray();
 					}
-					ConfigCommand push = Push(true);
 					if (push != null)
-						foreach (SiteSession x in server.Sessions.Where(x => x.LoggedOn))
+						foreach (SiteSession x in joined)
 							x.SendModule(RIOSConst.MODULE_CONFIG, push);
 					return null;
 				case ConfigOperation.CMD_GET_ALL_CONFIG:
