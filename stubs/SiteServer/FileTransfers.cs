@@ -1,7 +1,7 @@
 // File transfers (module FileTransferApplet, v1 FTSPDU and v2 FTS_Message) of the stand-in site server (see
 // SiteServer.cs), standing in for the site's file transfer service: it keeps the transfer requests clients send
 // and passes v1 ones and their status between sender and recipients, lists v2 ones in the mailbox and transfer
-// list, and it keeps the files over HTTP on loopback:
+// list and announces new ones to their recipients, and it keeps the files over HTTP on loopback:
 // POST /src=..;guid=..&tid=..&fid=<32 hex>&rid=..&ftsclient=1 stores the body under fid, GET returns it or 404.
 using System;
 using System.Collections.Generic;
@@ -111,7 +111,8 @@ namespace RIOS.SiteServer
 		}
 
 		/// <summary>
-		/// v2 (FTS_Message after the marker byte 150): transfer requests are kept; the mailbox (asked on the file
+		/// v2 (FTS_Message after the marker byte 150): transfer requests are kept, and a new one is announced to its
+		/// recipients (FTS_Notification); the mailbox (asked on the file
 		/// transfer link, which asks nothing but to abort its transfers once logged on) and the transfer list
 		/// (GET_MY_PACKAGES) hold the requests the user's assets send or receive. Answers go after the byte
 		/// FTSPDUCODE_MAILBOX_NOTIFY, by which App tells them from v1 PDUs.
@@ -128,8 +129,13 @@ namespace RIOS.SiteServer
 					case FTS_Command.FTC_TRANSFER_REQUEST:
 						foreach (FTS_TransRequest r in msg.Bundles.Where(r => r.RequestID != null))
 						{
-							bundles.RemoveAll(b => b.RequestID.SequenceEqual(r.RequestID));
+							bool known = bundles.RemoveAll(b => b.RequestID.SequenceEqual(r.RequestID)) > 0;
 							bundles.Add(r);
+							if (known)
+								continue;
+							byte[] note = V2(new FTS_Message { OpCode = FTS_Command.FTS_Notification, Notification = new Notification_Message { fts_req = r } });
+							foreach (SiteSession to in server.Sessions.Where(x => x.LoggedOn && x.AssetID != 0 && r.Destinations.Any(d => d.asset_id == x.AssetID)))
+								to.SendModule(RIOSConst.MODULE_FTS, note);
 						}
 						return;
 					case FTS_Command.FTS_Abort_File_Transfers:
@@ -144,10 +150,15 @@ namespace RIOS.SiteServer
 				}
 				ans.Bundles.AddRange(bundles.Where(b => mine.Contains(b.SenderID) || b.Destinations.Any(d => mine.Contains(d.asset_id))));
 			}
+			s.SendModule(RIOSConst.MODULE_FTS, V2(ans));
+		}
+
+		private static byte[] V2(FTS_Message msg)
+		{
 			var ms = new MemoryStream();
 			ms.WriteByte((byte)FTSPDUCODE.FTSPDUCODE_MAILBOX_NOTIFY);
-			Serializer.Serialize(ms, ans);
-			s.SendModule(RIOSConst.MODULE_FTS, ms.ToArray());
+			Serializer.Serialize(ms, msg);
+			return ms.ToArray();
 		}
 
 		internal void Handle(SiteSession s, byte[] payload)

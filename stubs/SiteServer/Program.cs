@@ -41,8 +41,9 @@ namespace RIOS.SiteServer
 				server.Update.Offer(File.ReadAllBytes(update));
 			server.MessageReceived += (s, code) => Console.WriteLine("{0} {1}: {2}", DateTime.Now.ToString("T"), s, code);
 			server.SessionClosed += s => Console.WriteLine("{0} {1}: closed", DateTime.Now.ToString("T"), s);
-			Console.WriteLine("Site {0} listening on 127.0.0.1:{1}{2}, files on http://127.0.0.1:{3}/; Enter stops.", siteId, server.Start(port), cert != null ? " (TLS)" : "", server.Files.Start(ftsPort));
-			Console.WriteLine("Live video on http{0}://127.0.0.1:{1}/ from the camera<asset> folders here.", cert != null ? "s" : "", server.Relay.Start(videoPort));
+			int bsci = server.Start(port), files = server.Files.Start(ftsPort), video = server.Relay.Start(videoPort);
+			Console.WriteLine("Site {0} listening on 127.0.0.1:{1}{2}, files on http://127.0.0.1:{3}/; Enter stops.", siteId, bsci, cert != null ? " (TLS)" : "", files);
+			Console.WriteLine("Live video on http{0}://127.0.0.1:{1}/ from the camera<asset> folders here.", cert != null ? "s" : "", video);
 			Console.ReadLine();
 			server.Stop();
 		}

@@ -171,6 +171,14 @@ namespace RIOS.SiteServer
 					if (s.LoggedOn)
 						Chat.Picture(s, frame);
 					break;
+				case BSCI_MESSAGE_CODES.BSCI_AUDIO_BLOCK_EX:
+					if (s.LoggedOn)
+						Audio(s, frame);
+					break;
+				case BSCI_MESSAGE_CODES.BSCI_AUDIO_ACTIVE:
+					if (s.LoggedOn)
+						AudioActive(frame);
+					break;
 			}
 			MessageReceived?.Invoke(s, code);
 		}

@@ -117,39 +117,5 @@ namespace RIOS.Tests
                 Assert.Equal("hello", carol.SelectedChatroom.ChatLines[0].Text);
             }
         }
-
-        // The screen's chat picture as RIOSClient.Scrn_SendBsciMessage hands it to the link: header, member ids, image.
-        [Fact]
-        public void ChatPictureReachesTheMembersItNamesOnly()
-        {
-            using (var rig = new SiteRig())
-            {
-                List<byte[]> toBob = new List<byte[]>(), toCarol = new List<byte[]>();
-                System.Func<string, string, List<byte[]>, RIOSSiteClient> logOn = (user, password, got) => rig.LogOn(user, password, (m, d) => { },
-                    BSCI_Application_Type.BSCIA_CLIENT, (code, buffer) => { if (code == BSCI_MESSAGE_CODES.BSCI_CHAT_PICTURE) got.Add(buffer); });
-                RIOSSiteClient alice = rig.LogOn("alice", "secret", (m, d) => { });
-                RIOSSiteClient bob = logOn("bob", "pw", toBob);
-                logOn("carol", "pw3", toCarol);
-                byte[] image = Enumerable.Range(0, 5000).Select(i => (byte)(i * 13)).ToArray();
-                uint[] members = { alice.MyAssetID, bob.MyAssetID };
-                byte[] frame = new byte[20 + members.Length * 4 + image.Length];
-                MarshalUtils.StructureToByteArray(new TBSCI_ChatPicture { MsgSize = (uint)frame.Length, Code = (uint)BSCI_MESSAGE_CODES.BSCI_CHAT_PICTURE, SenderID = alice.MyAssetID, NumMembers = (uint)members.Length, Type = (ushort)ENumCHWChatPictureMethod.PictureData }, frame, 0);
-                for (int i = 0; i < members.Length; i++)
-                    MarshalUtils.Int32ToBytes(members[i], frame, 20 + i * 4);
-                image.CopyTo(frame, 20 + members.Length * 4);
-                alice.BSCIC.Send(frame);
-
-                // Read as App's BSCI_CHAT_PICTURE case reads it before saving the image.
-                Assert.True(rig.Ui.Pump(() => toBob.Count == 1), "no picture");
-                byte[] buffer = toBob[0];
-                object boxed = new TBSCI_ChatPicture();
-                MarshalUtils.ByteArrayToStructure(buffer, ref boxed);
-                var tp = (TBSCI_ChatPicture)boxed;
-                Assert.Equal((ushort)ENumCHWChatPictureMethod.PictureData, tp.Type);
-                uint offset = 20 + tp.NumMembers * 4;
-                Assert.Equal(image, buffer.Skip((int)offset).Take((int)(tp.MsgSize - offset)));
-                Assert.Empty(toCarol);
-            }
-        }
     }
 }

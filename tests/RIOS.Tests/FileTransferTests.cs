@@ -262,10 +262,12 @@ namespace RIOS.Tests
             ftc.SendFTSMessage(new FTS_Message { OpCode = FTS_Command.FTS_Abort_File_Transfers });
             Assert.True(rig.Ui.Pump(() => mailbox.Count == 2), "no mailbox");
             Assert.Equal("Maps", mailbox[1].Bundles.Single().Name);
+            // The recipient's console is told of the new bundle once (FTSMailboxModel's FTS_Notification case).
+            Assert.Equal("Maps", v2["bob"].Single(m => m.OpCode == FTS_Command.FTS_Notification).Notification.fts_req.Name);
 
             recipient.RequestFileTransferMailboxV2(FTSPDUCODE.FTSPDUCODE_MAILBOX_REQUEST);
-            Assert.True(rig.Ui.Pump(() => v2["bob"].Count == 2), "no transfer list");
-            FTS_TransRequest listed = v2["bob"][1].Bundles.Single();
+            Assert.True(rig.Ui.Pump(() => v2["bob"].Count == 3), "no transfer list");
+            FTS_TransRequest listed = v2["bob"][2].Bundles.Single();
             Assert.Equal(bundle.RequestID, listed.RequestID);
             Assert.Equal(a.MyAssetID, listed.SenderID);
             Assert.Equal(PB_REQUEST_STATUS.PENDING, listed.RequestState);

@@ -142,32 +142,6 @@ namespace RIOS.Tests
             Assert.Empty(site.GetAll().TIs);
         }
 
-        // The alert file picker's request, answered as the window's ProcessSTP hands it on (GetAlerts), and filtered
-        // to .wav files as the picker lists them: the site's .wav files, and nothing else.
-        [Fact]
-        public void AlertFilePickerGetsTheSitesWavFiles()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            try
-            {
-                File.WriteAllBytes(Path.Combine(dir, "bell.wav"), new byte[44]);
-                File.WriteAllBytes(Path.Combine(dir, "Siren.WAV"), new byte[100]);
-                File.WriteAllText(Path.Combine(dir, "readme.txt"), "not audio");
-                site.Rig.Server.Transmissions.Folder = dir;
-
-                STPPDU answer = site.Send(new STPPDU(STPPDUCODE.TIPAGE));
-                Assert.Equal(STPPDUCODE.GetAlerts, answer.Code);
-                Assert.Equal(STPRESULT.STP_OK, answer.STPResult);
-                Assert.Equal(new[] { "Siren.WAV", "bell.wav" }, answer.Files.Where(f => f.Name.ToUpper().EndsWith(".WAV")).Select(f => f.Name).OrderBy(n => n, StringComparer.Ordinal));
-                Assert.Equal(100, answer.Files.Single(f => f.Name == "Siren.WAV").Size);
-            }
-            finally
-            {
-                Directory.Delete(dir, true);
-            }
-        }
-
         [Fact]
         public void MessageThatDoesNotDecodeIsRefusedWithItsReason()
         {

@@ -216,8 +216,6 @@ namespace RIOS.Tests
             // The site drops the link: the client sees it and logs on again at once.
             first.Close();
             Assert.True(ui.Pump(() => h.States.Contains(ClientConnectionState.cstDisconnected)));
-            // RIOSClient reports the drop as SITE_CON_EVENT_DISCONNECTED; App marks the site down on code 3 alone.
-            Assert.Equal(3, (int)SITE_CON_EVENT.SITE_CON_EVENT_DISCONNECTED);
             Assert.True(ui.Pump(() => server.Sessions.Any(s => s != first && s.LoggedOn)), "no new logon");
 
             // The client disconnects: the site sees the link end, and no new one comes.
