@@ -227,7 +227,7 @@ namespace RIOS.Tests
         public void V2BundleSentOverTheFileTransferLinkIsInTheMailboxesOfSenderAndRecipient()
         {
             RIOSSiteClient a, b;
-            Client("alice", "secret", out a);
+            FTSManager sender = Client("alice", "secret", out a);
             FTSManager recipient = Client("bob", "pw", out b);
             FTSManager other = Client("carol", "pw3", out RIOSSiteClient c);
             // Each console asked for its packages when it got its asset: none yet.
@@ -252,9 +252,16 @@ namespace RIOS.Tests
             Assert.Equal(FTS_Command.FTS_GetMailbox, mailbox[0].OpCode);
             Assert.Empty(mailbox[0].Bundles);
 
-            // The bundle as FTSRequestModel.Send sends it, twice over (sent again, it is listed once).
-            var bundle = new FTS_TransRequest { RequestID = Guid.NewGuid().ToByteArray(), Name = "Maps", SenderID = a.MyAssetID, RequestState = PB_REQUEST_STATUS.PENDING };
-            bundle.Destinations.Add(new RIOSContact { asset_id = b.MyAssetID });
+            // The bundle as the mailbox's new bundle, FTSRequestModel.AddFile and Send make it, sent twice over (sent
+            // again, it is listed once); its transfers name their recipient through the sender's manager.
+            var request = new PB_TransRequest(new FTS_TransRequest { RequestID = Guid.NewGuid().ToByteArray(), Name = "Maps", SenderID = a.MyAssetID, RequestState = PB_REQUEST_STATUS.PB_UNCONFIRMED }) { mFTSManager = sender };
+            request.Destinations.Assets.Add(new RIOSASSET(b.MyAssetID));
+            string file = Path.GetTempFileName();
+            request.CreateTransfersForFile(request.AddFile(file));
+            File.Delete(file);
+            request.Status = PB_REQUEST_STATUS.PENDING;
+            FTS_TransRequest bundle = request.ToPB();
+            Assert.Equal(b.MyAssetID, bundle.Transfers.Single().RecipientID);
             var msg = new FTS_Message { OpCode = FTS_Command.FTC_TRANSFER_REQUEST, SenderID = a.MyAssetID, RequestID = bundle.RequestID };
             msg.Bundles.Add(bundle);
             ftc.SendFTSMessage(msg);

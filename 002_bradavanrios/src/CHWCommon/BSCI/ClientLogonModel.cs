@@ -174,8 +174,9 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         }
 
         /// <summary>
-        /// Blocks until the window closes. The window is created only while winLogonWindow is null,
-        /// so the owner is taken from parentWin on that call alone.
+        /// Blocks until the window closes; a window already shown takes the new site and fields and stays
+        /// open. The window is created only while winLogonWindow is null, so the owner is taken from
+        /// parentWin on that call alone.
         /// </summary>
         public void ShowLogonDialog(HandleRef parentWin, RIOSLiteSite rs, bool enableSSL, bool reuseWin)
         {
@@ -201,7 +202,8 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
 
             winLogonWindow.InitLogon();
 
-            winLogonWindow.ShowDialog();
+            if (!winLogonWindow.IsVisible)
+                winLogonWindow.ShowDialog();
         }
         
         

@@ -265,7 +265,7 @@ namespace PELDATRA.FTS
             // The request time is stored as a UTC file time, which counts 100 ns ticks from 1601.
             trs.RequestDateTime = (ulong)DateTime.Now.ToFileTimeUtc();
             trs.RequestState = PB_REQUEST_STATUS.PB_UNCONFIRMED;
-            PB_TransRequest pbt = new PB_TransRequest(trs);
+            PB_TransRequest pbt = new PB_TransRequest(trs) { mFTSManager = mFTSManager };
 
             FTSRequestModel frm = new FTSRequestModel(mFTSManager, m_allAssets);
             frm.ShowWorkset(pbt, null);

@@ -700,6 +700,9 @@ namespace BradaVan.RIOS.CHW
                         break;
                     }
                 case BSCI_MESSAGE_CODES.BSCI_LOGON_ANS: {
+                        if(!sc.LoggedIn) {
+                            break;
+                        }
                         sc.BSCIC.OnLogonComplete();
                         this.HandleSiteConnectedEvent(sc.SiteID, 1);
                         if(mRiosScreen.UseNAudioApi) {

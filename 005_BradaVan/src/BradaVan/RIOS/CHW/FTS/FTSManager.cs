@@ -1023,7 +1023,7 @@ namespace BradaVan.RIOS.CHW.FTS
                 var dest = new bradavan.rios.fts.RIOSContact() { asset_id =  a };
                 req.Destinations.Add( dest ); 
             }
-            model.ShowWorkset(new PB_TransRequest(req ),null );
+            model.ShowWorkset(new PB_TransRequest(req ) { mFTSManager = this },null );
         }
 
         internal void OpenFTSRequest(FTS_TransRequest req, Notification_Message nm)

@@ -446,9 +446,10 @@ namespace BradaVan.RIOS.CHW.FTS
 		{
 			m_TransId = Guid.Empty;
 		}
-		public PB_Transfer (Guid reqID, Guid fileID)
+		public PB_Transfer (Guid reqID, Guid fileID, FTSManager ftsManager)
 		{
 			m_TransId = Guid.Empty;
+			mFTSManager = ftsManager;
 			m_RequestId = reqID;
 			m_FileId = fileID;
 		}

@@ -248,7 +248,7 @@ namespace BradaVan.RIOS.CHW.FTS
             for (int i = 0; i < Destinations.Assets.Count; i++)
             {
                 RIOSASSET d = Destinations.Assets[i];
-                PB_Transfer t = new PB_Transfer(RequestID, f.ID);
+                PB_Transfer t = new PB_Transfer(RequestID, f.ID, mFTSManager);
 
                 t.TransId = System.Guid.NewGuid();
                 t.FileId = f.ID;

@@ -1448,6 +1448,7 @@ namespace BradaVan.RIOS.CHW.GpsView
                         case DrawItemType.Circle:
                         mo = GpsMapObjConverter.GetMapCircle(e.SyMapObjOptions as SyCircleOptions, m_allAssets.MyAssetID);
                         break;
+                        case DrawItemType.Scribble:
                         case DrawItemType.Path:
                         mo = GpsMapObjConverter.GetMapPath(e.SyMapObjOptions as SyPolylineOptions, m_allAssets.MyAssetID);
                         break;
