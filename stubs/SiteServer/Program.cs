@@ -1,4 +1,4 @@
-// Start of the stand-in site server (see SiteServer.cs): SiteServer.exe [port] [-site id] [-cert file.pfx] [-fts httpport]
+// Start of the stand-in site server (see SiteServer.cs): SiteServer.exe [port] [-site id] [-cert file.pfx] [-ca ca.pem] [-fts httpport]
 // [-video httpport] [-ports n] [-update file] user:password ...
 using System;
 using System.Collections.Generic;
@@ -15,7 +15,7 @@ namespace RIOS.SiteServer
 			int videoPort = VideoRelay.DefaultPort;
 			string update = null;
 			ushort siteId = 1;
-			X509Certificate2 cert = null;
+			X509Certificate2 cert = null, ca = null;
 			var users = new List<string>();
 			for (int i = 0; i < args.Length; i++)
 			{
@@ -23,6 +23,8 @@ namespace RIOS.SiteServer
 					siteId = ushort.Parse(args[++i]);
 				else if (args[i] == "-cert")
 					cert = new X509Certificate2(args[++i]);
+				else if (args[i] == "-ca")
+					ca = new X509Certificate2(args[++i]);
 				else if (args[i] == "-fts")
 					ftsPort = int.Parse(args[++i]);
 				else if (args[i] == "-video")
@@ -36,7 +38,7 @@ namespace RIOS.SiteServer
 				else
 					port = int.Parse(args[i]);
 			}
-			var server = new SiteServer(siteId, users, ports) { Certificate = cert };
+			var server = new SiteServer(siteId, users, ports) { Certificate = cert, CACertificate = ca };
 			if (update != null)
 				server.Update.Offer(File.ReadAllBytes(update));
 			server.MessageReceived += (s, code) => Console.WriteLine("{0} {1}: {2}", DateTime.Now.ToString("T"), s, code);

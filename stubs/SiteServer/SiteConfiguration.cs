@@ -1,5 +1,5 @@
 // The configuration module (MODULE_CONFIG) of the stand-in site server (see SiteServer.cs). It keeps the site
-// configuration as a client last set it (CMD_SET_ALL_CONFIG), always with its Guid, answers the get requests from
+// configuration as a client last set it (CMD_SET_ALL_CONFIG), always with its Guid and the site's CA certificate if it has one, answers the get requests from
 // it and pushes it to its clients as CFG_UPDATE_DEVICE: to each client as it logs on and to every logged-on client
 // when a new one is set. The server settings sent with it are those a client set, else the site's own (its ID, its
 // name and the site list from the configuration, the users made global). It also holds the connection panel: the
@@ -76,6 +76,11 @@ namespace RIOS.SiteServer
 					{
 						if (cmd.Config != null && (cmd.Config.Guid == null || cmd.Config.Guid.Length != 16))
 							cmd.Config.Guid = Guid.NewGuid().ToByteArray();
+						if (cmd.Config != null && server.CACertificate != null)
+						{
+							cmd.Config.CAcert = server.CACertificate.RawData;
+							cmd.Config.CAcert_Name = server.CACertificate.Subject;
+						}
 						config = cmd;
 						push = Push(true);
 						joined = server.Sessions.Where(x => x.LoggedOn && connections.TryGetValue(x, out _)).ToArray();

@@ -57,6 +57,8 @@ namespace RIOS.SiteServer
 		public ClientUpdate Update { get; private set; }
 		/// <summary>The server's certificate (with private key); when set, links are TLS 1.2.</summary>
 		public X509Certificate2 Certificate { get; set; }
+		/// <summary>The CA certificate that issued Certificate, if given: its DER and subject go into the site configuration (CAcert).</summary>
+		public X509Certificate2 CACertificate { get; set; }
 		/// <summary>Module messages as clients sent them (payload after the 12-byte header), by module.</summary>
 		public Dictionary<uint, List<byte[]>> ModuleMessages { get; private set; }
 		/// <summary>

@@ -1,6 +1,7 @@
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Windows;
 using bradavan.rios.config;
 using BradaVan.Common.Visual.MVVM;
 using BradaVan.RIOS.CHWCommon.BSCI;
@@ -10,7 +11,8 @@ namespace PELDATRA.Admin
 {
     /// <summary>
     /// The global configuration of all sites: the configuration as read (AllConfig), the copy being
-    /// edited (TempAllConfig) and one managed entry per site of the global site list.
+    /// edited (TempAllConfig) and one managed entry per site of the global site list, which Add Site
+    /// and Remove Site edit and Apply writes as the configuration's Global_SiteList.
     /// </summary>
     public class GlobalConfigModel
     {
@@ -20,21 +22,42 @@ namespace PELDATRA.Admin
         public CertStorageMode CertStoreMode { get; set; }
         public ClientLogonModel CLM { get; } = new ClientLogonModel();
         public ObservableCollection<SiteConfigEntry> Sites { get; } = new ObservableCollection<SiteConfigEntry>();
+        public SiteConfigEntry SelectedSite { get; set; }
+        /// <summary>The site being added, shown by Window_BasicSiteInfo.</summary>
+        public SiteConfigEntry TempNewSite { get; set; }
+        /// <summary>The logon site client's certificate name, which the sites' clients take before they connect.</summary>
+        public string SSLClientCertName { get; set; } = "";
 
         public GUIAction ApplyChangesCommand { get; }
+        public GUIAction AddSiteCommand { get; }
+        public GUIAction RemoveSiteCommand { get; }
+        public GUIAction FinishEditSiteCommand { get; }
+        public GUIAction CancelEditSiteCommand { get; }
 
         Window_GlobalConfigTool mWin;
+        Window_BasicSiteInfo mSiteWin;
 
         public GlobalConfigModel()
         {
             ApplyChangesCommand = new GUIAction(p => ApplyChanges(), p => TempAllConfig != null, "Apply");
+            AddSiteCommand = new GUIAction(p => AddSite(), p => true, "Add Site");
+            RemoveSiteCommand = new GUIAction(p => RemoveSite(), p => SelectedSite != null && !SelectedSite.IsPrimary, "Remove Site");
+            FinishEditSiteCommand = new GUIAction(p => FinishEditSite(), p => TempNewSite != null && TempNewSite.SiteName.Length > 0, "Apply");
+            CancelEditSiteCommand = new GUIAction(p => mSiteWin.Close(), p => true, "Cancel");
         }
 
         /// <summary>
-        /// The edited configuration becomes AllConfig and is written to every connected site.
+        /// The tool's site list becomes the edited configuration's Global_SiteList, then the edited
+        /// configuration becomes AllConfig and is written to every connected site.
         /// </summary>
         void ApplyChanges()
         {
+            RIOSSiteList rsl = TempAllConfig.Global_SiteList ?? new RIOSSiteList();
+            rsl.siteList.Clear();
+            rsl.siteList.AddRange(Sites.Select(s => s.Site));
+            rsl.NumSites = (uint)rsl.siteList.Count;
+            rsl.logonSiteID = LogonSiteCreds.siteID;
+            TempAllConfig.Global_SiteList = rsl;
             AllConfig = TempAllConfig;
             foreach (SiteConfigEntry sce in Sites)
             {
@@ -56,6 +79,35 @@ namespace PELDATRA.Admin
                 sce.InitSiteClient(CertStoreMode);
                 Sites.Add(sce);
             }
+        }
+
+        /// <summary>A new site, as the client's site list starts one (port 5915, colour 3), with the next free ID.</summary>
+        void AddSite()
+        {
+            RIOSLiteSite rs = new RIOSLiteSite { siteID = Sites.Select(s => s.SiteID).DefaultIfEmpty(0u).Max() + 1, siteName = "<new>", siteIP = "0.0.0.0", sitePort = 5915, Color = 3 };
+            TempNewSite = new SiteConfigEntry(rs) { IsNew = true, IPOverride = "" };
+            mSiteWin = new Window_BasicSiteInfo();
+            mSiteWin.ShowActiveSSLOption = false;
+            mSiteWin.DataContext = this;
+            mSiteWin.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+            mSiteWin.ShowDialog();
+            TempNewSite = null;
+        }
+
+        void FinishEditSite()
+        {
+            TempNewSite.InitSiteClient(CertStoreMode);
+            Sites.Add(TempNewSite);
+            mSiteWin.Close();
+        }
+
+        /// <summary>Drops the selected site from the list; the primary (logon) site stays.</summary>
+        void RemoveSite()
+        {
+            SiteConfigEntry sce = SelectedSite;
+            if (sce.IsConnected)
+                sce.Disconnect();
+            Sites.Remove(sce);
         }
 
         public void SetLogonSiteAsPrimary()
@@ -100,7 +152,13 @@ namespace PELDATRA.Admin
             win.DataContext = sce;
             win.Closed += (s, e) => sce.Disconnect();
             win.Show();
-            sce.Connect(isWriting, CLM.PrimaryLogonUser, CLM.PrimaryLogonPassword, win);
+            Connect(sce, isWriting, win);
+        }
+
+        void Connect(SiteConfigEntry sce, bool isWriting, Window authOwner)
+        {
+            sce.SiteClient.SSLClientCertName = SSLClientCertName;
+            sce.Connect(isWriting, CLM.PrimaryLogonUser, CLM.PrimaryLogonPassword, authOwner);
         }
 
         public void DisconnectAllSites()
@@ -114,7 +172,7 @@ namespace PELDATRA.Admin
         {
             foreach (SiteConfigEntry sce in Sites)
                 if (!sce.IsConnected)
-                    sce.Connect(false, CLM.PrimaryLogonUser, CLM.PrimaryLogonPassword, mWin);
+                    Connect(sce, false, mWin);
         }
     }
 }

@@ -663,7 +663,10 @@ namespace BradaVan.RIOS.CHW
             // The model is initialised every time, but the editor opens only when both credentials
             // are non-empty.
             if ( CLM.PrimaryLogonUser != "" && CLM.PrimaryLogonPassword != "" )
+            {
+                mGlobalConfigTool.GCONFIG.SSLClientCertName = LogonSE?.SiteClient.SSLClientCertName;
                 mGlobalConfigTool.ShowSiteConfigEditor( rs, CLM.PrimaryLogonUser, CLM.PrimaryLogonPassword );
+            }
         }
 
         public void ShowGlobalConfigTool( RIOSGlobalConfig riosGlobalConfig )
@@ -679,6 +682,7 @@ namespace BradaVan.RIOS.CHW
                 SiteCertProvider.CertStorageMode CertMode = (SiteCertProvider.CertStorageMode)CFGFile.GeneralSettings.CertStoreMode;
                 mGlobalConfigTool.GCONFIG.CLM.PrimaryLogonUser = CLM.PrimaryLogonUser;
                 mGlobalConfigTool.GCONFIG.CLM.PrimaryLogonPassword = CLM.PrimaryLogonPassword;
+                mGlobalConfigTool.GCONFIG.SSLClientCertName = LogonSE.SiteClient.SSLClientCertName;
                 mGlobalConfigTool.ShowGlobalConfig( LogonSE.SiteClient.Site, CertMode );
             }
             else
