@@ -267,7 +267,7 @@ namespace RIOS.Tests
             ftc.SendFTSMessage(msg);
             ftc.SendFTSMessage(msg);
             ftc.SendFTSMessage(new FTS_Message { OpCode = FTS_Command.FTS_Abort_File_Transfers });
-            Assert.True(rig.Ui.Pump(() => mailbox.Count == 2), "no mailbox");
+            Assert.True(rig.Ui.Pump(() => mailbox.Count == 2 && v2["bob"].Count == 2), "no mailbox or notice");
             Assert.Equal("Maps", mailbox[1].Bundles.Single().Name);
             // The recipient's console is told of the new bundle once (FTSMailboxModel's FTS_Notification case).
             Assert.Equal("Maps", v2["bob"].Single(m => m.OpCode == FTS_Command.FTS_Notification).Notification.fts_req.Name);
