@@ -133,9 +133,7 @@ namespace RIOS.SiteServer
 							bundles.Add(r);
 							if (known)
 								continue;
-							byte[] note = V2(new FTS_Message { OpCode = FTS_Command.FTS_Notification, Notification = new Notification_Message { fts_req = r } });
-							foreach (SiteSession to in server.Sessions.Where(x => x.LoggedOn && x.AssetID != 0 && r.Destinations.Any(d => d.asset_id == x.AssetID)))
-								to.SendModule(RIOSConst.MODULE_FTS, note);
+							Send(r.Destinations.Select(d => d.asset_id), V2(new FTS_Message { OpCode = FTS_Command.FTS_Notification, Notification = new Notification_Message { fts_req = r } }));
 						}
 						return;
 					case FTS_Command.FTS_Abort_File_Transfers:
