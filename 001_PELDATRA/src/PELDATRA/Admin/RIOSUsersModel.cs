@@ -1634,7 +1634,7 @@ Contact your RIOS System Administrator for further assitance.
 					// those users who were no longer found as part of the search,mark them as disabled.
 					foreach ( RIOSUser u in this.Users)
 					{
-						if ( u.AccessGroup.GroupId == this.SelectedGroup.GroupId )
+						if ( u.AccessGroup != null && u.AccessGroup.GroupId == this.SelectedGroup.GroupId )
 						{
 							// is this user in the results list?
 							Boolean foundInSearch = false;
@@ -1851,7 +1851,7 @@ Contact your RIOS System Administrator for further assitance.
 					case UDBCommandCode.QUIT:
 						// QUIT only closes the admin window when the reply belongs to this model's
 						// current session, so a quit for another session is ignored.
-						if (uCmd.SessionId.Equals(CurrentSessionId))
+						if (uCmd.SessionId != null && uCmd.SessionId.SequenceEqual(CurrentSessionId.ToByteArray()))
 						{
 							win_UserAdmin.Close();
 							win_UserAdmin = null;
