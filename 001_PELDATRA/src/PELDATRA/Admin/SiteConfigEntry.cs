@@ -364,8 +364,8 @@ namespace PELDATRA.Admin
       if (c == null)
       {
         // -1 means no selection; CMD_CONNECTION_LIST resets it to -1. An index beyond the list
-        // throws.
-        if (SelectedConnection >= 0)
+        // is ignored.
+        if (SelectedConnection >= 0 && SelectedConnection < BSCIClientList.Count)
         {
           SiteConfigBSCIConnectionItem citem = BSCIClientList[SelectedConnection];
           ConfigCommand cc = new ConfigCommand();
@@ -587,10 +587,10 @@ namespace PELDATRA.Admin
       AllConfig.ForceSiteAttributes = false;
       for (int i = 0; i < (int)cfg1.NumSites; i++)
       {
-        // Each site entry is read at a 44-byte stride from SiteListOffset. The loop stops at the
+        // Each site entry is read at a 56-byte stride from SiteListOffset. The loop stops at the
         // first entry that would run past the buffer, so a truncated message yields only the whole
         // entries present.
-        int offset = cfg1.SiteListOffset + i * 44;
+        int offset = cfg1.SiteListOffset + i * 56;
         object obj = new TRIOSSiteIP4();
         if (offset < 0 || data == null ||
             (long)offset + System.Runtime.InteropServices.Marshal.SizeOf(obj) > data.Length)
@@ -1249,7 +1249,7 @@ namespace PELDATRA.Admin
       int hs = 83; // CFG1 header size
       int ss = 56; // site entry size
       // Header plus one 56-byte entry per site, e.g. 3 sites give 83 + 168 = 251 bytes. The reader
-      // in BSCI_Config1 steps at 44 bytes, so the two layouts differ.
+      // in BSCI_Config1 steps at the same 56 bytes.
       uint totSize = (uint)hs + (uint)ss * AllConfig.Global_SiteList.NumSites;
       byte[] buffer = new byte[totSize];
 
