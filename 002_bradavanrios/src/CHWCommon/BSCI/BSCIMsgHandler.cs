@@ -145,7 +145,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
             {
                 m_valueBuffer = null;
             }
-            System.Buffer.BlockCopy(Src.m_valueBuffer, 0, m_valueBuffer, 0, m_valueBufferSize);
+            if (m_valueBufferSize != 0) System.Buffer.BlockCopy(Src.m_valueBuffer, 0, m_valueBuffer, 0, m_valueBufferSize);
 
             m_typeBufferSize = Src.m_typeBufferSize;
             if (m_typeBufferSize != 0)
@@ -156,7 +156,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
             {
                 m_typeBuffer = null;
             }
-            System.Buffer.BlockCopy(Src.m_typeBuffer, 0, m_typeBuffer, 0, m_typeBufferSize);
+            if (m_typeBufferSize != 0) System.Buffer.BlockCopy(Src.m_typeBuffer, 0, m_typeBuffer, 0, m_typeBufferSize);
         }
 
         public void SetName(string name) { m_name = name; }
@@ -213,11 +213,11 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
             {
                 MarshalUtils.Int16ToBytes((UInt16)nameLength, buffer, 6);
                 System.Buffer.BlockCopy(MarshalUtils.ToByteArray(m_name), 0, buffer, 6 + sizeof(UInt16), nameLength);
-                System.Buffer.BlockCopy(m_typeBuffer, 0, buffer, (6 + sizeof(UInt16) + nameLength), m_typeBufferSize);
+                if (m_typeBufferSize != 0) System.Buffer.BlockCopy(m_typeBuffer, 0, buffer, (6 + sizeof(UInt16) + nameLength), m_typeBufferSize);
             }
             if (includeValue)
             {
-                System.Buffer.BlockCopy(m_valueBuffer, 0, buffer, (4 + sizeof(UInt16) + valueoffset), m_valueBufferSize);
+                if (m_valueBufferSize != 0) System.Buffer.BlockCopy(m_valueBuffer, 0, buffer, (4 + sizeof(UInt16) + valueoffset), m_valueBufferSize);
             }
         }
 
@@ -408,8 +408,10 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
                     }
                     break;
                 case CI_TYPES.PARA_BATCHCHOOSE:
-                    if (m_valueBufferSize > 0)
+                    if (m_valueBufferSize >= 4)
                         return (MarshalUtils.Int32FromBytes(m_valueBuffer).ToString());
+                    if (m_valueBufferSize > 0)
+                        return m_valueBuffer[0].ToString();
                     break;
             }
             return value;
@@ -458,7 +460,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
 
         public void SetStr(string value)
         {
-            int new_int = Int32.Parse(value);
+            int new_int = ((CI_TYPES)((m_code >> 16) & 0xff)) == CI_TYPES.PARA_STRING ? 0 : Int32.Parse(value);
             Byte[] nBuf = new Byte[4];
             MarshalUtils.Int32ToBytes((UInt32)new_int, nBuf, 0);
             CI_TYPES type = ((CI_TYPES)((m_code >> 16) & 0xff));
@@ -620,7 +622,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         public static bool GetProfileBufferFromFileBuffer(Byte[] buf, int Size, ref Byte[] ProfileBuffer, ref int ProfileBufferSize)
         {
             bool encrypted = false;
-            int idSize = ID_STR.Length + 1;
+            int idSize = ID_STR.Length;
             ProfileBuffer = new Byte[0];
             ProfileBufferSize = 0;
             if (Size < idSize + 5) return false;
@@ -719,12 +721,13 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         public bool LoadProfile(byte[] fileBuffer, int fileSize)
         {
             m_batches = null;
+            m_mainBatch = null;
             Byte[] profileBuffer = null;
             int profileBufferSize = 0;
             if (TCFGItem.GetProfileBufferFromFileBuffer(fileBuffer, fileSize, ref profileBuffer, ref profileBufferSize))
             {
                 m_batches = TCFGItem.GetBatchItemsFromBuffer(profileBuffer, profileBufferSize);
-                if (m_batches != null)
+                if (m_batches != null && m_batches.ContainsKey(0))
                 {
                     m_mainBatch = m_batches[0];
                 }
@@ -736,14 +739,14 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         public int GetInt(uint itemID, int defaultValue)
         {
             if (m_mainBatch == null) return defaultValue;
-            TCFGItem CFGItem = m_mainBatch.Value.CFGItems[itemID];
+            TCFGItem CFGItem = m_mainBatch.Value.CFGItems.ContainsKey(itemID) ? m_mainBatch.Value.CFGItems[itemID] : null;
             if (CFGItem == null) return defaultValue;
             return CFGItem.GetInt(defaultValue);
         }
         public string GetStr(uint itemID, string defaultValue)
         {
             if (m_mainBatch == null) return defaultValue;
-            TCFGItem CFGItem = m_mainBatch.Value.CFGItems[itemID];
+            TCFGItem CFGItem = m_mainBatch.Value.CFGItems.ContainsKey(itemID) ? m_mainBatch.Value.CFGItems[itemID] : null;
             if (CFGItem == null) return defaultValue;
             return CFGItem.GetStr(defaultValue);
         }
@@ -751,7 +754,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         public void SetStr(uint itemID, string value)
         {
             if (m_mainBatch == null) return;
-            TCFGItem CFGItem = m_mainBatch.Value.CFGItems[itemID];
+            TCFGItem CFGItem = m_mainBatch.Value.CFGItems.ContainsKey(itemID) ? m_mainBatch.Value.CFGItems[itemID] : null;
             if (CFGItem != null)
             {
                 CFGItem.SetStr(value);
@@ -761,7 +764,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         public void SetInt(uint itemID, int value)
         {
             if (m_mainBatch == null) return;
-            TCFGItem CFGItem = m_mainBatch.Value.CFGItems[itemID];
+            TCFGItem CFGItem = m_mainBatch.Value.CFGItems.ContainsKey(itemID) ? m_mainBatch.Value.CFGItems[itemID] : null;
             if (CFGItem != null)
             {
                 CFGItem.SetInt(value);
