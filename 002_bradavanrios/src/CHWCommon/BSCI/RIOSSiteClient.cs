@@ -252,7 +252,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
 
 			// A position received before logon is tagged with an AssetID of 0.
 			LastLocation.AssetID = MyAssetID;
-			LastLocation.Heading = (float)p.Location.VerticalAccuracy;
+			LastLocation.Heading = (float)p.Location.Course;
 			LastLocation.Speed = (float)p.Location.Speed;
 			LastLocation.Timestamp = (uint)p.Timestamp.ToUnixTimeSeconds();
 			LastLocation.Latitude = p.Location.Latitude;
@@ -619,6 +619,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
 			X509Certificate2Extension.SetWindowForStore(IntPtr.Zero, authOwner);
 			{
 				CertProvider.GetClientCertificates();
+				SSLClientCertName = certName;
 				CertProvider.SSLClientCertName = SSLClientCertName;
 			}
 		}
