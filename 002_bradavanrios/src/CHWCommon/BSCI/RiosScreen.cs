@@ -156,6 +156,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCI {
             } catch (DllNotFoundException e) {
                 Log.WriteException(nameof(RiosScreen), e);
                 MessageBox.Show("RIOSScreen.DLL is missing - This program will not function without it.");
+                return false;
             }
             return true;
         }
@@ -193,6 +194,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCI {
             var ptr = Marshal.AllocHGlobal(rscpMsg.Length);
             Marshal.Copy(rscpMsg, 0, ptr, rscpMsg.Length);
             RC_OnRSCPMessage(ptr, rscpMsg.Length);
+            Marshal.FreeHGlobal(ptr);
 
             gcHandle.Free();
         }
