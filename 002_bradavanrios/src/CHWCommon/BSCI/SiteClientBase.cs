@@ -342,7 +342,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
 
                 Console.WriteLine($"!**! Setting pb-site for SiteClientBase {m_site.siteID} - Primary: {m_site.isLogonSite}");
 
-               if (SiteClient != null) SiteClient.Site = value;
+               if (SiteClient != null) SiteClient.Site = m_site;
                OnPropertyChanged("Site");
 
                if (SSLMode) StatusText = "SSL/TLSv12";
