@@ -14,8 +14,8 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
 
 		public override string ToString()
 		{
-			// Throws if no frame has been received yet.
-			return LastFrame.ToString();
+			// Falls back to the type name if no frame has been received yet.
+			return LastFrame == null ? base.ToString() : LastFrame.ToString();
 		}
 	}
 }
