@@ -237,16 +237,15 @@ namespace BradaVan.RIOS.CHWCommon.BSCIC
             tvb = new TBSCI_MediaBlock();
             uint headersize = (uint)Marshal.SizeOf(tvb);
             tvb.Code = (int)BSCI_MESSAGE_CODES.BSCI_MEDIA_BLOCK;
-            // MsgSize counts the full media buffer, but only mediaSize bytes are copied in after
-            // the header.
-            tvb.MsgSize = headersize + (uint)rvb.mediaBuffer.Length;
+            // MsgSize counts mediaSize bytes, which are copied in after the header.
+            tvb.MsgSize = headersize + (uint)rvb.mediaSize;
             tvb.sourceNetId = rvb.sourceNetId;
             tvb.sourcePort = rvb.sourcePort;
             tvb.MediaFlags = rvb.MediaFlags;
             tvb.Timestamp = 0;
             byte[] toBuff = new byte[(int)headersize + rvb.mediaSize];
             MarshalUtils.StructureToByteArray(tvb, toBuff, 0);
-            System.Buffer.BlockCopy(rvb.mediaBuffer, 0, toBuff, (int)headersize, rvb.mediaSize);
+            System.Buffer.BlockCopy(rvb.mediaBuffer, (int)rvb.mediaBufferOffset, toBuff, (int)headersize, rvb.mediaSize);
             mBSCIClient.Send(toBuff, toBuff.Length, BSCI_MESSAGE_CODES.BSCI_MEDIA_BLOCK);
         }
 
@@ -393,7 +392,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCIC
             }
             // Nothing is sent if any member failed to marshal.
             if (errors == 0)
-                mBSCIClient.Send(toBuff, 96, (BSCI_MESSAGE_CODES)RIOSNet.NetUpdate.Code);
+                mBSCIClient.Send(toBuff, toBuff.Length, (BSCI_MESSAGE_CODES)RIOSNet.NetUpdate.Code);
         }
 
         public void Send_CreateNetRequest(NET_TYPE NetType, string NetName, List<RIOSServerPort> NetPorts)
