@@ -21,8 +21,9 @@ namespace BradaVan.RIOS.CHWCommon.DB
         }
         public void openDB() {
            
-            // The connection is disposed when this block ends, so it never becomes mConnection and
-            // later calls cannot use it.
+            mConnection = new SqliteConnection(string.Format("Data Source={0}",dbFile));
+            mConnection.Open();
+            // The probe's connection is disposed when this block ends; later calls use mConnection.
             using (var connection = new SqliteConnection(string.Format("Data Source={0}",dbFile)))
             {
                 connection.Open();
@@ -52,8 +53,8 @@ namespace BradaVan.RIOS.CHWCommon.DB
         public List<Notification_Message> GetNotifications(string user_Id, uint asset_id) {
 
 
-            // mConnection must already be open before this is called; nothing in this class
-            // assigns it, so it stays null until something else sets it.
+            // mConnection must already be open before this is called; openDB assigns and
+            // opens it, so it stays null until openDB has run.
             var command = mConnection.CreateCommand();
             command.CommandText =
             @"
