@@ -669,7 +669,7 @@ namespace BradaVan.RIOS.CHWCommon.RSCP
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 64)]
         public uint[] Members;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4096)]
-        public byte Text;
+        public byte[] Text;
         public int ShrinkRatio;
         public uint NumSMS;
         /// <summary>
@@ -720,7 +720,7 @@ namespace BradaVan.RIOS.CHWCommon.RSCP
         public byte init;
         public uint RXAssetID;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 33)]
-        public byte RXName; // [32+1];
+        public byte[] RXName; // [32+1];
         public bool CloseWindow;
         public bool ShowMic;
     }; /* #define RSCP_VOLUME_CONTROL 45 */
