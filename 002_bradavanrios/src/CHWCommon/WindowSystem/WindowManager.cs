@@ -164,9 +164,9 @@ namespace BradaVan.RIOS.CHWCommon.WindowSystem
         {
             WindowBase w;
 
-            if (m_windows.TryGetValue(id, out w))
+            if (m_windows.TryGetValue(id, out w) && w is T found)
             {
-                window = (T)(Object)w;
+                window = found;
                 return true;
             }
             window = default!;
