@@ -325,7 +325,8 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
             if (StorageMode == CertStorageMode.UseFileSystem)
             { return false; }
 
-            rslt = GetCryptoStoreClientCert(false);
+            SSLClientCertName = clientCert;
+            rslt = GetCryptoStoreClientCert(StorageMode == CertStorageMode.RequireSmartCard);
 
             return rslt != null;
         }
@@ -335,7 +336,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         {
             try
             {
-                RSACryptoServiceProvider csp = c.PrivateKey as RSACryptoServiceProvider;
+                RSA csp = c.GetRSAPrivateKey();
 
                 // Encoding.Default is the machine's ANSI code page. Non-ASCII text therefore signs
                 // differently depending on system settings, and the verifier must encode the same
@@ -344,9 +345,9 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
 
                 HashAlgorithm ha = HashAlgorithm.Create("System.Security.Cryptography.SHA256");
 
-                // Any failure yields null. This includes a private key that is not an
-                // RSACryptoServiceProvider, because the cast gives null and the call then throws.
-                return csp.SignData(stream, ha);
+                // Any failure yields null. This includes a private key that is not RSA, because
+                // no RSA key is returned and the call then throws.
+                return csp.SignData(stream, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
             }
             catch (Exception ex)
             {
