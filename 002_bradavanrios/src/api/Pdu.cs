@@ -149,7 +149,9 @@ namespace bradavan.rios.api {
               // A timeout of 30 gives 30000 ms. The product must fit in an int, which holds only
               // while timeout stays at or below 2147483.
               t.Interval = timeout * 1000;
+              t.Tick += (s, e) => t.Stop();
               t.Tick += messageTimeoutHandler;
+              t.Tick += (s, e) => t.Dispose();
               t.Start();
           }
       }
