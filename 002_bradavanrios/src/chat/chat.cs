@@ -198,8 +198,8 @@ namespace bradavan.rios.chat {
       /// </summary>
       public override bool Equals(object obj)
       {
-          Cmid cmid = (Cmid)obj;
-          return cmid.cmid_str == this.cmid_str;
+          Cmid cmid = obj as Cmid;
+          return cmid != null && cmid.cmid_str == this.cmid_str;
       }
 
       /// <summary>
@@ -278,8 +278,8 @@ namespace bradavan.rios.chat {
       /// </summary>
       public override bool Equals(object obj)
       {
-          Crid crid = (Crid)obj;
-          return crid.crid_num == this.crid_num;
+          Crid crid = obj as Crid;
+          return crid != null && crid.crid_num == this.crid_num;
       }
 
       /// <summary>
