@@ -208,7 +208,7 @@ namespace BradaVan.RIOS.CHWSTRAN
                     TIs.RemoveAt(i);
                     TIs.Add(ti);
                     if (sel > -1)
-                        lvTI.SelectedIndex = sel;
+                        lvTI.SelectedItem = ti;
                     return;
                 }
             }
