@@ -331,7 +331,7 @@ namespace BradaVan.RIOS.CHWSTRAN
                         // restore selection
                         if (index > -1)
                         {
-                            lvST.SelectedIndex = index;
+                            lvST.SelectedItem = pdu.ST;
                         }
                     }
                     break;
