@@ -75,7 +75,7 @@ namespace BradaVan.Global.DBAccess
 					}
 					else if (columnVal.ToString().Trim() == "")
 					{
-						callRecordRow[colName] = "";
+						callRecordRow[colName] = callRecordRow.Table.Columns[colName].DataType.FullName == "System.String" ? (object)"" : System.DBNull.Value;
 					}
 					else
 					{
