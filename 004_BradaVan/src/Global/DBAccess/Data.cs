@@ -671,12 +671,14 @@ namespace BradaVan.Global.DBAccess
                     // The argument count is compared with every occurrence found, so a name used
                     // twice needs two arguments even though it is added only once. When the counts
                     // differ, no parameters are added.
+                    int argIndex = 0;
                     foreach (Match m in matches)
                     {
                         if (!sqlStringParms.Contains(m.Result("${param_name}")))
                         {
-                            sqlStringParms.Add(m.Result("${param_name}"), parms_[0]);
+                            sqlStringParms.Add(m.Result("${param_name}"), parms_[argIndex]);
                         }
+                        argIndex++;
                     }
                 }
 
@@ -728,12 +730,14 @@ namespace BradaVan.Global.DBAccess
                 // check if passed parameters are the same as has been found in sql
                 if (parms_ != null && parms_.Length == matches.Count)
                 {
+                    int argIndex = 0;
                     foreach (Match m in matches)
                     {
                         if (!sqlStringParms.Contains(m.Result("${param_name}")))
                         {
-                            sqlStringParms.Add(m.Result("${param_name}"), parms_[0]);
+                            sqlStringParms.Add(m.Result("${param_name}"), parms_[argIndex]);
                         }
+                        argIndex++;
                     }
                 }
 
@@ -818,10 +822,9 @@ namespace BradaVan.Global.DBAccess
                 cmd.CommandTimeout = _commandTimeout;
                 if (HasTransaction)
                 {
-                    // CommandBehavior.CloseConnection closes _con when the reader is closed. The
-                    // connection object is kept, and the next OpenConnection reopens it because
-                    // its state is no longer Open.
-                    var cb = CommandBehavior.CloseConnection | (singleRow ? CommandBehavior.SingleRow : CommandBehavior.Default);
+                    // CommandBehavior.CloseConnection is left out here, so closing the reader
+                    // keeps _con and the pending transaction open.
+                    var cb = (singleRow ? CommandBehavior.SingleRow : CommandBehavior.Default);
                     dr = cmd.ExecuteReader(cb);
                 }
                 else // else it will throw an exception with no reason
@@ -884,7 +887,7 @@ namespace BradaVan.Global.DBAccess
                 cmd.CommandTimeout = _commandTimeout;
                 if (HasTransaction)
                 {
-                    var cb = CommandBehavior.CloseConnection | (singleRow ? CommandBehavior.SingleRow : CommandBehavior.Default);
+                    var cb = (singleRow ? CommandBehavior.SingleRow : CommandBehavior.Default);
                     dr = cmd.ExecuteReader(cb);
                 }
                 else // else it will throw an exception with no reason
@@ -935,9 +938,9 @@ namespace BradaVan.Global.DBAccess
                     ComCom = cmd;
                     if (HasTransaction)
                     {
-                        // customBehaviour is OR'ed into the flags, so it can add behaviours but
-                        // cannot remove CloseConnection.
-                        var cb = CommandBehavior.CloseConnection | (singleRow ? CommandBehavior.SingleRow : CommandBehavior.Default) | customBehaviour;
+                        // customBehaviour is OR'ed into the flags, so it can add behaviours.
+                        // CloseConnection is left out so the transaction survives the reader.
+                        var cb = (singleRow ? CommandBehavior.SingleRow : CommandBehavior.Default) | customBehaviour;
                         dataReader = cmd.ExecuteReader(cb);
                     }
                     else // else it will throw an exception with no reason
