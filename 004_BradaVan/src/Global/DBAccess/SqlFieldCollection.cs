@@ -45,6 +45,10 @@ namespace BradaVan.Global.DBAccess
 			_sqlDbTypes[SqlDbType.Bit.ToString().ToLower()] = SqlDbType.Bit;
 			_sqlDbTypes[SqlDbType.Char.ToString().ToLower()] = SqlDbType.Char;
 			_sqlDbTypes[SqlDbType.DateTime.ToString().ToLower()] = SqlDbType.DateTime;
+			_sqlDbTypes[SqlDbType.Date.ToString().ToLower()] = SqlDbType.Date;
+			_sqlDbTypes[SqlDbType.Time.ToString().ToLower()] = SqlDbType.Time;
+			_sqlDbTypes[SqlDbType.DateTime2.ToString().ToLower()] = SqlDbType.DateTime2;
+			_sqlDbTypes[SqlDbType.DateTimeOffset.ToString().ToLower()] = SqlDbType.DateTimeOffset;
 			_sqlDbTypes[SqlDbType.Decimal.ToString().ToLower()] = SqlDbType.Decimal;
 			_sqlDbTypes[SqlDbType.Float.ToString().ToLower()] = SqlDbType.Float;
 			_sqlDbTypes[SqlDbType.Image.ToString().ToLower()] = SqlDbType.Image;
@@ -64,6 +68,9 @@ namespace BradaVan.Global.DBAccess
 			_sqlDbTypes[SqlDbType.VarBinary.ToString().ToLower()] = SqlDbType.VarBinary;
 			_sqlDbTypes[SqlDbType.VarChar.ToString().ToLower()] = SqlDbType.VarChar;
 			_sqlDbTypes[SqlDbType.Variant.ToString().ToLower()] = SqlDbType.Variant;
+			_sqlDbTypes[SqlDbType.Xml.ToString().ToLower()] = SqlDbType.Xml;
+			_sqlDbTypes["numeric"] = SqlDbType.Decimal;
+			_sqlDbTypes["sql_variant"] = SqlDbType.Variant;
 
 			_fields = new ArrayList();
 			_fieldMetadata = new Hashtable();
