@@ -94,7 +94,7 @@ namespace BradaVan.Global.DBAccess
 			Uri codebase = new Uri(Path.GetDirectoryName(
 				Assembly.GetExecutingAssembly().CodeBase));
 
-			return Utility.EndWithSlash(codebase.AbsolutePath);
+			return Utility.EndWithSlash(Uri.UnescapeDataString(codebase.AbsolutePath));
 		}
 
 
