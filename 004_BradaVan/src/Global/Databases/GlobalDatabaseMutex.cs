@@ -67,6 +67,13 @@ namespace BradaVan.Global.Databases
                         throw new Exception(string.Format("Unable to aquire lock, code {0}", value));
                 }
             }
+            catch
+            {
+                reader.Close();
+                _sqlTransaction.Rollback();
+                _sqlTransaction.Dispose();
+                throw;
+            }
             finally
             {
                 reader.Close();
