@@ -104,8 +104,8 @@ namespace BradaVan.Global.TCPIP
 
 		public void SendFile(string fileName)
 		{
-			// This leaves the socket non-blocking for every later operation.
-			ClientSocket.Blocking = false;
+			// This leaves the socket blocking for every later operation.
+			ClientSocket.Blocking = true;
 			ClientSocket.SendFile(fileName, null, null, TransmitFileOptions.UseKernelApc);
 		}
 
