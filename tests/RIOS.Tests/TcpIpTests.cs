@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Security;
 using System.Net.Sockets;
@@ -236,13 +237,16 @@ namespace RIOS.Tests
             try
             {
                 new UDP().Send(IPAddress.Loopback, port, new byte[] { 7, 8, 9 });
+                var sender = new UDP();
+                sender.SetDestination(IPAddress.Loopback, port);
+                sender.Send(new byte[] { 4, 5 });
                 var until = DateTime.Now.AddSeconds(3);
-                while (got.Count == 0 && DateTime.Now < until)
+                while (got.Count < 2 && DateTime.Now < until)
                 {
                     Application.DoEvents();
                     Thread.Sleep(10);
                 }
-                Assert.Equal(new byte[] { 7, 8, 9 }, Assert.Single(got));
+                Assert.Equal(new[] { new byte[] { 4, 5 }, new byte[] { 7, 8, 9 } }, got.OrderBy(b => b.Length));
             }
             finally
             {

@@ -72,7 +72,7 @@ namespace BradaVan.Global.TCPIP
         public void SetDestination(IPAddress ipAddress, int remotePort)
         {
             _destinationEp = new IPEndPoint(ipAddress, remotePort);
-            _udpSendClient = new UdpClient(_endPoint);
+            _udpSendClient = new UdpClient();
         }
 
         public void Send(IPAddress ipAddress, int remotePort, byte[] data)
@@ -107,30 +107,36 @@ namespace BradaVan.Global.TCPIP
 
         private void OnDataReceived(byte[] data)
         {
-            if (_allowedSenders.Count > 0 && !_allowedSenders.Contains(_endPoint.Address))
+            OnDataReceived(data, _endPoint);
+        }
+
+        private void OnDataReceived(byte[] data, IPEndPoint sender)
+        {
+            if (_allowedSenders.Count > 0 && !_allowedSenders.Contains(sender.Address))
             {
                 return;
             }
 
             if (DataReceived != null)
-                DataReceived(this, new UDPEventArgs(data, _endPoint));
+                DataReceived(this, new UDPEventArgs(data, sender));
         }
 
         private void acbReceiveDone(IAsyncResult ar)
         {
             if (_closing) { return; }
 
-            byte[] buffer = _udpClient.EndReceive(ar, ref this._endPoint);
+            IPEndPoint sender = new IPEndPoint(IPAddress.Any, 0);
+            byte[] buffer = _udpClient.EndReceive(ar, ref sender);
 
             _udpClient.BeginReceive(new AsyncCallback(acbReceiveDone), this);
 
             if (_control.InvokeRequired)
             {
-                _control.Invoke(_receiveInvoker, new object[] { buffer });
+                _control.Invoke((MethodInvoker)delegate { OnDataReceived(buffer, sender); });
             }
             else
             {
-                OnDataReceived(buffer);
+                OnDataReceived(buffer, sender);
             }
         }
     }
