@@ -105,6 +105,13 @@ namespace BradaVan.ADACS.XMOT
                         Array.Resize(ref m_dsMsg, m_dsSize + 6);
                         // Copiamos la cabecera al inicio del mensaje que estamos generando
                         m_dsHeader.CopyTo(m_dsMsg, 0);
+                        if (m_dsSize == 0)
+                        {
+                            XMBase xm;
+                            try { xm = Decode(m_dsMsg); }
+                            finally { m_dsOfs = 0; }
+                            m_events.Enqueue(new NewXMMessageEventArgs(xm));
+                        }
                     }
                 }
                 else
