@@ -378,19 +378,19 @@ namespace BradaVan.ADACS.XMOT
 				else
 				{
 					string tempValue = (string)value;
+					byte[] textBytes = System.Text.Encoding.Default.GetBytes(tempValue.ToCharArray());
 
-					// The reserved space and the 2-byte prefix both use the character count. The
-					// bytes actually copied come from Encoding.Default, so they match that count
-					// only when each character encodes to one byte.
-					AdjustSize(ref buffer, size, tempValue.Length + 2);
+					// The reserved space and the 2-byte prefix both use the byte count produced
+					// by Encoding.Default.
+					AdjustSize(ref buffer, size, textBytes.Length + 2);
 
-					buffer[size++] = (byte)((short)tempValue.Length & 0xFF);
-					buffer[size++] = (byte)(((short)tempValue.Length >> 8) & 0xFF);
+					buffer[size++] = (byte)((short)textBytes.Length & 0xFF);
+					buffer[size++] = (byte)(((short)textBytes.Length >> 8) & 0xFF);
 
 					// Text uses the machine's default code page, so both ends must share that code
 					// page for text to round-trip.
-					System.Text.Encoding.Default.GetBytes(tempValue.ToCharArray()).CopyTo(buffer, size);
-					size += tempValue.Length;
+					textBytes.CopyTo(buffer, size);
+					size += textBytes.Length;
 				}
 			}
 			else if (IsXMClass(type))
