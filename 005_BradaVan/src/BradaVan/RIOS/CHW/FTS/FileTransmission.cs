@@ -233,16 +233,15 @@ namespace BradaVan.RIOS.CHW.FTS
             
             this.mUserResponse = (FTS_USER_ACTION)FTR.UserResponse;
             this.mUserResponseChanged = false;
-            // The decoded status goes into a local and is not stored, so mStatus keeps its default
-            // after construction.
-            FTS_STATUS t = (FTS_STATUS)FTR.Status;
+            // The decoded status is stored in mStatus without marking it as changed.
+            this.mStatus = (FTS_STATUS)FTR.Status;
             this.mStatusChanged = false ;
             this.mBytesTransfered = FTR.BytesTransfered;
             this.mFileTime = DateTime.Now;
         }
 
         /// <summary>
-        /// Only ids, name, size and sender/recipient carry over. Time, Status, UserResponse and
+        /// Ids, name, size, sender/recipient, Status and UserResponse carry over. Time and
         /// BytesTransfered are always written as zero.
         /// </summary>
         public TFileTransmissionRecord AsTransmissionRecord()
@@ -270,8 +269,8 @@ namespace BradaVan.RIOS.CHW.FTS
             ftr.wSecond = 0;
             ftr.wMilliseconds = 0;
              
-            ftr.Status = 0;
-            ftr.UserResponse = 0;
+            ftr.Status = (UInt32)this.Status;
+            ftr.UserResponse = (UInt32)this.UserResponse;
             ftr.BytesTransfered = 0;
             
             return ftr ;
@@ -469,7 +468,7 @@ namespace BradaVan.RIOS.CHW.FTS
                     {
                         if (ft.UserResponse == FTS_USER_ACTION.TR_USER_REJECT || ft.UserResponse == FTS_USER_ACTION.TR_USER_ACCEPT)
                         {
-                            // The record sent back has Status and UserResponse zeroed by
+                            // The record sent back carries Status and UserResponse from
                             // AsTransmissionRecord.
                             ftrArray[iRec++] = ft.AsTransmissionRecord();
                         }
