@@ -39,12 +39,12 @@ namespace BradaVan.RIOS.CHW.FTS
 
         public int FileCount
         {
-            get { return Data.Files.Count; }
+            get { return Files.Count; }
         }
 
         public int RecipientCount
         {
-            get { return Data.Destinations.Count; }
+            get { return Destinations.Assets.Count; }
         }
 
         public bradavan.rios.fts.PB_REQUEST_STATUS Status
