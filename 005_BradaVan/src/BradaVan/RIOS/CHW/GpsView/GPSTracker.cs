@@ -468,19 +468,23 @@ namespace BradaVan.RIOS.CHW.GpsView
                     }
                     else
                     {
-                        if (m_myLastGeoPosition == null)
-                        {
-                            // The first known fix becomes the reference for computing a bearing
-                            // when Course is missing.
-                            m_myLastGeoPosition = gp;
-                        }
-                        // Without a valid course the bearing is taken from the first fix to this
-                        // one, because m_myLastGeoPosition is never updated after it is first set.
+                        var headingValid = true;
+                        // Without a valid course the bearing is taken from the previous known fix
+                        // to this one; the first fix has no previous fix, so its heading is invalid.
                         if (Double.IsNaN(gp.Location.Course) || Double.IsInfinity(gp.Location.Course))
                         {
-                            gp.Location.Course = SyMapHelper.DegreeBearing(m_myLastGeoPosition.Location.Latitude,
-                                m_myLastGeoPosition.Location.Longitude, gp.Location.Latitude, gp.Location.Longitude);
+                            if (m_myLastGeoPosition == null)
+                            {
+                                gp.Location.Course = 0;
+                                headingValid = false;
+                            }
+                            else
+                            {
+                                gp.Location.Course = SyMapHelper.DegreeBearing(m_myLastGeoPosition.Location.Latitude,
+                                    m_myLastGeoPosition.Location.Longitude, gp.Location.Latitude, gp.Location.Longitude);
+                            }
                         }
+                        m_myLastGeoPosition = gp;
 
                         var speedValid = false;
                         if (Double.IsNaN(gp.Location.Speed) || Double.IsInfinity(gp.Location.Speed))
@@ -493,7 +497,7 @@ namespace BradaVan.RIOS.CHW.GpsView
                         }
 
                         m_myGpsTarget.TrackInfo(m_myTargetInfo.TargetName, gp.Location.Latitude, gp.Location.Longitude, gp.Location.Course,
-                                                true, gp.Location.Speed, speedValid, gp.Timestamp.DateTime);
+                                                headingValid, gp.Location.Speed, speedValid, gp.Timestamp.DateTime);
                     }
 
 
