@@ -1193,10 +1193,11 @@ namespace BradaVan.RIOS.CHW.GpsView
         {
             try
             {
-                // The tile is removed from the panel but stays in m_targetGrids. A later
-                // RemoveUnselected or AddAsset therefore still sees this ID in the dictionary.
+                // The tile is removed from the panel and from m_targetGrids, so a later
+                // AddAsset can add this ID again.
                 m_gpsTracker.DeleteTarget(e.TargetGrid.TargetID);
                 assetCollectionPanel.Children.Remove(e.TargetGrid);
+                m_targetGrids.Remove(e.TargetGrid.TargetID);
             }
             catch (Exception ex)
             {
@@ -1587,7 +1588,9 @@ namespace BradaVan.RIOS.CHW.GpsView
                                     }
                                     else if (m_Sbuffer.Trim() == "")
                                     {
-                                        m_PState = PHSTATE.PROC_DATA;
+                                        // An empty body has no bytes to read, so header parsing
+                                        // carries on with the next message.
+                                        m_PState = m_content_size > 0 ? PHSTATE.PROC_DATA : PHSTATE.PROC_TYPE;
                                         m_datalen = 0;
                                     }
 
