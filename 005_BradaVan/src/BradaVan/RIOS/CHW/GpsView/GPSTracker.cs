@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Device.Location;
+using System.Globalization;
 using System.IO;
 using BradaVan.Global.Tools;
 using BradaVan.RIOS.CHWCommon.Assets;
@@ -203,16 +204,16 @@ namespace BradaVan.RIOS.CHW.GpsView
                 var strs = sdata.Split(new[] { ',' });
                 if (strs.Length == 8)
                 {
-                    var totalSecs = double.Parse(strs[0]);
+                    var totalSecs = double.Parse(strs[0], CultureInfo.InvariantCulture);
                     // Legacy timestamps count seconds from 1950-01-01 01:00.
                     var timestamp = (new DateTime(1950, 1, 1, 1, 0, 0))
                         .AddSeconds(totalSecs);
 
-                    var lat = double.Parse(strs[1]);
-                    var lng = double.Parse(strs[2]);
+                    var lat = double.Parse(strs[1], CultureInfo.InvariantCulture);
+                    var lng = double.Parse(strs[2], CultureInfo.InvariantCulture);
                     // Parsed as signed and then cast, so negative values wrap to large uint IDs.
                     var peerID = (uint)Int32.Parse(strs[3]);
-                    var heading = double.Parse(strs[4]);
+                    var heading = double.Parse(strs[4], CultureInfo.InvariantCulture);
                     var headingValid = (strs[5] == "1");
                     double speed;
                     var speedValid = false;
@@ -220,7 +221,7 @@ namespace BradaVan.RIOS.CHW.GpsView
                     if (strs[7] == "1")
                     {
                         speedValid = true;
-                        if (!double.TryParse(strs[6], out speed))
+                        if (!double.TryParse(strs[6], NumberStyles.Float, CultureInfo.InvariantCulture, out speed))
                         {
                             speed = -1;
                             speedValid = false;
@@ -228,7 +229,7 @@ namespace BradaVan.RIOS.CHW.GpsView
                     }
                     else
                     {
-                        if (!double.TryParse(strs[6], out speed))
+                        if (!double.TryParse(strs[6], NumberStyles.Float, CultureInfo.InvariantCulture, out speed))
                         {
                             speed = -1;
                         }

@@ -188,7 +188,7 @@ namespace BradaVan.RIOS.CHW.GpsView
                                 lng = ConvertDegrees(strs[5].Trim(), strs[6].Trim());
                                 if (strs[8] != "")
                                 {
-                                    angle = Double.Parse(strs[8].Trim());
+                                    angle = Double.Parse(strs[8].Trim(), System.Globalization.CultureInfo.InvariantCulture);
                                 }
                                 m_lastAngle = angle;
                                 m_lastTime = timestamp;
@@ -360,7 +360,7 @@ namespace BradaVan.RIOS.CHW.GpsView
         /// </summary>
         private double ConvertDegrees(string x, string dir)
         {
-            var selectedLat = double.Parse(x);
+            var selectedLat = double.Parse(x, System.Globalization.CultureInfo.InvariantCulture);
             var selectedLatDegrees = (int)(selectedLat / 100);
             var latMinutes = selectedLat - (((int)(selectedLat / 100)) * 100);
             var minutes = latMinutes / 60;
