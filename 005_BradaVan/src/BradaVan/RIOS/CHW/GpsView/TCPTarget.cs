@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Text;
+using System.Globalization;
 using System.Collections.Generic;
 
 using BradaVan.Global.TCPIP;
@@ -212,7 +213,7 @@ namespace BradaVan.RIOS.CHW.GpsView
 									// holds steady while stationary.
 									if(vals[8] != "")
 									{
-										angle = Double.Parse(vals[8].Trim());
+										angle = Double.Parse(vals[8].Trim(), CultureInfo.InvariantCulture);
 									}
 									m_lastAngle = angle;
 									m_lastTime = timestamp;
@@ -250,7 +251,7 @@ namespace BradaVan.RIOS.CHW.GpsView
 		
 		private double ConvertDegrees(string x, string dir)
 		{
-			double r = Double.Parse(x);
+			double r = Double.Parse(x, CultureInfo.InvariantCulture);
 			// ddmm.mmmm to decimal degrees, e.g. 4807.038 gives 48 + 7.038/60 = 48.1173.
 			double deg = (int)(r / 100) + (r - ((int)(r / 100)) * 100)/60;
 			// South and west give negative values; any other letter leaves the value positive.
