@@ -43,9 +43,9 @@ namespace BradaVan.RIOS.CHW.GpsView
 	public string TargetName
 	{
 		get {
-			// While this flag is set the stored name is returned even when it is empty, so the ID
-			// form is never shown.
-			if(GlobalVariables.ShowTargetName)
+			// While this flag is set a non-empty stored name is returned in place of the ID
+			// form.
+			if(GlobalVariables.ShowTargetName && !string.IsNullOrEmpty(m_targetName))
 			{
 				return m_targetName;
 			}
