@@ -17,7 +17,7 @@ using System.Threading;
 
 namespace Vlc.DotNet.Core
 {
-	public class VlcMediaPlayer
+	public class VlcMediaPlayer : IDisposable
 	{
 		public event EventHandler<VlcMediaPlayerPlayingEventArgs> Playing;
 		public event EventHandler<VlcMediaPlayerStoppedEventArgs> Stopped;
@@ -56,6 +56,16 @@ namespace Vlc.DotNet.Core
 		public void Stop()
 		{
 			End(null);
+		}
+
+		/// <summary>Ends the stream, if any, without reporting it.</summary>
+		public void Dispose()
+		{
+			lock (this)
+			{
+				current?.Cancel();
+				current = null;
+			}
 		}
 
 		/// <summary>Ends run if it is still current (null: whichever is): logs the error, if any, and reports Stopped.</summary>

@@ -244,6 +244,25 @@ namespace RIOS.Tests
 			}
 		}
 
+		/// <summary>A recording whose camera can't be reached stops and waits to reconnect; the user's stop ends that wait.</summary>
+		[Fact]
+		public void StopWhileARecordingWaitsToReconnectKeepsItStopped()
+		{
+			var closed = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			closed.Start();
+			int port = ((System.Net.IPEndPoint)closed.LocalEndpoint).Port;
+			closed.Stop();
+			int stops = 0;
+			var recorder = new Recorder("http://127.0.0.1:" + port + "/camera", Path.GetTempPath(), 1);
+			recorder.OnActionEvent += (code, file) => { if (code == Recorder.ActionEventCode.RECORDINGSTOPPED) System.Threading.Interlocked.Increment(ref stops); };
+			recorder.StartRecording();
+			Assert.True(System.Threading.SpinWait.SpinUntil(() => stops == 1, 5000), "the failed recording did not stop");
+			recorder.StopRecording();
+			System.Threading.Thread.Sleep(2500);
+			Assert.Equal(1, stops);
+			Assert.False(recorder.IsRecording);
+		}
+
 		[Fact]
 		public void SearchWithAnEmptyRangeLeavesTheDatesOpen()
 		{

@@ -100,6 +100,7 @@ namespace BradaVan.RIOS.CHW.VideoView
         {
             if (_vlcRecorder == null)
             {
+                _timerReconnect.Enabled = false;
                 AddLog("Recording has not been initiated");
                 return;
             }
@@ -157,7 +158,15 @@ namespace BradaVan.RIOS.CHW.VideoView
             // Clearing the player here is what lets StartRecording run again after the timer
             // fires.
             _disconnecting = false;
+            VlcMediaPlayer player = _vlcRecorder;
             _vlcRecorder = null;
+            if (player != null)
+            {
+                player.Stopped -= VlcRecorder_Stopped;
+                player.Playing -= VlcRecorder_Playing;
+                player.Log -= _vlcRecorder_Log;
+                ThreadPool.QueueUserWorkItem(x => player.Dispose());
+            }
 
             if (OnActionEvent != null)
             {
