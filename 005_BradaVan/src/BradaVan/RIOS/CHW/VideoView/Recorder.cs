@@ -123,15 +123,15 @@ namespace BradaVan.RIOS.CHW.VideoView
             if (e.Message.Contains("more than 5 seconds") ||
                 e.Message.Contains("cannot continue streaming"))
             {
-                // Stop is sent to the captured context instead of being called on the libVLC log
-                // callback thread.
-                MainContext.Send(x =>
+                // Stop is queued to a pool thread instead of being called on the libVLC log
+                // callback thread, so the Stopped handler can reach the captured context.
+                ThreadPool.QueueUserWorkItem(x =>
                 {
                     if (_vlcRecorder != null)
                     {
                         _vlcRecorder.Stop();
                     }
-                }, null);
+                });
             }
         }
 

@@ -293,11 +293,11 @@ namespace BradaVan.RIOS.CHW.VideoView
 
             if (e.Message.Contains("more than 5 seconds") || e.Message.Contains("cannot continue streaming"))
             {
-                MainContext.Send(x =>
+                ThreadPool.QueueUserWorkItem(x =>
                 {
                     if (vlcControl != null)
                         vlcControl.Stop();
-                }, null);
+                });
             }
         }
 
