@@ -165,7 +165,7 @@ namespace BradaVan.RIOS.CHW.VideoView
                 flowLayoutPanelViewer.Controls.Add( vlc_cam );
 
                 vlc_cam.Connect( camurl, _videoFolder, videolabel );
-
+                return true;
             }
             catch ( Exception ex )
             {
