@@ -44,7 +44,7 @@ namespace MyLibVLC
         {
             // Transcodes to WMV2 at 1024 kb/s, shows the stream and also writes it to a file in a
             // PS mux.
-            string sout = "::sout=#transcode{vcodec=WMV2,vb=1024,scale=1}:duplicate{dst=display,dst=std{access=file,mux=ps,dst=\"C:\\temp.mpeg\"}}";
+            string sout = "::sout=#transcode{vcodec=WMV2,vb=1024,scale=1}:duplicate{dst=display,dst=std{access=file,mux=ps,dst=\"" + fileName + "\"}}";
 
             LibVlc.libvlc_media_add_option(Handle, sout);
         }
