@@ -118,7 +118,7 @@ namespace PELDATRA.Channels.DirectChannels
                 // AssetChanged may arrive off the UI thread, and a ListCollectionView must be
                 // refreshed on the thread that owns it. Only activity-state changes for listed
                 // assets trigger a refresh.
-                Dispatcher.CurrentDispatcher.BeginInvoke(new Action(() => DirectChannels.Refresh()));
+                DirectChannels.Dispatcher.BeginInvoke(new Action(() => DirectChannels.Refresh()));
             }
         }
 
