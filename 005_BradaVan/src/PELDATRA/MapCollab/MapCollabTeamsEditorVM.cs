@@ -143,7 +143,8 @@ namespace PELDATRA.MapCollab
 							 "Cancel - Back to 'Map Collabaration Teams' View";
 
 				// Index 0 is the first button, "Yes".
-				if ( SyMessageBoxNew.Show(msg,"Not a member of the Collab Team","question-circle",2,new string[] { "Yes", "No", "Cancel" }) == 0 )    // open map confirmed
+				var answer = SyMessageBoxNew.Show(msg,"Not a member of the Collab Team","question-circle",2,new string[] { "Yes", "No", "Cancel" });
+				if ( answer == 0 )    // open map confirmed
 				{
 					// The listed team object is changed in place here, unlike ModifyTeam, which
 					// edits a copy.
@@ -151,6 +152,14 @@ namespace PELDATRA.MapCollab
 		            var msg2 = new MapMessage { op_type = MapOperationType.ModifyCollabTeamRequest, collab_team = team,  };
 		            GisMessageService.SendMapMessage(msg2);
 				}
+				else if ( answer == 1 )    // No - exit without opening the map
+				{
+					if (CloseRequested != null)
+						CloseRequested(this, EventArgs.Empty);
+					return;
+				}
+				else                       // Cancel - stay in this view
+					return;
 			}
 
 
