@@ -149,6 +149,7 @@ namespace BradaVan.ZenleMex
 			// timer polls. Init must run first, because it creates both the timer and the inner
 			// control.
 			base.LoadProgress = arcGISWpf.LoadProgress;
+			_loadStatusCnt = 0;
 			_loadTimer.Start();
 			return await Task.FromResult(result: true);
 		}
@@ -352,7 +353,10 @@ namespace BradaVan.ZenleMex
 			using(MemoryStream stream = new MemoryStream())
 			{
 				pngBitmapEncoder.Save(stream);
-				return new System.Drawing.Bitmap(stream);
+				using(System.Drawing.Bitmap source = new System.Drawing.Bitmap(stream))
+				{
+					return new System.Drawing.Bitmap(source);
+				}
 			}
 		}
 
