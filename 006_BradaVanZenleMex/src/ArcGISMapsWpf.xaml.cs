@@ -444,7 +444,7 @@ namespace BradaVan.ZenleMex
         {
             if (graphicsLayer == null)            
                 return;
-            if (graphicsLayer.Graphics.Count != 0)
+            if (graphicsLayer.Graphics.Count == 0)
                 return;
             // newSpatial is dereferenced here without a null check, although the loop below does
             // check it.
@@ -489,21 +489,25 @@ namespace BradaVan.ZenleMex
                         // Each balloon anchor is a MapPoint in the old projection, so the
                         // InfoWindow is rebuilt on the projected point. Content and open state are
                         // carried over, and the old window is removed from the grid. This assumes
-                        // every graphic carries an "infoWindow" attribute and a point geometry.
-                        InfoWindow iw = g.Attributes["infoWindow"] as InfoWindow;
-                        g.Attributes.Remove("infoWindow");
-
-                        mainGrid.Children.Remove(iw);
-                        InfoWindow newiw = new InfoWindow()
+                        // a graphic with an "infoWindow" attribute, a pushpin, has a point geometry;
+                        // lines and polygons carry none and keep theirs.
+                        if (g.Attributes.ContainsKey("infoWindow"))
                         {
-                            Content = iw.Content,
-                            Anchor = (MapPoint)g.Geometry,
-                            Map = _aMap,
-                            IsOpen = iw.IsOpen,
-                        };
+                            InfoWindow iw = g.Attributes["infoWindow"] as InfoWindow;
+                            g.Attributes.Remove("infoWindow");
 
-                        g.Attributes.Add("infoWindow", newiw);
-                        mainGrid.Children.Add(newiw);
+                            mainGrid.Children.Remove(iw);
+                            InfoWindow newiw = new InfoWindow()
+                            {
+                                Content = iw.Content,
+                                Anchor = (MapPoint)g.Geometry,
+                                Map = _aMap,
+                                IsOpen = iw.IsOpen,
+                            };
+
+                            g.Attributes.Add("infoWindow", newiw);
+                            mainGrid.Children.Add(newiw);
+                        }
                     }
                     gf.Graphics.Add(g);
                 }
