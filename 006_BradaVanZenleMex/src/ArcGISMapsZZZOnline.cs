@@ -95,6 +95,7 @@ namespace BradaVan.ZenleMex
 			this.webBrowser.Name = "webBrowser1";
 			this.webBrowser.Size = new System.Drawing.Size(664, 474);
 			this.webBrowser.TabIndex = 1;
+			base.Controls.Add(this.webBrowser);
 			base.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
 			base.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			base.Name = "ArcGISMaps";
