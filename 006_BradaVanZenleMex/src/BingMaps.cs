@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -119,27 +120,27 @@ namespace BradaVan.ZenleMex
             {
                 _prevMouseDown.Restart();
 
-                OnSyMapDoubleClick(this, new SyMapMouseEventArgs(double.Parse(lat), double.Parse(lng)));
+                OnSyMapDoubleClick(this, new SyMapMouseEventArgs(double.Parse(lat, CultureInfo.InvariantCulture), double.Parse(lng, CultureInfo.InvariantCulture)));
 
             }
             else
             {
                 _prevMouseDown.Restart();
 
-                OnSyMapMouseDown(this, new SyMapMouseEventArgs(double.Parse(lat), double.Parse(lng)));
+                OnSyMapMouseDown(this, new SyMapMouseEventArgs(double.Parse(lat, CultureInfo.InvariantCulture), double.Parse(lng, CultureInfo.InvariantCulture)));
             }
 
         }
 
         public void bMapMouseDoubleClick(string lat, string lng)
         {
-            OnSyMapDoubleClick(this, new SyMapMouseEventArgs(double.Parse(lat), double.Parse(lng)));
+            OnSyMapDoubleClick(this, new SyMapMouseEventArgs(double.Parse(lat, CultureInfo.InvariantCulture), double.Parse(lng, CultureInfo.InvariantCulture)));
         }
 
         //called by bingMaps
         public void bMapMouseMove(string lat, string lng)
         {
-            OnSyMapMouseMove(this, new SyMapMouseEventArgs(double.Parse(lat), double.Parse(lng)));
+            OnSyMapMouseMove(this, new SyMapMouseEventArgs(double.Parse(lat, CultureInfo.InvariantCulture), double.Parse(lng, CultureInfo.InvariantCulture)));
         }
 
         public override void FocusMap()
@@ -167,7 +168,7 @@ namespace BradaVan.ZenleMex
             // Pulls the signed decimal numbers out of the script's text. Exactly four are
             // expected, in the order top, left, bottom, right; with any other count the outline is
             // returned with its default values.
-            MatchCollection item = Regex.Matches(str, @"\-*\d+\.*\d+");
+            MatchCollection item = Regex.Matches(str, @"\-*\d+(?:\.\d+)?");
 
             //top, left, bottom, right
             //0: top
@@ -176,10 +177,10 @@ namespace BradaVan.ZenleMex
             //3:right
             if (item.Count == 4)
             {
-                outline.Tp = double.Parse(item[0].Value);
-                outline.Lt = double.Parse(item[1].Value);
-                outline.Bm = double.Parse(item[2].Value);
-                outline.Rt = double.Parse(item[3].Value);
+                outline.Tp = double.Parse(item[0].Value, CultureInfo.InvariantCulture);
+                outline.Lt = double.Parse(item[1].Value, CultureInfo.InvariantCulture);
+                outline.Bm = double.Parse(item[2].Value, CultureInfo.InvariantCulture);
+                outline.Rt = double.Parse(item[3].Value, CultureInfo.InvariantCulture);
             }
 
             return outline;
@@ -359,27 +360,31 @@ namespace BradaVan.ZenleMex
             // "pin" with index 3 gives "pin-3.png".
             string imgfilename = SyMapIcons.GetImagePath(pOptions.ImageKey + "-" + pOptions.ColorIndex + ".png");
 
-            var img = Image.FromFile(imgfilename);
-            var height = img.Size.Height;
+            using (var img = Image.FromFile(imgfilename))
+            {
+                var height = img.Size.Height;
 
-            // Icons whose key contains this text are passed with twice their image height.
-            if (pOptions.ImageKey.Contains("antenna_black2")) height = img.Size.Height * 2;
+                // Icons whose key contains this text are passed with twice their image height.
+                if (pOptions.ImageKey.Contains("antenna_black2")) height = img.Size.Height * 2;
 
-            // The last argument is always an empty string here, while Pushpin_Move passes the
-            // layer.
-            return webBrowser.Document.InvokeScript("pushpin_add", new object[] { pOptions.Lat, pOptions.Lng, pOptions.Title, pOptions.NoteHtml, imgfilename, img.Size.Width, height, pOptions.GoogleStreetViewMe, "" });
+                // The last argument is always an empty string here, while Pushpin_Move passes the
+                // layer.
+                return webBrowser.Document.InvokeScript("pushpin_add", new object[] { pOptions.Lat, pOptions.Lng, pOptions.Title, pOptions.NoteHtml, imgfilename, img.Size.Width, height, pOptions.GoogleStreetViewMe, "" });
+            }
         }
 
         public override void Pushpin_Move(object pushpin, SyPushpinOptions pOptions)
         {
             var imgfilename = SyMapIcons.GetImagePath(pOptions.ImageKey + "-" + pOptions.ColorIndex + ".png");
 
-            var img = Image.FromFile(imgfilename);
-            var height = img.Size.Height;
+            using (var img = Image.FromFile(imgfilename))
+            {
+                var height = img.Size.Height;
 
-            if (pOptions.ImageKey.Contains("antenna_black2")) height = img.Size.Height * 2;
+                if (pOptions.ImageKey.Contains("antenna_black2")) height = img.Size.Height * 2;
 
-            webBrowser.Document.InvokeScript("pushpin_move", new object[] { pushpin, pOptions.Lat, pOptions.Lng, pOptions.Title, pOptions.NoteHtml, imgfilename, img.Size.Width, height, pOptions.GoogleStreetViewMe, pOptions.Layer });
+                webBrowser.Document.InvokeScript("pushpin_move", new object[] { pushpin, pOptions.Lat, pOptions.Lng, pOptions.Title, pOptions.NoteHtml, imgfilename, img.Size.Width, height, pOptions.GoogleStreetViewMe, pOptions.Layer });
+            }
         }
 
         public override void Pushpin_UpdateNote(object pushpin, string description)
@@ -397,12 +402,14 @@ namespace BradaVan.ZenleMex
         {
             var imgfilename = SyMapIcons.GetImagePath(pOptions.ImageKey + "-" + pOptions.ColorIndex + ".png");
 
-            var img = Image.FromFile(imgfilename);
-            var height = img.Size.Height;
+            using (var img = Image.FromFile(imgfilename))
+            {
+                var height = img.Size.Height;
 
-            if (pOptions.ImageKey.Contains("antenna_black2")) height = img.Size.Height * 2;
+                if (pOptions.ImageKey.Contains("antenna_black2")) height = img.Size.Height * 2;
 
-            webBrowser.Document.InvokeScript("pushpin_updateImage", new object[] { pushpin, imgfilename, img.Size.Width, height });
+                webBrowser.Document.InvokeScript("pushpin_updateImage", new object[] { pushpin, imgfilename, img.Size.Width, height });
+            }
         }
 
         public override bool Pushpin_HasObj(object pushpin, object marker)

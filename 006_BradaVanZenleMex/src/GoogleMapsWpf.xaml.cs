@@ -134,9 +134,7 @@ public partial class GoogleMapsWpf : UserControl
         if (res != null)
         {
             // Pulls four signed decimals out of the bounds text in order bottom, left, top, right.
-            // The pattern requires at least two digits, so a single-digit value like "5" is
-            // skipped and the count check then fails, leaving an empty frame.
-            var matches = Regex.Matches(res.ToString(), @"\-*\d+\.*\d+");
+            var matches = Regex.Matches(res.ToString(), @"\-*\d+(?:\.\d+)?");
             if (matches.Count == 4)
             {
                 mapFrame.Bm = double.Parse(matches[0].Value);
