@@ -85,10 +85,10 @@ namespace BradaVan.ZenleMex.Draw
 
             PpOptions.Outline = new MapFrame
             {
-                Tp = Latitude + 0.005,
-                Bm = Latitude - 0.005,
-                Rt = Longitude + 0.005,
-                Lt = Longitude - 0.005
+                Tp = PpOptions.Lat + 0.005,
+                Bm = PpOptions.Lat - 0.005,
+                Rt = PpOptions.Lng + 0.005,
+                Lt = PpOptions.Lng - 0.005
             };
             Pushpin = SyMapControl.Pushpin_Add(PpOptions);
             // The state must be Start before ProgressDraw runs, so subclasses treat this first
@@ -323,6 +323,7 @@ namespace BradaVan.ZenleMex.Draw
         }
         private DrawItemData _diData;
         private DrawItemData _backCopy;
+        private bool _hasBackCopy;
 
         public SyMapObjOptions SyMapObjOptions { get; set; }
         public string DrawItemName
@@ -562,6 +563,7 @@ namespace BradaVan.ZenleMex.Draw
         public void BeginEdit()
         {
             _backCopy = _diData;
+            _hasBackCopy = true;
         }
 
         public void EndEdit()
@@ -569,6 +571,7 @@ namespace BradaVan.ZenleMex.Draw
             // The current values become the new baseline before they are pushed to the map and
             // announced through Updated.
             _backCopy = _diData;
+            _hasBackCopy = true;
             Update();
             OnUpdated();
             IsChanged = false;
@@ -578,7 +581,14 @@ namespace BradaVan.ZenleMex.Draw
         {
             // Restores all fields at once, bypassing the setters, so every bound property is
             // raised by hand.
-            _diData = _backCopy;
+            if (_hasBackCopy)
+            {
+                _diData = _backCopy;
+            }
+            if (SyMapObjOptions != null)
+            {
+                SyMapObjOptions.Name = _diData.DrawItemName;
+            }
             OnPropertyChanged("DrawItemName");
             OnPropertyChanged("DrawItemDescription");
             OnPropertyChanged("DrawItemLineForColorSolidColorBrush");
