@@ -56,9 +56,12 @@ namespace BradaVan.ZenleMex.Draw
                                 SyMapControl.CurrentMapType == SyMapType.EsriMaps)
                         {
                             var dist = SyMapHelper.Distance(e.SyLatLng.Lat, e.SyLatLng.Lng, Pushpin.Options.Lat, Pushpin.Options.Lng);
-                            // Tolerance grows with zoom level: at zoom 15 a click within 0.15
-                            // (Distance units) of the start closes the shape.
-                            var dAccu = SyMapControl.GetZoomLevel() / 100d;
+                            // On Bing the tolerance halves with each zoom level: at zoom 15 a click within 0.15
+                            // (Distance units) of the start closes the shape. Esri's zoom level is its scale / 10000,
+                            // so there the tolerance grows with it.
+                            var dAccu = SyMapControl.CurrentMapType == SyMapType.BingMaps
+                                ? 0.15d * Math.Pow(2d, 15d - SyMapControl.GetZoomLevel())
+                                : SyMapControl.GetZoomLevel() / 100d;
                             if (dist < dAccu)
                             {
                                 var vArea = SyMapControl.GetVisibleArea();
