@@ -1751,9 +1751,9 @@ namespace BradaVan.ZenleMex
                         string tmp = "https://www.google.com/maps/dir/";
                         if (e.StartLocLat.HasValue && e.StartLocLng.HasValue)
                         {
-                            tmp += String.Format("{0},{1}", e.StartLocLat, e.StartLocLng);
+                            tmp += String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{1}", e.StartLocLat, e.StartLocLng);
                         }
-                        tmp += String.Format("/{0},{1}", pOptions.Lat, pOptions.Lng);
+                        tmp += String.Format(System.Globalization.CultureInfo.InvariantCulture, "/{0},{1}", pOptions.Lat, pOptions.Lng);
                         tmp = "<a href=" + tmp + @" onclick = ""window.open('" + tmp + @"', 'newwindow');return false; ""> Go To Location  </a>";
                         pOptions.NoteHtml = "<div id=\"content\"><font size=\"1.5\" face=\"Verdana\"><b>" + pOptions.Title + "</b></font><br/>" +
                                             "<font size=\"0.5\" face=\"Verdana\"><br/>Address: " + gadd.FormattedAddress + "<br/><br/>Latitude: " + pOptions.Lat.ToString() + "<br/>" +

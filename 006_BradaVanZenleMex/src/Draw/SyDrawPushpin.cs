@@ -32,7 +32,7 @@ namespace BradaVan.ZenleMex.Draw
 
             // The balloon carries a directions link to the point instead of the user note. The
             // title is still HTML-encoded.
-            var uri = $"https://www.google.com/maps/dir//{PpOptions.Lat},{PpOptions.Lng}";
+            var uri = System.FormattableString.Invariant($"https://www.google.com/maps/dir//{PpOptions.Lat},{PpOptions.Lng}");
             uri = "<a href=" + uri + " onclick = \"window.open('" + uri + "', 'newwindow');return false; \"> Go To Location  </a>";
 
             string note = "<div id=\"content\"><font size=\"1.5\" face=\"Verdana\" color=\"#000000\"><b>" +
