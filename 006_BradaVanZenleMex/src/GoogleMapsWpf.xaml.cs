@@ -3,6 +3,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
@@ -137,10 +138,10 @@ public partial class GoogleMapsWpf : UserControl
             var matches = Regex.Matches(res.ToString(), @"\-*\d+(?:\.\d+)?");
             if (matches.Count == 4)
             {
-                mapFrame.Bm = double.Parse(matches[0].Value);
-                mapFrame.Lt = double.Parse(matches[1].Value);
-                mapFrame.Tp = double.Parse(matches[2].Value);
-                mapFrame.Rt = double.Parse(matches[3].Value);
+                mapFrame.Bm = double.Parse(matches[0].Value, CultureInfo.InvariantCulture);
+                mapFrame.Lt = double.Parse(matches[1].Value, CultureInfo.InvariantCulture);
+                mapFrame.Tp = double.Parse(matches[2].Value, CultureInfo.InvariantCulture);
+                mapFrame.Rt = double.Parse(matches[3].Value, CultureInfo.InvariantCulture);
             }
         }
 
@@ -342,7 +343,7 @@ public partial class GoogleMapsWpf : UserControl
                                                pOptions.ColorIndex + ".png");
         // The image is only read for its size; width and height are sent so the page can size the
         // icon.
-        var img = Image.FromFile(fileName);
+        using var img = Image.FromFile(fileName);
 
         var h = img.Size.Height;
         // This icon is drawn with twice its file height, e.g. a 32 px image is sent as 64.
@@ -362,7 +363,7 @@ public partial class GoogleMapsWpf : UserControl
     {
         var fileName = SyMapIcons.GetImagePath(pOptions.ImageKey + "-" +
                                                pOptions.ColorIndex + ".png");
-        var img = Image.FromFile(fileName);
+        using var img = Image.FromFile(fileName);
 
         var h = img.Size.Height;
         if (pOptions.ImageKey.Contains("antenna_black2"))
@@ -391,7 +392,7 @@ public partial class GoogleMapsWpf : UserControl
     {
         var fileName = SyMapIcons.GetImagePath(pOptions.ImageKey + "-" +
                                                pOptions.ColorIndex + ".png");
-        var img = Image.FromFile(fileName);
+        using var img = Image.FromFile(fileName);
 
         var h = img.Size.Height;
         if (pOptions.ImageKey.Contains("antenna_black2"))
@@ -557,11 +558,11 @@ public class WebViewInterop
         SyncContext.Post(x =>
         {
             // Expects "lat|lng"; a string without a '|' throws IndexOutOfRange inside the posted
-            // callback, on the UI thread. double.Parse uses the current culture, so a decimal
-            // comma locale misreads "51.5".
+            // callback, on the UI thread. double.Parse uses the invariant culture, so "51.5" is
+            // read the same under any locale.
             var spl = latLng.Split('|');
             GoogleSyMapDoubleClick?.Invoke(this,
-                new SyMapMouseEventArgs(double.Parse(spl[0]), double.Parse(spl[1])));
+                new SyMapMouseEventArgs(double.Parse(spl[0], CultureInfo.InvariantCulture), double.Parse(spl[1], CultureInfo.InvariantCulture)));
         }, null);
     }
 
@@ -571,7 +572,7 @@ public class WebViewInterop
         {
             var spl = latLng.Split('|');
             GoogleSyMapMouseDown?.Invoke(this,
-                new SyMapMouseEventArgs(double.Parse(spl[0]), double.Parse(spl[1])));
+                new SyMapMouseEventArgs(double.Parse(spl[0], CultureInfo.InvariantCulture), double.Parse(spl[1], CultureInfo.InvariantCulture)));
         }, null);
     }
 
@@ -581,7 +582,7 @@ public class WebViewInterop
         {
             var spl = latLng.Split('|');
             GoogleSyMapMouseMove?.Invoke(this,
-                new SyMapMouseEventArgs(double.Parse(spl[0]), double.Parse(spl[1])));
+                new SyMapMouseEventArgs(double.Parse(spl[0], CultureInfo.InvariantCulture), double.Parse(spl[1], CultureInfo.InvariantCulture)));
         }, null);
     }
 }
@@ -634,6 +635,7 @@ public static class WebViewExtensions
     {
         var timer = new Timer();
         var frame = new DispatcherFrame();
+        frame.Continue = true;
         string wait = null;
         task.ContinueWith(_ =>
         {
@@ -651,7 +653,6 @@ public static class WebViewExtensions
             frame.Continue = false;
         });
         timer.Enabled = true;
-        frame.Continue = true;
         // Runs a nested dispatcher loop so the UI thread keeps pumping messages while waiting;
         // WebView2 completes ExecuteScriptAsync on the UI thread, so a plain blocking wait here
         // would never return. Re-entrant UI events can run during this call.
