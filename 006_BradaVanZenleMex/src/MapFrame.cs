@@ -332,11 +332,11 @@ namespace BradaVan.ZenleMex
         /// </summary>
         public void UpdateNoteHtml()
         {
-            string s = this.Note;
+            string s = System.Net.WebUtility.HtmlEncode(this.Note);
             if (s.Contains('\b'))
             {
                 int n = s.IndexOf("\b");
-                s = this.Note.Insert(n, "<b>");
+                s = s.Insert(n, "<b>");
 
                 // Searched after "<b>" is inserted, so the position already includes that shift.
                 int n2 = s.LastIndexOf("\b");
