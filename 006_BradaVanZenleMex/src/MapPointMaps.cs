@@ -118,6 +118,7 @@ namespace BradaVan.ZenleMex
             mapFrame.Bm = pt.Latitude;
 
             OnBeforeDblClick(this, new BeforeDblClickEventArgs(mapFrame));
+            pt = _activeMap.XYToLocation(e.x, e.y);
             OnSyMapDoubleClick(this, new SyMapMouseEventArgs(pt.Latitude, pt.Longitude));
         }
 
@@ -275,7 +276,11 @@ namespace BradaVan.ZenleMex
                     _activeMap.Saved = true;   //stops map saving dialog from popping up at any point of time
                 }
 
+                _apPointControl.AfterViewChange -= m_mapPointControl_AfterViewChange;
                 _apPointControl.SelectionChange -= m_mapPointControl_SelectionChange;
+                _apPointControl.BeforeDblClick -= m_mapPointControl_BeforeDblClick;
+                _apPointControl.MouseDownEvent -= m_mapPointControl_MouseDownEvent;
+                _apPointControl.MouseMoveEvent -= m_mapPointControl_MouseMoveEvent;
                 // The saved flag is set before the map goes back to the pool; the fields are then
                 // cleared so a later Init takes a map from the pool again.
                 MapPointMapping.ReturnMap(_ap);
