@@ -41,7 +41,7 @@ namespace BradaVan.ZenleMex
         public string osm_type { get; set; }
 
         [XmlAttribute]
-        public uint osm_id { get; set; }
+        public ulong osm_id { get; set; }
 
         [XmlAttribute]
         public byte place_rank { get; set; }

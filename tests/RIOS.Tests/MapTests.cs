@@ -155,7 +155,7 @@ namespace RIOS.Tests
 		public void OsmGeocodingReadsPlacesAndANoResultAnswer()
 		{
 			var request = Respond(out string host, "text/xml",
-				"<searchresults><place place_id=\"1\" lat=\"52.5\" lon=\"13.25\" display_name=\"Berlin\"/></searchresults>");
+				"<searchresults><place place_id=\"1\" osm_type=\"node\" osm_id=\"11234567890\" lat=\"52.5\" lon=\"13.25\" display_name=\"Berlin\"/></searchresults>");
 			OsmGeocoding.Host = host;
 			var found = OsmGeocoding.Geocode(", Berlin");
 			Assert.True(request.Wait(2000));
