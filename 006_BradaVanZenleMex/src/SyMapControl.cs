@@ -462,6 +462,8 @@ namespace BradaVan.ZenleMex
                 SyMessageBoxNew.ShowError(msg);
             }
     
+            if (_currentMapCpnt != null && removeMaps.Contains(_currentMapCpnt) && !_allMapCpnts.Values.Any())
+                _currentMapCpnt = null;
             if (_currentMapCpnt != null)
             {
                 if (removeMaps.Contains(_currentMapCpnt))
@@ -853,7 +855,7 @@ namespace BradaVan.ZenleMex
         {
             foreach (IMaps mapCpnt in _allMapCpnts.Values)
             {
-                object circle = sCircle.CircleObj[mapCpnt.MapConfig];
+                object circle = sCircle.CircleObj.ContainsKey(mapCpnt.MapConfig) ? sCircle.CircleObj[mapCpnt.MapConfig] : null;
                 if (circle != null)
                 {
                     mapCpnt.GeoCircle_Delete(circle);
@@ -1033,7 +1035,7 @@ namespace BradaVan.ZenleMex
             {
                 // Only successfully loaded engines are asked to delete; the line leaves
                 // _allMapObjs either way.
-                if (mapCpnt.LoadProgress == LoadProgressType.LoadSuccessful)
+                if (mapCpnt.LoadProgress == LoadProgressType.LoadSuccessful && syPolyline.PolylineObj.ContainsKey(mapCpnt.MapConfig))
                 {
                     mapCpnt.Polyline_Delete(syPolyline.PolylineObj[mapCpnt.MapConfig]);
                 }
@@ -1392,8 +1394,6 @@ namespace BradaVan.ZenleMex
                     success = false;
                 }
             }
-            if (success)
-                _allMapObjs.Remove(pushpin);
             return success;
         }
         /// <summary>
