@@ -109,14 +109,21 @@ namespace BradaVan.ZenleMex
         {
             try
             {
-                // All keys are opened before any value is written, so an exception on any open,
-                // such as no write access to LocalMachine, leaves every key unchanged and is only
-                // logged.
+                // All keys are opened before any value is written; a failed open in the machine
+                // hive, such as no write access to LocalMachine, is only logged and the
+                // current-user keys are still written.
                 List<RegistryKey> keys = new List<RegistryKey>();
                 keys.AddIfNotNull(Registry.CurrentUser.OpenSubKey("SOFTWARE\\WOW6432Node\\Microsoft\\Internet Explorer\\Main\\FeatureControl\\FEATURE_BROWSER_EMULATION", true));
                 keys.AddIfNotNull(Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Internet Explorer\\Main\\FeatureControl\\FEATURE_BROWSER_EMULATION", true));
-                keys.AddIfNotNull(Registry.LocalMachine.OpenSubKey("SOFTWARE\\WOW6432Node\\Microsoft\\Internet Explorer\\Main\\FeatureControl\\FEATURE_BROWSER_EMULATION", true));
-                keys.AddIfNotNull(Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Internet Explorer\\Main\\FeatureControl\\FEATURE_BROWSER_EMULATION", true));
+                try
+                {
+                    keys.AddIfNotNull(Registry.LocalMachine.OpenSubKey("SOFTWARE\\WOW6432Node\\Microsoft\\Internet Explorer\\Main\\FeatureControl\\FEATURE_BROWSER_EMULATION", true));
+                    keys.AddIfNotNull(Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Internet Explorer\\Main\\FeatureControl\\FEATURE_BROWSER_EMULATION", true));
+                }
+                catch (Exception ex)
+                {
+                    Log.WriteException(ls, ex);
+                }
 
                 foreach (RegistryKey registryKey in keys)
                 {
