@@ -246,7 +246,11 @@ namespace BradaVan.ZenleMex
 
                     outStream.Flush();
 
-                    return new Bitmap(outStream);
+                    outStream.Seek(0, SeekOrigin.Begin);
+                    using (Bitmap gifBitmap = new Bitmap(outStream))
+                    {
+                        return new Bitmap(gifBitmap);
+                    }
 
                 }
             }
@@ -266,7 +270,8 @@ namespace BradaVan.ZenleMex
             Color col = SyMapColors.GetColors()[colorIndex];
             // The BMP header is taken as 54 bytes, and pixels are read as 4 bytes in B, G, R, A
             // order.
-            for (int i = 54; i < m.Length; i++)
+            m.Seek(54, System.IO.SeekOrigin.Begin);
+            for (int i = 54; i + 4 <= m.Length; i += 4)
             {
                 int b = m.ReadByte();
                 int g = m.ReadByte();
@@ -298,7 +303,8 @@ namespace BradaVan.ZenleMex
         public static void ConvertColorWithBlackToWhite(System.IO.MemoryStream m, int colorIndex, int width)
         {
             Color col = SyMapColors.GetColors()[colorIndex];
-            for (int i = 54; i < m.Length; i++)
+            m.Seek(54, System.IO.SeekOrigin.Begin);
+            for (int i = 54; i + 4 <= m.Length; i += 4)
             {
                 int b = m.ReadByte();
                 int g = m.ReadByte();
