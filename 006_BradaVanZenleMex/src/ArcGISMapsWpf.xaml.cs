@@ -68,7 +68,7 @@ namespace BradaVan.ZenleMex
         internal Map Map { get { return _aMap; } }
         #endregion
 
-        WebMercator _ercator = new WebMercator();//convert meterca to geographic
+        WebMercator _mercator = new WebMercator();//convert meterca to geographic
         #endregion
 
         #region Constructors
@@ -101,7 +101,7 @@ namespace BradaVan.ZenleMex
                         // on in map units as if it were degrees.
                         if (_aMap.SpatialReference != null && _aMap.SpatialReference.WKID == 102100)
                         {
-                            m = _ercator.ToGeographic(m) as MapPoint;
+                            m = _mercator.ToGeographic(m) as MapPoint;
                         }
                         if (m != null)
                         {
@@ -131,7 +131,7 @@ namespace BradaVan.ZenleMex
                     {
                         if (_aMap.SpatialReference != null && _aMap.SpatialReference.WKID == 102100)
                         {
-                            m = _ercator.ToGeographic(m) as MapPoint;
+                            m = _mercator.ToGeographic(m) as MapPoint;
                         }
                         if (m != null)
                         {
@@ -156,7 +156,7 @@ namespace BradaVan.ZenleMex
                     {
                         if (_aMap.SpatialReference != null && _aMap.SpatialReference.WKID == 102100)
                         {
-                            m = _ercator.ToGeographic(m) as MapPoint;
+                            m = _mercator.ToGeographic(m) as MapPoint;
                         }
                         if (m != null)
                         {
@@ -480,11 +480,11 @@ namespace BradaVan.ZenleMex
                         // geographic; the conversion is never between two other projections.
                         if (g.Geometry.SpatialReference.WKID == 4326)
                         {
-                            g.Geometry = _ercator.FromGeographic(g.Geometry);
+                            g.Geometry = _mercator.FromGeographic(g.Geometry);
                         }
                         else
                         {
-                            g.Geometry = _ercator.ToGeographic(g.Geometry);
+                            g.Geometry = _mercator.ToGeographic(g.Geometry);
                         }
                         // Each balloon anchor is a MapPoint in the old projection, so the
                         // InfoWindow is rebuilt on the projected point. Content and open state are
@@ -581,7 +581,7 @@ namespace BradaVan.ZenleMex
             MapPoint point = gLatLng;
             if (_aMap.SpatialReference.WKID == 102100)
             {
-                point = (MapPoint)_ercator.FromGeographic(gLatLng);
+                point = (MapPoint)_mercator.FromGeographic(gLatLng);
             }
             // MapToScreen is given true to handle wrap-around, because WrapAround is enabled on
             // the map.
@@ -610,7 +610,7 @@ namespace BradaVan.ZenleMex
             Geometry extent = this._aMap.Extent;
             if (_aMap.SpatialReference != null && _aMap.SpatialReference.WKID == 102100)
             {
-                extent = _ercator.ToGeographic(this._aMap.Extent);
+                extent = _mercator.ToGeographic(this._aMap.Extent);
             }
             mapframe.Bm = extent.Extent.YMin;
             mapframe.Lt = extent.Extent.XMin;
@@ -629,7 +629,7 @@ namespace BradaVan.ZenleMex
                 Geometry p = new Envelope(_prevVisArea.Lt, _prevVisArea.Tp, _prevVisArea.Rt, _prevVisArea.Bm);
                 if (_aMap.SpatialReference != null && _aMap.SpatialReference.WKID == 102100)
                 {
-                    p = _ercator.FromGeographic(p);
+                    p = _mercator.FromGeographic(p);
                 }
                 _aMap.Extent = p as Envelope;
             }
@@ -647,7 +647,7 @@ namespace BradaVan.ZenleMex
                 Geometry pp = p;
                 if (_aMap.SpatialReference != null && _aMap.SpatialReference.WKID == 102100)
                 {
-                    pp = _ercator.FromGeographic(p);
+                    pp = _mercator.FromGeographic(p);
                 }
 
                 _aMap.ZoomTo(pp);
@@ -674,7 +674,7 @@ namespace BradaVan.ZenleMex
             Geometry pp = p;
             if (_aMap.SpatialReference != null && _aMap.SpatialReference.WKID == 102100)
             {
-                pp = _ercator.FromGeographic(p);
+                pp = _mercator.FromGeographic(p);
             }
             double newarea = pp.Extent.Width * pp.Extent.Height;                        
             if (cur < newarea)
@@ -699,7 +699,7 @@ namespace BradaVan.ZenleMex
             Geometry geo2 = p;
             if (_aMap.SpatialReference != null && _aMap.SpatialReference.WKID == 102100)
             {
-                geo2 = _ercator.FromGeographic(p);
+                geo2 = _mercator.FromGeographic(p);
             }
 
             _aMap.PanTo(geo2);
@@ -816,7 +816,7 @@ namespace BradaVan.ZenleMex
                 MapPoint p2 = new MapPoint(p.Lng, p.Lat);
                 if (_aMap.SpatialReference != null && _aMap.SpatialReference.WKID == 102100)
                 {
-                    p2 = _ercator.FromGeographic(p2) as MapPoint;
+                    p2 = _mercator.FromGeographic(p2) as MapPoint;
                 }            
                 pc.Add(p2);
             }
@@ -870,7 +870,7 @@ namespace BradaVan.ZenleMex
                         MapPoint p2 = new MapPoint(p.Lng, p.Lat);
                         if (_aMap.SpatialReference != null && _aMap.SpatialReference.WKID == 102100)
                         {
-                            p2 = _ercator.FromGeographic(p2) as MapPoint;
+                            p2 = _mercator.FromGeographic(p2) as MapPoint;
                         }                    
 
                         pc.Add(p2);
@@ -894,7 +894,7 @@ namespace BradaVan.ZenleMex
                     MapPoint p2 = new MapPoint(waypoint.Lng, waypoint.Lat);
                     if (_aMap.SpatialReference != null && _aMap.SpatialReference.WKID == 102100)
                     {
-                        p2 = _ercator.FromGeographic(p2) as MapPoint;
+                        p2 = _mercator.FromGeographic(p2) as MapPoint;
                     }
                     pc.Add(p2);
                 }
@@ -924,7 +924,7 @@ namespace BradaVan.ZenleMex
                     MapPoint p2 = new MapPoint(waypoint.Lng, waypoint.Lat);
                     if (_aMap.SpatialReference != null && _aMap.SpatialReference.WKID == 102100)
                     {
-                        p2 = _ercator.FromGeographic(p2) as MapPoint;
+                        p2 = _mercator.FromGeographic(p2) as MapPoint;
                     }
                     pc.Add(p2);
 
@@ -991,7 +991,7 @@ namespace BradaVan.ZenleMex
                 MapPoint p2 = new MapPoint(p.Lng, p.Lat);
                 if (_aMap.SpatialReference != null && _aMap.SpatialReference.WKID == 102100)
                 {
-                    p2 = _ercator.FromGeographic(p2) as MapPoint;
+                    p2 = _mercator.FromGeographic(p2) as MapPoint;
                 }                             
 
                 pc.Add(p2);
@@ -1042,7 +1042,7 @@ namespace BradaVan.ZenleMex
                         MapPoint p2 = new MapPoint(p.Lng, p.Lat);
                         if (_aMap.SpatialReference != null && _aMap.SpatialReference.WKID == 102100)
                         {
-                            p2 = _ercator.FromGeographic(p2) as MapPoint;
+                            p2 = _mercator.FromGeographic(p2) as MapPoint;
                         }                        
                         pc.Add(p2);
                     }
@@ -1106,7 +1106,7 @@ namespace BradaVan.ZenleMex
             Geometry geo2 = p;
             if (_aMap.SpatialReference != null && _aMap.SpatialReference.WKID == 102100)
             {
-                geo2 = _ercator.FromGeographic(p);
+                geo2 = _mercator.FromGeographic(p);
             }
 
             Graphic wm = new Graphic
@@ -1159,7 +1159,7 @@ namespace BradaVan.ZenleMex
             Geometry geo = p;
             if (_aMap.SpatialReference != null && _aMap.SpatialReference.WKID == 102100)
             {
-                geo = _ercator.FromGeographic(p);
+                geo = _mercator.FromGeographic(p);
             }
                         
             // Move assumes pushpin is a Graphic made by Pushpin_Add. Symbol, position and note are
@@ -1338,7 +1338,7 @@ namespace BradaVan.ZenleMex
                 MapPoint p2 = new MapPoint(p.Lng, p.Lat);
                 if (_aMap.SpatialReference != null && _aMap.SpatialReference.WKID == 102100)
                 {
-                    p2 = _ercator.FromGeographic(p2) as MapPoint;
+                    p2 = _mercator.FromGeographic(p2) as MapPoint;
                 }                
                 pc.Add(p2);
             }
