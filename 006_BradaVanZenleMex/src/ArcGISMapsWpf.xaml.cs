@@ -51,24 +51,24 @@ namespace BradaVan.ZenleMex
         Map _aMap;
         ArcGISLocalTileCacheLayer _localFolderLayer;
         ArcGISDynamicMapServiceLayer _privateDynamicServiceLayer;
-        ArcGISTiledMapServiceLayer _privateTildedServiceLayer;
+        ArcGISTiledMapServiceLayer _privateTiledServiceLayer;
         ArcGISTiledMapServiceLayer _onlineServiceLayer;
 
         GraphicsLayer _customGraphicsLayer;
         GraphicsLayer _graphicLayer;
 
         SyMapControl _parentMapControl;
-        MapConfig _apConfig;
+        MapConfig _mapConfig;
         MapFrame _prevVisArea = null;
 
         #region IMPLEMENTATORS
         #region IMapSystemBase_Impl
         internal LoadProgressType LoadProgress { get; set; }
-        internal MapConfig MapConfig { get { return _apConfig; } }
+        internal MapConfig MapConfig { get { return _mapConfig; } }
         internal Map Map { get { return _aMap; } }
         #endregion
 
-        WebMercator _mercator = new WebMercator();//convert meterca to geographic
+        WebMercator _mercator = new WebMercator();//convert Web Mercator to geographic
         #endregion
 
         #region Constructors
@@ -208,19 +208,19 @@ namespace BradaVan.ZenleMex
         #region swith layer
         /// <summary>
         /// Switches the base map to selectMapConfig. Init calls it with init=true to build the Map.
-        /// Later calls with the same config instance return early. _apConfig must already be set,
+        /// Later calls with the same config instance return early. _mapConfig must already be set,
         /// or nothing happens.
         /// </summary>
         public void SwithLayer(MapConfig selectMapConfig, bool init)
         {
-            if (_apConfig == null)
+            if (_mapConfig == null)
             {
                 return;
             }
             LoadProgress = LoadProgressType.LoadInProgress;
             if (!init)
             {
-                if (_apConfig == selectMapConfig)
+                if (_mapConfig == selectMapConfig)
                 {
                     return;
                 }
@@ -254,7 +254,7 @@ namespace BradaVan.ZenleMex
                 _aMap.ExtentChanged += new EventHandler<ExtentEventArgs>(m_aMap_ExtentChanged);
             }
 
-            _apConfig = selectMapConfig;
+            _mapConfig = selectMapConfig;
 
             onlineMapGrid.Visibility = System.Windows.Visibility.Hidden;
             labelStatus.Visibility = System.Windows.Visibility.Hidden;
@@ -269,18 +269,18 @@ namespace BradaVan.ZenleMex
         /// </summary>
         protected virtual void DoSwitchLayer()
         {
-            switch ((EsriMapType)Enum.Parse(typeof(EsriMapType), (string)_apConfig.Options[MapOptions.Esri_MapType]))
+            switch ((EsriMapType)Enum.Parse(typeof(EsriMapType), (string)_mapConfig.Options[MapOptions.Esri_MapType]))
             {
                 case EsriMapType.LocalFolder:
                     {
                         // A missing cache folder shows the "not available" label and adds no base
                         // layer, so graphics layers are not re-added either.
-                        if (!Directory.Exists((string)_apConfig.Options[MapOptions.Esri_Uri]))
+                        if (!Directory.Exists((string)_mapConfig.Options[MapOptions.Esri_Uri]))
                         {
                             labelStatus.Visibility = System.Windows.Visibility.Visible;
                             return;
                         }
-                        if (_localFolderLayer != null && _localFolderLayer.TileCacheFilePath == (string)_apConfig.Options[MapOptions.Esri_Uri])
+                        if (_localFolderLayer != null && _localFolderLayer.TileCacheFilePath == (string)_mapConfig.Options[MapOptions.Esri_Uri])
                         {
                             _aMap.Layers.Insert(0, _localFolderLayer);
                             m_Layer_Initialized(_localFolderLayer, null);
@@ -288,7 +288,7 @@ namespace BradaVan.ZenleMex
                         else
                         {
                             _localFolderLayer = new ArcGISLocalTileCacheLayer();
-                            _localFolderLayer.TileCacheFilePath = (string)_apConfig.Options[MapOptions.Esri_Uri];
+                            _localFolderLayer.TileCacheFilePath = (string)_mapConfig.Options[MapOptions.Esri_Uri];
                             _localFolderLayer.Initialized += new EventHandler<EventArgs>(m_Layer_Initialized);
                             _localFolderLayer.TileLoaded += new EventHandler<TiledLayer.TileLoadEventArgs>(m_Layer_TilesLoaded);
                             _localFolderLayer.TileLoading += new EventHandler<TiledLayer.TileLoadEventArgs>(m_Layer_TileLoading);
@@ -301,34 +301,34 @@ namespace BradaVan.ZenleMex
                     {
                         // An empty service URL leaves the map blank with the status label shown,
                         // the same way a missing folder does.
-                        if ((string)_apConfig.Options[MapOptions.Esri_Uri] == "")
+                        if ((string)_mapConfig.Options[MapOptions.Esri_Uri] == "")
                         {
                             labelStatus.Visibility = System.Windows.Visibility.Visible;
                             return;
                         }
-                        if (_privateTildedServiceLayer != null && _privateTildedServiceLayer.Url == (string)_apConfig.Options[MapOptions.Esri_Uri])
+                        if (_privateTiledServiceLayer != null && _privateTiledServiceLayer.Url == (string)_mapConfig.Options[MapOptions.Esri_Uri])
                         {
-                            _aMap.Layers.Insert(0, _privateTildedServiceLayer);
-                            m_Layer_Initialized(_privateTildedServiceLayer, null);
+                            _aMap.Layers.Insert(0, _privateTiledServiceLayer);
+                            m_Layer_Initialized(_privateTiledServiceLayer, null);
                         }
                         else
                         {
-                            _privateTildedServiceLayer = new ArcGISTiledMapServiceLayer();
-                            _privateTildedServiceLayer.Url = (string)_apConfig.Options[MapOptions.Esri_Uri];
-                            _aMap.Layers.Insert(0, _privateTildedServiceLayer);
-                            _privateTildedServiceLayer.Initialized += new EventHandler<EventArgs>(m_Layer_Initialized);
-                            _privateTildedServiceLayer.ID = "aPrivateTiledLayer";
+                            _privateTiledServiceLayer = new ArcGISTiledMapServiceLayer();
+                            _privateTiledServiceLayer.Url = (string)_mapConfig.Options[MapOptions.Esri_Uri];
+                            _aMap.Layers.Insert(0, _privateTiledServiceLayer);
+                            _privateTiledServiceLayer.Initialized += new EventHandler<EventArgs>(m_Layer_Initialized);
+                            _privateTiledServiceLayer.ID = "aPrivateTiledLayer";
                         }
                     }
                     break;
                 case EsriMapType.PrivateDynamicService:
                     {
-                        if ((string)_apConfig.Options[MapOptions.Esri_Uri] == "")
+                        if ((string)_mapConfig.Options[MapOptions.Esri_Uri] == "")
                         {
                             labelStatus.Visibility = System.Windows.Visibility.Visible;
                             return;
                         }
-                        if (_privateDynamicServiceLayer != null && _privateDynamicServiceLayer.Url == (string)_apConfig.Options[MapOptions.Esri_Uri])
+                        if (_privateDynamicServiceLayer != null && _privateDynamicServiceLayer.Url == (string)_mapConfig.Options[MapOptions.Esri_Uri])
                         {
                             _aMap.Layers.Insert(0, _privateDynamicServiceLayer);
                             m_Layer_Initialized(_privateDynamicServiceLayer, null);
@@ -336,7 +336,7 @@ namespace BradaVan.ZenleMex
                         else
                         {
                             _privateDynamicServiceLayer = new ArcGISDynamicMapServiceLayer();
-                            _privateDynamicServiceLayer.Url = (string)_apConfig.Options[MapOptions.Esri_Uri];
+                            _privateDynamicServiceLayer.Url = (string)_mapConfig.Options[MapOptions.Esri_Uri];
 
                             _aMap.Layers.Insert(0, _privateDynamicServiceLayer);
 
@@ -542,7 +542,7 @@ namespace BradaVan.ZenleMex
 
         public void Init(SyMapControl parentMapControl, MapConfig mapConfig)
         {
-            _apConfig = mapConfig;            
+            _mapConfig = mapConfig;            
             _parentMapControl = parentMapControl;
             
             SwithLayer(mapConfig, true);
@@ -639,7 +639,7 @@ namespace BradaVan.ZenleMex
         {
             if (_aMap != null && this._aMap.SpatialReference != null)
             {
-                AdjustedFrame af = SyMapHelper.Adjust(outline, _apConfig.Type);
+                AdjustedFrame af = SyMapHelper.Adjust(outline, _mapConfig.Type);
 
                 // The AdjustedFrame fields are used with y as longitude and x as latitude: yleft
                 // and yright are the X values, xtop and xbottom the Y values.
@@ -660,7 +660,7 @@ namespace BradaVan.ZenleMex
         /// </summary>
         public void GoToOutlineForTracks(MapFrame outline)
         {
-            AdjustedFrame af = SyMapHelper.Adjust(outline, _apConfig.Type);
+            AdjustedFrame af = SyMapHelper.Adjust(outline, _mapConfig.Type);
             af.yleft = af.yleft - 0.001;
             af.xtop = af.xtop + 0.001;
             af.yright = af.yright + 0.001;

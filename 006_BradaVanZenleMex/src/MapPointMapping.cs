@@ -41,7 +41,7 @@ namespace BradaVan.ZenleMex
 
         #region members
 
-        private List<PooledMap> _aps;
+        private List<PooledMap> _maps;
         private System.Windows.Forms.Control _control;
 
         #endregion
@@ -61,7 +61,7 @@ namespace BradaVan.ZenleMex
 
         public MapPointMapping()
         {
-            _aps = new List<PooledMap>();
+            _maps = new List<PooledMap>();
             _control = new System.Windows.Forms.Control();
             // Forces the window handle to exist now, so pooled map controls added as children get
             // a live parent before any screen takes them.
@@ -84,7 +84,7 @@ namespace BradaVan.ZenleMex
         {
             for( int i = 0; i < numberOfMaps; ++i )
             {
-                _aps.Add( CreateNewMap() );
+                _maps.Add( CreateNewMap() );
             }
         }
 
@@ -96,10 +96,10 @@ namespace BradaVan.ZenleMex
 
         private void DoDeinitialize()
         {
-            if( _aps == null )
+            if( _maps == null )
                 return;
 
-            foreach( PooledMap map in _aps )
+            foreach( PooledMap map in _maps )
             {
                 // Marking the active map as saved lets Close finish without a prompt about unsaved
                 // changes.
@@ -111,7 +111,7 @@ namespace BradaVan.ZenleMex
 
             // Detaches the pooled controls from the hidden parent before the list is emptied.
             _control.Controls.Clear();
-            _aps.Clear();
+            _maps.Clear();
         }
 
         public static PooledMap GetMap()
@@ -124,10 +124,10 @@ namespace BradaVan.ZenleMex
             PooledMap map;
             // Hands out the oldest pooled map first; an empty pool falls back to building a fresh
             // map, flagged by IsNew.
-            if( _aps.Count > 0 )
+            if( _maps.Count > 0 )
             {
-                map = _aps[ 0 ];
-                _aps.Remove( map );
+                map = _maps[ 0 ];
+                _maps.Remove( map );
                 map.IsNew = false;
             }
             else
@@ -154,7 +154,7 @@ namespace BradaVan.ZenleMex
 
             map.Clear();
             map.MapPointControl.ActiveMap.Saved = true;
-            _aps.Add( map );
+            _maps.Add( map );
             // Re-parents the returned control onto the hidden control so it stays alive while idle
             // in the pool.
             _control.Controls.Add( map.MapPointControl );

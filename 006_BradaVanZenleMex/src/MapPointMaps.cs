@@ -25,8 +25,8 @@ namespace BradaVan.ZenleMex
 
         #region Members
 
-        PooledMap _ap;
-        AxMapPoint.AxMappointControl _apPointControl;
+        PooledMap _map;
+        AxMapPoint.AxMappointControl _mapPointControl;
         Map _activeMap;
 
         /// <summary>
@@ -190,24 +190,24 @@ namespace BradaVan.ZenleMex
         {
             // A map is taken from the pool only once; calling Init again while one is held does
             // nothing.
-            if (_ap == null)
+            if (_map == null)
             {
-                _ap = MapPointMapping.GetMap();
+                _map = MapPointMapping.GetMap();
                 // IsNew is cleared after counting, so OnSyMapLoadCount fires once per newly
                 // created pooled map, not on each reuse.
-                if (_ap.IsNew)
+                if (_map.IsNew)
                 {
                     OnSyMapLoadCount();
-                    _ap.IsNew = false;
+                    _map.IsNew = false;
                 }
 
-                _apPointControl = _ap.MapPointControl;
-                _activeMap = _apPointControl.ActiveMap;
-                _apPointControl.AfterViewChange += m_mapPointControl_AfterViewChange;
-                _apPointControl.SelectionChange += m_mapPointControl_SelectionChange;
-                _apPointControl.BeforeDblClick += m_mapPointControl_BeforeDblClick;
-                _apPointControl.MouseDownEvent += m_mapPointControl_MouseDownEvent;
-                _apPointControl.MouseMoveEvent += m_mapPointControl_MouseMoveEvent;
+                _mapPointControl = _map.MapPointControl;
+                _activeMap = _mapPointControl.ActiveMap;
+                _mapPointControl.AfterViewChange += m_mapPointControl_AfterViewChange;
+                _mapPointControl.SelectionChange += m_mapPointControl_SelectionChange;
+                _mapPointControl.BeforeDblClick += m_mapPointControl_BeforeDblClick;
+                _mapPointControl.MouseDownEvent += m_mapPointControl_MouseDownEvent;
+                _mapPointControl.MouseMoveEvent += m_mapPointControl_MouseMoveEvent;
 
             }
         }
@@ -219,16 +219,16 @@ namespace BradaVan.ZenleMex
                 LoadProgress = LoadProgressType.LoadInProgress;
 
                 // Init must run first; without a pooled control the load fails and returns false.
-                if (_apPointControl == null)
+                if (_mapPointControl == null)
                 {
                     LoadProgress = LoadProgressType.LoadFailed;
                     return false;
                 }
 
                 // The pooled control is placed inside this control and fills it.
-                Controls.Add(_apPointControl);
-                _apPointControl.Dock = DockStyle.Fill;
-                _apPointControl.BringToFront();
+                Controls.Add(_mapPointControl);
+                _mapPointControl.Dock = DockStyle.Fill;
+                _mapPointControl.BringToFront();
 
                 LoadProgress = LoadProgressType.LoadSuccessful;
                 return true;
@@ -269,31 +269,31 @@ namespace BradaVan.ZenleMex
 
         public override void DeinitializeMap()
         {
-            if (_ap != null)
+            if (_map != null)
             {
                 if (_activeMap != null)
                 {
                     _activeMap.Saved = true;   //stops map saving dialog from popping up at any point of time
                 }
 
-                _apPointControl.AfterViewChange -= m_mapPointControl_AfterViewChange;
-                _apPointControl.SelectionChange -= m_mapPointControl_SelectionChange;
-                _apPointControl.BeforeDblClick -= m_mapPointControl_BeforeDblClick;
-                _apPointControl.MouseDownEvent -= m_mapPointControl_MouseDownEvent;
-                _apPointControl.MouseMoveEvent -= m_mapPointControl_MouseMoveEvent;
+                _mapPointControl.AfterViewChange -= m_mapPointControl_AfterViewChange;
+                _mapPointControl.SelectionChange -= m_mapPointControl_SelectionChange;
+                _mapPointControl.BeforeDblClick -= m_mapPointControl_BeforeDblClick;
+                _mapPointControl.MouseDownEvent -= m_mapPointControl_MouseDownEvent;
+                _mapPointControl.MouseMoveEvent -= m_mapPointControl_MouseMoveEvent;
                 // The saved flag is set before the map goes back to the pool; the fields are then
                 // cleared so a later Init takes a map from the pool again.
-                MapPointMapping.ReturnMap(_ap);
+                MapPointMapping.ReturnMap(_map);
 
-                _ap = null;
-                _apPointControl = null;
+                _map = null;
+                _mapPointControl = null;
                 _activeMap = null;
             }
         }
 
         public override void FocusMap()
         {
-            _apPointControl?.Focus();
+            _mapPointControl?.Focus();
         }
 
         public override bool CheckWithinRegion(double lat, double lon)
@@ -393,7 +393,7 @@ namespace BradaVan.ZenleMex
             // No move when the requested area equals the current view by MapFrame.Equals.
             if (!sumArea.Equals(cur))
             {
-                var alt = _apPointControl.ActiveMap.Altitude;
+                var alt = _mapPointControl.ActiveMap.Altitude;
                 var outline = sumArea;
                 var locs = new Location[4];
                 var adjustedFrame = SyMapHelper.Adjust(outline, MapType);
@@ -404,9 +404,9 @@ namespace BradaVan.ZenleMex
                 _activeMap.Union(locs).GoTo();
                 // If fitting the area went lower than before, the earlier altitude is restored, so
                 // this call can zoom out but never in.
-                if (alt > _apPointControl.ActiveMap.Altitude)
+                if (alt > _mapPointControl.ActiveMap.Altitude)
                 {
-                    _apPointControl.ActiveMap.Altitude = alt;
+                    _mapPointControl.ActiveMap.Altitude = alt;
                 }
             }
         }
@@ -755,7 +755,7 @@ namespace BradaVan.ZenleMex
 
             // The symbol is looked up as "ImageKey-ColorIndex", e.g. key "car" with index 3 gives
             // "car-3". Balloon state is applied only when SetBalloonState is set.
-            pushpin.Symbol = _ap.GetSymbolID(pOptions.ImageKey + "-" + pOptions.ColorIndex.ToString());
+            pushpin.Symbol = _map.GetSymbolID(pOptions.ImageKey + "-" + pOptions.ColorIndex.ToString());
             pushpin.Note = GetNoteThatCanFit(pOptions.Note);
 
             if (pOptions.SetBalloonState)
@@ -771,7 +771,7 @@ namespace BradaVan.ZenleMex
             var loc = _activeMap.GetLocation(pOptions.Lat, pOptions.Lng, 0.1);
             var p = marker as Pushpin;
             p.Location = loc;
-            p.Symbol = _ap.GetSymbolID(pOptions.ImageKey + "-" + pOptions.ColorIndex.ToString());
+            p.Symbol = _map.GetSymbolID(pOptions.ImageKey + "-" + pOptions.ColorIndex.ToString());
             p.Note = GetNoteThatCanFit(pOptions.Note);
 
             // An empty title keeps the pushpin's existing name.
@@ -799,7 +799,7 @@ namespace BradaVan.ZenleMex
                 return;
             }
 
-            (marker as Pushpin).Symbol = _ap.GetSymbolID(pOptions.ImageKey + "-" + pOptions.ColorIndex.ToString());
+            (marker as Pushpin).Symbol = _map.GetSymbolID(pOptions.ImageKey + "-" + pOptions.ColorIndex.ToString());
             (marker as Pushpin).Select();
         }
 
@@ -853,7 +853,7 @@ namespace BradaVan.ZenleMex
         {
             // House number and street are joined with a space; the first result counts as the top
             // match, and null is returned when there are none.
-            var addresses = _ap.GetGeoAddressFromAddress(syAddress.HouseNo + " "
+            var addresses = _map.GetGeoAddressFromAddress(syAddress.HouseNo + " "
                 + syAddress.Street, syAddress.City, syAddress.State, syAddress.ZipCode, syAddress.Country);
             if (addresses.Length > 0)
             {
@@ -865,7 +865,7 @@ namespace BradaVan.ZenleMex
 
         public override SyGeoAddress GetTopLocationFromAddress(string address)
         {
-            var addresses = _ap.GetGeoAddressFromAddress(address);
+            var addresses = _map.GetGeoAddressFromAddress(address);
 
             if (addresses.Length > 0)
             {
@@ -877,13 +877,13 @@ namespace BradaVan.ZenleMex
 
         public override List<SyGeoAddress> GetLocationsFromAddress(SyAddress syAddress)
         {
-            return new List<SyGeoAddress>(_ap.GetGeoAddressFromAddress(syAddress.HouseNo + " "
+            return new List<SyGeoAddress>(_map.GetGeoAddressFromAddress(syAddress.HouseNo + " "
                 + syAddress.Street, syAddress.City, syAddress.State, syAddress.ZipCode, syAddress.Country));
         }
 
         public override List<SyGeoAddress> GetLocationsFromAddress(string address)
         {
-            return new List<SyGeoAddress>(_ap.GetGeoAddressFromAddress(address));
+            return new List<SyGeoAddress>(_map.GetGeoAddressFromAddress(address));
         }
 
         public override void GoToAddress(SyAddress syAddress)
@@ -928,7 +928,7 @@ namespace BradaVan.ZenleMex
             }
 
             // Reached when no bitmap format was found; the control is drawn instead.
-            return _apPointControl.DrawToImage() as Bitmap;
+            return _mapPointControl.DrawToImage() as Bitmap;
         }
 
         #endregion
@@ -938,7 +938,7 @@ namespace BradaVan.ZenleMex
         public void SaveAsPtm(string filepath)
         {
             // Does nothing when no map is held.
-            _apPointControl?.SaveMapAs(filepath);
+            _mapPointControl?.SaveMapAs(filepath);
         }
 
         #endregion
