@@ -395,10 +395,10 @@ namespace BradaVan.ZenleMex
 
         public static bool IsMapPointInstalled()
         {
-            // Only the current user's hive is checked, despite the variable name.
-            var localMachine = Registry.CurrentUser;
-            var messageBoxCS = localMachine.OpenSubKey(@"Software\Microsoft\MapPoint");
-            if (messageBoxCS == null) return false;
+            // Only the current user's hive is checked.
+            var currentUser = Registry.CurrentUser;
+            var mapPointKey = currentUser.OpenSubKey(@"Software\Microsoft\MapPoint");
+            if (mapPointKey == null) return false;
 
             return true;
         }
@@ -613,7 +613,7 @@ namespace BradaVan.ZenleMex
             else if (mapType == SyMapType.CustomMaps)
             {
                 if (LS.IsDebugging())
-                    LS.WriteDebug("Getting location from OSM/Nominatum API - " + syAddress);
+                    LS.WriteDebug("Getting location from OSM/Nominatim API - " + syAddress);
                 return OsmGeocoding.Geocode(syAddress.ToString());
             }
             return null;

@@ -179,13 +179,13 @@ namespace BradaVan.ZenleMex.Draw
             // The outline is a square extending the radius, in degrees, on each side of the
             // centre. If the radius converts to 0.01 degrees, latitude 45 gives top 45.01 and
             // bottom 44.99.
-            double degres = SyMapHelper.DistanceToDegrees(_cOptions.Radius);
+            double degrees = SyMapHelper.DistanceToDegrees(_cOptions.Radius);
             _cOptions.Outline = new MapFrame()
             {
-                Tp = _cOptions.Lat + degres,
-                Bm = _cOptions.Lat - degres,
-                Rt = _cOptions.Lng + degres,
-                Lt = _cOptions.Lng - degres
+                Tp = _cOptions.Lat + degrees,
+                Bm = _cOptions.Lat - degrees,
+                Rt = _cOptions.Lng + degrees,
+                Lt = _cOptions.Lng - degrees
             };
 
             // Copies the circle values back so the editable fields match what is drawn.

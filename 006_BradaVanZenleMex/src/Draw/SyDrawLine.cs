@@ -139,9 +139,9 @@ namespace BradaVan.ZenleMex.Draw
 
             // Translates both points by the same offset so point 0 lands on Latitude/Longitude;
             // e.g. (0,0)-(1,1) moved to (5,5) gives (5,5)-(6,6).
-            var fiestLocation = _plOptions.WayPoints[0];
-            var hsTran = Latitude - fiestLocation.Lat;
-            var vsTran = Longitude - fiestLocation.Lng;
+            var firstLocation = _plOptions.WayPoints[0];
+            var hsTran = Latitude - firstLocation.Lat;
+            var vsTran = Longitude - firstLocation.Lng;
             for (var i = 0; i < _plOptions.WayPoints.Count; i++)
             {
                 var location = _plOptions.WayPoints[i];

@@ -189,9 +189,9 @@ namespace BradaVan.ZenleMex.Draw
 
             // Translates every vertex, closing point included, by the offset that moves vertex 0
             // onto Latitude/Longitude.
-            var fiestLocation = _pgOptions.WayPoints[0];
-            var hsTran = Latitude - fiestLocation.Lat;
-            var vsTran = Longitude - fiestLocation.Lng;
+            var firstLocation = _pgOptions.WayPoints[0];
+            var hsTran = Latitude - firstLocation.Lat;
+            var vsTran = Longitude - firstLocation.Lng;
             for (var i = 0; i < _pgOptions.WayPoints.Count; i++)
             {
                 var location = _pgOptions.WayPoints[i];

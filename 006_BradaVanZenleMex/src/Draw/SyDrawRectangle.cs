@@ -162,9 +162,9 @@ namespace BradaVan.ZenleMex.Draw
             _pgOptions.LineForeColor = DrawItemLineForColorWinforms;
             // Shifts all five corners by the offset that puts corner 0 on Latitude/Longitude,
             // keeping the size unchanged.
-            var fiestLocation = _pgOptions.WayPoints[0];
-            var hsTran = Latitude - fiestLocation.Lat;
-            var vsTran = Longitude - fiestLocation.Lng;
+            var firstLocation = _pgOptions.WayPoints[0];
+            var hsTran = Latitude - firstLocation.Lat;
+            var vsTran = Longitude - firstLocation.Lng;
             for (var i = 0; i < _pgOptions.WayPoints.Count; i++)
             {
                 var location = _pgOptions.WayPoints[i];

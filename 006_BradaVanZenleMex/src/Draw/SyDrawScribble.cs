@@ -107,9 +107,9 @@ namespace BradaVan.ZenleMex.Draw
             // Shifts every point by the same offset so the first point lands on
             // Latitude/Longitude; e.g. first (10,20) and target (11,22) moves (12,25) to (13,27).
             // Throws if there are no waypoints.
-            var fiestLocation = _plOptions.WayPoints[0];
-            var hsTran = Latitude - fiestLocation.Lat;
-            var vsTran = Longitude - fiestLocation.Lng;
+            var firstLocation = _plOptions.WayPoints[0];
+            var hsTran = Latitude - firstLocation.Lat;
+            var vsTran = Longitude - firstLocation.Lng;
             for (var i = 0; i < _plOptions.WayPoints.Count; i++)
             {
                 var location = _plOptions.WayPoints[i];
