@@ -1487,10 +1487,10 @@ Contact your RIOS System Administrator for further assitance.
                 TempUser.DefaultSite = LogonSiteClient.Site;
 
 				//********************START EDIT SESSION
-				UDBOperation uop51 = new UDBOperation();
-				uop51.UDBCommand = UDBCommandCode.UPDATE_USER;
-				uop51.Users.Add(TempUser.ToPB());
-				SendToUDB(uop51);
+				UDBOperation uop = new UDBOperation();
+				uop.UDBCommand = UDBCommandCode.UPDATE_USER;
+				uop.Users.Add(TempUser.ToPB());
+				SendToUDB(uop);
 
                 // Selecting the user's group triggers ReloadGroupUsers, so the list under the
                 // editor is rebuilt here.

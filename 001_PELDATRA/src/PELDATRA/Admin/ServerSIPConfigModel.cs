@@ -105,9 +105,8 @@ namespace PELDATRA.Admin
                 SIP_Log = false;
                 if (CFG.ContainsKey("SIPLog"))
                 {
-                    string dumb = CFG["SIPLog"];
                     // Only "1" turns logging on; "yes" or "true" leave it off.
-                    SIP_Log = (dumb == "1");
+                    SIP_Log = (CFG["SIPLog"] == "1");
                 }
 
                 if (CFG.ContainsKey("STUN_Mode"))

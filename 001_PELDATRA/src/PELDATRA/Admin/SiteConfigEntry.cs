@@ -842,7 +842,7 @@ namespace PELDATRA.Admin
         OnServerLicEvent(SSP);
     }
 
-    private void BSCIC_OnModuleMessageReceived(RIOSSiteClient sc, TBSCI_ModuleMessage mm, byte[] messagData)
+    private void BSCIC_OnModuleMessageReceived(RIOSSiteClient sc, TBSCI_ModuleMessage mm, byte[] messageData)
     {
       // Depricated BSCI messages will not get here. convert messages via the cone to send commands
       Console.WriteLine(string.Format("Received {0} Module Message from Site-BSCIC", mm.DestinationModule));
@@ -853,17 +853,17 @@ namespace PELDATRA.Admin
       switch (mm.DestinationModule)
       {
         case 0x0F000000: // UDB module
-          UDBOperation uCmd = ProtoBuf.Serializer.Deserialize<UDBOperation>(new System.IO.MemoryStream(messagData));
+          UDBOperation uCmd = ProtoBuf.Serializer.Deserialize<UDBOperation>(new System.IO.MemoryStream(messageData));
           OnUDBMessage(uCmd);
           break;
         case 0x1B000000: // Global Configs configuration manager
-          ConfigCommand cCmd = ProtoBuf.Serializer.Deserialize<ConfigCommand>(new System.IO.MemoryStream(messagData));
+          ConfigCommand cCmd = ProtoBuf.Serializer.Deserialize<ConfigCommand>(new System.IO.MemoryStream(messageData));
           OnCONFIGMessage(cCmd);
           break;
         case 0x06000000: // PCTRL module
           try
           {
-            bradavan.rios.pctrl.PCTRLMessage pCmd = ProtoBuf.Serializer.Deserialize<bradavan.rios.pctrl.PCTRLMessage>(new System.IO.MemoryStream(messagData));
+            bradavan.rios.pctrl.PCTRLMessage pCmd = ProtoBuf.Serializer.Deserialize<bradavan.rios.pctrl.PCTRLMessage>(new System.IO.MemoryStream(messageData));
             OnPCTRLMessage(pCmd);
           }
           catch (Exception)
@@ -876,7 +876,7 @@ namespace PELDATRA.Admin
         case 0x09000000: // RPI module
           try
           {
-            bradavan.rios.rpi.RPI_Command rpiCmd = ProtoBuf.Serializer.Deserialize<bradavan.rios.rpi.RPI_Command>(new System.IO.MemoryStream(messagData));
+            bradavan.rios.rpi.RPI_Command rpiCmd = ProtoBuf.Serializer.Deserialize<bradavan.rios.rpi.RPI_Command>(new System.IO.MemoryStream(messageData));
             OnRPIMessage(rpiCmd);
           }
           catch (Exception)

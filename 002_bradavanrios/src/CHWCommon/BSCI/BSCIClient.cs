@@ -987,8 +987,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
 
                 default:
                     {
-                        BSCI_MESSAGE_CODES xx1 = code;
-                        LogMessage(string.Format("Received: {0} ", xx1));
+                        LogMessage(string.Format("Received: {0} ", code));
                     }
                     break;
             }

@@ -267,7 +267,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         {
             MyCertificateNames.Clear();
             int i = 0;
-            int certafew = -1;
+            int matchingCertIndex = -1;
 
             X509CertificateCollection xCertCollect;
             xCertCollect = ssp.GetClientCertificates();
@@ -278,20 +278,20 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
                 // the cast throws into RefreshCerts' catch.
                 X509Certificate2 c2 = (X509Certificate2)c1;
 
-                var testMe = SiteCertProvider.ExtractCommonName(c2);
+                var commonName = SiteCertProvider.ExtractCommonName(c2);
 
-                if (!MyCertificateNames.Contains(testMe))
+                if (!MyCertificateNames.Contains(commonName))
                 {
-                    MyCertificateNames.Add(testMe);
+                    MyCertificateNames.Add(commonName);
 
                     //Support choosing a certificate prior to logon ...
                     if (Site != null)
                     {
                         var profCommon = SiteCertProvider.ExtractCommonName(c2.IssuerName.Name);
 
-                        if (profCommon == Site.VPNCACert && certafew == -1)
+                        if (profCommon == Site.VPNCACert && matchingCertIndex == -1)
                         {
-                            certafew = i;
+                            matchingCertIndex = i;
                         }
                     }
 
@@ -303,11 +303,11 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
 
             // With no issuer match, the index stays as it was and RefreshCerts range-checks it
             // afterwards.
-            if (certafew != -1)
+            if (matchingCertIndex != -1)
             {
                 //Automatically set the selected cert index // Set cert to profile which has same SSL CA cert .. Minimizes number of times a user sees cert selector
 
-                SelectedCertIndex = certafew;
+                SelectedCertIndex = matchingCertIndex;
             }
 
 
