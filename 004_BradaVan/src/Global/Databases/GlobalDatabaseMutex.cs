@@ -24,9 +24,9 @@ namespace BradaVan.Global.Databases
         /// Locks a resource globally, using a transaction
         /// </summary>
         /// <param name="sqlConnection">db connection</param>
-        /// <param name="unqiueName">Globally unique name of the resource</param>
+        /// <param name="uniqueName">Globally unique name of the resource</param>
         /// <param name="lockTimeout">How long to wait for the lock</param>
-        public GlobalDatabaseMutex(SqlConnection sqlConnection, string unqiueName, TimeSpan lockTimeout)
+        public GlobalDatabaseMutex(SqlConnection sqlConnection, string uniqueName, TimeSpan lockTimeout)
         {
             // With no connection, or if opening it fails, the constructor returns without holding
             // a lock, and Dispose then does nothing.
@@ -47,7 +47,7 @@ namespace BradaVan.Global.Databases
             }
 
             var sqlCommand = new SqlCommand(sqlCommandText, sqlConnection);
-            sqlCommand.Parameters.AddWithValue("@ResourceName", unqiueName);
+            sqlCommand.Parameters.AddWithValue("@ResourceName", uniqueName);
             // The timeout is passed in milliseconds, so 30 seconds becomes 30000.
             sqlCommand.Parameters.AddWithValue("@LockTimeout", lockTimeout.TotalMilliseconds);
             // The transaction must begin before the command runs, because it owns the lock.

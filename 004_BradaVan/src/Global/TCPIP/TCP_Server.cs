@@ -106,9 +106,9 @@ namespace BradaVan.Global.TCPIP
 
                 List<uint> lstCIDToDisconnect = new List<uint>();
 
-                foreach (T tsst in Clients.Values)
+                foreach (T client in Clients.Values)
                 {
-                    lstCIDToDisconnect.Add(tsst.CID);
+                    lstCIDToDisconnect.Add(client.CID);
                 }
 
                 for (int i = 0; i < lstCIDToDisconnect.Count; i++)
@@ -129,20 +129,20 @@ namespace BradaVan.Global.TCPIP
 
         public void Disconnect(uint CID)
         {
-            T tst;
-            if (Clients.TryGetValue(CID, out tst))
+            T client;
+            if (Clients.TryGetValue(CID, out client))
             {
-                tst.Disconnect();
+                client.Disconnect();
             }
         }
 
         public void Send(uint CID, byte[] data, int size)
         {
-            T tst;
+            T client;
 
-            if (Clients.TryGetValue(CID, out tst))
+            if (Clients.TryGetValue(CID, out client))
             {
-                tst.Send(data, size);
+                client.Send(data, size);
             }
         }
 

@@ -769,9 +769,9 @@ namespace BradaVan.RIOS.CHW
                                 byte[] imageData = new byte[imageSize];
                                 System.Buffer.BlockCopy(buffer, (int)imageOffset, imageData, 0, (int)imageSize);
                                 string imageMd5 = Md5Hasher.CalculateMD5Hash(imageData);
-                                string imageFolder = $@"Snapshots\{imageMd5}.jpg";
+                                string imageFile = $@"Snapshots\{imageMd5}.jpg";
 
-                                FileStream spinfo = new FileStream(BradaVanFolders.MyDocsFileName("RIOSClient", imageFolder), FileMode.Create);
+                                FileStream spinfo = new FileStream(BradaVanFolders.MyDocsFileName("RIOSClient", imageFile), FileMode.Create);
                                 BinaryWriter spwriter = new BinaryWriter(spinfo);
                                 spwriter.Write(imageData);
                                 spwriter.Flush();
@@ -991,7 +991,7 @@ namespace BradaVan.RIOS.CHW
                         }
 
                     case RSCP_CODES.RSCP_MEDIA_SESSION_COMMAND:
-                        this.RCSPMsg_MediaSessionCommand((TRSCP_MediaSession_Command)CommonConversion.ByteArrayToStructure(data, typeof(TRSCP_MediaSession_Command)));
+                        this.RSCPMsg_MediaSessionCommand((TRSCP_MediaSession_Command)CommonConversion.ByteArrayToStructure(data, typeof(TRSCP_MediaSession_Command)));
                         break;
 
                     case RSCP_CODES.RSCP_CLIENTCONFIG: {
@@ -1146,7 +1146,7 @@ namespace BradaVan.RIOS.CHW
             int offSet = Marshal.SizeOf(boxedAudio) - 3;
             int lengthOfAudioContent = buff.Length - offSet;
 
-            byte bits_per_second = buff[8];
+            byte streamId = buff[8];
             uint netID = (uint)MarshalUtils.Int32FromBytes(buff, 9);
             uint assetSrcId = (uint)MarshalUtils.Int32FromBytes(buff, 13);
 
@@ -1162,7 +1162,7 @@ namespace BradaVan.RIOS.CHW
                 rxIndex = int.Parse(sourceNet.name.Substring(2, 1));
             }
 
-            var targetAudioType = bits_per_second & 0x0F;
+            var targetAudioType = streamId & 0x0F;
             var audioContent = new byte[lengthOfAudioContent];
             Buffer.BlockCopy(buff, offSet, audioContent, 0, lengthOfAudioContent);
             if(netID == 0) {
@@ -1246,7 +1246,7 @@ namespace BradaVan.RIOS.CHW
         
 
         //Process messages from RSCPClient
-        private void RCSPMsg_MediaSessionCommand(TRSCP_MediaSession_Command msg) {
+        private void RSCPMsg_MediaSessionCommand(TRSCP_MediaSession_Command msg) {
             if(this.m_videoViewerWindows.ContainsKey(new Guid(msg.guid))) {
                 VideoViewerContainer vc = this.m_videoViewerWindows[new Guid(msg.guid)];
                 vc.MediaSessionCommand(msg.CommandCode, msg.AssetID);

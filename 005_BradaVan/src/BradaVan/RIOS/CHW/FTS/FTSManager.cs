@@ -138,12 +138,12 @@ namespace BradaVan.RIOS.CHW.FTS
             return path;
         }
 
-        internal void Initialize(Guid sesssionGuid, RSCPClient m_client, CHW_AppletIdentifiers appType)
+        internal void Initialize(Guid sessionGuid, RSCPClient client, CHW_AppletIdentifiers appType)
         {
-            mClient = m_client;
+            mClient = client;
             mAppType = appType;
             m_FTPort = FTS_PORT;
-            m_sessionGuid = sesssionGuid;
+            m_sessionGuid = sessionGuid;
             
         }
         public void OnMyAssetIDChanged(uint assetID,SiteClientEntry logonSE)

@@ -37,8 +37,8 @@ namespace BradaVan.RIOS.CHW.GpsView
                  
 				System.Windows.Media.Color winclr = System.Windows.Media.Color.FromArgb(clr.A,clr.R,clr.G,clr.B);
 
-				SolidColorBrush blu = new SolidColorBrush(winclr);
-				r.Background = blu;
+				SolidColorBrush brush = new SolidColorBrush(winclr);
+				r.Background = brush;
 				r.Click += new RoutedEventHandler(btn_Click);
 				r.Tag = i;
 				// After the loop UncColor is the last palette colour, so it has a value even if

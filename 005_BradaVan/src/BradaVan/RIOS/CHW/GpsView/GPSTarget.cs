@@ -54,14 +54,14 @@ namespace BradaVan.RIOS.CHW.GpsView
 			}
 		}
 
-		public void UpdateStreeView(bool streetViewMe)
+		public void UpdateStreetView(bool streetViewMe)
 		{
 			// Only the first source added takes the street view flag; the others keep whatever
 			// they had.
 			if (m_subAssets.Count > 0)
 			{
 				var subAsset = m_subAssets[0] as SubAsset;
-				if (subAsset != null) subAsset.UpdateStreeView(streetViewMe);
+				if (subAsset != null) subAsset.UpdateStreetView(streetViewMe);
 			}
 		}
 

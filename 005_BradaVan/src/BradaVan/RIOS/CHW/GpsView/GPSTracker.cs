@@ -175,7 +175,7 @@ namespace BradaVan.RIOS.CHW.GpsView
             foreach (var targetId in m_listTargets.Keys)
             {
                 var targetInfo = m_listTargets[targetId];
-                targetInfo.UpdateStreeView(targetInfo.TargetInfo.TargetID == targetID);
+                targetInfo.UpdateStreetView(targetInfo.TargetInfo.TargetID == targetID);
             }
         }
 

@@ -1225,12 +1225,12 @@ namespace BradaVan.RIOS.CHW.GpsView
                 e.TargetGrid.Background = scb;
                 // The new index is stored on the tile, in the tracker and in the asset's local
                 // config, so re-added tiles keep the colour.
-                var rosIndex = e.ColorIndex;
-                e.TargetGrid.ColorIndex = rosIndex;
+                var colorIndex = e.ColorIndex;
+                e.TargetGrid.ColorIndex = colorIndex;
 
-                m_gpsTracker.UpdateColor(e.TargetGrid.TargetID, rosIndex);
+                m_gpsTracker.UpdateColor(e.TargetGrid.TargetID, colorIndex);
 
-                switch (rosIndex)
+                switch (colorIndex)
                 {
                     case 0:
                     case 3:
@@ -1257,7 +1257,7 @@ namespace BradaVan.RIOS.CHW.GpsView
                 Asset asset;
                 if(m_allAssets.TryGetAsset(new AssetID(e.TargetGrid.TargetID), out asset))
                 {
-                    asset.AssetLocalConfig.GpsColorIndex = rosIndex;
+                    asset.AssetLocalConfig.GpsColorIndex = colorIndex;
                 }
 
             }
@@ -1285,7 +1285,7 @@ namespace BradaVan.RIOS.CHW.GpsView
                     // The grid's Tag must hold the target ID as text. UInt32.Parse throws
                     // otherwise.
                     uint targetId = UInt32.Parse(gd.Tag.ToString());
-                    int rbGpsColor = colorPick.ColorIndex;
+                    int colorIndex = colorPick.ColorIndex;
                     m_gpsTracker.UpdateColor(targetId, colorPick.ColorIndex);
                     Label lbl1 = null;
                     // Uses the last Label child found. The type is matched by full name, so
@@ -1299,7 +1299,7 @@ namespace BradaVan.RIOS.CHW.GpsView
                     }
                     if (lbl1 != null)
                     {
-                        switch (rbGpsColor)
+                        switch (colorIndex)
                         {
                             case 0:
                             case 3:

@@ -105,7 +105,7 @@ namespace BradaVan.RIOS.CHW.GpsView
             }
         }
 
-        public void UpdateStreeView(bool streetViewMe)
+        public void UpdateStreetView(bool streetViewMe)
         {
             m_targetInfo.StreetViewMe = streetViewMe;
             if (m_ppLocation != null)
