@@ -57,7 +57,6 @@ namespace PELDATRA.ControlHeads
                 // here is paired with one close.
                 ch.Closed += ch_Closed;
 
-                //SYTAC-2710
                 BradaVan.RIOS.CHWCommon.RSCP.TRSCPSpecialWindow winInfo = new BradaVan.RIOS.CHWCommon.RSCP.TRSCPSpecialWindow();
  
                 // MsgSize is the marshalled size of the struct, taken before the struct is turned
@@ -171,7 +170,6 @@ namespace PELDATRA.ControlHeads
             // Unsubscribing releases the window from this controller once it has closed.
             ch.Closed -= ch_Closed;
 
-            //SYTAC-2710
             BradaVan.RIOS.CHWCommon.RSCP.TRSCPSpecialWindow winInfo = new BradaVan.RIOS.CHWCommon.RSCP.TRSCPSpecialWindow();
 
             winInfo.MsgSize = (uint)Marshal.SizeOf(winInfo);

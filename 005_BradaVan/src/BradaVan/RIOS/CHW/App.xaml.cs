@@ -1498,7 +1498,6 @@ namespace BradaVan.RIOS.CHW
                 return;
             }
 
-            // CHW-704
             if(tv != null) {
                 tv.DataContext = m_transmissionLogVM;
             }
