@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows.Media;
+using BradaVan.RIOS.CHWCommon;
 using BradaVan.RIOS.CHWCommon.BSCI;
 using BradaVan.Global.TCPIP;
 using BradaVan.Global.Tools;
@@ -852,15 +853,15 @@ namespace PELDATRA.Admin
       // dropped.
       switch (mm.DestinationModule)
       {
-        case 0x0F000000: // UDB module
+        case RIOSConst.MODULE_UDB: // UDB module
           UDBOperation uCmd = ProtoBuf.Serializer.Deserialize<UDBOperation>(new System.IO.MemoryStream(messageData));
           OnUDBMessage(uCmd);
           break;
-        case 0x1B000000: // Global Configs configuration manager
+        case RIOSConst.MODULE_CONFIG: // Global Configs configuration manager
           ConfigCommand cCmd = ProtoBuf.Serializer.Deserialize<ConfigCommand>(new System.IO.MemoryStream(messageData));
           OnCONFIGMessage(cCmd);
           break;
-        case 0x06000000: // PCTRL module
+        case RIOSConst.MODULE_PCTRL: // PCTRL module
           try
           {
             bradavan.rios.pctrl.PCTRLMessage pCmd = ProtoBuf.Serializer.Deserialize<bradavan.rios.pctrl.PCTRLMessage>(new System.IO.MemoryStream(messageData));
@@ -873,7 +874,7 @@ namespace PELDATRA.Admin
           }
           break;
 
-        case 0x09000000: // RPI module
+        case RIOSConst.MODULE_RPI: // RPI module
           try
           {
             bradavan.rios.rpi.RPI_Command rpiCmd = ProtoBuf.Serializer.Deserialize<bradavan.rios.rpi.RPI_Command>(new System.IO.MemoryStream(messageData));
@@ -931,7 +932,7 @@ namespace PELDATRA.Admin
         string appnm = GlobalUtils.GetApplicationTypeName((BSCIAT)uCmd.ApplicationType);
         System.Console.WriteLine(string.Format("UDB: Logon Message Received from Site: {0} For Session Type: {1}",
                                                 uCmd.SiteID, appnm));
-        if( (uCmd.status_code == 0) && (uCmd.ApplicationType == 4)) // Global config session
+        if( (uCmd.status_code == 0) && (uCmd.ApplicationType == (uint)BSCIAT.GLOBAL_CONFIG)) // Global config session
         {
           if (OnShowGlobalConfig != null)
             OnShowGlobalConfig(this);
@@ -1068,7 +1069,7 @@ namespace PELDATRA.Admin
       uCmd.LogonPassword = SiteClient.Password;
       // new Guid() is the all-zero value.
       uCmd.SessionId = (new Guid()).ToByteArray();
-      uCmd.ApplicationType = 4; // Global config session
+      uCmd.ApplicationType = (uint)BSCIAT.GLOBAL_CONFIG; // Global config session
       SiteClient.SendToUDB(uCmd);
     }
     #endregion

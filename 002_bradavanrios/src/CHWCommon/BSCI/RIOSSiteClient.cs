@@ -407,7 +407,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
 		/// </summary>
 		public void SendConfigCommand(ConfigCommand cCmd)
 		{
-			SendConfigCommand(cCmd, 0x1B000000u);
+			SendConfigCommand(cCmd, RIOSConst.MODULE_CONFIG);
 		}
 
 		public void SendConfigCommand(ConfigCommand cCmd, uint moduleId)
@@ -420,7 +420,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
 
 		public void SendPCTRLCommand(PCTRLMessage cCmd)
 		{
-			SendPCTRLCommand(cCmd, 0x06000000u);
+			SendPCTRLCommand(cCmd, RIOSConst.MODULE_PCTRL);
 		}
 
 		public void SendPCTRLCommand(PCTRLMessage cCmd, uint moduleId)
@@ -436,12 +436,12 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
 			var stream = new MemoryStream();
 			Serializer.Serialize(stream, rpiCmd);
 			var buf = stream.ToArray();
-			SendModuleMessage(buf, 0x09000000u);
+			SendModuleMessage(buf, RIOSConst.MODULE_RPI);
 		}
 
 		public void SendToUDB(UDBOperation msg)
 		{
-			SendToUDB(msg, 0x0F000000u);
+			SendToUDB(msg, RIOSConst.MODULE_UDB);
 		}
 
 		public void SendToUDB(UDBOperation msg, uint moduleId)

@@ -448,7 +448,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCIC
 
             // Types 128 and 129 are stored as group references only when this asset is the net's
             // first member; nets that do not include this asset at all are ignored.
-            if (RIOSNet.NetUpdate.Type == 128 || RIOSNet.NetUpdate.Type == 129)
+            if (RIOSNet.NetUpdate.Type == (byte)NET_TYPE.NT_RXGROUP || RIOSNet.NetUpdate.Type == (byte)NET_TYPE.NT_LFD)
             {
                 if (RIOSNet.Members.Count > 0)
                 {
@@ -478,7 +478,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCIC
                     }
                 }
             }
-            else if (RIOSNet.NetUpdate.Type == 131 || RIOSNet.NetUpdate.Type == 132)
+            else if (RIOSNet.NetUpdate.Type == (byte)NET_TYPE.NT_VRXGROUP || RIOSNet.NetUpdate.Type == (byte)NET_TYPE.NT_GRXGROUP)
             {
                 return;
             }
@@ -699,7 +699,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCIC
         public virtual void Event_VideoFrame(TRIOS_MediaBlock rvb)
         {
             // Only frames from net type 131 are recorded and shown.
-            if (rvb.NetType == 131)
+            if (rvb.NetType == (byte)NET_TYPE.NT_VRXGROUP)
             {
                 string streamName = GetVideoStreamName(rvb.sourcePort);
                 UpdateVideoStreamRecord(rvb, StreamDirection.StreamDown, streamName);

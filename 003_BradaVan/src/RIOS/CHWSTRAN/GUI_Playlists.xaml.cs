@@ -235,7 +235,7 @@ namespace BradaVan.RIOS.CHWSTRAN
         {
             // This needs STMain, which SetTIs sets; sending before SetTIs fails on a null STMain.
             MsgService.SendModuleMessage(pdu.Encode(IE.STP_Request),
-                STMain.SiteID, 0x15000000u);
+                STMain.SiteID, RIOSConst.MODULE_STRAN);
         }
 
         private void lvTI_MouseDoubleClick(object sender, MouseButtonEventArgs e)

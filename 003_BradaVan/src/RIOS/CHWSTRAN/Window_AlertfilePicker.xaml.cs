@@ -35,7 +35,7 @@ namespace BradaVan.RIOS.CHWSTRAN
             stMain.AlertListReceived += Window_ST_AlertListReceived;
 
             STPPDU pdu = new STPPDU(STPPDUCODE.TIPAGE);
-            MsgService.SendModuleMessage(pdu.Encode(IE.IE_TI_SET_ALERTLIST), STMain.SiteID, 0x15000000);
+            MsgService.SendModuleMessage(pdu.Encode(IE.IE_TI_SET_ALERTLIST), STMain.SiteID, RIOSConst.MODULE_STRAN);
         }
         public event EventHandler<FileSelectedEventArgs> FileSelected;
 

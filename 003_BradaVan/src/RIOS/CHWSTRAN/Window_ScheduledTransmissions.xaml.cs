@@ -396,7 +396,7 @@ namespace BradaVan.RIOS.CHWSTRAN
 
         public void SendPDU(CompoundTypeBase pdu)
         {
-            MsgService.SendModuleMessage(pdu.Encode(IE.STMS), m_siteID, 352321536u);
+            MsgService.SendModuleMessage(pdu.Encode(IE.STMS), m_siteID, RIOSConst.MODULE_STRAN);
         }
 
         /// <summary>

@@ -62,7 +62,7 @@ namespace PELDATRA.ControlHeads
                 // MsgSize is the marshalled size of the struct, taken before the struct is turned
                 // into bytes.
                 winInfo.MsgSize = (uint)Marshal.SizeOf(winInfo);
-                winInfo.Code = 32u; //SCP_VALUE_SPECIAL_RCVD_OPEN_WINDOW
+                winInfo.Code = (uint)BradaVan.RIOS.CHWCommon.RSCP.RSCP_CODES.RSCP_SPECIAL_WINDOW_OPENED; //SCP_VALUE_SPECIAL_RCVD_OPEN_WINDOW
                 winInfo.AssetID = ch.VM.RelatedAsset.CPPID;
                 winInfo.LOID = (uint)ch.VM.LOID;
                 byte[] buf = BradaVan.RIOS.CHWCommon.RSCP.CommonConversion.StructureToByteArray(winInfo);
@@ -173,7 +173,7 @@ namespace PELDATRA.ControlHeads
             BradaVan.RIOS.CHWCommon.RSCP.TRSCPSpecialWindow winInfo = new BradaVan.RIOS.CHWCommon.RSCP.TRSCPSpecialWindow();
 
             winInfo.MsgSize = (uint)Marshal.SizeOf(winInfo);
-            winInfo.Code = 33u; //SCP_VALUE_SPECIAL_RCVD_CLOSE_WINDOW
+            winInfo.Code = (uint)BradaVan.RIOS.CHWCommon.RSCP.RSCP_CODES.RSCP_SPECIAL_WINDOW_CLOSED; //SCP_VALUE_SPECIAL_RCVD_CLOSE_WINDOW
             winInfo.AssetID = ch.VM.RelatedAsset.CPPID;
             winInfo.LOID = (uint)ch.VM.LOID;
             byte[] buf = BradaVan.RIOS.CHWCommon.RSCP.CommonConversion.StructureToByteArray(winInfo);

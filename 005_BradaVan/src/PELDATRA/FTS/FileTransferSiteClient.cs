@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using BradaVan.Global.TCPIP;
 using bradavan.rios.fts;
+using BradaVan.RIOS.CHWCommon;
 using BradaVan.RIOS.CHWCommon.BSCI;
 using static BradaVan.RIOS.CHWCommon.BSCI.SiteCertProvider;
 using ProtoBuf;
@@ -62,7 +63,7 @@ namespace PELDATRA.FTS
                 MemoryStream ms = new MemoryStream();
                 ms.WriteByte(150);
                 Serializer.Serialize(ms, msg);
-                SiteClient.SendModuleMessage(ms.ToArray(), 0x13000000);
+                SiteClient.SendModuleMessage(ms.ToArray(), RIOSConst.MODULE_FTS);
             }
             catch (Exception e)
             {
@@ -93,9 +94,9 @@ namespace PELDATRA.FTS
             Console.WriteLine("FTClient_OnSiteModuleMessageReceived");
             Console.WriteLine("Received CONFIG Module Message from Site-BSCIC");
 
-            // Only module messages addressed to the same 0x13000000 module used by SendFTSMessage
+            // Only module messages addressed to the same MODULE_FTS module used by SendFTSMessage
             // are decoded as FTS traffic.
-            if (mm.DestinationModule == 0x13000000)
+            if (mm.DestinationModule == RIOSConst.MODULE_FTS)
             {
 
                 try

@@ -38,7 +38,7 @@ namespace PELDATRA.TransmissionLog
 
             TRSCPRecallTransmissionRequest logRequest = new TRSCPRecallTransmissionRequest
             {
-                Code = 60u,
+                Code = (uint)RSCP_CODES.RSCP_RECALL_TRANSMISSION_REQUEST,
                 PortID = SelectedLogEntry.ThisPort.CPPID,
                 TransmissionID = SelectedLogEntry.TransmissionId
             };

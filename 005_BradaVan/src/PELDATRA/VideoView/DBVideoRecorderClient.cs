@@ -12,7 +12,7 @@ namespace PELDATRA.VideoView
 		/// <summary>
 		/// Message id used for every command this class sends.
 		/// </summary>
-		private const uint kCMsgVideoToDBRelay = 234881024u;
+		private const uint kCMsgVideoToDBRelay = (uint)BradaVan.RIOS.CHWCommon.BSCI.ENumBSCIModule.VideoRecordingApplet;
 
 		private string mLastError = "";
 

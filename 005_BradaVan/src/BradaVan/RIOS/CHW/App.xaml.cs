@@ -603,7 +603,7 @@ namespace BradaVan.RIOS.CHW
 
         private void ConfModel_OnSiteConnectionEvent(ushort siteID, int eCode) {
             RiosScreen.RC_SiteConnectionEvent(siteID, eCode);
-            if(eCode == 3) {
+            if(eCode == (int)SITE_CON_EVENT.SITE_CON_EVENT_DISCONNECTED) {
                 this.HandleSiteConnectedEvent(siteID, 0);
             }
         }
@@ -1158,7 +1158,7 @@ namespace BradaVan.RIOS.CHW
             m_allAssets.TryGetAsset(aID, out sourceAsset);
 
             int rxIndex = 0;
-            if(sourceNet != null && (int)sourceNet.net_type == 128) {//RX-% Net (Instant Conf Net)
+            if(sourceNet != null && sourceNet.net_type == NetType.NT_RXGROUP) {//RX-% Net (receiver group)
                 rxIndex = int.Parse(sourceNet.name.Substring(2, 1));
             }
 

@@ -8,6 +8,7 @@ using bradavan.rios.udb;
 using BradaVan.Global.Crypto;
 using BradaVan.Global.TCPIP;
 using BradaVan.Global.Tools;
+using BradaVan.RIOS.CHWCommon;
 using BradaVan.RIOS.CHWCommon.BSCI;
 using BradaVan.RIOS.CHWCommon.Nets;
 using BradaVan.RIOS.CHWCommon.RSCP;
@@ -426,7 +427,7 @@ namespace BradaVan.RIOS.CHW
                 Serializer.Serialize<RPI_Command>( ms, rpic );
                 buffer = ms.ToArray();
 
-                logonSite.SiteClient.SendModuleMessage( buffer, 0x09000000u );
+                logonSite.SiteClient.SendModuleMessage( buffer, RIOSConst.MODULE_RPI );
             }
             catch ( Exception )
             {
@@ -612,7 +613,7 @@ namespace BradaVan.RIOS.CHW
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
             Serializer.Serialize<UDBOperation>( ms, msg );
 
-            SendModuleMessage( ms.ToArray(), (uint)AllSites.LogonSiteID, 0x0F000000u );
+            SendModuleMessage( ms.ToArray(), (uint)AllSites.LogonSiteID, RIOSConst.MODULE_UDB );
         }
 
         internal void SendToCONFIG(ConfigCommand cCmd)
@@ -620,7 +621,7 @@ namespace BradaVan.RIOS.CHW
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
             Serializer.Serialize<ConfigCommand>(ms, cCmd);
 
-            SendModuleMessage(ms.ToArray(), (uint)AllSites.LogonSiteID, 0x1B000000u);
+            SendModuleMessage(ms.ToArray(), (uint)AllSites.LogonSiteID, RIOSConst.MODULE_CONFIG);
         }
 
         public void SendModuleMessage( byte[] msgdata, uint siteID, uint moduleID )

@@ -904,7 +904,7 @@ namespace BradaVan.RIOS.CHW.FTS
                 ms.WriteByte((byte)150);
                 ProtoBuf.Serializer.Serialize<FTS_Message>(ms, msg);
                 
-                SiteClient.SendModuleMessage(ms.ToArray(), 318767104u);
+                SiteClient.SendModuleMessage(ms.ToArray(), RIOSConst.MODULE_FTS);
             }
             catch (Exception ex)
             {
@@ -915,7 +915,7 @@ namespace BradaVan.RIOS.CHW.FTS
             BradaVan.Global.Prot.IBuffer pdu1_buffer = pdu.Encode(FTSIE.FTSPDU);
             // The second argument is the site number, taken from the upper 16 bits of our asset
             // ID. It is only valid after OnMyAssetIDChanged has set that ID.
-            MsgService.SendModuleMessage(pdu1_buffer, (int)(m_myAssetID >> 16), 318767104u);
+            MsgService.SendModuleMessage(pdu1_buffer, (int)(m_myAssetID >> 16), RIOSConst.MODULE_FTS);
         }
 
         public void LogMessage(string s)
