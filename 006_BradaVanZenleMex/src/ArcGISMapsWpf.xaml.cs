@@ -189,7 +189,7 @@ namespace BradaVan.ZenleMex
             // Every pushpin graphic is created with an "infoWindow" attribute. A click toggles
             // that balloon after bringing it into view.
             InfoWindow iw = (sender as Graphic).Attributes["infoWindow"] as InfoWindow;
-            (iw as FrameworkElement).BringIntoView();
+            iw.BringIntoView();
             iw.IsOpen = !iw.IsOpen;
         }
         private void RadioButton_Click(object sender, RoutedEventArgs e)
@@ -269,18 +269,18 @@ namespace BradaVan.ZenleMex
         /// </summary>
         protected virtual void DoSwitchLayer()
         {
-            switch ((EsriMapType)Enum.Parse(typeof(EsriMapType), (string)_mapConfig.Options[MapOptions.Esri_MapType]))
+            switch ((EsriMapType)Enum.Parse(typeof(EsriMapType), _mapConfig.Options[MapOptions.Esri_MapType]))
             {
                 case EsriMapType.LocalFolder:
                     {
                         // A missing cache folder shows the "not available" label and adds no base
                         // layer, so graphics layers are not re-added either.
-                        if (!Directory.Exists((string)_mapConfig.Options[MapOptions.Esri_Uri]))
+                        if (!Directory.Exists(_mapConfig.Options[MapOptions.Esri_Uri]))
                         {
                             labelStatus.Visibility = System.Windows.Visibility.Visible;
                             return;
                         }
-                        if (_localFolderLayer != null && _localFolderLayer.TileCacheFilePath == (string)_mapConfig.Options[MapOptions.Esri_Uri])
+                        if (_localFolderLayer != null && _localFolderLayer.TileCacheFilePath == _mapConfig.Options[MapOptions.Esri_Uri])
                         {
                             _aMap.Layers.Insert(0, _localFolderLayer);
                             m_Layer_Initialized(_localFolderLayer, null);
@@ -288,7 +288,7 @@ namespace BradaVan.ZenleMex
                         else
                         {
                             _localFolderLayer = new ArcGISLocalTileCacheLayer();
-                            _localFolderLayer.TileCacheFilePath = (string)_mapConfig.Options[MapOptions.Esri_Uri];
+                            _localFolderLayer.TileCacheFilePath = _mapConfig.Options[MapOptions.Esri_Uri];
                             _localFolderLayer.Initialized += new EventHandler<EventArgs>(m_Layer_Initialized);
                             _localFolderLayer.TileLoaded += new EventHandler<TiledLayer.TileLoadEventArgs>(m_Layer_TilesLoaded);
                             _localFolderLayer.TileLoading += new EventHandler<TiledLayer.TileLoadEventArgs>(m_Layer_TileLoading);
@@ -301,12 +301,12 @@ namespace BradaVan.ZenleMex
                     {
                         // An empty service URL leaves the map blank with the status label shown,
                         // the same way a missing folder does.
-                        if ((string)_mapConfig.Options[MapOptions.Esri_Uri] == "")
+                        if (_mapConfig.Options[MapOptions.Esri_Uri] == "")
                         {
                             labelStatus.Visibility = System.Windows.Visibility.Visible;
                             return;
                         }
-                        if (_privateTiledServiceLayer != null && _privateTiledServiceLayer.Url == (string)_mapConfig.Options[MapOptions.Esri_Uri])
+                        if (_privateTiledServiceLayer != null && _privateTiledServiceLayer.Url == _mapConfig.Options[MapOptions.Esri_Uri])
                         {
                             _aMap.Layers.Insert(0, _privateTiledServiceLayer);
                             m_Layer_Initialized(_privateTiledServiceLayer, null);
@@ -314,7 +314,7 @@ namespace BradaVan.ZenleMex
                         else
                         {
                             _privateTiledServiceLayer = new ArcGISTiledMapServiceLayer();
-                            _privateTiledServiceLayer.Url = (string)_mapConfig.Options[MapOptions.Esri_Uri];
+                            _privateTiledServiceLayer.Url = _mapConfig.Options[MapOptions.Esri_Uri];
                             _aMap.Layers.Insert(0, _privateTiledServiceLayer);
                             _privateTiledServiceLayer.Initialized += new EventHandler<EventArgs>(m_Layer_Initialized);
                             _privateTiledServiceLayer.ID = "aPrivateTiledLayer";
@@ -323,12 +323,12 @@ namespace BradaVan.ZenleMex
                     break;
                 case EsriMapType.PrivateDynamicService:
                     {
-                        if ((string)_mapConfig.Options[MapOptions.Esri_Uri] == "")
+                        if (_mapConfig.Options[MapOptions.Esri_Uri] == "")
                         {
                             labelStatus.Visibility = System.Windows.Visibility.Visible;
                             return;
                         }
-                        if (_privateDynamicServiceLayer != null && _privateDynamicServiceLayer.Url == (string)_mapConfig.Options[MapOptions.Esri_Uri])
+                        if (_privateDynamicServiceLayer != null && _privateDynamicServiceLayer.Url == _mapConfig.Options[MapOptions.Esri_Uri])
                         {
                             _aMap.Layers.Insert(0, _privateDynamicServiceLayer);
                             m_Layer_Initialized(_privateDynamicServiceLayer, null);
@@ -336,7 +336,7 @@ namespace BradaVan.ZenleMex
                         else
                         {
                             _privateDynamicServiceLayer = new ArcGISDynamicMapServiceLayer();
-                            _privateDynamicServiceLayer.Url = (string)_mapConfig.Options[MapOptions.Esri_Uri];
+                            _privateDynamicServiceLayer.Url = _mapConfig.Options[MapOptions.Esri_Uri];
 
                             _aMap.Layers.Insert(0, _privateDynamicServiceLayer);
 
@@ -1225,7 +1225,7 @@ namespace BradaVan.ZenleMex
                 Graphic wm = pushpin as Graphic;
                 
                 InfoWindow infoWindow = wm.Attributes["infoWindow"] as InfoWindow;
-                (infoWindow as FrameworkElement).BringIntoView();
+                infoWindow.BringIntoView();
                 infoWindow.IsOpen = (balloonState == SyBalloonState.geoDisplayBalloon);
             }
         }

@@ -631,8 +631,7 @@ namespace BradaVan.ZenleMex
         public override void Polyline_UpdateColorOnly(object polyline, Color lineforecolor)
         {
             var p = polyline as MapPointShapeObj;
-            int coleval = ColorTranslator.ToOle(lineforecolor);
-            p.ShapeObj.Line.ForeColor = coleval;
+            p.ShapeObj.Line.ForeColor = ColorTranslator.ToOle(lineforecolor);
         }
 
         public override void Polyline_UpdateVisibility(object polyline, bool isVisible)

@@ -269,7 +269,7 @@ public class RIOSUserGroup : INotifyPropertyChanged, IComparable
         // Serialize leaves the stream at its end. Without rewinding, Deserialize would read
         // nothing and return an empty configuration.
         stream.Seek(0, System.IO.SeekOrigin.Begin);
-        ClientCFG = (RIOSClientCFG)ProtoBuf.Serializer.Deserialize<RIOSClientCFG>(stream);
+        ClientCFG = ProtoBuf.Serializer.Deserialize<RIOSClientCFG>(stream);
     }
 
     private void EditSiteClientProfile()

@@ -86,7 +86,7 @@ namespace PELDATRA.Admin
 		{
 			set 
 			{
-				mGroupToSelect = (int)value;
+				mGroupToSelect = value;
 				OnPropertyChanged("GroupToSelect");
 			}
 
@@ -888,7 +888,7 @@ namespace PELDATRA.Admin
 				return ;
 			}
 			byte[] buffer = urec.AltUserCert.Cert_Data;
-			if (buffer != null && (int)buffer.Length > 0)
+			if (buffer != null && buffer.Length > 0)
 			{
 			    try
 			    {
@@ -1235,7 +1235,7 @@ Contact your RIOS System Administrator for further assitance.
 			//check the messages returned from site , look for one we care about
             private void BSCIC_OnModuleMessageReceived(RIOSSiteClient sc, TBSCI_ModuleMessage mm, byte[] data)
 			{
-				switch ((UInt32)mm.DestinationModule)
+				switch (mm.DestinationModule)
 				{
 				    case UDB_MODULE_ID:
 					    UDBOperation uop1 = Serializer.Deserialize<UDBOperation>(new MemoryStream(data));

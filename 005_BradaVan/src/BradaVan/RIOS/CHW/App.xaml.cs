@@ -482,7 +482,7 @@ namespace BradaVan.RIOS.CHW
 
 
         private void RSCPMsg_LaunchApplet(CHW_AppletIdentifiers appType, Guid sessionGuid, int SiteID) {
-            switch((CHW_AppletIdentifiers)appType) {
+            switch(appType) {
                 case CHW_AppletIdentifiers.CHW_App_GPSConfiguration:
                     //launch settings
                     this.RSCPMsg_GPSSettingsLaunch(sessionGuid);
@@ -503,7 +503,7 @@ namespace BradaVan.RIOS.CHW
                     }
 
                 case CHW_AppletIdentifiers.CHW_App_ScheduledTransmissions: {
-                        LaunchST((int)SiteID);
+                        LaunchST(SiteID);
                         break;
                     }
 
@@ -549,7 +549,7 @@ namespace BradaVan.RIOS.CHW
                 return;
             }
 
-            switch((CHW_AppletIdentifiers)appType) {
+            switch(appType) {
                 case CHW_AppletIdentifiers.CHW_App_GPSViewer: {
                         if(!this.m_gpsWindows.Contains(sessionGuid)) {
                             this.RSCPMsg_GPSLaunch(sessionGuid, (uint)netID);
@@ -663,7 +663,7 @@ namespace BradaVan.RIOS.CHW
                         if(length > buffer.Length || nu.NumMembers > (buffer.Length - Marshal.SizeOf(nu)) / 8 || protobufLength1 < 0) {
                             break;
                         }
-                        MemoryStream stream3 = new MemoryStream(buffer, Marshal.SizeOf(nu) + nu.NumMembers * 8, (int)length - (Marshal.SizeOf(nu) + nu.NumMembers * 8));
+                        MemoryStream stream3 = new MemoryStream(buffer, Marshal.SizeOf(nu) + nu.NumMembers * 8, length - (Marshal.SizeOf(nu) + nu.NumMembers * 8));
                         Net net = ProtoBuf.Serializer.Deserialize<bradavan.rios.sw.Net>(stream3);
                         if(AllNets.EraseIfDeleted(net, nu.NetAction)) {
                             break;
@@ -1283,7 +1283,7 @@ namespace BradaVan.RIOS.CHW
                     }
 
                 case ENumMediaBlockType.GISMESSAGE: //v1.4.0.4
-                    AllNets.TryGetNet((uint)msg.sourceNetId, out sourceNet);
+                    AllNets.TryGetNet(msg.sourceNetId, out sourceNet);
                     if(sourceNet != null) {
                         GPSViewer gv = this.findGPSViewerByNetID(sourceNet.net_id);
                         if(gv != null) {
@@ -1336,7 +1336,7 @@ namespace BradaVan.RIOS.CHW
             bradavan.rios.gps.MapMessage mm = ProtoBuf.Serializer.Deserialize<bradavan.rios.gps.MapMessage>(ms);
 
             bradavan.rios.sw.Net sourceNet;
-            AllNets.TryGetNet((uint)mm.map_net_id, out sourceNet);
+            AllNets.TryGetNet(mm.map_net_id, out sourceNet);
             if(sourceNet != null) {
                 if(sourceNet.net_type == NetType.Team_Map_Team_Services) {
                     GPSViewer gv = this.findGPSViewerByNetID(sourceNet.net_id);
@@ -1365,7 +1365,7 @@ namespace BradaVan.RIOS.CHW
         }
 
         private void RSCPMsg_SpecialWindowData(TRSCPSpecialWindowData msg, byte[] data) {
-            ControlHeadCommon w = WindowManager.GetControlHeadByAssetIDandLOID(new AssetID((uint)msg.AssetID), (LOID)msg.LOID);
+            ControlHeadCommon w = WindowManager.GetControlHeadByAssetIDandLOID(new AssetID(msg.AssetID), (LOID)msg.LOID);
             if(w != null) {
                 w.ProcessLOMessage(data);
             }
@@ -1504,7 +1504,7 @@ namespace BradaVan.RIOS.CHW
         }
 
         private void LaunchST(int siteID) {
-            siteID = (int)AllSites.LogonSiteID;
+            siteID = AllSites.LogonSiteID;
             if(!WindowManager.NewWindow("ST" + siteID, true, out Window_ScheduledTransmissions stw)) {
                 return;
             }

@@ -89,7 +89,6 @@ namespace PELDATRA.ControlHeads.CodanIP
         {
             get
             {
-                DateTime d = CallTimeStamp;
                 if (CallTimeStamp.Date == DateTime.Today)
                     return CallTimeStamp.ToString("hh:mm:ss tt");
                 else

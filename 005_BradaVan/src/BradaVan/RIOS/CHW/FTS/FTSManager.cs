@@ -133,9 +133,7 @@ namespace BradaVan.RIOS.CHW.FTS
 
         public string GetUserHomeDir()
         {
-            string path = "";
-            path = BradaVanFolders.MyDocsFileName("RIOS", "FileTransfers");
-            return path;
+            return BradaVanFolders.MyDocsFileName("RIOS", "FileTransfers");
         }
 
         internal void Initialize(Guid sessionGuid, RSCPClient client, CHW_AppletIdentifiers appType)
@@ -359,7 +357,7 @@ namespace BradaVan.RIOS.CHW.FTS
                         break;
 
                     case FTSPDUCODE.FTSPDUCODE_TRANSFER_REQUEST:
-                        IE_TransRequest xfer = (IE_TransRequest)pdu.TransferRequest;
+                        IE_TransRequest xfer = pdu.TransferRequest;
                         xfer.linkRecords();
                         addWorkSet(xfer);
                         break;
@@ -730,7 +728,7 @@ namespace BradaVan.RIOS.CHW.FTS
         {
             for (int i = 0; i < pdu.RequestList.Length; i++)
             {
-                IE_TransRequest ws = (IE_TransRequest)pdu.RequestList[i];
+                IE_TransRequest ws = pdu.RequestList[i];
 
                 // Links the records before the work set is stored, so later lookups by file or
                 // transfer ID work on the linked records.

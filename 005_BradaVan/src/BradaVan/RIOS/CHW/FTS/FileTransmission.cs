@@ -220,8 +220,6 @@ namespace BradaVan.RIOS.CHW.FTS
         /// </summary>
         public TFileTransmission(TFileTransmissionRecord FTR)
         {
-            System.Text.ASCIIEncoding enc = new System.Text.ASCIIEncoding();
-
             this.mRequest_id = new Guid(FTR.request_id);
             this.mTrans_id = new Guid(FTR.trans_id); 
             this.mFile_id = new Guid(FTR.file_id); 

@@ -214,7 +214,7 @@ namespace BradaVan.RIOS.CHW.FTS
             t.RequestID = RequestID.ToByteArray();
             t.Name = Name;
             t.RequestDateTime = (ulong)RequestDateTime.ToFileTimeUtc();
-            t.SenderID = (uint)SenderID;
+            t.SenderID = SenderID;
             t.RequestState = (bradavan.rios.fts.PB_REQUEST_STATUS)Status;
 
             foreach (IE_File f in Files)
@@ -265,7 +265,6 @@ namespace BradaVan.RIOS.CHW.FTS
         {
             for (int i = 0; i < Destinations.Assets.Count; i++)
             {
-                RIOSASSET d = Destinations.Assets[i];
                 IE_Transfer t = new IE_Transfer(this.RequestID, f.ID, mFTSManager);
 
                 t.TransId = Guid.NewGuid();

@@ -179,7 +179,7 @@ namespace BradaVan.RIOS.CHW.FTS
             // Local times are converted to UTC first. A time before the FILETIME epoch throws
             // ArgumentOutOfRangeException.
             t.RequestDateTime = (ulong)RequestDateTime.ToFileTimeUtc();
-            t.SenderID = (uint)SenderID;
+            t.SenderID = SenderID;
             t.RequestState = Status;
 
             foreach (PB_File f in Files)
@@ -247,7 +247,6 @@ namespace BradaVan.RIOS.CHW.FTS
         {
             for (int i = 0; i < Destinations.Assets.Count; i++)
             {
-                RIOSASSET d = Destinations.Assets[i];
                 PB_Transfer t = new PB_Transfer(RequestID, f.ID, mFTSManager);
 
                 t.TransId = System.Guid.NewGuid();

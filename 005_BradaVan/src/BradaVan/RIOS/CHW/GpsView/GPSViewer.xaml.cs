@@ -537,7 +537,7 @@ namespace BradaVan.RIOS.CHW.GpsView
                 ti.Port = "";
                 ti.TargetType = TargetTypes.HTTPTarget;
                 ti.StreetViewMe = false;
-                ti.ColorIndex = (int)asset.AssetLocalConfig.GpsColorIndex;
+                ti.ColorIndex = asset.AssetLocalConfig.GpsColorIndex;
                 ti.SyMapControl = m_syMapCtrl;
 
                 ti.ReloadAdditionalAssetInfo();

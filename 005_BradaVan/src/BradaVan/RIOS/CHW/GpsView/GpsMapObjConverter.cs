@@ -104,7 +104,6 @@ namespace BradaVan.RIOS.CHW.GpsView
         internal static gmap.SyCircleOptions GetCircleOptions(bradavan.rios.gps.MapObject mobj, IAssetRepository allAssets)
         {
             bradavan.rios.gps.MapCircle circle = mobj.map_circle;
-            AssetID senderID = new AssetID(circle.sender_id);
 
             var retVal = new gmap.SyCircleOptions();
             retVal.ID = new Guid(circle.obj_id);
