@@ -171,6 +171,16 @@ namespace RIOS.Tests
                 // The server passes the delivery on to the sender.
                 Assert.True(rig.Ui.Pump(() => sender.GetTransRecord(delivered.RequestID, delivered.TransID).TranState == FTS_TRANS_STATUS.DELIVERED));
                 Assert.Equal(content.Length, sender.GetTransRecord(delivered.RequestID, delivered.TransID).BytesTransfered);
+
+                // Fetched again, the next status carries the same total: the sender's count stays the file's size.
+                int updates = 0;
+                sender.OnLogMessage += s => updates += s.StartsWith(">> Transfer Update") ? 1 : 0;
+                viewer.btnDownload.PerformClick();
+                Assert.True(rig.Ui.Pump(() => updates == 1));
+                Assert.Equal(content.Length, sender.GetTransRecord(delivered.RequestID, delivered.TransID).BytesTransfered);
+                // With the site in SSL mode the file's address is HTTPS.
+                recipient.SSLMode = true;
+                Assert.StartsWith("https://127.0.0.1:", recipient.GetFileDownloadURL(recipient.GetTransRecord(delivered.RequestID, delivered.TransID)));
             }
             finally
             {
@@ -262,6 +272,8 @@ namespace RIOS.Tests
             request.Status = PB_REQUEST_STATUS.PENDING;
             FTS_TransRequest bundle = request.ToPB();
             Assert.Equal(b.MyAssetID, bundle.Transfers.Single().RecipientID);
+            // A transfer made without a manager names its recipient by the asset ID.
+            Assert.Equal(new AssetID(b.MyAssetID).ToString(), new PB_Transfer { RecipientID = b.MyAssetID }.RecipientName);
             var msg = new FTS_Message { OpCode = FTS_Command.FTC_TRANSFER_REQUEST, SenderID = a.MyAssetID, RequestID = bundle.RequestID };
             msg.Bundles.Add(bundle);
             ftc.SendFTSMessage(msg);
@@ -279,6 +291,11 @@ namespace RIOS.Tests
             Assert.Equal(a.MyAssetID, listed.SenderID);
             Assert.Equal(PB_REQUEST_STATUS.PENDING, listed.RequestState);
             Assert.Equal(b.MyAssetID, listed.Destinations.Single().asset_id);
+            // Kept from the list, the bundle names its sender.
+            assets.TryGetAsset(new AssetID(a.MyAssetID), out Asset alice);
+            alice.AssetName = "Alice";
+            recipient.handle_MailboxDataV2(v2["bob"][2]);
+            Assert.Equal("Alice", recipient.WorkSets2.Single().SenderName);
 
             // Carol is neither sender nor recipient.
             other.RequestFileTransferMailboxV2(FTSPDUCODE.FTSPDUCODE_MAILBOX_REQUEST);

@@ -383,10 +383,9 @@ namespace BradaVan.RIOS.CHW.FTS
                                 LogMessage(String.Format(">> Transfer Update. {0}  - {1} ", t.FileName, t.TransId));
                                 LogMessage(String.Format(">> State: {0} ---> {1} ", t.TranState.ToString(), pdu.TranState.ToString()));
                                 t.TranState = pdu.TranState;
-                                // Adds the reported count instead of replacing it, so each status
-                                // PDU is taken to carry only the bytes moved since the previous
-                                // one. UpdateTransferRecord, by contrast, assigns the total.
-                                t.BytesTransfered += pdu.BytesTransferred;
+                                // The status carries the running total (NotifyStatusChanged sends
+                                // the record's count), so it replaces the count, as in UpdateTransferRecord.
+                                t.BytesTransfered = pdu.BytesTransferred;
                                 if (t.RecipientID == MyAssetID)
                                 {
                                     var wset = findWorkSet(t.RequestId);
@@ -744,7 +743,7 @@ namespace BradaVan.RIOS.CHW.FTS
             for(int w=0;w<ftm.Bundles.Count;w++)
             {
 
-                PB_TransRequest ws = new PB_TransRequest(ftm.Bundles[w]);
+                PB_TransRequest ws = new PB_TransRequest(ftm.Bundles[w]) { mFTSManager = this };
                 addWorkSet2(ws);
             }
             checkActionRequired(0, 0);
@@ -778,11 +777,11 @@ namespace BradaVan.RIOS.CHW.FTS
                 var fileHexId = FTSUtils.guidStr(t.File.ID);
                 var reqHexId = FTSUtils.guidStr(t.RequestId);
 
-                // The address is always plain HTTP on m_FTPort (FTS_PORT unless changed), whatever
-                // SSLMode holds. The src value chooses the side: for upload it is our asset ID, for download it
+                // The address is HTTPS in SSLMode, else plain HTTP, on m_FTPort (FTS_PORT unless changed).
+                // The src value chooses the side: for upload it is our asset ID, for download it
                 // is the recipient's. Returns an empty string when the transfer or its file is
                 // missing.
-                url = $"http://{LogonSiteIP}:{m_FTPort}/src={src};guid={sesHexId}&tid={transHexId}&fid={fileHexId}&rid={reqHexId}&ftsclient=1";
+                url = $"{(SSLMode ? "https" : "http")}://{LogonSiteIP}:{m_FTPort}/src={src};guid={sesHexId}&tid={transHexId}&fid={fileHexId}&rid={reqHexId}&ftsclient=1";
             }
             catch(Exception ex)
             {
@@ -1028,7 +1027,7 @@ namespace BradaVan.RIOS.CHW.FTS
         {
             FTSRequestModel model = new FTSRequestModel(this, m_AllAssets);
 
-            model.ShowWorkset(new PB_TransRequest(req), nm);
+            model.ShowWorkset(new PB_TransRequest(req) { mFTSManager = this }, nm);
         }
     }
 }

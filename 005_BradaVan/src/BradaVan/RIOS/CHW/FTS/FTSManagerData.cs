@@ -339,11 +339,14 @@ namespace BradaVan.RIOS.CHW.FTS
 				OnPropertyChanged ("DestID");
 			}
 		}
+		/// <summary>
+		/// Without a manager (the default constructor) the AssetID's own name is given.
+		/// </summary>
 		private string getAssetDisplayName (uint assetID)
 		{
 			AssetID ai = new AssetID (assetID);
 			Asset a;
-			if( mFTSManager.m_AllAssets.TryGetAsset (ai, out a))
+			if( mFTSManager != null && mFTSManager.m_AllAssets.TryGetAsset (ai, out a))
 			{
 				return a.AssetName; 
 			}
