@@ -7,6 +7,7 @@ using bradavan.rios.sw;
 using BradaVan.RIOS.CHWCommon;
 using BradaVan.RIOS.CHWCommon.Assets;
 using BradaVan.RIOS.CHWCommon.BSCI;
+using BradaVan.RIOS.CHWCommon.BSCIC;
 using BradaVan.RIOS.CHWCommon.ControlHeads;
 using BradaVan.RIOS.CHWCommon.Nets;
 using BradaVan.RIOS.CHWCommon.RSCP;
@@ -170,6 +171,17 @@ namespace RIOS.Tests
             Assert.Equal(60, MarshalUtils.Int32FromBytes(frames.Single(), 4));
             Assert.Equal(0x00070003, MarshalUtils.Int32FromBytes(frames[0], 8));
             Assert.Equal(42, MarshalUtils.Int32FromBytes(frames[0], 12));
+        }
+
+        [Fact]
+        public void LegacyClientFindsItsOwnPortWhenConfigurationUpdatesFinish()
+        {
+            var site = new WinMo5Client(1, new BSCIClient { MyAssetID = 0x00010005 });
+            site.AddGlobalServerPort(0x00010005);
+            bool finished = false;
+            site.FinishedCIUpdates += s => finished = true;
+            site.Event_FinishedCIUpdates();
+            Assert.True(finished);
         }
     }
 }

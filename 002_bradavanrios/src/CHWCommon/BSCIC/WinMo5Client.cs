@@ -616,7 +616,7 @@ namespace BradaVan.RIOS.CHWCommon.BSCIC
         {
             // The asset port is resolved only after all configuration updates, so MyAssetID must
             // not be read before this point.
-            m_myAssetPort = GetLocalServerPort(MyAssetID);
+            m_myAssetPort = GetLocalServerPort(mBSCIClient.MyAssetID);
             if (FinishedCIUpdates != null)
                 FinishedCIUpdates.Invoke(this);
         }
