@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.IO;
 using bradavan.rios.config;
 using bradavan.rios.udb;
+using BradaVan.Global.Databases;
 using BradaVan.RIOS.CHW.ClientConfig;
 using PELDATRA.Admin;
 using Xunit;
@@ -73,6 +76,24 @@ namespace RIOS.Tests
 			var ldap = new LDAPClient(new ADServiceConfig { IPAddress = "127.0.0.1:1", RootDN = "DC=rios,DC=test", Username = "u", Password = "p" });
 			Assert.Equal(-1, ldap.TestConnection());
 			Assert.False(string.IsNullOrEmpty(ldap.LastError));
+		}
+
+		[Fact]
+		public void SipModeComesFromSipModeOrElseLoadSip()
+		{
+			var sip = new ServerSIPConfigModel();
+			sip.LoadParams(new Dictionary<string, string> { { "LoadSIP", "0" } });
+			Assert.Equal(0, sip.SIP_Mode);
+			sip.LoadParams(new Dictionary<string, string> { { "LoadSIP", "yes" } });
+			Assert.Equal(2, sip.SIP_Mode);
+			sip.LoadParams(new Dictionary<string, string> { { "LoadSIP", "yes" }, { "SIP_Mode", "1" } });
+			Assert.Equal(1, sip.SIP_Mode);
+		}
+
+		[Fact]
+		public void GlobalMutexOnAnUnreachableDatabaseThrows()
+		{
+			Assert.ThrowsAny<Exception>(() => new GlobalDatabaseMutex(new SqlConnection("Data Source=127.0.0.1,1;Connect Timeout=1"), "job", TimeSpan.FromSeconds(1)));
 		}
 	}
 }

@@ -78,13 +78,11 @@ namespace PELDATRA.Admin
                     SIP_Mode = 2; // WebSockets on
                 }
 
-                // This replaces whatever LoadSIP gave: the stored value if the key exists,
-                // otherwise 2.
+                // A stored SIP_Mode replaces whatever LoadSIP gave.
                 if (CFG.ContainsKey("SIP_Mode"))
                 {
                     SIP_Mode = Int32.Parse(CFG["SIP_Mode"]);
                 }
-                else SIP_Mode = 2; // WebSockets on
 
                 SIP_ServerPort = "5960";
                 if (CFG.ContainsKey("SIP_ServerPort"))

@@ -28,8 +28,8 @@ namespace BradaVan.Global.Databases
         /// <param name="lockTimeout">How long to wait for the lock</param>
         public GlobalDatabaseMutex(SqlConnection sqlConnection, string uniqueName, TimeSpan lockTimeout)
         {
-            // With no connection, or if opening it fails, the constructor returns without holding
-            // a lock, and Dispose then does nothing.
+            // With no connection the constructor returns without holding a lock, and Dispose
+            // then does nothing. A connection that fails to open throws, as a lock not granted does.
             if (sqlConnection == null)
                 return;
 
@@ -42,7 +42,7 @@ namespace BradaVan.Global.Databases
                 catch (Exception ex)
                 {
                     LS.WriteException(ex);
-                    return;
+                    throw;
                 }
             }
 
