@@ -44,5 +44,16 @@ namespace RIOS.Tests
             MarshalUtils.ByteArrayToStructure(frame, ref o);
             Assert.Equal(4096u, ((TBSCI_UpdateAns)o).Result);
         }
+
+        [Fact]
+        public void PhoneFlowControlAndDtmfTriggerItemsKeepTheirOwnNames()
+        {
+            var flow = new TCFGItem();
+            flow.SetItemCode((uint)CFGItemDef.CI_MPHONE_FLOWCONTROL_OVERRIDE);
+            var dtmf = new TCFGItem();
+            dtmf.SetItemCode((uint)CFGItemDef.CI_MPHONE_DTMF_TRIGGER);
+            Assert.StartsWith("ItemCode=CI_MPHONE_FLOWCONTROL_OVERRIDE ", flow.ToString());
+            Assert.StartsWith("ItemCode=CI_MPHONE_DTMF_TRIGGER ", dtmf.ToString());
+        }
     }
 }

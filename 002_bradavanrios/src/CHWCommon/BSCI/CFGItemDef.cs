@@ -263,17 +263,12 @@ namespace BradaVan.RIOS.CHWCommon.BSCI
         /// The explicit values in this group are out of order. Keep each one pinned, because
         /// implicit counting would not reproduce them.
         /// </summary>
-        CI_MPHONE_FLOWCONTROL_OVERRIDE = 0x38205,
+        CI_MPHONE_FLOWCONTROL_OVERRIDE = 0x38204,
         CI_MPHONE_RESET_DEVICE_ON_DSR_OFF = 0x38207,			// 0x38207		 If DSR is inverted, setting this to true ensures the phone resets when in a call and DSR goes high (inverted logic)
         CI_MPHONE_AUTO_DEFAULT_PRIVATE_ID = 0x38206,		// 0x38206
-        /// <summary>
-        /// This shares 0x38205 with CI_MPHONE_FLOWCONTROL_OVERRIDE. With equal values, a switch
-        /// cannot hold both, and Enum.ToString and Enum.GetName return only one of the two names.
-        /// </summary>
         CI_MPHONE_DTMF_TRIGGER = 0x38205,				// 0x38205
         /// <summary>
-        /// Only the next two members count up from here, to 0x38202 and 0x38203. 0x38204 is not
-        /// used.
+        /// Only the next two members count up from here, to 0x38202 and 0x38203.
         /// </summary>
         CI_MPHONE_MODE = 0x38201,			// 0x38201
         CI_MPHONE_SUB_MODE,					// 0x38202
