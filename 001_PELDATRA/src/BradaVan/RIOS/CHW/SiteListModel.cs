@@ -1153,7 +1153,7 @@ namespace BradaVan.RIOS.CHW
             bradavan.rios.config.RIOSSiteList LocalSiteList
                 = new bradavan.rios.config.RIOSSiteList();
 
-            LocalSiteList.NumSites = 1;
+            LocalSiteList.NumSites = (uint)this.SiteList.Count;
             LocalSiteList.profileName = "My Site List";
             LocalSiteList.siteListVersion = 2;
             LocalSiteList.logonSiteID = LogonSiteID;

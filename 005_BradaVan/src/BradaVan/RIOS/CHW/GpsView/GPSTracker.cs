@@ -240,9 +240,7 @@ namespace BradaVan.RIOS.CHW.GpsView
                         // Marking the target legacy stops the source name from being added to its
                         // titles.
                         gpsTarget.TargetInfo.IsLegacy = true;
-                        // Arguments are passed in lng, lat order into TrackInfo's latitude,
-                        // longitude parameters.
-                        gpsTarget.TrackInfo(peerID.ToString(), lng, lat, heading, headingValid, speed, speedValid, timestamp);
+                        gpsTarget.TrackInfo(peerID.ToString(), lat, lng, heading, headingValid, speed, speedValid, timestamp);
                     }
                 }
             }
