@@ -76,7 +76,7 @@ namespace BradaVan.ZenleMex
                         break;
                 }
 
-                // Only a script result of 1 takes this early success path.
+                // Only a script result of 1 is success; any other, or an exception, fails the load.
                 if ((result != null) && ((int)result == 1))
                 {
                     LoadProgress = LoadProgressType.LoadSuccessful;
@@ -88,8 +88,8 @@ namespace BradaVan.ZenleMex
                 SyMessageBoxNew.ShowError("Error: " + exp.Message);
             }
 
-            LoadProgress = LoadProgressType.LoadSuccessful;
-            return await Task.FromResult(true);
+            LoadProgress = LoadProgressType.LoadFailed;
+            return await Task.FromResult(false);
         }
 
         public override void ResetMap()

@@ -51,8 +51,9 @@ namespace BradaVan.ZenleMex
             }
             catch (Exception exp)
             {
-                // Errors are shown to the user instead of rethrown, and the method still returns
-                // true.
+                // Errors are shown to the user instead of rethrown and fail the load; the method
+                // still returns true.
+                LoadProgress = LoadProgressType.LoadFailed;
                 SyMessageBoxNew.ShowError("Error: " + exp.Message);
             }
             return await Task.FromResult(true);

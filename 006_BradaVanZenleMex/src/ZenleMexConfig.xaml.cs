@@ -53,10 +53,10 @@ namespace BradaVan.ZenleMex
                 // list in place.
                 this.mapsToLoadGrid.ItemsSource = this.Config.MapsToLoad;
 
+                UpdateEnabled();
+
                 if (_config.SyMapSmtpParams.HideSmtpSetter)
                     btnStmpSettings.Visibility = Visibility.Collapsed;
-
-                UpdateEnabled();
             }
         }
 
